@@ -1,0 +1,56 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class _Music : MonoBehaviour
+{
+	public AudioClip[] mix;
+	public int[] unlockableMusicIds;
+	private musicPlayer sMusicPlayer;
+
+	public virtual void Start ()
+	{
+		StartCoroutine_Auto(InitMusicManager());
+		fxPlayer.StopAll();
+	}
+
+	public virtual IEnumerator InitMusicManager ()
+	{
+		// A new game skips loading the mix and unlocking songs entirely.
+		if (_Flags.GetFlagValue("newGame") == "true") {
+			print("Nuevo juego no cargo la musica");
+			yield break;
+		}
+		var o = GameObject.Find("_musicPlayer");
+		
+		// Without a _musicPlayer object in the scene, nothing is loaded or unlocked.
+		if (o) {
+			sMusicPlayer = o.GetComponent("musicPlayer") as musicPlayer;
+			
+			var ar = new UnityScript.Lang.Array();
+			
+			for (int j = 0; j < mix.Length; ++j) {
+				ar.push(mix[j]);
+			}
+				
+			sMusicPlayer.newMix(ar);
+			
+			// Songs unlock two seconds after the new mix is handed to the player.
+			yield return new WaitForSeconds(2);
+			
+			for (int i = 0; i < unlockableMusicIds.Length; i++) {
+				_Flags.UnlockSong(unlockableMusicIds[i]);
+			}
+		}
+	}
+
+	public virtual void BajaVolumen ()
+	{
+	}
+
+	public virtual void Main ()
+	{
+	}
+
+}

@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class nodoFinalLibelula : MonoBehaviour
+{
+	/// <summary>
+	/// Registers this object as the last node of the object named libelula; that object must exist
+	/// when this starts.
+	/// </summary>
+	public virtual new void Start ()
+	{
+		GameObject.Find("libelula").GetComponent<libelula>().ultimoNodo =
+			(this as Component).gameObject.transform;
+	}
+
+	public virtual void Main ()
+	{
+	}
+
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+[System.Serializable]
+public class scaleInOutMouseOver : MonoBehaviour {
+	
+	private float ang = 0;
+	private bool over = false;
+	
+	private Vector3 init_scale;
+	
+	
+	private cursorPointer sCursorPointer;
+	
+	// Use this for initialization
+	void Start () {
+		init_scale = transform.localScale;
+		
+		GameObject cursorPointerObject = GameObject.FindGameObjectWithTag("cursorPointer");
+		sCursorPointer = (cursorPointerObject.GetComponent("cursorPointer") as cursorPointer);
+	}
+	
+	void  Update () {
+	if(over){
+			ang += 180*Time.deltaTime;
+			// Subtracting 350 rather than 360 shifts the phase by 10 degrees on each wrap.
+			if(ang > 360)
+				ang -= 350;
+		}
+		else{
+			// Once the mouse leaves, the angle decays toward 0, so the pulse eases back to the
+			// start size.
+			ang *= 0.9f;
+		}
+		float scale = (1.0f + Mathf.Sin(ang*Mathf.Deg2Rad)*0.05f)*init_scale.x;
+		Vector3 localScale = transform.localScale;
+		localScale.x = scale;
+		transform.localScale = localScale;
+		localScale = transform.localScale;
+		// Y is scaled from the new x, not from scale alone, so y ends as init.x times the factor
+		// times init.y.
+		localScale.y = transform.localScale.x*init_scale.y;
+		transform.localScale = localScale;
+	}
+	
+	
+	void	MyOnMouseEnter(){
+		ang = 0;
+		over = true;
+		if(sCursorPointer)
+			sCursorPointer.SetOver(gameObject);
+	}
+	
+	void	MyOnMouseExit(){
+		over = false;
+	}
+	
+	
+	void  Main () {
+	}
+}

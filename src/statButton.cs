@@ -1,0 +1,40 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class statButton : MonoBehaviour
+{
+    public int id;
+    public _tipo tipo;
+    public statsManager statsM;
+
+    public virtual void Start()
+    {
+        statsM = ((statsManager) GameObject.Find("StatsManager").GetComponent("statsManager"));
+        UpdateStats();
+    }
+    public virtual void UpdateStats()
+    {
+        // This loop spins within a single frame until a StatsManager is found, so the game freezes
+        // if none exists.
+        while (statsM == null)
+        {
+            statsM = ((statsManager) GameObject.Find("StatsManager").GetComponent("statsManager"));
+        }
+        // A tipo other than tiempo or progreso leaves the text as it is.
+        _tipo tipoActual = tipo;
+        if (tipoActual == _tipo.tiempo)
+        {
+            ((TextMesh) GetComponent("TextMesh")).text = statsM.GetTiempoJuego(id);
+        }
+        else if (tipoActual == _tipo.progreso)
+        {
+            ((TextMesh) GetComponent("TextMesh")).text = statsM.GetProgreso(id);
+        }
+    }
+    public virtual void Main()
+    {
+    }
+}
