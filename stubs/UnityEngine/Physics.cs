@@ -1,0 +1,172 @@
+// Stand-in for the game engine's 2D and 3D physics: colliders are hit-tested at a point (the
+// front-most first); rigidbodies and joints keep their values; nothing is simulated.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset { get; set; }
+        public bool isTrigger { get; set; }
+        internal virtual bool ContainsLocal(Vector2 p) => false;
+        internal bool OverlapPoint(Vector2 world)
+        {
+            Vector3 local = transform.InverseTransformPoint(new Vector3(world.x, world.y, transform.position.z));
+            return ContainsLocal(new Vector2(local.x - offset.x, local.y - offset.y));
+        }
+    }
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+        internal override bool ContainsLocal(Vector2 p) => Mathf.Abs(p.x) <= size.x / 2 && Mathf.Abs(p.y) <= size.y / 2;
+    }
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+        internal override bool ContainsLocal(Vector2 p) => p.sqrMagnitude <= radius * radius;
+    }
+    public class PolygonCollider2D : Collider2D
+    {
+        public Vector2[] points { get; set; } = new Vector2[0];
+        internal override bool ContainsLocal(Vector2 p)
+        {
+            bool inside = false;
+            for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
+                if ((points[i].y > p.y) != (points[j].y > p.y) &&
+                    p.x < (points[j].x - points[i].x) * (p.y - points[i].y) / (points[j].y - points[i].y) + points[i].x)
+                    inside = !inside;
+            return inside;
+        }
+    }
+
+    public enum ForceMode2D { Force, Impulse }
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+        public float angularVelocity { get; set; }
+        public bool isKinematic { get; set; }
+        public float gravityScale { get; set; } = 1f;
+        public float mass { get; set; } = 1f;
+        public bool fixedAngle { get; set; }
+        bool sleeping;
+        public bool IsSleeping() => sleeping;
+        public void Sleep() => sleeping = true;
+        public void WakeUp() => sleeping = false;
+        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += mode == ForceMode2D.Impulse ? force / mass : force * (Time.fixedDeltaTime / mass);
+        public void AddTorque(float torque) => angularVelocity += torque * Time.fixedDeltaTime / mass;
+    }
+
+    public struct JointMotor2D
+    {
+        public float motorSpeed { get; set; }
+        public float maxMotorTorque { get; set; }
+    }
+    public class Joint2D : Behaviour
+    {
+        public Rigidbody2D connectedBody { get; set; }
+    }
+    public class HingeJoint2D : Joint2D
+    {
+        public bool useMotor { get; set; }
+        public JointMotor2D motor { get; set; }
+    }
+    public class SpringJoint2D : Joint2D
+    {
+        public float distance { get; set; } = 1f;
+        public float frequency { get; set; } = 1f;
+    }
+    public class DistanceJoint2D : Joint2D
+    {
+        public float distance { get; set; } = 1f;
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Vector2 point { get; internal set; }
+        public Transform transform => collider == null ? null : collider.transform;
+        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
+    }
+
+    public struct LayerMask
+    {
+        public static int NameToLayer(string name) => name switch { "Default" => 0, "Ignore Raycast" => 2, "UI" => 5, _ => -1 };
+    }
+
+    public static class Physics2D
+    {
+        // Colliders of active objects under the point, the one nearest the camera (lowest z) first.
+        internal static IEnumerable<Collider2D> At(Vector2 point) =>
+            Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>())
+                .Where(c => c.enabled && c.OverlapPoint(point)).OrderBy(c => c.transform.position.z);
+
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, Mathf.Infinity);
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+        {
+            var c = At(origin).FirstOrDefault();
+            return new RaycastHit2D { collider = c, point = origin };
+        }
+        public static Collider2D OverlapPoint(Vector2 point) => At(point).FirstOrDefault();
+    }
+
+    public class Collider : Behaviour
+    {
+        internal virtual bool Hit(Ray ray, out RaycastHit hit) { hit = default; return false; }
+    }
+    public class BoxCollider : Collider
+    {
+        public Vector3 size { get; set; } = Vector3.one;
+        public Vector3 center { get; set; }
+        internal override bool Hit(Ray ray, out RaycastHit hit) => Quad.Hit(this, ray, size, center, out hit);
+    }
+    public class MeshCollider : Collider
+    {
+        internal override bool Hit(Ray ray, out RaycastHit hit) => Quad.Hit(this, ray, Vector3.one, Vector3.zero, out hit);
+    }
+
+    // Hit test against the collider's local x/y face; the texture coordinate is the quad's uv.
+    static class Quad
+    {
+        internal static bool Hit(Collider c, Ray ray, Vector3 size, Vector3 center, out RaycastHit hit)
+        {
+            hit = default;
+            Vector3 o = c.transform.InverseTransformPoint(ray.origin) - center;
+            Vector3 d = Quaternion.Inverse(c.transform.rotation) * ray.direction;
+            float t = Mathf.Abs(d.z) < 1e-6f ? 0 : -o.z / d.z;
+            Vector3 p = o + d * t;
+            if (Mathf.Abs(p.x) > size.x / 2 || Mathf.Abs(p.y) > size.y / 2) return false;
+            hit = new RaycastHit
+            {
+                collider = c,
+                point = c.transform.TransformPoint(p + center),
+                distance = t,
+                textureCoord = new Vector2(p.x / size.x + 0.5f, p.y / size.y + 0.5f),
+            };
+            return true;
+        }
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Vector3 point { get; internal set; }
+        public float distance { get; internal set; }
+        public Vector2 textureCoord { get; internal set; }
+        public Transform transform => collider == null ? null : collider.transform;
+    }
+
+    public static class Physics
+    {
+        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, Mathf.Infinity);
+        public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
+        {
+            hit = default;
+            bool found = false;
+            foreach (var c in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled))
+                if (c.Hit(ray, out var h) && h.distance <= distance && (!found || h.distance < hit.distance)) { hit = h; found = true; }
+            return found;
+        }
+    }
+}
