@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public partial class Alice : MonoBehaviour
+public partial class Alice : characterInGame
 {
 
 	//metodos
@@ -83,7 +83,7 @@ public partial class Alice : MonoBehaviour
 				StartCoroutine(PlayFX(1,0.5f));
 				animationManager.CambiarEstado(aliceFSB.accionar);
 				yield return new WaitForSeconds(1f);
-				GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(0);
+				StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(0));
 				_Flags.SetFlagValue("colganteColocadoRueda","false");
 				StartCoroutine(GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("object_collar"));
 			}
@@ -172,16 +172,16 @@ public partial class Alice : MonoBehaviour
 					//comprobar si ya lo hemos reparado o no
 					//si lo hemos reparado, animacion de activarlo					
 					if(_Flags.GetFlagValue("miniGameCablesTerminado") == "true"){
-						StartCoroutine(PlayFX(1));
+						PlayFX(1);
 						animationManager.CambiarEstado(aliceFSB.levantar);
 						yield return new WaitForSeconds(animationManager.GetSecuenceTime());
 						GameObject.Find("Controller").GetComponent<controladorSalaMaquinas>().ActivarVentilador();
 					}
 					else{
-						StartCoroutine(PlayFX(1));
+						PlayFX(1);
 						animationManager.CambiarEstado(aliceFSB.levantar);
 						yield return new WaitForSeconds(animationManager.GetSecuenceTime());
-						StartCoroutine(PlayFX(1));
+						PlayFX(1);
 					}
 				}
 				else

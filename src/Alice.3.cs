@@ -193,7 +193,7 @@ public partial class Alice : characterInGame {
 				StartCoroutine(PlayFX(1,0.5f));
 				animationManager.CambiarEstado(aliceFSB.accionar);
 				yield return new WaitForSeconds(1);
-				GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(0);
+				StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(0));
 				_Flags.SetFlagValue("colganteColocadoRueda","true");
 				_Flags.SetObjectLocation("object_collar","");
 				_Flags.SetConversationFlag(TalkerId.Pereza,39,3);

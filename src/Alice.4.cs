@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using static UnityScript.Lang.UnityBuiltins;
 
-public partial class Alice : MonoBehaviour
+public partial class Alice : characterInGame
 {
 	/// <summary>
 	/// Elevator ride: freezes Alice, waits for the lift animation on whichever controller owns this

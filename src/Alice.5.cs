@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityScript.Lang;
 using System.Collections;
 
-public partial class Alice : MonoBehaviour {
+public partial class Alice : characterInGame {
 	/// <summary>
 	/// Runs the heroine's reaction to actionObject. The character is frozen first and unfrozen at
 	/// the end, so every case finishes under UnFreeze unless it loops or is stopped.
@@ -91,7 +91,7 @@ public partial class Alice : MonoBehaviour {
 					StartCoroutine(PlayFX(1, 0.5f));
 					animationManager.CambiarEstado(aliceFSB.accionar);
 					yield return new WaitForSeconds(1);
-					GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(0);
+					StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(0));
 					_Flags.SetFlagValue("colganteColocadoRueda", "false");
 					StartCoroutine(GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("object_collar"));
 					}

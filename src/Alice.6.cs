@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 
-public partial class Alice : MonoBehaviour
+public partial class Alice : characterInGame
 {
     [Serializable]
     internal sealed class LookGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>

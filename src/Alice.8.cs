@@ -3,7 +3,7 @@ using Boo.Lang;
 using UnityEngine;
 using UnityScript.Lang;
 
-public partial class Alice : MonoBehaviour
+public partial class Alice : characterInGame
 {
 	/// <summary>
 	/// Iterator for the refusal: Alice is frozen, says no and plays the deny state, then after 2
@@ -777,7 +777,7 @@ public partial class Alice : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed partial class AliceCoroutineGenerator : GenericGenerator<WaitForSeconds>
+	internal abstract partial class AliceCoroutineGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal Alice self;
 		public AliceCoroutineGenerator(Alice self_) { self = self_; }

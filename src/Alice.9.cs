@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public partial class Alice : MonoBehaviour
+public partial class Alice : characterInGame
 {
 	/// <summary>
 	/// Freezes for the length of sequence 0 of local animation 1; _seconds is never read, so the

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections;
 
 [Serializable]
-public partial class Alice : MonoBehaviour
+public partial class Alice : characterInGame
 {
     public Texture2D mask;
     private int maskPixelScale = 20;

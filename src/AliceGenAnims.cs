@@ -1,4 +1,6 @@
 using UnityEngine;
+
+public enum aliceFSB{@extern,relax,wait,walkN,walkNE_NO,walkE_O,walkSE_SO,walkS,relaxN,relaxNE_NO,relaxE_O,relaxSE_SO,relaxS,negar,accionar,accionarManivela,colocaObj,colocaObjLargo,sacaColoca,entega_recibe,entregar,volverDeEntregar,recoger_1,recoger_2,recoger_3,levantar,levanta,usarMando,comprobarObjeto,colganteLibelula,colganteLibelula2,colganteLibelula3,colganteLibelulaFrente,colganteLibelulaFrenteArriba,mirarLibelulaArriba,mirarLibelulaAbajo,vueltaCabeza,mirarNorte,mirarAtril};
 [System.Serializable]
 public class AliceGenAnims : MonoBehaviour
 {

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+public enum aracneFSB{relax,pestanyeo,comerAbeja};
+
 [System.Serializable]
 public class Aracne : MonoBehaviour {
 	

@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections;
 
+public enum ateneaFSB{quieto,cubrirReloj,aracne,volverAracne};
+public enum ateneaCabezaFSB{frente,izda,dcha};
+
 /// <summary>
 /// Drives head and body on two separate controllers; idle coroutines stop cooperatively by polling
 /// breakSecuence rather than being stopped with StopCoroutine.

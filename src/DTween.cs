@@ -1,5 +1,8 @@
 using UnityEngine;
 
+public enum CurveType{linear,sin,cos,quad,smooth,smoother};
+public enum TweenType{none,position,positionx,localPositionX,positiony,localPositionY,localPosition,scale,alpha,rotate,rotatez,alphaAndScale,localPosXAndScale,localPosScaleAndFade,color};
+
 /// <summary>
 /// Runs one tween at a time on its own transform or renderer. Every start method overwrites the
 /// shared fields, so starting a new tween cancels the running one and leaves the object wherever it

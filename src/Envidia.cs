@@ -3,6 +3,8 @@ using UnityEngine;
 using System.Collections;
 using UnityScript.Lang;
 
+public enum envidiaFSB{ciego,relax,arriba,abajo,frente};
+
 [Serializable]
 public class Envidia : MonoBehaviour
 {

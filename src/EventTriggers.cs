@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using UnityEngine;
 
+public enum TriggerBehaviour{sacarColganteLibelulas,vientoColeta,vientoColetaIntro,pararViento,sacarAtril,entrarEnMonos,tutoPereza,irAWait,subirAscensor,laberintopereza};
+
 /// <summary>
 /// Fires a story event while Alice's x lies strictly between triggerMargins.x and triggerMargins.y.
 /// A oneUse trigger fires once; any other fires every frame she is inside.

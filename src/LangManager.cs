@@ -255,6 +255,31 @@ public class LangManager : MonoBehaviour
     }
 
 
+	/// <summary>
+	/// Word wrap at maxLineSize: the space that lets a line pass it becomes a newline. Newlines
+	/// already in texto start a new line, and a word longer than a line is not cut.
+	/// </summary>
+	public static string CuadrarTexto(string texto, int maxLineSize)
+	{
+		char[] letras = texto.ToCharArray();
+		int inicioLinea = 0;
+		int ultimoEspacio = -1;
+		for (int i = 0; i < letras.Length; i++) {
+			if (letras[i] == '\n') {
+				inicioLinea = i + 1;
+				ultimoEspacio = -1;
+			}
+			else if (letras[i] == ' ')
+				ultimoEspacio = i;
+			else if (i - inicioLinea >= maxLineSize && ultimoEspacio > inicioLinea) {
+				letras[ultimoEspacio] = '\n';
+				inicioLinea = ultimoEspacio + 1;
+				ultimoEspacio = -1;
+			}
+		}
+		return new string(letras);
+	}
+
 	public virtual void Main()
 	{
 	}

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
+
+public enum rigidez{rigido,elastico,bisagra};
 /// <summary>
 /// A physics node tied to each linked node by a joint of the chosen rigidez kind, with a sprite
 /// stretched between them.

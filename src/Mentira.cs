@@ -1,3 +1,5 @@
+
+public enum mentiraFSB{dormir,despertar,mostrarEspejos};
 [System.Serializable]
 public class Mentira : UnityEngine.MonoBehaviour
 {

@@ -1,3 +1,5 @@
+
+public enum ninoBarrancoFSB{quietoTriste,mirarTelescopioRoto,mirarAlice,volverMirarAlice,cogerGafas,volverCogerGafas,mirarCasasYEstrellas};
 [System.Serializable]
 public class NinoBarranco : UnityEngine.MonoBehaviour
 {

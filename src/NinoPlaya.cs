@@ -2,6 +2,8 @@ using UnityEngine;
 
 using System.Collections;
 
+public enum ninoPlayaFSB{relax,pestanyeo,mirarAlice,volver,cogerCollar};
+
 [System.Serializable]
 public class NinoPlaya : MonoBehaviour {
 

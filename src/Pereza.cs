@@ -2,6 +2,8 @@ using UnityEngine;
 
 using System.Collections;
 
+public enum perezaFSB{dormido,despertar,despierto};
+
 [System.Serializable]
 public class Pereza : MonoBehaviour {
 
@@ -107,4 +109,25 @@ public class Pereza : MonoBehaviour {
 	
 	
 	public virtual void Main(){}
+	
+	/// <summary>
+	/// Makes Pereza's conversation id available and opens the dialogue panel on her.
+	/// </summary>
+	public virtual void StartDialog(int id){
+		print("PEREZA EMPIEZA DIALOGO : "+id);
+		_Flags.SetConversationFlag(TalkerId.Pereza, id, 1);
+		StartCoroutine (GameObject.FindGameObjectWithTag("panelCamara").GetComponent<talkPanel>().Open(TalkerId.Pereza));
 	}
+	
+	/// <summary>
+	/// Ends the fall: the yawn loop is stopped so it cannot replace the fall animation, which is
+	/// then played out.
+	/// </summary>
+	public virtual IEnumerator FinishFall()
+	{
+		CancelInvoke("Bostezar");
+		print("PEREZA TERMINA DE CAER");
+		animationController.Play("caer");
+		yield return new WaitForSeconds (animationController.GetAnimationDuration ());
+	}
+}

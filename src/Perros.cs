@@ -2,6 +2,8 @@ using UnityEngine;
 
 using System.Collections;
 
+public enum perrosFSB{dormir,levantarse,grunyir,salirCorriendo};
+
 [System.Serializable]
 public class Perros : MonoBehaviour {
 	

@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 
+public enum mouseBehaviour{mouseUp,mouseDown,mouseEnter,mouseExit};
+
 /// <summary>
 /// These are not Unity's own OnMouse messages, so something else must call them. Only the event
 /// chosen by behaviour sends functionToRun to funcObject.

@@ -3,39 +3,6 @@ using System.Collections;
 public partial class TextAppear : MonoBehaviour
 {
     /// <summary>
-    /// Source image the title is copied from, pixel by pixel; titulo sets it through SetTempTexture
-    /// before it is read.
-    /// </summary>
-    public Texture2D _tempTexture;
-    public Texture2D _actualTexture;
-    public Texture2D alphaTexture;
-    private Vector2 textureSize;
-    private float speed;
-    public TutoText tutoTocar;
-    public GameObject[] hojas;
-    public DTween subtituloTween;
-    public bool prueba;
-    public ramas_arbol ramasArbol;
-    private bool fadingIn;
-    private bool fadingOut;
-    private bool faded;
-    private float tempWidth;
-    private float lastWidth;
-    private float alphaPixelMargin;
-    /// <summary>
-    /// Pixel coordinates in drawing order; the title appears one entry at a time, so the order of
-    /// this array is the stroke order.
-    /// </summary>
-    private Vector2[] SecuenciaPixels;
-    public int maxSize;
-    private int[] tituloPT_trazo;
-    private int[] tituloIT_trazo;
-    private int[] tituloFR_trazo;
-    private int[] tituloEU_trazo;
-    private int[] tituloEN_trazo;
-    private int[] tituloDE_trazo;
-    private int[] tituloES_trazo;
-    /// <summary>
     /// leerBinario must run first: it fills SecuenciaPixels and the texture is created from
     /// textureSize.
     /// </summary>

@@ -2,6 +2,9 @@ using System;
 using UnityEngine;
 using UnityScript.Lang;
 
+public enum CodigoTexto{si,no,nueva,continuar,guardar,cargar,completado,opciones,salir,iconosPequenos,iconosGrandes,musicaSi,musicaNo,volver,estasSeguro,vacio,seguroGuardar,empezar,tutorialDedo,tutorialDedo2,tutorialToca,tutorialMover,tutorialInteractuar,tutorialPerezaDormido,tutorialInventario,tutorialDespiertaPereza,tutorialDespiertaPereza2,tutorialHablar,tutorialConversacion1,tutorialConversacion2,tutorialGirar,tutorialSoplar,atril,tutoPereza,tutoLibelulas,tutoViento,tutoCollar,playa,barrancoEstrellas,barranco,laberitnoFin,laberintoMedio,volcan,laberintoInicio,cueva,baldosas,perros,buitres,cuerda,espejos,arbol,trastero,rotuloPereza,rotuloEmpatia,rotuloAracne,rotuloMentira,rotuloPaciencia,rotuloEnvidia,rotuloMusa,creditos1,creditos2,creditos3,creditos4,creditos5,creditos6,creditos7,creditos8,creditos9,titulo1,titulo2,titulo3,titulo4,titulo5,titulo6,titulo7,cargando,sobrescribir,borrar,gameSaved,gameDeleted,avisoCancion,avisoWiimoteOff,avisoWiimoteOn,avisoMira};
+public enum debugLang{NONE,ES,EU,EN,DE,FR,IT,PT};
+
 [Serializable]
 public partial class TextObject : MonoBehaviour
 {
@@ -658,5 +661,14 @@ public partial class TextObject : MonoBehaviour
 
     public virtual void Main()
     {
+    }
+    /// <summary>
+    /// LangManager's string for codigoTexto (each CodigoTexto member is named after its LangManager
+    /// field), wrapped at maxLineSize when autoSetLines is on.
+    /// </summary>
+    public string ActualizarTexto()
+    {
+        string texto = (string)typeof(LangManager).GetField(codigoTexto.ToString()).GetValue(null);
+        return autoSetLines ? LangManager.CuadrarTexto(texto, maxLineSize) : texto;
     }
 }

@@ -188,4 +188,13 @@ public partial class TextObjectDebug : MonoBehaviour
     public virtual void Main()
     {
     }
+    /// <summary>
+    /// LangManager's string for codigoTexto (each CodigoTexto member is named after its LangManager
+    /// field), wrapped at maxLineSize when autoSetLines is on.
+    /// </summary>
+    public string ActualizarTexto()
+    {
+        string texto = (string)typeof(LangManager).GetField(codigoTexto.ToString()).GetValue(null);
+        return autoSetLines ? LangManager.CuadrarTexto(texto, maxLineSize) : texto;
+    }
 }

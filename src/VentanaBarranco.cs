@@ -2,6 +2,8 @@ using UnityEngine;
 
 using System.Collections;
 
+public enum ventanasFSB{cerradas,abrir,abiertasSinViento,abiertasConViento};
+
 [System.Serializable]
 public class VentanaBarranco : MonoBehaviour {
 

@@ -1034,4 +1034,74 @@ public class _Flags : MonoBehaviour
         // Only ChangePadMode changes cursor visibility. SetPadMode leaves the cursor as it was.
         Screen.showCursor = !padEnabled;
     }
+
+    /// <summary>
+    /// Write partner of GetConversationFlag: puts the digit value at position convId of the
+    /// talker's "conversaciones_N" string. Generico has no string, so nothing is written for it.
+    /// </summary>
+    public static void SetConversationFlag(TalkerId _tId, int convId, int value)
+    {
+        if (_tId == TalkerId.Generico)
+            return;
+        // TalkerId's order is the N of GetConversationFlag: Pereza 0 ... Mentira 5.
+        string text = "conversaciones_" + (int)_tId;
+        char[] array = GetFlagValue(text).ToCharArray();
+        array[convId] = ("" + value)[0];
+        SetFlagValue(text, new string(array));
+    }
+
+    /// <summary>
+    /// Write partner of GetPerezaFlag: marks Pereza's conversation convId as read ("1") in
+    /// "conversacionesPerezaLeidas". Unlike "conversaciones_0", this string is never reset.
+    /// </summary>
+    public static void SetPerezaFlag(int convId)
+    {
+        char[] array = GetFlagValue("conversacionesPerezaLeidas").ToCharArray();
+        array[convId] = '1';
+        SetFlagValue("conversacionesPerezaLeidas", new string(array));
+    }
+
+    /// <summary>
+    /// Run when the conversation panel closes: every option opened in it (2) is offered again
+    /// (1) next time; locked (0) and finished (3) options stay as they are. codigo is the flag
+    /// name "conversaciones_N"; the panel passes "0" for any other talker, which names no flag.
+    /// </summary>
+    public static void ResetConversationFlags(string codigo)
+    {
+        string flagValue = GetFlagValue(codigo);
+        if (flagValue == null) return;
+        SetFlagValue(codigo, flagValue.Replace("2", "1"));
+    }
+
+    /// <summary>
+    /// Marks notebook page id as shown ("1" in "libretaConversaciones") and records codigo, the
+    /// page's image path, as that page's entry in pathsLibreta, which PrintConversations lists.
+    /// </summary>
+    public static void showConversacion(int id, string codigo)
+    {
+        char[] array = GetFlagValue("libretaConversaciones").ToCharArray();
+        array[id] = '1';
+        SetFlagValue("libretaConversaciones", new string(array));
+        if (id < pathsLibreta.Length) pathsLibreta[id] = codigo;
+    }
+
+    /// <summary>
+    /// Config "canciones" holds one digit per song, "1" once unlocked; unlocking any song also
+    /// sets "anysongunlocked", which shows the jukebox. Like SetConfigStatus, nothing is written to
+    /// disk until the next SaveConfig.
+    /// </summary>
+    public static void UnlockSong(int id)
+    {
+        char[] array = GetConfigStatus("canciones").ToCharArray();
+        array[id] = '1';
+        SetConfigStatus("canciones", new string(array));
+        SetConfigStatus("anysongunlocked", "true");
+    }
+
+    public static bool SongUnlocked(int id)
+    {
+        string configStatus = GetConfigStatus("canciones");
+        // id must be below the length of "canciones", which starts with 20 digits.
+        return "" + configStatus[id] == "1";
+    }
 }

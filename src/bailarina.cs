@@ -60,4 +60,15 @@ public Transform manivelaOff;
 	}
 }
 
+	/// <summary>
+	/// Hides the dancer when Alice takes her, squashing her X scale to zero as Start does with the
+	/// crank, and disarms her so she cannot be wound.
+	/// </summary>
+	public virtual void  OcultaBailarinaAlice ()
+	{
+		activa = false;
+		Vector3 scale = transform.localScale;
+		scale.x = 0;
+		transform.localScale = scale;
+	}
 }

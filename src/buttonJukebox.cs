@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+public enum JukeButton{upList,downList,play,stop,nextSong,prevSong,back};
+
 [System.Serializable]
 public class buttonJukebox : MonoBehaviour {
 

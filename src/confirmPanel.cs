@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+public enum YesNo{yes,no,yesreset,yesborrar,noborrar,yesQuit,noQuit};
+
 [System.Serializable]
 public class confirmPanel : MonoBehaviour
 {

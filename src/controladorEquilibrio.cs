@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections;
 
+public enum InputType{mouse,gyro};
+public enum WindType{random,left};
+
 [System.Serializable]
 public class windChangeClass{
 	public Vector2 windMargins = new Vector2 (-20,20);

@@ -23,7 +23,7 @@ public class controladorEspejos : MonoBehaviour
 	{
 		_Flags.SetConversationFlag(TalkerId.Pereza, 44, 3);
 		mascaraColocada = true;
-		GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(0);
+		StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(0));
 		_Flags.SetFlagValue("mascaraColocada", "true");
 		StartCoroutine_Auto(anmMentira.CambiarEstado(mentiraFSB.despertar));
 	}

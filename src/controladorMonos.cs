@@ -643,11 +643,11 @@ public class controladorMonos : MonoBehaviour
 			casillasBorrar = 4;
 			break;	
 		}
-		string sonido = "e";
+		AudioClip sonido = null;
 		for (int i=1; i <= casillasBorrar; i++)
 		{
 			GameObject.Find("Casilla_" + lastBaldosaPulsada).GetComponent<Pulse>().pulseActive = false;
-			sonido = GameObject.Find("Casilla_" + lastBaldosaPulsada).GetComponent<baldosa>()._sonido;	
+			sonido = GameObject.Find("Casilla_" + lastBaldosaPulsada).GetComponent<baldosa>().sound;	
 			// Each removal makes the previous tile the last one, so the next pass takes the tile
 			// before it.
 			QuitarBaldosa(lastBaldosaPulsada);

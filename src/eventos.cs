@@ -48,7 +48,7 @@ public class eventos : MonoBehaviour {
 	public void Evento18Espejos(){
 		GameObject espejo = GameObject.Find("object_espejo3");
 		StartCoroutine(espejo.GetComponent<pickableObject>().OldTake(2));
-		GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("espejo4");
+		StartCoroutine(GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("espejo4"));
 	}
 	public void Evento20Espejos(){
 		// Defaults to the Alice camera and is replaced in the Espejos level, where the scene's own
@@ -69,11 +69,11 @@ public class eventos : MonoBehaviour {
 			StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(2));
 		}
 		else{
-			GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(2);
+			StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(2));
 		}
 		// Only the Alice level shows the mirror as a new inventory item.
 		if(Application.loadedLevelName == "Alice")
-			GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("espejo2");
+			StartCoroutine(GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("espejo2"));
 	}
 	
 	public void Evento28Espejos(){
@@ -84,12 +84,12 @@ public class eventos : MonoBehaviour {
 		
 		// OldTake is called directly rather than through StartCoroutine, so if it is a coroutine
 		// its body does not run.
-		GameObject.Find("object_espejo0").GetComponent<pickableObject>().OldTake(2);
+		StartCoroutine(GameObject.Find("object_espejo0").GetComponent<pickableObject>().OldTake(2));
 		if(Application.loadedLevelName == "Espejos"){
 			StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(2));
 		}
 		else{
-			GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(2);
+			StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(2));
 		}
 	}
 	
@@ -97,14 +97,14 @@ public class eventos : MonoBehaviour {
 	public void Evento21(){
 		GameObject.Find("bailarina").GetComponent<bailarina>().OcultaBailarinaAlice();
 		print("Desojaculo de la bailarina");
-		GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("bailarina");
+		StartCoroutine(GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("bailarina"));
 	}
 	
 	
 	//GLOTONES
 	public void EventoCogerEspejo(){
-		GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(1);
-		GameObject.Find("object_espejo").GetComponent<pickableObject>().OldTake(1);
+		StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(1));
+		StartCoroutine(GameObject.Find("object_espejo").GetComponent<pickableObject>().OldTake(1));
 		GameObject.Find("object_espejo").GetComponent<pickableObject>().Select(-1);
 	}
 	
@@ -122,7 +122,7 @@ public class eventos : MonoBehaviour {
 	}
 	
 	public IEnumerator EventoAuraUno(){
-		GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(2);
+		StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(2));
 		
 		// The aura stays 10 seconds between take and leave; both steps use the same index, 2 here
 		// and 3 in EventoAuraDos.
@@ -132,7 +132,7 @@ public class eventos : MonoBehaviour {
 	}
 	
 	public IEnumerator EventoAuraDos(){
-		GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(3);
+		StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(3));
 		
 		yield return new WaitForSeconds(10);
 		
@@ -155,7 +155,7 @@ public class eventos : MonoBehaviour {
 	}
 	
 	public void EventoInfarto(){
-		GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(0);
+		StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(0));
 	}
 	
 	public void EventoTerremoto(){
@@ -166,14 +166,14 @@ public class eventos : MonoBehaviour {
 	}
 	
 	public void EventoAlicenExperimento(){
-		GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("arenaUsada");
+		StartCoroutine(GameObject.Find("box").GetComponent<inventory>().NewObjectTheatre("arenaUsada"));
 	}
 	
 	public IEnumerator EventoRetroceso(){
 		// Does nothing at all unless the GlitchPereza child of Camera exists.
 		if(GameObject.Find("Camera/GlitchPereza") != null){
 			yield return new WaitForSeconds(5.5f);
-			GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(1);
+			StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().OldTake(1));
 		}
 	}
 }

@@ -3,6 +3,8 @@ using System.Collections;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
+public enum compAntena{nada,sgteVentana,sgtePiso,Encender_Apagar};
+
 [Serializable]
 public class manivela : MonoBehaviour
 {
@@ -356,7 +358,7 @@ public class antena : MonoBehaviour
 		{
 			onceClickController = true;
 			Invoke("RestoreOneClickController", 0.2f);
-			if (accion == compAntena.sgteVentana)
+			if (accion == global::compAntena.sgteVentana)
 			{
 				controlador.NextWindow();
 				// Next-window returns early; the other actions are checked only after it.

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+public enum Escenas{arbol,alice,none,atalayaInterior,laberintoSalida,trastero,salaDeMaquinas,laberintoEntrada,habitacion,volcan,cueva,barranco,playa,espejos,atalayaAzotea,gigante,dormitorio,fin};
+
 /// <summary>
 /// A preset save slot: when clicked it writes every field below into the flag store, or reloads the
 /// stored flags, and then sends Alice to the chosen location and entry.

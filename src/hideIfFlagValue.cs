@@ -3,6 +3,8 @@ using UnityEngine;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
+public enum CompareType{igual,mayor,menor,no_igual};
+
 [Serializable]
 public class hideIfFlagValue : MonoBehaviour
 {

@@ -1,3 +1,5 @@
+
+public enum LibretaBtnBeh{next,previous,quit,goToPage,goToDrawing};
 [System.Serializable]
 public class libretaButton : UnityEngine.MonoBehaviour
 {

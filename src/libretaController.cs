@@ -436,4 +436,48 @@ public partial class libretaController : MonoBehaviour
 	}
 	
 	public bool IsVisible() { return visible; }
+	
+	/// <summary>
+	/// Turns to the next page already seen ('1' at its index in stringLibreta); past the last
+	/// page nothing changes.
+	/// </summary>
+	public void NextPage()
+	{
+		int page = actPage + 1;
+		while(page < maxPages && stringLibreta[page] != '1')
+			page++;
+		
+		if(page >= maxPages)
+			return;
+		
+		fxPlayer.Play(click);
+		actPage = page;
+		StartCoroutine(ShowPag());
+	}
+	
+	/// <summary>
+	/// Mirror of NextPage: turns back to the previous page already seen, or stays.
+	/// </summary>
+	public void PrevPage()
+	{
+		int page = actPage - 1;
+		while(page >= 0 && stringLibreta[page] != '1')
+			page--;
+		
+		if(page < 0)
+			return;
+		
+		fxPlayer.Play(click);
+		actPage = page;
+		StartCoroutine(ShowPag());
+	}
+	
+	/// <summary>
+	/// Shows only the tabs whose page (pageGoTo) has been seen, as read from stringLibreta.
+	/// </summary>
+	public void CheckPestanyas()
+	{
+		for(int i = 0; i < pestanyas.Length; i++)
+			pestanyas[i].gameObject.SetActive(stringLibreta[pestanyas[i].pageGoTo] == '1');
+	}
 }

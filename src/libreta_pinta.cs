@@ -175,4 +175,24 @@ public partial class libreta_pinta : MonoBehaviour
 	
 	
 	
+	/// <summary>
+	/// Inks the cells saved by _Flags.SaveLibreta: character i * width + j is the texel
+	/// GetPixel(i, j), '1' when it was inked.
+	/// </summary>
+	public void ReadLibreta()
+	{
+		string libreta = _Flags.ReadLibreta();
+		
+		for(int k = 0; k < libreta.Length; k++)
+		{
+			if(libreta[k] == '1')
+			{
+				int x = k / tex.width;
+				int y = k % tex.width;
+				tex.SetPixel(x, y, inkColor);
+				pixels[y * tex.width + x] = (byte)1;
+			}
+		}
+		tex.Apply();
+	}
 }

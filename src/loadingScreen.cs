@@ -75,4 +75,11 @@ public partial class loadingScreen : MonoBehaviour {
 	}
 	
 	public void Main () {}
+	
+	/// <summary>
+	/// The tip wrapped at maxLineSize.
+	/// </summary>
+	public string CuadrarTexto(string s) {
+		return LangManager.CuadrarTexto(s, maxLineSize);
+	}
 }

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum timeSpeed{normal,quieto,muy_lento,lento,rapido,muy_rapido,velocidad_absurda};
+
 /// <summary>
 /// Survives scene loads, so one chosen speed holds across locations.
 /// </summary>

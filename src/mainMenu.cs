@@ -1,3 +1,5 @@
+
+public enum behaviourButton{control,language,deleteGame,continueGame,startNewGame,saveGame,newGame,loadGame,backFromSlots,inGameOptions,backFromIngameOptions,exit};
 [System.Serializable]
 public class mainMenu : UnityEngine.MonoBehaviour{
 	public behaviourButton comportamiento;

@@ -3,6 +3,8 @@ using Boo.Lang;
 using UnityEngine;
 using UnityScript.Lang;
 
+public enum ojoFSB{cerrado,abierto,abrir,cerrar,mirarCorrecto,transito};
+
 /// <summary>
 /// An eye whose pupil tracks the character and, after the character stands still, points toward the
 /// chosen mirror.

@@ -16,7 +16,7 @@ public class openPause : MonoBehaviour {
 			backFade.Alpha(1, 0, 0, CurveType.smooth);
 	}
 	
-	void  MyOnMouseDown () {
+	public void  MyOnMouseDown () {
 		pausePanel.SendMessage("Open");
 	}
 	

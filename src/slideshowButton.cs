@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+public enum SlideBehaviour{next,prev,back};
+
 [System.Serializable]
 public class slideshowButton : MonoBehaviour
 {

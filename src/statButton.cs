@@ -3,6 +3,8 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
+public enum _tipo{tiempo,progreso};
+
 [Serializable]
 public class statButton : MonoBehaviour
 {

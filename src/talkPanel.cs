@@ -3,6 +3,8 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 
+public enum TalkerId{Pereza,Arpa,Atenea,NinyoPlaya,NinyoBarranco,Mentira,Generico};
+
 /// <summary>
 /// Dialogue choice panel: keeps the current option list (nodos), filters it per talker into
 /// nodosActivos, lays the buttons out and sizes the three background pieces to fit.

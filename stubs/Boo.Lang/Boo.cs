@@ -35,6 +35,9 @@ namespace Boo.Lang.Runtime
         static bool IsNumber(object o) => o is int || o is float || o is double || o is long || o is short || o is byte;
         static string Text(object o) => o is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : o?.ToString() ?? "";
 
+        public static string op_Addition(string a, string b) => a + b;
+        public static string op_Addition(string a, object b) => a + Text(b);
+        public static string op_Addition(object a, string b) => Text(a) + b;
         public static object op_Addition(object a, object b)
         {
             if (a is string || b is string) return Text(a) + Text(b);

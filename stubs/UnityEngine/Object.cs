@@ -121,6 +121,7 @@ namespace UnityEngine
         public Component GetComponent(string t) => go.GetComponent(t);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+        public Component GetComponentInChildren(Type t) => go.GetComponentsInChildren<Component>().FirstOrDefault(t.IsInstanceOfType);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public void SendMessage(string m) => go.SendMessage(m);
         public void SendMessage(string m, object v) => go.SendMessage(m, v);
@@ -133,6 +134,7 @@ namespace UnityEngine
         public Collider2D collider2D => go.collider2D;
         public Collider collider => go.collider;
         public Rigidbody2D rigidbody2D => go.rigidbody2D;
+        public Camera camera => go.GetComponent<Camera>();
         public ParticleSystem particleSystem => go.particleSystem;
 
         internal override void DestroyNow()
@@ -187,6 +189,7 @@ namespace UnityEngine
             c.Step();
             return c;
         }
+        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
         public Coroutine StartCoroutine(string method, object value)
         {
