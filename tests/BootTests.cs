@@ -17,7 +17,6 @@ public class BootTests
     {
         Host.Fresh();
         Environment.SetEnvironmentVariable("LANG", "eu_ES.UTF-8");
-        _Flags.SetConfigStatus("language", "");
         Assert.Equal("loader", Boot());
         Assert.Equal("EU", _Flags.GetConfigStatus("language"));
         Assert.StartsWith("Si te sientes perdido", LangManager.GetRandomTip());
