@@ -118,7 +118,7 @@ public class cursorPointer : MonoBehaviour
 			return;
 		}
 		// Steps one slot at a time, wrapping at the end, and stops on the first pointer whose
-		// object is not with Alice; with no such pointer the loop never ends.
+		// object is with Alice; with no such pointer the loop never ends.
 		while (true)
 		{
 			cursor++;
@@ -131,7 +131,7 @@ public class cursorPointer : MonoBehaviour
 			{
 				pointers[cursor - 1].SetActive(false);
 			}
-			if (_Flags.GetObjectLocation(pointers[cursor].name) != "Alice")
+			if (_Flags.GetObjectLocation(pointers[cursor].name) == "Alice")
 			{
 				break;
 			}
@@ -157,7 +157,7 @@ public class cursorPointer : MonoBehaviour
 			{
 				pointers[cursor + 1].SetActive(false);
 			}
-			if (_Flags.GetObjectLocation(pointers[cursor].name) != "Alice")
+			if (_Flags.GetObjectLocation(pointers[cursor].name) == "Alice")
 			{
 				break;
 			}

@@ -123,7 +123,13 @@ static class Scene
         l.bloqueadorLibreta = Obj<BoxCollider2D>("bloqueador");
         l.btnSalir = Obj<BoxCollider2D>("btnSalir");
         l.objsPagina0 = new DTween[0];
-        l.pestanyas = new libretaButton[0];
+        l.pestanyas = new[] { Obj<libretaButton>("tab0", b =>
+        {
+            b.Add<SpriteRenderer>();
+            b.Add<DTween>();
+            b.controller = l;
+            b.selected = true;
+        }) };
     });
 
     // The pause panel and the watch that opens it.
@@ -220,7 +226,7 @@ public class PauseQuitBedroomTests
         Assert.Contains("language=IT", File.ReadAllLines(Path.Combine(data, "aliceConfig.bin")));
         Assert.Equal(-1984.391f, exit.puerta.transform.position.z, 2);
         Assert.Equal("abrir", exit.puerta.GetAniName());
-        Assert.True(alice.transform.position.x > 300);
+        Assert.Equal(exit.to.transform.position, alice.transform.position);
         Assert.Empty(Engine.Errors);
     }
 
