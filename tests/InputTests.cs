@@ -1,4 +1,4 @@
-// The keys (J16) and the console's pad (J18), on the scene builders of PauseQuitBedroomTests.cs.
+// The keys (J16) and the console's pad (J18), on the PauseScene builders of PauseQuitBedroomTests.cs.
 using UnityEngine;
 using Xunit;
 
@@ -22,8 +22,8 @@ public class InputTests
 
     static inventory Box()
     {
-        var panel = Scene.Obj<inventoryPanel>("panel", p => p.Add<BoxCollider2D>());
-        return Scene.Obj<inventory>("box", b =>
+        var panel = PauseScene.Obj<inventoryPanel>("panel", p => p.gameObject.AddComponent<BoxCollider2D>());
+        return PauseScene.Obj<inventory>("box", b =>
         {
             b.panel = panel.gameObject;
             b.bgLeft = new GameObject("bgLeft");
@@ -33,12 +33,12 @@ public class InputTests
         });
     }
 
-    static talkPanel Conversation() => Scene.Obj<talkPanel>("panelConv", t =>
+    static talkPanel Conversation() => PauseScene.Obj<talkPanel>("panelConv", t =>
     {
-        t.Add<BoxCollider2D>();
-        t.fondoI = Scene.Tween("fondoI").transform;
-        t.fondoC = Scene.Tween("fondoC").transform;
-        t.fondoD = Scene.Tween("fondoD").transform;
+        t.gameObject.AddComponent<BoxCollider2D>();
+        t.fondoI = PauseScene.Tween("fondoI").transform;
+        t.fondoC = PauseScene.Tween("fondoC").transform;
+        t.fondoD = PauseScene.Tween("fondoD").transform;
         t.nodosActivos = t.nodosIniciales = new talkNodo[0];
     });
 
@@ -46,16 +46,16 @@ public class InputTests
     public void Space_toggles_the_box_Escape_the_pause_and_Return_opens_the_notebook()
     {
         Host.Fresh();
-        Scene.Base();
-        Scene.Cam();
-        Scene.Cursor();
-        Alice alice = Scene.MakeAlice();
+        PauseScene.Base();
+        PauseScene.Cam();
+        PauseScene.Cursor();
+        Alice alice = PauseScene.MakeAlice();
         inventory box = Box();
-        libretaController libreta = Scene.Libreta();
+        libretaController libreta = PauseScene.Libreta();
         Conversation();
-        panel_pause pause = Scene.Pause();
-        Scene.Obj<keyControllers>("keys");
-        Scene.Arrive(alice);
+        panel_pause pause = PauseScene.Pause();
+        PauseScene.Obj<keyControllers>("keys");
+        PauseScene.Arrive(alice);
 
         Press(KeyCode.Space);
         Assert.True(box.IsOpen());
@@ -75,16 +75,16 @@ public class InputTests
     public void Keys_do_nothing_while_Alice_is_frozen_or_the_box_and_watch_are_put_away()
     {
         Host.Fresh();
-        Scene.Base();
-        Scene.Cam();
-        Scene.Cursor();
-        Alice alice = Scene.MakeAlice();
+        PauseScene.Base();
+        PauseScene.Cam();
+        PauseScene.Cursor();
+        Alice alice = PauseScene.MakeAlice();
         inventory box = Box();
         Conversation();
-        Scene.Libreta();
-        panel_pause pause = Scene.Pause();
-        Scene.Obj<keyControllers>("keys");
-        Scene.Arrive(alice);
+        PauseScene.Libreta();
+        panel_pause pause = PauseScene.Pause();
+        PauseScene.Obj<keyControllers>("keys");
+        PauseScene.Arrive(alice);
 
         alice.Freeze();
         Press(KeyCode.Space);
@@ -102,32 +102,32 @@ public class InputTests
         Assert.Empty(Engine.Errors);
     }
 
-    static GameObject Action<T>(string name, actionsWheel wheel) where T : Component => Scene.Obj<T>(name, a =>
+    static GameObject WheelAction<T>(string name, actionsWheel wheel) where T : Component => PauseScene.Obj<T>(name, a =>
     {
-        a.Add<BoxCollider2D>();
+        a.gameObject.AddComponent<BoxCollider2D>();
         a.GetType().GetField("actionsWheel").SetValue(a, wheel.gameObject);
     }, wheel.transform).gameObject;
 
-    static actionsWheel Wheel() => Scene.Obj<actionsWheel>("ActionsWheel", w =>
+    static actionsWheel Wheel() => PauseScene.Obj<actionsWheel>("ActionsWheel", w =>
     {
         w.actions = new GameObject("actions");
         w.block = new GameObject("block");
-        w.actionEye = Action<actionEye>("Eye", w);
-        w.actionHand = Action<actionHand>("Hand", w);
-        w.actionMouth = Action<actionMouth>("Mouth", w);
+        w.actionEye = WheelAction<actionEye>("Eye", w);
+        w.actionHand = WheelAction<actionHand>("Hand", w);
+        w.actionMouth = WheelAction<actionMouth>("Mouth", w);
         foreach (var f in new[] { "actionEye", "actionHand", "actionMouth" })
             foreach (var state in new[] { "Enabled", "Disabled" })
-                w.GetType().GetField(f + state).SetValue(w, Scene.Obj<SpriteRenderer>(f + state).gameObject);
+                w.GetType().GetField(f + state).SetValue(w, PauseScene.Obj<SpriteRenderer>(f + state).gameObject);
     });
 
     // The pad's pointer on the camera; one stick step moves it cursSpeed pixels.
     static GamePadController Pad(params string[] items)
     {
-        Scene.Base();
-        Scene.Cam().Add<GamePadController>().puntero = new GameObject("puntero").transform;
+        PauseScene.Base();
+        PauseScene.Cam().gameObject.AddComponent<GamePadController>().puntero = new GameObject("puntero").transform;
         var pad = Camera.main.GetComponent<GamePadController>();
         pad.cursSpeed = new Vector2(10, 10);
-        Scene.Cursor(items);
+        PauseScene.Cursor(items);
         Wheel();
         return pad;
     }
@@ -137,12 +137,12 @@ public class InputTests
     {
         Host.Fresh();
         GamePadController pad = Pad();
-        Alice alice = Scene.MakeAlice();
-        panel_pause pause = Scene.Pause();
+        Alice alice = PauseScene.MakeAlice();
+        panel_pause pause = PauseScene.Pause();
         var watch = GameObject.Find("watch");
         watch.AddComponent<BoxCollider2D>().size = new Vector2(40, 40);
         watch.transform.position = new Vector3(160, 120, 0);
-        Scene.Arrive(alice);
+        PauseScene.Arrive(alice);
         _Flags.SetPadMode(true);
         Assert.Equal(pad.puntero, GameObject.FindWithTag("cursorPointer").transform.parent);
 
@@ -174,8 +174,8 @@ public class InputTests
     {
         Host.Fresh();
         Pad("icon_gafas", "icon_palo", "icon_collar");
-        Alice alice = Scene.MakeAlice();
-        Scene.Arrive(alice);
+        Alice alice = PauseScene.MakeAlice();
+        PauseScene.Arrive(alice);
         _Flags.SetPadMode(true);
         var cursor = GameObject.FindWithTag("cursorPointer").GetComponent<cursorPointer>();
         _Flags.SetObjectLocationNoSave("gafas", "Alice");

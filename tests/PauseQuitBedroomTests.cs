@@ -7,7 +7,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-static class Scene
+static class PauseScene
 {
     // Built inactive, so that Awake already sees the fields `set` gives it, then brought in.
     public static T Obj<T>(string name, Action<T> set = null, Transform parent = null) where T : Component
@@ -21,17 +21,15 @@ static class Scene
         return c;
     }
 
-    public static T Add<T>(this Component c) where T : Component => c.gameObject.AddComponent<T>();
-
     public static DTween Tween(string name, Transform parent = null) =>
-        Obj<DTween>(name, t => t.Add<MeshRenderer>(), parent);
+        Obj<DTween>(name, t => t.gameObject.AddComponent<MeshRenderer>(), parent);
 
     // One sprite-sheet animation with a one-frame clip per name.
     public static animation Anim(string name, Transform parent = null, params string[] clips) => Obj<animation>(name, a =>
     {
         a.dummy = Obj<SpriteRenderer>(name + "Dummy").gameObject;
-        a.Add<MeshRenderer>().material.mainTexture = new Texture2D(64, 64);
-        Mesh m = a.Add<MeshFilter>().mesh;
+        a.gameObject.AddComponent<MeshRenderer>().material.mainTexture = new Texture2D(64, 64);
+        Mesh m = a.gameObject.AddComponent<MeshFilter>().mesh;
         m.vertices = new Vector3[4];
         m.uv = new Vector2[4];
         a.sheetData = "0,0,64,64,0,0";
@@ -41,7 +39,7 @@ static class Scene
     public static AnimationSecuence Secuence(string name, params string[] clips)
     {
         animation a = Anim(name, null, clips);
-        var s = a.Add<AnimationSecuence>();
+        var s = a.gameObject.AddComponent<AnimationSecuence>();
         s.animController = a;
         s.secuences = clips.Select((c, i) => "" + i).ToArray();
         return s;
@@ -52,7 +50,7 @@ static class Scene
         Obj<statsManager>("StatsManager");
         Obj<fxPlayer>("_fxPlayer", f =>
         {
-            for (int i = 0; i < 16; i++) Obj<AudioSource>("canal" + i, a => a.Add<fxPlayerCanal>(), f.transform);
+            for (int i = 0; i < 16; i++) Obj<AudioSource>("canal" + i, a => a.gameObject.AddComponent<fxPlayerCanal>(), f.transform);
         });
     }
 
@@ -61,7 +59,7 @@ static class Scene
     {
         c.tag = "MainCamera";
         c.orthographicSize = 384;
-        if (script) c.Add<camera>().musicManager = Obj<_Music>("music").gameObject;
+        if (script) c.gameObject.AddComponent<camera>().musicManager = Obj<_Music>("music").gameObject;
     });
 
     public static cursorPointer Cursor(params string[] items) => Obj<cursorPointer>("cursorPointer", c =>
@@ -84,7 +82,7 @@ static class Scene
             a.freezeRectangle = new GameObject("freezeRectangle");
             a.pivotLR = new GameObject("pivotLR");
             a.fxPasos = new AudioClip[5];
-            var g = a.Add<AliceGenAnims>();
+            var g = a.gameObject.AddComponent<AliceGenAnims>();
             g.dummy = new GameObject("aliceDummy");
             g.animations = Enumerable.Repeat(moves.animController, 19).ToArray();
             g.exceptionalDummie = Obj<SpriteRenderer>("aliceExceptional");
@@ -107,17 +105,17 @@ static class Scene
         LangManager.LoadTexts("ES");
         return Obj<loadingScreen>("loadingScreen", l =>
         {
-            l.Add<MeshRenderer>();
-            l.Add<DTween>();
+            l.gameObject.AddComponent<MeshRenderer>();
+            l.gameObject.AddComponent<DTween>();
             l.cat = Tween("cat", l.transform);
-            l.tipText = Obj<TextMesh>("tip", t => { t.Add<MeshRenderer>(); t.Add<DTween>(); }, l.transform);
+            l.tipText = Obj<TextMesh>("tip", t => { t.gameObject.AddComponent<MeshRenderer>(); t.gameObject.AddComponent<DTween>(); }, l.transform);
             l.cameras = new Camera[0];
         }, new GameObject("Background").transform);
     }
 
     public static libretaController Libreta() => Obj<libretaController>("libreta", l =>
     {
-        l.hojaSuperior = Obj<SpriteRenderer>("hoja", s => s.Add<DTween>()).gameObject;
+        l.hojaSuperior = Obj<SpriteRenderer>("hoja", s => s.gameObject.AddComponent<DTween>()).gameObject;
         l.textBox = Obj<TextMesh>("paginas");
         l.drawObj = new GameObject("dibujo").transform;
         l.bloqueadorLibreta = Obj<BoxCollider2D>("bloqueador");
@@ -125,8 +123,8 @@ static class Scene
         l.objsPagina0 = new DTween[0];
         l.pestanyas = new[] { Obj<libretaButton>("tab0", b =>
         {
-            b.Add<SpriteRenderer>();
-            b.Add<DTween>();
+            b.gameObject.AddComponent<SpriteRenderer>();
+            b.gameObject.AddComponent<DTween>();
             b.controller = l;
             b.selected = true;
         }) };
@@ -135,7 +133,7 @@ static class Scene
     // The pause panel and the watch that opens it.
     public static panel_pause Pause()
     {
-        var panel = Obj<panel_pause>("panel_pause", p => p.Add<DTween>());
+        var panel = Obj<panel_pause>("panel_pause", p => p.gameObject.AddComponent<DTween>());
         Obj<openPause>("watch", w => w.pausePanel = panel.GetComponent<DTween>());
         return panel;
     }
@@ -154,15 +152,15 @@ static class Scene
 
 public class PauseQuitBedroomTests
 {
-    static T Button<T>(string name, Action<T> set) where T : Component => Scene.Obj(name, set);
+    static T Button<T>(string name, Action<T> set) where T : Component => PauseScene.Obj(name, set);
 
     [Fact]
     public void Pause_opens_from_the_watch_closes_and_slides_the_options_in_and_back()
     {
         Host.Fresh();
-        Scene.Base();
-        panel_pause panel = Scene.Pause();
-        DTween options = Scene.Tween("optionsPanel");
+        PauseScene.Base();
+        panel_pause panel = PauseScene.Pause();
+        DTween options = PauseScene.Tween("optionsPanel");
         var close = Button<closePanel>("btn_close", c => c.panel = panel.gameObject);
         var toOptions = Button<mainMenu>("btn_options", m => { m.comportamiento = behaviourButton.inGameOptions; m.iGMainPannel = panel.GetComponent<DTween>(); m.iGOptPannel = options; });
         var back = Button<mainMenu>("btn_back", m => { m.comportamiento = behaviourButton.backFromIngameOptions; m.iGMainPannel = panel.GetComponent<DTween>(); m.iGOptPannel = options; });
@@ -193,28 +191,28 @@ public class PauseQuitBedroomTests
         Assert.Empty(Engine.Errors);
     }
 
-    static actionSalir Exit() => Scene.Obj<actionSalir>("actionTravelSalir", s =>
+    static actionSalir Exit() => PauseScene.Obj<actionSalir>("actionTravelSalir", s =>
     {
-        s.from = Scene.Obj<SpriteRenderer>("exitFrom", r => r.transform.position = new Vector3(300, -400, 0)).gameObject;
-        s.to = Scene.Obj<SpriteRenderer>("exitTo", r => r.transform.position = new Vector3(400, -400, 0)).gameObject;
+        s.from = PauseScene.Obj<SpriteRenderer>("exitFrom", r => r.transform.position = new Vector3(300, -400, 0)).gameObject;
+        s.to = PauseScene.Obj<SpriteRenderer>("exitTo", r => r.transform.position = new Vector3(400, -400, 0)).gameObject;
         s.opcionesConfirmar = new GameObject("opcionesConfirmar").transform;
-        s.puerta = Scene.Anim("puerta", null, "abrir");
-        s.Add<AudioSource>();
+        s.puerta = PauseScene.Anim("puerta", null, "abrir");
+        s.gameObject.AddComponent<AudioSource>();
     });
 
-    static confirmPanel Confirm(YesNo beh) => Button<confirmPanel>("btn_" + beh, c => { c.beh = beh; c.Add<TextMesh>(); });
+    static confirmPanel Confirm(YesNo beh) => Button<confirmPanel>("btn_" + beh, c => { c.beh = beh; c.gameObject.AddComponent<TextMesh>(); });
 
     [Fact]
     public void Quit_asks_and_yes_saves_the_config_walks_Alice_out_of_the_door_and_quits()
     {
         string data = Host.Fresh();
-        Scene.Base();
-        Scene.Cam();
-        Scene.Cursor();
-        Alice alice = Scene.MakeAlice();
+        PauseScene.Base();
+        PauseScene.Cam();
+        PauseScene.Cursor();
+        Alice alice = PauseScene.MakeAlice();
         actionSalir exit = Exit();
         confirmPanel yes = Confirm(YesNo.yesQuit);
-        Scene.Arrive(alice);
+        PauseScene.Arrive(alice);
 
         exit.SendMessage("MyOnMouseUp");
         Assert.Equal(1f, exit.opcionesConfirmar.localScale.x);
@@ -234,13 +232,13 @@ public class PauseQuitBedroomTests
     public void Quit_prompt_opens_on_escape_too_and_no_closes_it_and_gives_Alice_back()
     {
         Host.Fresh();
-        Scene.Base();
-        Scene.Cam();
-        Scene.Cursor();
-        Alice alice = Scene.MakeAlice();
+        PauseScene.Base();
+        PauseScene.Cam();
+        PauseScene.Cursor();
+        Alice alice = PauseScene.MakeAlice();
         actionSalir exit = Exit();
         confirmPanel no = Confirm(YesNo.noQuit);
-        Scene.Arrive(alice);
+        PauseScene.Arrive(alice);
 
         Input.SetKey(KeyCode.Escape, true);
         Engine.Step();
@@ -269,16 +267,16 @@ public class PauseQuitBedroomTests
         mainMenu exit = null;
         Engine.LevelLoaded += level =>
         {
-            Scene.Cam();
-            Scene.Cursor();
-            alice = Scene.MakeAlice();
-            panel = Scene.Pause();
+            PauseScene.Cam();
+            PauseScene.Cursor();
+            alice = PauseScene.MakeAlice();
+            panel = PauseScene.Pause();
             slots = Button<slotManager>("SlotController", s => s.confirmPanel = new GameObject("confirm").transform);
             restart = Confirm(YesNo.yesreset);
             exit = Button<mainMenu>("btn_exit", m => { m.comportamiento = behaviourButton.exit; m.iGMainPannel = panel.GetComponent<DTween>(); });
         };
-        Scene.Base();
-        loadingScreen loading = Scene.Loading();
+        PauseScene.Base();
+        loadingScreen loading = PauseScene.Loading();
         Application.LoadLevel("playa");
         Engine.Step();
         Engine.Step();
@@ -313,11 +311,11 @@ public class PauseQuitBedroomTests
         c.opciones = new GameObject("opciones").transform;
         c.objDia = new GameObject("dia").transform;
         c.cartelesIntro = new DTween[0];
-        c.collar_1 = Scene.Anim("collar_1", new GameObject("collar1").transform);
-        c.collar_2 = Scene.Anim("collar_2", new GameObject("collar2").transform);
-        c.AliceNoche = Scene.Secuence("aliceNoche", "duerme", "despierta");
-        c.AliceBrazoNoche = Scene.Secuence("aliceBrazoNoche", "duerme", "despierta");
-        c.tutoTocar = Scene.Obj<TutoText>("tutoTocar", t => t.Add<DTween>());
+        c.collar_1 = PauseScene.Anim("collar_1", new GameObject("collar1").transform);
+        c.collar_2 = PauseScene.Anim("collar_2", new GameObject("collar2").transform);
+        c.AliceNoche = PauseScene.Secuence("aliceNoche", "duerme", "despierta");
+        c.AliceBrazoNoche = PauseScene.Secuence("aliceBrazoNoche", "duerme", "despierta");
+        c.tutoTocar = PauseScene.Obj<TutoText>("tutoTocar", t => t.gameObject.AddComponent<DTween>());
     });
 
     [Theory]
@@ -329,7 +327,7 @@ public class PauseQuitBedroomTests
         Host.Fresh();
         PlayerPrefs.SetInt("DormitorioOrigen", origin);
         _Flags.SetFlagValueNoSave("entry,location", "puerta,dormitorio");
-        Alice alice = Scene.Level();
+        Alice alice = PauseScene.Level();
         new GameObject("object_jukebox");
         controladorDormitorio bedroom = Bedroom();
 
@@ -356,7 +354,7 @@ public class PauseQuitBedroomTests
     {
         Host.Fresh();
         PlayerPrefs.SetInt("DormitorioOrigen", 3);
-        Scene.Level();
+        PauseScene.Level();
         var preset = Button<gameLoader>("Playa con gafas", g =>
         {
             g.location = Escenas.playa;
@@ -387,7 +385,7 @@ public class PauseQuitBedroomTests
     public void Level_select_without_preset_loads_the_stored_game_and_the_loader_button_goes_back_to_level_0()
     {
         Host.Fresh();
-        Scene.Level();
+        PauseScene.Level();
         var stored = Button<gameLoader>("Partida guardada", g => { g.loadFlags = false; g.entry = "puerta"; });
         loaderButton back = null;
         Engine.LevelLoaded += level =>
@@ -420,7 +418,7 @@ public class PauseQuitBedroomTests
     public void Achievements_reach_the_SteamManager_of_each_level_with_their_ids()
     {
         Host.Fresh();
-        Scene.Base();
+        PauseScene.Base();
         SteamManager steam = null;
         Engine.LevelLoaded += level =>
         {
@@ -431,8 +429,8 @@ public class PauseQuitBedroomTests
                 s.colg_1 = new GameObject("colgante1");
                 s.colg_2 = new GameObject("colgante2");
                 s.backCollider = new GameObject("back");
-                s.img_1 = Scene.Tween("img1");
-                s.img_2 = Scene.Tween("img2");
+                s.img_1 = PauseScene.Tween("img1");
+                s.img_2 = PauseScene.Tween("img2");
             });
         };
         _Flags.SetConfigStatus("timesFinished", "1");
