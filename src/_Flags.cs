@@ -508,6 +508,9 @@ public class _Flags : MonoBehaviour
                 return;
         }
 
+        // The running time and progress of slot 3 are written to its config first, so the slot
+        // gets them as they are now, not as the last SaveConfig left them.
+        GameObject.Find("StatsManager").GetComponent<statsManager>().SaveAll(3);
         MonoBehaviour.print("SAVING SLOT " + _saveSlot + " GT : " + GetConfigStatus("gameTime3") + " PROG : "
             + GetConfigStatus("progreso3") + " FLAGS : " + GetConfigStatus("flagsProgreso3"));
 
@@ -597,6 +600,7 @@ public class _Flags : MonoBehaviour
         // use "0".
         SetConfigStatus("progreso" + saveSlot, "00");
         SetConfigStatus("flagsProgreso" + saveSlot, "00000000000000000000000000000000000000");
+        GameObject.Find("StatsManager").GetComponent<statsManager>().ResetSlot(saveSlot);
         SetFlagValue("location", string.Empty);
         // Waits half a second before writing. Because this is a coroutine, saveSlot still points
         // at the deleted slot during that time, so any other save that runs meanwhile uses that
