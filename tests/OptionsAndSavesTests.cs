@@ -135,6 +135,7 @@ public class OptionsAndSavesTests
             s.slotsPannel = slots;
             s._slotText = Part<TextMesh>("slotText");
             s.fx = new AudioClip[2];
+            s.deletePanel.localScale = new Vector3(0, 1, 1);
         });
     }
 
@@ -298,6 +299,7 @@ public class OptionsAndSavesTests
         var load = Button(behaviourButton.loadGame);
         Engine.Step();
         Assert.Equal("false", _Flags.GetFlagValue("perezaDespierta"));
+        Assert.Equal("01:02:05", Text("tiempoJuego_1"));
         Click(load);
         Engine.RunSeconds(1);
         Click(Slot(1));
@@ -364,6 +366,7 @@ public class OptionsAndSavesTests
         Assert.Equal("01:02:05", Text("tiempoJuego_0"));
 
         Click(delete);
+        Assert.Equal(0.8f, GameObject.Find("SlotController").GetComponent<slotManager>().deletePanel.localScale.x);
         Click(no);
         Engine.RunSeconds(2);
         Assert.False(Slot(0).isNew);
@@ -420,5 +423,74 @@ public class OptionsAndSavesTests
         Engine.Step();
         Assert.False(File.Exists(Path.Combine(data, "flags3.dat")));
         NoErrors();
+    }
+
+    // ---- The rules these jobs rest on ----
+    [Fact]
+    public void Start_new_game_button_resets_the_flags_and_travels_at_once()
+    {
+        Host.Fresh();
+        BootToBedroom();
+        Menus();
+        Bedroom();
+        var button = Button(behaviourButton.startNewGame);
+        Engine.Step();
+        _Flags.SetFlagValue("perezaDespierta", "true");
+        Click(button);
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Contains("arbol"), 180));
+        Assert.Equal("cama", _Flags.GetFlagValue("entry"));
+        Assert.Equal("false", _Flags.GetFlagValue("perezaDespierta"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void Empty_slots_neither_load_nor_open_the_delete_panel()
+    {
+        Host.Fresh();
+        BootToBedroom();
+        Menus();
+        Level();
+        var slots = Slots();
+        var load = Button(behaviourButton.loadGame);
+        var delete = Button(behaviourButton.deleteGame, 1);
+        Engine.Step();
+        Click(load);
+        Engine.RunSeconds(1);
+        Click(Slot(0));
+        Click(delete);
+        Engine.RunSeconds(3);
+        Assert.Equal(new[] { "dormitorio" }, Engine.LevelsRequested);
+        Assert.Equal(0, slots.deletePanel.localScale.x);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Nothing_is_saved_in_a_labyrinth()
+    {
+        Host.Fresh();
+        Menus();
+        Engine.Step();
+        _Flags.SetFlagValue("location", "laberinto3");
+        _Flags.Save();
+        _Flags.SaveSlot(1);
+        Assert.Empty(Directory.GetFiles(Application.persistentDataPath, "*.dat"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void Progress_weighs_each_flag_by_its_part_of_the_game_and_stops_at_100()
+    {
+        Host.Fresh();
+        var stats = Menus();
+        Engine.Step();
+        stats.SetProgressFlag(0);
+        Assert.Equal("01%", stats.GetProgreso(3));
+        stats.SetProgressFlag(22);
+        stats.SetProgressFlag(22);
+        Assert.Equal("07%", stats.GetProgreso(3));
+        stats.SetProgressFlag(30);
+        Assert.Equal("12%", stats.GetProgreso(3));
+        for (int i = 0; i < 38; i++) stats.SetProgressFlag(i);
+        Assert.Equal("100%", stats.GetProgreso(3));
     }
 }
