@@ -51,7 +51,7 @@ public class OptionsAndSavesTests
     }
 
     // A level's camera with its notice, the loading screen, and Alice.
-    static Alice Level(float x = 400, float y = -400)
+    static Alice Level()
     {
         Make<loadingScreen>("loadingScreen", l =>
         {
@@ -81,7 +81,7 @@ public class OptionsAndSavesTests
         return Make<Alice>("Alice", a =>
         {
             a.tag = "Alice";
-            a.transform.position = new Vector3(x, y, 0);
+            a.transform.position = new Vector3(400, -400, 0);
             a.mask = new Texture2D(50, 50);
             a.mask.SetPixels(Enumerable.Repeat(Color.white, 2500).ToArray());
             a.fxPasos = new AudioClip[5];
