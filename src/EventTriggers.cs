@@ -24,6 +24,15 @@ public class EventTriggers : MonoBehaviour
 		this.triggerMargins = new Vector2 (0f, 0f);
 	}
 
+	// The zone is triggerSize wide around the trigger's x; a oneUse trigger already fired in
+	// triggerStatus stays off.
+	public void Start ()
+	{
+		this.alice = GameObject.Find ("Alice").GetComponent<Alice>();
+		this.triggerMargins = new Vector2 (this.transform.position.x - this.triggerSize / 2, this.transform.position.x + this.triggerSize / 2);
+		this.obsolete = _Flags.GetFlagValue ("triggerStatus")[this.triggerId] == '1';
+	}
+
 	public void Update ()
 	{
 		if (this.obsolete && this.oneUse) {

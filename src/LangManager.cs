@@ -232,8 +232,8 @@ public class LangManager : MonoBehaviour
             gameSaved = textsObject.avisoGuardado;
             gameDeleted = textsObject.avisoBorrado;
             avisoCancion = textsObject.avisoCancion;
-            avisoWiimoteOff = textsObject.avisoWiimoteOn;
-            avisoWiimoteOn = textsObject.avisoWiimoteOff;
+            avisoWiimoteOff = textsObject.avisoWiimoteOff;
+            avisoWiimoteOn = textsObject.avisoWiimoteOn;
             avisoMira = textsObject.avisoMira;
             print ("Textos cargados : textos" + langId);
             

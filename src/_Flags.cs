@@ -656,6 +656,14 @@ public class _Flags : MonoBehaviour
         }
 
         streamReader.Close();
+        // The drawing has its own file, written by SaveLibreta once the player has drawn.
+        libreta = string.Empty;
+        if (File.Exists(Application.persistentDataPath + "/libreta" + saveSlot + ".dat"))
+        {
+            streamReader = new StreamReader(Application.persistentDataPath + "/libreta" + saveSlot + ".dat");
+            libreta = streamReader.ReadLine();
+            streamReader.Close();
+        }
         // Copies the loaded slot's progress flags into slot 3, the working slot, so later saves
         // start from the state that was just loaded.
         SetConfigStatus("flagsProgreso3", GetConfigStatus("flagsProgreso" + saveSlot));
@@ -832,15 +840,13 @@ public class _Flags : MonoBehaviour
     public static void SaveLibreta(Texture2D _inTexture)
     {
         libreta = string.Empty;
-        // Builds one character per pixel: "1" when alpha is above zero, otherwise "0". A 64×64
-        // texture gives 4096 characters. GetPixel takes x then y, so the outer loop runs over x up
-        // to the height. For a texture that is not square, this reads outside the width along one
-        // axis.
+        // Builds one character per pixel, row by row: "1" when alpha is above zero, otherwise
+        // "0". A 64×64 texture gives 4096 characters.
         for (int i = 0; i < _inTexture.height; i++)
         {
             for (int j = 0; j < _inTexture.width; j++)
             {
-                if (_inTexture.GetPixel(i, j).a > 0f)
+                if (_inTexture.GetPixel(j, i).a > 0f)
                     libreta += "1";
                 else
                     libreta += "0";

@@ -160,7 +160,9 @@ public partial class libreta_pinta : MonoBehaviour
 			tpixelUV.y += step.y;
 
 			tex.SetPixel((int)(tpixelUV.x * tex.width), (int)(tpixelUV.y * tex.height),inkColor);
-			pixels[(int)(tpixelUV.y * tex.width + tpixelUV.x)] = (byte)1;
+			int index = (int)(tpixelUV.y * tex.height) * tex.width + (int)(tpixelUV.x * tex.width);
+			if(pixels.Length > index && index >= 0)
+				pixels[index] = (byte)1;
 		}
 
 	
@@ -170,14 +172,15 @@ public partial class libreta_pinta : MonoBehaviour
 
 	public void Guardar()
 	{
+		_Flags.SaveLibreta(tex);
 	}
 	
 	
 	
 	
 	/// <summary>
-	/// Inks the cells saved by _Flags.SaveLibreta: character i * width + j is the texel
-	/// GetPixel(i, j), '1' when it was inked.
+	/// Inks the cells saved by _Flags.SaveLibreta: character y * width + x is the texel
+	/// GetPixel(x, y), '1' when it was inked.
 	/// </summary>
 	public void ReadLibreta()
 	{
@@ -187,8 +190,8 @@ public partial class libreta_pinta : MonoBehaviour
 		{
 			if(libreta[k] == '1')
 			{
-				int x = k / tex.width;
-				int y = k % tex.width;
+				int x = k % tex.width;
+				int y = k / tex.width;
 				tex.SetPixel(x, y, inkColor);
 				pixels[y * tex.width + x] = (byte)1;
 			}
