@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -226,7 +225,7 @@ public class TextsTalkNotebookTests
         Assert.Equal("abcdefghij\nk", LangManager.CuadrarTexto("abcdefghij k", 4));
 
         Texts("DE");
-        var sign = Label("sign", CodigoTexto.rotuloPereza);
+        var sign = Label("sign", CodigoTexto.rotuloAracne);
         sign.autoSetLines = false; sign.maxLineSize = 2;
         var mesh = sign.GetComponent<TextMesh>();
         mesh.characterSize = 7;
@@ -234,7 +233,7 @@ public class TextsTalkNotebookTests
         var off = Label("off", CodigoTexto.avisoWiimoteOff);
         Engine.Step();
         // No size for this language: the mesh keeps its own; no wrapping asked: the text stays whole.
-        Assert.Equal((7f, LangManager.rotuloPereza), (mesh.characterSize, mesh.text));
+        Assert.Equal((7f, LangManager.rotuloAracne), (mesh.characterSize, mesh.text));
         Assert.Equal("Wiimote activado", on.GetComponent<TextMesh>().text);
         Assert.Equal("Wiimote desactivado", off.GetComponent<TextMesh>().text);
         Assert.Empty(Engine.Errors);
@@ -338,7 +337,7 @@ public class TextsTalkNotebookTests
         Host.Fresh();
         Cam(); Fx();
         var alice = AliceIn();
-        var tuto = Tuto("tuto_1");
+        Tuto("tuto_1");
         Trigger(TriggerBehaviour.tutoPereza, 2, 500);
         Engine.RunSeconds(0.5f);
         Assert.False(alice.freeze);
@@ -376,7 +375,7 @@ public class TextsTalkNotebookTests
         var alice = AliceIn();
         Host.Add<SteamManager>("SteamManager");
         Host.Add<statsManager>("StatsManager");
-        var atr = Lectern(3);
+        Lectern(3);
         Trigger(TriggerBehaviour.sacarAtril, 4, 300);
         Trigger(TriggerBehaviour.laberintopereza, 5, 600);
         Engine.Step();
