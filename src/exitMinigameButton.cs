@@ -18,15 +18,14 @@ public class exitMinigameButton : MonoBehaviour
 
 	public void Start()
 	{
-		// Both saved heights come from this object, so on HideMe or ForceHide the box takes this
-		// button's starting y.
 		iniPos = base.transform.localPosition.y;
-		iniPosBox = base.transform.localPosition.y;
 		int num;
 		Vector3 vector;
-		// When a box is set, the button starts hidden.
+		// When a box is set, its height is kept for HideMe and ForceHide, and the button starts
+		// hidden.
 		if (box != null)
 		{
+			iniPosBox = box.transform.localPosition.y;
 			num = 1000;
 			vector = base.transform.localPosition;
 			float num3 = (vector.y = num);

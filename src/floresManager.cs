@@ -53,10 +53,11 @@ public class floresManager : MonoBehaviour
 		            StartCoroutine(GameObject.Find("atril_obj").GetComponent<atril>().Show());
 					// aparece libelula (si te has perdido, la pistita va en atril)
 					yield return new WaitForSeconds(2);
-					// The dragonfly is woken 2 s after the hint appears, and the coroutine waits 2
-					// s more before it ends.
+					// The dragonfly is woken 2 s after the hint appears, and Alice is freed 2 s
+					// later.
 					GameObject.Find("libelula").GetComponent<libelula>().CheckStartingBehaviour();
 					yield return new WaitForSeconds(2);
+					sAlice.UnFreeze();
 				}
 			}
 			else secuenciaPos = 0; // empezar de cero

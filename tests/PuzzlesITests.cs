@@ -133,7 +133,6 @@ public class PuzzlesITests
         Assert.Contains(_Flags.ACH_CABLES, Steam.unlocked);
         Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 4));
         Assert.False(cables);
-        System.IO.File.AppendAllText("/tmp/i8scratch/log", string.Join("\n", Engine.Errors));
         Assert.Empty(Engine.Errors);
     }
 
@@ -291,7 +290,6 @@ public class PuzzlesITests
         Assert.Equal('1', _Flags.GetConfigStatus("flagsProgreso3")[24]);
         Assert.Contains(_Flags.ACH_RUEDAS, Steam.unlocked);
         Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 7));
-        System.IO.File.AppendAllText("/tmp/i8scratch/log", string.Join("\n", Engine.Errors));
         Assert.Empty(Engine.Errors);
     }
 
@@ -314,6 +312,304 @@ public class PuzzlesITests
         Assert.False(alice.inMiniGame);
         Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 7));
         Assert.Empty(Engine.LevelsRequested);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J43 flowers ----
+
+    static GameObject Tweened(string name)
+    {
+        var g = new GameObject(name);
+        g.AddComponent<MeshRenderer>();
+        g.AddComponent<DTween>();
+        return g;
+    }
+
+    static TextObject Text(string name)
+    {
+        var g = Tweened(name);
+        g.AddComponent<TextMesh>();
+        return g.AddComponent<TextObject>();
+    }
+
+    // The hint lectern and the dragonfly that a solved puzzle brings out.
+    static void Hints()
+    {
+        var lectern = Tweened("atril_obj");
+        lectern.AddComponent<BoxCollider2D>();
+        lectern.AddComponent<atril>().texto = Text("atril_texto");
+        var fly = new GameObject("libelula");
+        fly.AddComponent<BoxCollider2D>();
+        var l = fly.AddComponent<libelula>();
+        l.libelulaFlag = "libelulaArpa";
+        l.rutas = new GameObject[0];
+        l.tiemposRutas = new float[0];
+    }
+
+    static flor[] FlowersScene()
+    {
+        Scene();
+        Hints();
+        var sign = Tweened("rotulo").AddComponent<rotulo>();
+        sign.texto = Text("rotulo_texto");
+        var anim = Host.Add<animation>("flor_anim");
+        anim.enabled = false;
+        anim.sheetExposure = new[] { "valanceo,true,100,1", "toca,false,100,1" };
+        var manager = new GameObject("flores");
+        manager.AddComponent<floresManager>().rotuloFondo = sign;
+        return Enumerable.Range(1, 5).Select(n =>
+        {
+            var g = new GameObject("ig_flor" + n);
+            g.SetActive(false);
+            g.transform.parent = manager.transform;
+            var f = g.AddComponent<flor>();
+            f.nota = n;
+            f.fxNota = new AudioClip();
+            f.piezaPuente = new GameObject("puente" + n);
+            f.piezaPuente.AddComponent<MeshRenderer>();
+            f.piezaPuente.AddComponent<puente>();
+            f.ani = anim.transform;
+            f.effect = new GameObject("efecto" + n).transform;
+            g.SetActive(true);
+            return f;
+        }).ToArray();
+    }
+
+    static float Alpha(GameObject g) => g.GetComponent<Renderer>().material.color.a;
+
+    [Fact]
+    public void J43_flowers_played_in_order_power_the_bridge()
+    {
+        var flowers = FlowersScene();
+        var alice = GameObject.Find("Alice").GetComponent<Alice>();
+        Engine.Step();
+        foreach (var f in flowers)
+        {
+            f.SendMessage("MyOnMouseUp");
+            Engine.RunSeconds(0.5f);
+        }
+        Assert.True(alice.freeze);
+        Engine.RunSeconds(6);
+        Assert.Equal("true", _Flags.GetFlagValue("miniGameFloresTerminado"));
+        Assert.Equal('1', _Flags.GetConfigStatus("flagsProgreso3")[30]);
+        Assert.Contains(_Flags.ACH_FLORES, Steam.unlocked);
+        Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 1));
+        Assert.Equal("true", _Flags.GetFlagValue("atril_0"));
+        Assert.All(flowers, f => Assert.True(Alpha(f.piezaPuente) > 0.99f));
+        Assert.False(alice.freeze);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J42 shells ----
+
+    // The inventory box and the panels its theatre looks at.
+    static void Hud()
+    {
+        Host.Add<talkPanel>("panelConv").enabled = false;
+        Host.Add<panel_pause>("panel_pause").enabled = false;
+        var notebook = new GameObject("libreta");
+        notebook.SetActive(false);
+        var l = notebook.AddComponent<libretaController>();
+        l.objsPagina0 = new DTween[0];
+        l.hojaSuperior = Host.Add<SpriteRenderer>("hoja").gameObject;
+        l.textBox = Host.Add<TextMesh>("paginas");
+        l.btnSalir = l.bloqueadorLibreta = notebook.AddComponent<BoxCollider2D>();
+        l.drawObj = new GameObject("dibujo").transform;
+        notebook.SetActive(true);
+        var panel = Host.Add<BoxCollider2D>("panel");
+        panel.gameObject.AddComponent<inventoryPanel>();
+        var box = Host.Add<inventory>("box");
+        box.panel = panel.gameObject;
+        box.bgLeft = Tweened("bgLeft");
+        box.bgCenter = Tweened("bgCenter");
+        box.bgRight = Tweened("bgRight");
+        box.objects = new[] { Tweened("icon_collar_conchas_completo") };
+    }
+
+    static GameObject Shell(string name, GameObject manager, int types)
+    {
+        var c = Asset<concha>(name, manager.transform.parent.gameObject);
+        c.manager = manager;
+        c.sounds = new[] { new AudioClip(), new AudioClip() };
+        c.fx = Asset("brillo", c.gameObject);
+        c.tipoImg = Enumerable.Range(0, types).Select(i => Asset("tipo" + i, c.gameObject)).ToArray();
+        foreach (var img in c.tipoImg) img.AddComponent<MeshRenderer>();
+        c.gameObject.AddComponent<AudioSource>();
+        return c.gameObject;
+    }
+
+    static GameObject ShellsPrefab()
+    {
+        var root = Asset("conchas");
+        var m = Asset<conchasManager>("manager", root);
+        m.fx = new[] { new AudioClip(), new AudioClip() };
+        m.conchaArena = Shell("conchaArena", m.gameObject, 10);
+        m.conchaArena.AddComponent<CircleCollider2D>();
+        m.conchaCuerda = Shell("conchaCuerda", m.gameObject, 11);
+        m.zona = Enumerable.Range(0, 10).Select(i => Asset("zona" + i, root)).ToArray();
+        m.gancho = Enumerable.Range(0, 5).Select(i => Asset("gancho" + i, root)).ToArray();
+        m.arenaMojada = Asset<SpriteRenderer>("arenaMojada", root).gameObject;
+        m.arena = Asset<MeshRenderer>("arena", root).gameObject;
+        m.botonAtras = Asset<MeshRenderer>("atras", root).gameObject;
+        m.botonAtras.AddComponent<minigameBackButton>().minigameManager = m.transform;
+        var water = Asset<agua>("agua", root);
+        water.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
+        water.manager = m.gameObject;
+        water.espuma = Asset<MeshRenderer>("espuma", root).gameObject;
+        m.agua = water.gameObject;
+        return root;
+    }
+
+    static concha[] Sand() =>
+        Object.FindObjectsOfType(typeof(concha)).Cast<concha>().Where(c => c.transform.parent.name.StartsWith("zona")).ToArray();
+
+    static void Pick(int tipo)
+    {
+        var shell = Sand().First(c => c.tipo == tipo);
+        shell.SendMessage("MyOnMouseDown");
+        shell.SendMessage("MyOnMouseUp");
+        Engine.Step();
+    }
+
+    static conchasManager ShellsScene()
+    {
+        var alice = Scene(ShellsPrefab());
+        Hints();
+        Hud();
+        _Flags.SetObjectLocation("collar_conchas", "Alice");
+        var shells = Open<conchasManager>(alice, "MSGSee", "object_arenaDummy");
+        Assert.True(Engine.RunUntil(() => Sand().Length == 10, 600));
+        return shells;
+    }
+
+    [Fact]
+    public void J42_shells_picked_in_order_complete_the_necklace()
+    {
+        var shells = ShellsScene();
+        var alice = GameObject.Find("Alice").GetComponent<Alice>();
+        Assert.True(alice.inMiniGame);
+        for (int t = 0; t < 5; t++) Pick(t);
+        Engine.RunSeconds(15);
+        Assert.Equal("true", _Flags.GetFlagValue("miniGameConchasTerminado"));
+        Assert.Equal("", _Flags.GetObjectLocation("collar_conchas"));
+        Assert.Equal("Alice", _Flags.GetObjectLocation("collar_conchas_completo"));
+        Assert.Equal('1', _Flags.GetConfigStatus("flagsProgreso3")[27]);
+        Assert.Contains(_Flags.ACH_CONCHAS, Steam.unlocked);
+        Assert.False(shells);
+        Assert.False(alice.freeze || alice.inMiniGame);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- rules the puzzles rest on ----
+
+    [Fact]
+    public void Cables_a_click_moves_nothing_and_a_column_holding_tile_18_pulls_its_right_neighbour()
+    {
+        var cables = Open<cablesManager>(Scene(CablesPrefab()), "MSGCatch", "object_cajaCables");
+        Mouse(70, -70);
+        Input.SetMouseButton(0, true);
+        Engine.Step();
+        Input.SetMouseButton(0, false);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal("22,13,14,9,21", Row(cables.gameObject, 0));
+        Drag('U', 3, 1);
+        Assert.Equal("22,13,14,4,5", Row(cables.gameObject, 0));
+        Assert.Equal("16,12,3,25,20", Row(cables.gameObject, 3));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Padlock_a_wrong_code_stays_closed_and_a_symbol_wraps_past_the_last_slot()
+    {
+        var alice = Scene(null, PadlockPrefab());
+        var lockManager = Open<candadoManager>(alice, "MSGSee", "object_puertaPlayaDummy");
+        var symbols = lockManager.GetComponentsInChildren<simbolo>();
+        while (symbols[3].pos != 4) StepUp(symbols[3]);
+        StepUp(symbols[3]);
+        Assert.Equal(0, symbols[3].pos);
+        int[] code = { 3, 2, 0 };
+        for (int i = 0; i < 3; i++)
+            while (symbols[i].pos != code[i]) StepUp(symbols[i]);
+        Engine.RunSeconds(5);
+        Assert.Equal("false", _Flags.GetFlagValue("miniGameCandadoTerminado"));
+        Assert.True(lockManager);
+        Assert.Empty(Steam.unlocked);
+        Assert.True(Mathf.Abs(symbols[3].transform.localPosition.y) < 1);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Shells_a_wrong_necklace_brings_a_new_wave_and_the_back_button_leaves()
+    {
+        var shells = ShellsScene();
+        var alice = GameObject.Find("Alice").GetComponent<Alice>();
+        foreach (int t in new[] { 1, 0, 2, 3, 4 }) Pick(t);
+        Assert.Equal(5, Object.FindObjectsOfType(typeof(concha)).Count(c => ((concha)c).transform.parent.name.StartsWith("gancho")));
+        Engine.RunSeconds(3);
+        Assert.Equal(10, Sand().Length);
+        Assert.DoesNotContain(Object.FindObjectsOfType(typeof(concha)), c => ((concha)c).transform.parent.name.StartsWith("gancho"));
+        Assert.Equal("false", _Flags.GetFlagValue("miniGameConchasTerminado"));
+        Assert.Equal("Alice", _Flags.GetObjectLocation("collar_conchas"));
+        shells.botonAtras.SendMessage("MyOnMouseUp");
+        Engine.RunSeconds(5);
+        Assert.False(shells);
+        Assert.False(alice.inMiniGame);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Flowers_a_wrong_note_starts_over_and_the_first_note_restarts_the_tune()
+    {
+        var flowers = FlowersScene();
+        Engine.Step();
+        foreach (int n in new[] { 1, 2, 4, 3, 5, 1, 2, 3, 1, 2, 3, 4 })
+        {
+            flowers[n - 1].SendMessage("MyOnMouseUp");
+            Engine.RunSeconds(0.5f);
+        }
+        Engine.RunSeconds(3);
+        Assert.Equal("false", _Flags.GetFlagValue("miniGameFloresTerminado"));
+        Assert.All(flowers, f => Assert.True(Alpha(f.piezaPuente) < 0.05f));
+        flowers[4].SendMessage("MyOnMouseUp");
+        Engine.RunSeconds(6);
+        Assert.Equal("true", _Flags.GetFlagValue("miniGameFloresTerminado"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Wheels_without_the_pendant_placed_do_not_turn()
+    {
+        var alice = WheelsScene();
+        _Flags.SetFlagValue("colganteColocadoRueda", "false");
+        var manager = Open<ruedaManager>(alice, "MSGSee", "object_ruedaDummy");
+        var wheels = manager.GetComponentsInChildren<rueda>();
+        TurnBack(wheels[0]);
+        Assert.Equal(new[] { 1, 7, 1 }, wheels.Select(w => w.position));
+        Assert.Null(manager.GetComponentInChildren<colganteRueda>());
+        Engine.RunSeconds(3);
+        Assert.Empty(Engine.LevelsRequested);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Exit_button_hides_the_box_while_shown_and_puts_it_back_where_it_was()
+    {
+        var alice = Scene();
+        var box = new GameObject("box");
+        box.transform.localPosition = new Vector3(0, -300, 0);
+        var exit = Host.Add<exitMinigameButton>("exitgamebutton");
+        exit.transform.localPosition = new Vector3(900, 350, 0);
+        exit.box = box;
+        Engine.Step();
+        Assert.Equal(1000, exit.transform.localPosition.y);
+        exit.ShowMe();
+        Assert.Equal(350, exit.transform.localPosition.y);
+        Assert.Equal(1000, box.transform.localPosition.y);
+        Assert.True(alice.inMiniGame);
+        exit.HideMe();
+        Assert.Equal(1000, exit.transform.localPosition.y);
+        Assert.Equal(-300, box.transform.localPosition.y);
+        Assert.False(alice.inMiniGame);
         Assert.Empty(Engine.Errors);
     }
 }
