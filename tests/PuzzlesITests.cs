@@ -113,7 +113,8 @@ public class PuzzlesITests
         string.Join(",", manager.transform.Cast<Transform>().Skip(r * 5).Take(5).Select(t => t.name.Replace("ficha", "").Replace("(Clone)", "")));
 
     // Drags (row L/R or column U/D, line, tiles) that bring the game's starting board to its
-    // solution on the "normal" level.
+    // solution on the "normal" level, where a column holding tile 18 (19) pulls the column to its
+    // right (left) along.
     const string Solution = "L21 D21 L21 U11 R01 U11 L01 D12 R21 D11 D21 L01 U21 R02 U21 L01 U31 R01 D31 D21 L01 U41 L12 U31 R11 D31 R11 D11 R21 U11 L21 U21 L11 D21 R11 D41 R21 U41 L21 U11 R21 U11 L21 D12 R21 D11 R41 U11 R41 U11 L41 D11 L41 U11 R42 D11 U21 R31 U41 R31 D41 L32 D21";
 
     [Fact]
@@ -122,11 +123,8 @@ public class PuzzlesITests
         var alice = Scene(CablesPrefab());
         var cables = Open<cablesManager>(alice, "MSGCatch", "object_cajaCables");
         Assert.Equal("22,13,14,9,21", Row(cables.gameObject, 0));
-        Drag('L', 0, 1);
-        Assert.Equal("13,14,9,21,22", Row(cables.gameObject, 0));
-        Drag('R', 0, 1);
-        // A column holding tile 18 (19) pulls the column to its right (left) along.
         foreach (var d in Solution.Split(' ')) Drag(d[0], d[1] - '0', d[2] - '0');
+        Assert.Equal(string.Join(",", Enumerable.Range(1, 25)), string.Join(",", Enumerable.Range(0, 5).Select(r => Row(cables.gameObject, r))));
         Assert.Equal("true", _Flags.GetFlagValue("miniGameCablesTerminado"));
         Engine.RunSeconds(1);
         Assert.Equal('1', _Flags.GetConfigStatus("flagsProgreso3")[23]);
