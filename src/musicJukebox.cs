@@ -189,7 +189,7 @@ public class musicJukebox : MonoBehaviour
     {
         // Searches forward for an unlocked id, wrapping to 0; if none other is unlocked it stops
         // back at the current id.
-        int _pId = currentClip.GetId() + 1;
+        int _pId = (currentClip.GetId() + 1) % clips.Length;
         while(!_Flags.SongUnlocked(_pId))
         {
             _pId++;
@@ -202,7 +202,7 @@ public class musicJukebox : MonoBehaviour
     public int GetPrevFreeId()
     {
         // Mirror of the forward search, wrapping from 0 to the last index.
-        int _pId = currentClip.GetId() - 1;
+        int _pId = (currentClip.GetId() + clips.Length - 1) % clips.Length;
         while(!_Flags.SongUnlocked(_pId))
         {
             _pId--;
@@ -231,7 +231,6 @@ public class musicJukebox : MonoBehaviour
                 if (tId >= (actSong + maxSongsInScreen))
                     while(tId >= (actSong + maxSongsInScreen))
                     {
-                        tId--;
                         StartCoroutine(GoUp());
                         yield return new WaitForSeconds(1.3f);
                     }
@@ -273,7 +272,6 @@ public class musicJukebox : MonoBehaviour
                     if (tId >= (actSong + maxSongsInScreen))
                         while (tId >= (actSong + maxSongsInScreen))
                         {
-                            tId--;
                             StartCoroutine(GoUp());
                             yield return new WaitForSeconds(1.3f);
                         }

@@ -50,8 +50,10 @@ public class slideshowController : MonoBehaviour
 		{
 			blocked = true;
 			
-			for(int i = 0; i < backgrounds.Length; i++)
+			// The end panel comes last, so its neighbour reads where it stands before it moves.
+			for(int n = 1; n <= backgrounds.Length; n++)
 			{
+				int i = (lastItm + n) % backgrounds.Length;
 				// Every panel but the end one tweens into its neighbour's position and scale; the
 				// end panel jumps to the opposite end so the ring loops.
 				if(i != lastItm)
@@ -95,8 +97,9 @@ public class slideshowController : MonoBehaviour
 		{
 			blocked = true;
 			
-			for(int i = 0; i < backgrounds.Length; i++)
+			for(int n = 1; n <= backgrounds.Length; n++)
 			{
+				int i = (firstItm + n) % backgrounds.Length;
 				if(i != firstItm)
 				{
 					int id = i - 1;
