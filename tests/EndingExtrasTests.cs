@@ -12,52 +12,50 @@ public class EndingExtrasTests
 
     static float Alpha(Component c) => c.GetComponent<Renderer>().material.color.a;
 
-    // The final scene: the shared timer "manager", the music player and stats kept from before,
-    // and a few of the pieces that read the timer.
-    static void FinalScene()
+    static T Add<T>(GameObject g, Action<T> set) where T : Component
     {
-        var manager = Host.Add<final_manager>("manager");
-        var caption = new GameObject("caption", typeof(TextMesh));
-        caption.SetActive(false);
-        manager.componentes = new[] { caption.transform };
-        manager.mix = new[] { new AudioClip { name = "final", length = 300 } };
-        var texto = Host.Add<final_texto>("textos");
-        texto.timeStart = 10; texto.timeEnd = 100;
-        texto.textos = new[] { caption.transform };
-        var fondo = Host.Add<final_fondo>("fondo");
-        fondo.vel = 20; fondo.startTime = 5;
+        var c = g.AddComponent<T>();
+        set(c);
+        return c;
     }
 
-    [Fact]
-    public void Ending_plays_its_timeline_sets_the_end_flags_and_returns_to_the_bedroom()
+    // A character as the scene holds it: its fields are set before it wakes.
+    static T Character<T>(string name, Action<T> set) where T : Component
     {
-        string data = Host.Fresh();
-        Host.Add<statsManager>("StatsManager");
-        Host.Add<musicPlayer>("_musicPlayer");
-        var loader = Tween("loaderFinal").gameObject.AddComponent<loaderFinal>();
-        _Flags.SetFlagValue("randomId,location", "4242,ruedas");
-        Engine.Step();
-        Engine.LevelLoaded += level => { if (level == "final") FinalScene(); };
-
-        loader.StartCoroutine(loader.Show());
-        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count == 1, 300));
-        Assert.Equal("final", Engine.LevelsRequested[0]);
-        Engine.RunSeconds(50);
-        var caption = GameObject.Find("caption");
-        Assert.NotNull(caption);
-        Assert.Equal(1f, caption.GetComponent<TextMesh>().color.a, 2);
-        Assert.True(GameObject.Find("fondo").transform.position.y < -800);
-        Assert.Equal(0f, Alpha(loader));
-        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count == 2, 300 * 60));
-        Assert.Equal("dormitorio", Engine.LevelsRequested[1]);
-        Assert.Equal("true", _Flags.GetFlagValue("gameEnded"));
-        Assert.Equal("1", _Flags.GetConfigStatus("timesFinished"));
-        Assert.Contains("timesFinished=1", File.ReadAllText(Path.Combine(data, "aliceConfig.bin")));
-        Assert.Contains("randomId=4242", File.ReadAllText(Path.Combine(data, "flags3.dat")));
-        Assert.Equal("dormitorio", _Flags.GetFlagValue("location"));
-        Assert.Equal(0, PlayerPrefs.GetInt("DormitorioOrigen", -1));
-        Assert.Empty(Engine.Errors);
+        var g = new GameObject(name);
+        g.SetActive(false);
+        var c = Add(g, set);
+        g.SetActive(true);
+        return c;
     }
+
+    // A frame animation on its quad, holding one-frame clips of these names, half a second each.
+    static animation Anim(string name, params string[] clips)
+    {
+        var g = new GameObject(name, typeof(MeshRenderer), typeof(MeshFilter));
+        g.GetComponent<Renderer>().material.mainTexture = new Texture2D(64, 64);
+        g.GetComponent<MeshFilter>().mesh.vertices = new Vector3[4];
+        g.GetComponent<MeshFilter>().mesh.uv = new Vector2[4];
+        return Add<animation>(g, a =>
+        {
+            a.dummy = new GameObject(name + "_dummy", typeof(MeshRenderer));
+            a.sheetData = "0,0,32,32,0,0";
+            a.sheetExposure = Array.ConvertAll(clips, c => c + ",false,500,1");
+            a.autoRun = false;
+        });
+    }
+
+    static Transform Route(params float[] xs)
+    {
+        var route = new GameObject("route").transform;
+        foreach (float x in xs) new GameObject("p").transform.parent = route;
+        for (int i = 0; i < xs.Length; i++) route.GetChild(i).position = new Vector3(xs[i], 50, 0);
+        return route;
+    }
+
+    // An asset outside the scene (a prefab) with one child, built by the stand-in.
+    static GameObject Prefab(string component) => Resources.Build("prefab", System.Text.Json.JsonDocument.Parse(
+        "{\"" + component + "\":{}, \"children\":[{\"name\":\"c0\",\"MeshRenderer\":{}}]}").RootElement, null);
 
     // The persistent sound player: sixteen channels, each with its own source.
     static void FxPlayer()
@@ -67,25 +65,19 @@ public class EndingExtrasTests
             new GameObject("canal" + i, typeof(AudioSource), typeof(fxPlayerCanal)).transform.parent = fx.transform;
     }
 
-    // The loading screen kept across levels, under its background, with the tip loaded.
-    static loadingScreen LoadingScreen()
+    // The loading screen kept across levels, under its background, with the tips loaded.
+    static void LoadingScreen()
     {
         LangManager.PreloadTexts();
         LangManager.LoadTexts("ES");
         var screen = Tween("loadingScreen");
         screen.transform.parent = new GameObject("Background").transform;
-        var ls = screen.gameObject.AddComponent<loadingScreen>();
-        ls.cat = Tween("cat");
-        ls.tipText = Tween("tip").gameObject.AddComponent<TextMesh>();
-        ls.cameras = new Camera[0];
-        return ls;
-    }
-
-    static T Button<T>(string name) where T : Component
-    {
-        var b = Host.Add<T>(name);
-        b.gameObject.AddComponent<BoxCollider2D>();
-        return b;
+        Add<loadingScreen>(screen.gameObject, ls =>
+        {
+            ls.cat = Tween("cat");
+            ls.tipText = Tween("tip").gameObject.AddComponent<TextMesh>();
+            ls.cameras = new Camera[0];
+        });
     }
 
     static void Click(Component c)
@@ -94,37 +86,162 @@ public class EndingExtrasTests
         c.SendMessage("MyOnMouseUp");
     }
 
+    static void Tap()
+    {
+        Input.SetMouseButton(0, true);
+        Engine.Step();
+        Input.SetMouseButton(0, false);
+        Engine.Step();
+    }
+
+    // ---- J57 ending ----
+
+    // The final scene: the shared timer "manager" and the pieces that read it.
+    static void FinalScene()
+    {
+        var caption = new GameObject("caption", typeof(TextMesh));
+        caption.SetActive(false);
+        var manager = Host.Add<final_manager>("manager");
+        manager.componentes = new[] { caption.transform };
+        manager.mix = new[] { new AudioClip { name = "final", length = 300 } };
+        Add<final_texto>(new GameObject("textos"), t => { t.timeStart = 10; t.timeEnd = 100; t.textos = new[] { caption.transform }; });
+        Add<final_fondo>(new GameObject("fondo"), f => { f.vel = 20; f.startTime = 5; });
+        Host.Add<final_flash>("flash");
+        var viruta = Prefab("viruta");
+        viruta.GetComponent<viruta>().img = new[] { viruta.transform.GetChild(0).gameObject };
+        Add<final_giganteEleva>(new GameObject("gigante"), g =>
+        {
+            g.timeStart = 10; g.timeEnd = 60; g.timeEleva = 20;
+            g.manos = new GameObject("manos").transform;
+            g.cabezaBajar = Anim("bajar", "b0", "b1").gameObject;
+            g.cabezaSubir = Anim("subir", "s0", "s1", "s2").gameObject;
+            g.cabeza = new GameObject("cabeza").transform;
+            g.viruta = viruta;
+        });
+        var libelulas = Add<final_libelulas>(new GameObject("libelulas", typeof(SplineFollower)), l => { l.timeStart = 5; l.timeEnd = 40; });
+        libelulas.GetComponent<SplineFollower>().route = Route(0, 100, 200).gameObject;
+        new GameObject("particles", typeof(ParticleSystem)).transform.parent = libelulas.transform;
+        var lugar = Add<final_localizacion>(new GameObject("lugar", typeof(MeshRenderer)), l =>
+        {
+            l.timeStart = 30; l.timeEnd = 60; l.move = new Vector2(10, 0); l.fade = true;
+        });
+        lugar.transform.position = new Vector3(500, 0, 0);
+        Add<final_manos>(new GameObject("gigante_palmas4", typeof(Pulse)), m =>
+        {
+            m.timeStart = 40; m.timeEnd = 80; m.velY = 10;
+            m.dedos = new[] { new GameObject("dedo").transform };
+            m.ang = new float[1]; m.rad = new float[1]; m.vel = new float[1]; m.timer = new float[1]; m.pause = new bool[1];
+            m.alice = Anim("aliceFinal", "final");
+        });
+        Add<final_nubes>(new GameObject("nubes"), n => { n.size = 2; n.vel = 5; n.nubes = new[] { new GameObject("nube").transform }; });
+        Add<final_ruedas>(new GameObject("ruedas"), r =>
+        {
+            r.timeEnd = 60;
+            r.aro = new Texture2D(64, 64); r.aro1 = new Texture2D(64, 64); r.aro2 = new Texture2D(64, 64);
+            r.aro3 = new Texture2D(64, 64); r.aro4 = new Texture2D(64, 64);
+            r.aro.SetPixels(Array.ConvertAll(new Color[64 * 64], c => Color.white));
+            r.luz1 = r.luz2 = r.luz3 = r.luz4 = Anim("luz", "luz").gameObject;
+            r.fondo = new GameObject("fondoRuedas"); r.rocas = new GameObject("rocas"); r.viruta = viruta;
+            r.radio = new float[] { 10, 20, 30, 40 };
+        });
+    }
+
+    static Transform At(string name) => GameObject.Find(name).transform;
+
+    [Fact]
+    public void Ending_plays_its_pieces_on_the_timer_sets_the_end_flags_and_returns_to_the_bedroom()
+    {
+        string data = Host.Fresh();
+        Host.Add<statsManager>("StatsManager");
+        var music = Host.Add<musicPlayer>("_musicPlayer");
+        var loader = Tween("loaderFinal").gameObject.AddComponent<loaderFinal>();
+        _Flags.SetFlagValue("randomId,location", "4242,ruedas");
+        Engine.Step();
+        Engine.LevelLoaded += level => { if (level == "final") FinalScene(); };
+
+        loader.StartCoroutine(loader.Show());
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count == 1, 300));
+        Assert.Equal("final", Engine.LevelsRequested[0]);
+        var manager = GameObject.Find("manager").GetComponent<final_manager>();
+        Engine.RunUntil(() => manager.timer >= 25);
+        Assert.True(At("flash").position.y < 0);
+        Assert.Equal(1f, At("ruedas").GetComponent<final_ruedas>().aro1.GetPixel(5, 30).a);
+        Assert.Equal(0, At("gigante").position.x);
+        Engine.RunUntil(() => manager.timer >= 50);
+        Assert.Equal(1f, GameObject.Find("caption").GetComponent<TextMesh>().color.a, 2);
+        Assert.InRange(At("fondo").position.y, -910, -890);
+        Assert.Equal(new Vector3(0, 0, 0), At("libelulas").localScale);
+        Assert.Equal(200, At("libelulas").position.x);
+        Assert.Equal(700, At("lugar").position.x, 0);
+        Assert.True(Alpha(At("lugar")) >= 1);
+        Assert.Equal("final", At("gigante_palmas4").GetComponent<final_manos>().alice.GetAniName());
+        Assert.True(At("manos").position.y > 1000);
+        Assert.InRange(At("nube").position.y, -2000, 2000);
+        Assert.Equal(0f, Alpha(loader));
+        Engine.RunUntil(() => manager.timer >= 70);
+        Assert.Equal(-10000, At("gigante").position.x);
+        Assert.True(At("lugar").position.x < -9000);
+        Assert.Equal(-10000, At("ruedas").position.x);
+        Assert.Equal(0, At("gigante_palmas4").position.x);
+
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count == 2, 300 * 60));
+        Assert.Equal("dormitorio", Engine.LevelsRequested[1]);
+        Assert.Equal("true", _Flags.GetFlagValue("gameEnded"));
+        Assert.Equal("1", _Flags.GetConfigStatus("timesFinished"));
+        Assert.Contains("timesFinished=1", File.ReadAllText(Path.Combine(data, "aliceConfig.bin")));
+        Assert.Contains("randomId=4242", File.ReadAllText(Path.Combine(data, "flags3.dat")));
+        Assert.Equal("puerta", _Flags.GetFlagValue("entry"));
+        Assert.Equal("dormitorio", _Flags.GetFlagValue("location"));
+        Assert.Equal(0, PlayerPrefs.GetInt("DormitorioOrigen", -1));
+        Assert.Equal(0.125f, music.volumeMax);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Ending_counts_a_playthrough_once_and_at_most_three_times()
+    {
+        Host.Fresh();
+        Host.Add<statsManager>("StatsManager");
+        Tween("loaderFinal").gameObject.AddComponent<loaderFinal>();
+        foreach (var (id, times) in new[] { ("7", "1"), ("7", "1"), ("8", "2"), ("9", "3"), ("10", "3") })
+        {
+            _Flags.SetFlagValue("randomId", id);
+            var manager = Host.Add<final_manager>("manager");
+            manager.componentes = new Transform[0];
+            manager.mix = new AudioClip[0];
+            Engine.Step();
+            Assert.Equal(times, _Flags.GetConfigStatus("timesFinished"));
+            UnityEngine.Object.Destroy(manager.gameObject);
+        }
+        Assert.Equal("7", _Flags.GetConfigStatus("firstSaveId"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J58 jukebox ----
+
     // The jukebox scene: "Controller" with its list of song rows, each a tweened label.
     static musicJukebox Jukebox(int songs)
     {
         FxPlayer();
         LoadingScreen();
-        var juke = new GameObject("Controller", typeof(AudioSource)).AddComponent<musicJukebox>();
-        juke.songTimerText = new GameObject("timer", typeof(TextMesh)).GetComponent<TextMesh>();
-        juke.clips = new songJukebox[songs];
-        for (int i = 0; i < songs; i++)
+        return Add<musicJukebox>(new GameObject("Controller", typeof(AudioSource)), juke =>
         {
-            var row = Tween("song" + i).gameObject.AddComponent<songJukebox>();
-            row.gameObject.AddComponent<BoxCollider2D>();
-            row.songText = Tween("text" + i);
-            row.songText.gameObject.AddComponent<TextMesh>();
-            row.song = new AudioClip { name = "tema" + i, length = 30 };
-            juke.clips[i] = row;
-        }
-        return juke;
+            juke.songTimerText = new GameObject("timer", typeof(TextMesh)).GetComponent<TextMesh>();
+            juke.clips = new songJukebox[songs];
+            for (int i = 0; i < songs; i++)
+                juke.clips[i] = Add<songJukebox>(new GameObject("song" + i, typeof(MeshRenderer), typeof(DTween), typeof(BoxCollider2D)), row =>
+                {
+                    row.songText = Tween("text" + i);
+                    row.songText.gameObject.AddComponent<TextMesh>();
+                    row.song = new AudioClip { name = "tema" + i, length = 30 };
+                });
+        });
     }
 
-    static buttonJukebox JukeButton(JukeButton behaviour)
-    {
-        var b = Button<buttonJukebox>("btn_" + behaviour);
-        b.behaviour = behaviour;
-        return b;
-    }
-
-    static string Text(songJukebox row) => row.songText.GetComponent<TextMesh>().text;
+    static buttonJukebox JukeButton(JukeButton behaviour) => Add<buttonJukebox>(new GameObject("btn", typeof(BoxCollider2D)), b => b.behaviour = behaviour);
 
     [Fact]
-    public void Jukebox_lists_the_unlocked_songs_and_plays_steps_scrolls_and_goes_back()
+    public void Jukebox_lists_the_unlocked_songs_and_plays_steps_round_the_ends_stops_and_goes_back()
     {
         Host.Fresh();
         foreach (int id in new[] { 0, 2, 19 }) _Flags.UnlockSong(id);
@@ -135,8 +252,8 @@ public class EndingExtrasTests
         var stop = JukeButton(global::JukeButton.stop);
         var back = JukeButton(global::JukeButton.back);
         Engine.Step();
-        Assert.Equal("tema2", Text(juke.clips[2]));
-        Assert.Equal("...................................", Text(juke.clips[1]));
+        Assert.Equal("tema2", juke.clips[2].songText.GetComponent<TextMesh>().text);
+        Assert.Equal("...................................", juke.clips[1].songText.GetComponent<TextMesh>().text);
         Assert.Null(juke.clips[1].GetComponent<Collider2D>());
 
         Click(play);
@@ -146,6 +263,7 @@ public class EndingExtrasTests
         Click(prev);
         Engine.RunSeconds(20);
         Assert.Equal("tema19", juke.audio.clip.name);
+        Assert.Equal(Color.yellow, juke.clips[19].songText.GetComponent<TextMesh>().color);
         Assert.Equal(0f, Alpha(juke.clips[12].songText));
         Assert.Equal(1f, Alpha(juke.clips[19].songText));
         Click(next);
@@ -164,28 +282,71 @@ public class EndingExtrasTests
         Assert.Empty(Engine.Errors);
     }
 
-    // The gallery: "Controller" with five panels in a row, each holding its picture.
+    [Fact]
+    public void Jukebox_moves_on_when_a_song_ends_restarts_it_late_and_scrolls_within_the_list()
+    {
+        Host.Fresh();
+        foreach (int id in new[] { 0, 3 }) _Flags.UnlockSong(id);
+        var juke = Jukebox(8);
+        juke.clips[0].song.length = 2;
+        var star = Add<estrellaJukebox>(new GameObject("estrella", typeof(DTween)), s => { });
+        var play = JukeButton(global::JukeButton.play);
+        var prev = JukeButton(global::JukeButton.prevSong);
+        var up = JukeButton(global::JukeButton.upList);
+        var down = JukeButton(global::JukeButton.downList);
+        Engine.Step();
+        Click(play);
+        Engine.RunSeconds(2.5f);
+        Assert.Equal("tema3", juke.audio.clip.name);
+        Engine.RunSeconds(6);
+        Assert.Equal("00:24", juke.songTimerText.text);
+        Click(prev);
+        Engine.Step();
+        Assert.Equal("tema3", juke.audio.clip.name);
+        Assert.Equal("00:30", juke.songTimerText.text);
+
+        Click(up);
+        Engine.RunSeconds(1.3f);
+        Assert.Equal(0f, Alpha(juke.clips[0].songText));
+        Assert.Equal(1f, Alpha(juke.clips[7].songText));
+        Click(up);
+        Engine.RunSeconds(1.3f);
+        Assert.Equal(1f, Alpha(juke.clips[1].songText));
+        Click(down);
+        Engine.RunSeconds(1.3f);
+        Assert.Equal(1f, Alpha(juke.clips[0].songText));
+        Assert.Equal(0f, Alpha(juke.clips[7].songText));
+
+        Assert.True(Engine.RunUntil(() => star.transform.localScale.x > 2, 10 * 60));
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(Vector3.one, star.transform.localScale);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J59 gallery ----
+
+    // "Controller" with five panels in a row, each holding its picture.
     static readonly float[] panelX = { -800, -400, 0, 400, 800 };
     static slideshowController Gallery()
     {
         LoadingScreen();
-        var gallery = Host.Add<slideshowController>("Controller");
-        gallery.maxImages = 9;
-        gallery.backgrounds = new GameObject[5];
-        gallery.images = new SpriteRenderer[5];
-        for (int i = 0; i < 5; i++)
+        return Add<slideshowController>(new GameObject("Controller"), gallery =>
         {
-            var panel = Tween("panel" + i).gameObject;
-            panel.transform.position = new Vector3(panelX[i], 0, 0);
-            panel.transform.localScale = Vector3.one * (i == 2 ? 1f : 0.6f);
-            gallery.backgrounds[i] = panel;
-            gallery.images[i] = new GameObject("img", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-            gallery.images[i].transform.parent = panel.transform;
-        }
-        return gallery;
+            gallery.maxImages = 9;
+            gallery.backgrounds = new GameObject[5];
+            gallery.images = new SpriteRenderer[5];
+            for (int i = 0; i < 5; i++)
+            {
+                var panel = gallery.backgrounds[i] = Tween("panel" + i).gameObject;
+                panel.transform.position = new Vector3(panelX[i], 0, 0);
+                panel.transform.localScale = Vector3.one * (i == 2 ? 1f : 0.6f);
+                gallery.images[i] = new GameObject("img", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+                gallery.images[i].transform.parent = panel.transform;
+            }
+        });
     }
 
-    // The picture on the panel at x, and that the panels still stand one at each place.
+    // The picture on the panel at x, once the panels are checked to stand one at each place.
     static string Shown(slideshowController gallery, float x = 0)
     {
         var xs = Array.ConvertAll(gallery.backgrounds, b => b.transform.position.x);
@@ -201,15 +362,11 @@ public class EndingExtrasTests
     {
         Host.Fresh();
         var gallery = Gallery();
-        var next = Button<slideshowButton>("next");
-        var prev = Button<slideshowButton>("prev");
-        var back = Button<slideshowButton>("back");
-        next.behaviour = SlideBehaviour.next;
-        prev.behaviour = SlideBehaviour.prev;
-        back.behaviour = SlideBehaviour.back;
+        var next = Add<slideshowButton>(new GameObject("next", typeof(BoxCollider2D)), b => b.behaviour = SlideBehaviour.next);
+        var prev = Add<slideshowButton>(new GameObject("prev", typeof(BoxCollider2D)), b => b.behaviour = SlideBehaviour.prev);
+        var back = Add<slideshowButton>(new GameObject("back", typeof(BoxCollider2D)), b => b.behaviour = SlideBehaviour.back);
         Engine.Step();
         Assert.Equal("img_0", Shown(gallery));
-
         for (int i = 1; i <= 3; i++)
         {
             Click(prev);
@@ -227,6 +384,163 @@ public class EndingExtrasTests
         Click(back);
         Engine.RunSeconds(2);
         Assert.Equal(new[] { "dormitorio" }, Engine.LevelsRequested);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J60 completion rewards ----
+
+    // The bedroom's "Controller" with the coat rack, its pendants and the two pictures.
+    static SecretController Rewards(int timesFinished)
+    {
+        Host.Fresh();
+        _Flags.SetConfigStatus("timesFinished", "" + timesFinished);
+        Host.Add<SteamManager>("SteamManager");
+        var secret = Add<SecretController>(new GameObject("Controller"), s =>
+        {
+            s.perchero = new GameObject("perchero");
+            s.colg_1 = new GameObject("colg_1");
+            s.colg_2 = new GameObject("colg_2");
+            s.cuadro = new GameObject("cuadro");
+            s.backCollider = new GameObject("backCollider", typeof(BoxCollider2D));
+            s.img_1 = Tween("img_1");
+            s.img_2 = Tween("img_2");
+        });
+        Engine.RunSeconds(0.5f);
+        return secret;
+    }
+
+    static int[] Achievements() => GameObject.Find("SteamManager").GetComponent<SteamManager>().unlocked.ToArray();
+
+    [Fact]
+    public void Rewards_follow_the_times_finished_and_the_pictures_are_shown_and_dismissed()
+    {
+        var secret = Rewards(2);
+        Assert.Equal(new[] { _Flags.ACH_FINAL2 }, Achievements());
+        Assert.True(secret.perchero.activeSelf && secret.colg_1.activeSelf && secret.colg_2.activeSelf);
+        Assert.False(secret.backCollider.activeSelf);
+        Assert.Equal(0f, Alpha(secret.img_1) + Alpha(secret.img_2));
+
+        secret.StartCoroutine(secret.ShowImages());
+        Engine.RunSeconds(1.5f);
+        Assert.True(secret.backCollider.activeSelf);
+        Assert.Equal(1f, Alpha(secret.img_2));
+        Tap();
+        Engine.RunSeconds(1.5f);
+        Assert.Equal(0f, Alpha(secret.img_2));
+        Assert.Equal(1f, Alpha(secret.img_1));
+        Tap();
+        Engine.RunSeconds(1.5f);
+        Assert.Equal(0f, Alpha(secret.img_1));
+        Assert.False(secret.backCollider.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Rewards_before_any_ending_after_one_and_after_three()
+    {
+        var secret = Rewards(0);
+        Assert.Empty(Achievements());
+        Assert.False(secret.perchero.activeSelf || secret.colg_1.activeSelf || secret.colg_2.activeSelf);
+
+        secret = Rewards(1);
+        Assert.Equal(new[] { _Flags.ACH_FINAL1 }, Achievements());
+        Assert.True(secret.perchero.activeSelf && secret.colg_1.activeSelf);
+        Assert.False(secret.colg_2.activeSelf);
+        secret.StartCoroutine(secret.ShowImages());
+        Engine.RunSeconds(1.5f);
+        Assert.Equal(1f, Alpha(secret.img_1));
+        Assert.Equal(0f, Alpha(secret.img_2));
+        Tap();
+        Engine.RunSeconds(1.5f);
+        Assert.False(secret.backCollider.activeSelf);
+
+        secret = Rewards(3);
+        Assert.Empty(Achievements());
+        Assert.True(secret.colg_2.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J61 the tree scene ----
+
+    // The camera that fades in, Pereza in her shell, and "Controller" with the save buttons and
+    // the stick that flies in when she will not wake.
+    static ArbolController TreeScene()
+    {
+        FxPlayer();
+        LoadingScreen();
+        new GameObject("alice").tag = "Alice";
+        new GameObject("camera", typeof(DTween)).AddComponent<camera>();
+        Character<Pereza>("psi_pereza", p =>
+        {
+            p.animationController = Anim("pereza", "dormir", "despertarse(meterseencaparazon)", "salirdelcaparazon", "bostezar");
+            p.fx = new[] { new AudioClip { name = "despertar" }, new AudioClip { name = "bostezo" } };
+        });
+        return Add<ArbolController>(new GameObject("Controller"), tree =>
+        {
+            tree.optBox = new GameObject("optBox").transform;
+            tree.invBox = new GameObject("invBox").transform;
+            tree.btnSavegame = new GameObject("btnSavegame");
+            tree.btnSavegame_B = new GameObject("btnSavegame_B");
+            tree.palitoDestino = new GameObject("palitoDestino").transform;
+            tree.palitoDestino.position = new Vector3(300, -200, 0);
+            tree.palito = Tween("palito");
+            tree.palito.gameObject.AddComponent<BoxCollider2D>().enabled = false;
+            tree.flecha = Tween("flecha").gameObject;
+            tree.tutoPereza = Tween("tutoPereza").gameObject.AddComponent<TutoText>();
+            tree.tutoPereza.hidePos = -500;
+        });
+    }
+
+    static Pereza Pereza() => GameObject.Find("psi_pereza").GetComponent<Pereza>();
+
+    [Fact]
+    public void Tree_scene_continues_the_game_and_the_stick_flies_in_and_wakes_Pereza()
+    {
+        Host.Fresh();
+        var tree = TreeScene();
+        Engine.Step();
+        Assert.Equal("true", _Flags.GetConfigStatus("gameToContinue"));
+        Assert.False(tree.btnSavegame_B.activeSelf);
+        Assert.True(tree.btnSavegame.activeSelf);
+        Assert.Equal("dormir", Pereza().animationController.GetAniName());
+        Engine.RunSeconds(2);
+        Assert.Equal(0f, Alpha(GameObject.Find("loadingScreen").transform));
+
+        tree.StartCoroutine(tree.ShowPalito());
+        Engine.RunSeconds(2);
+        Assert.Equal(0f, tree.tutoPereza.transform.localPosition.x);
+        Engine.RunSeconds(16);
+        Assert.Equal(tree.palitoDestino.position, tree.palito.transform.position);
+        Assert.True(tree.palito.GetComponent<Collider2D>().enabled);
+        Assert.Equal(0f, Alpha(tree.flecha.transform));
+
+        Pereza().CambiarEstado(perezaFSB.despertar);
+        Engine.Step();
+        Assert.Equal("despertarse(meterseencaparazon)", Pereza().animationController.GetAniName());
+        Engine.RunSeconds(1.5f);
+        Assert.Equal("bostezar", Pereza().animationController.GetAniName());
+        Assert.Equal(perezaFSB.despierto, Pereza().estado);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Tree_scene_of_a_new_game_hides_saving_and_Pereza_woken_before_wakes_again_and_yawns()
+    {
+        Host.Fresh();
+        _Flags.SetFlagValue("newGame", "true");
+        var tree = TreeScene();
+        Engine.Step();
+        Assert.False(tree.btnSavegame.activeSelf);
+        Assert.True(tree.btnSavegame_B.activeSelf);
+        Assert.True(tree.IsInvoking("DelayedStart"));
+
+        Host.Fresh();
+        _Flags.SetFlagValue("perezaDespierta", "true");
+        TreeScene();
+        Assert.Equal("despertarse(meterseencaparazon)", Pereza().animationController.GetAniName());
+        Engine.RunSeconds(20);
+        Assert.Equal(perezaFSB.despierto, Pereza().estado);
+        Assert.True(Pereza().IsInvoking("Bostezar"));
         Assert.Empty(Engine.Errors);
     }
 }

@@ -39,7 +39,7 @@ namespace UnityEngine
         public static void Destroy(Object o) => Destroy(o, 0f);
         public static void Destroy(Object o, float t)
         {
-            if (Alive(o)) Engine.ScheduleDestroy(o, Time.time + t);
+            if (Alive(o)) Engine.ScheduleDestroy(o, Engine.now + t);
         }
         public static void DestroyImmediate(Object o) { if (Alive(o)) o.DestroyNow(); }
         internal virtual void DestroyNow() { destroyed = true; }
