@@ -132,6 +132,8 @@ public class Envidia : MonoBehaviour
 		{
 			if ((_nuevoEstado == envidiaFSB.frente))
 			{
+				// A new front view starts without a cancel left over from an earlier departure.
+				breakFrente = false;
 				StartCoroutine_Auto(IrAlFrente());
 			}
 			else

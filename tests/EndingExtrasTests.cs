@@ -543,4 +543,159 @@ public class EndingExtrasTests
         Assert.True(Pereza().IsInvoking("Bostezar"));
         Assert.Empty(Engine.Errors);
     }
+
+    // ---- J62 characters and scenery ----
+
+    static string Clip(animation a) => a.GetAniName();
+
+    [Fact]
+    public void Characters_take_the_states_their_callers_ask_for()
+    {
+        Host.Fresh();
+        UnityEngine.Random.InitState(62);
+        FxPlayer();
+        var alice = new GameObject("Alice").transform;
+        var atenea = Character<Atenea>("psi_atenea", a =>
+        {
+            a.animationControllerCabeza = Anim("cabeza", "negar_dch", "frente");
+            a.animationControllerCuerpo = Anim("cuerpo", "cuerpo", "protege_reloj", "protegiendo_reloj", "desprotege_reloj");
+        });
+        var barranco = Character<NinoBarranco>("psi_ninoBarranco", n => n.animationController =
+            Anim("barranco", "quieto_triste", "mirar_a_alice", "quieto_mirando_a_alice", "volver_de_mirar_a_alice_a_triste"));
+        var playa = Character<NinoPlaya>("psi_ninyo_playa", n => n.animationController =
+            Anim("playa", "quietomirandoalmar", "miraraalice", "quietomirandoaalice", "volverdemiraraalice"));
+        var mentira = Character<Mentira>("mentira", m =>
+        {
+            m.animationController = Anim("anmMentira", "dormida", "dormida_colocan_mascara", "despertar", "posicion_normal");
+            m.gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = "mascara", length = 10 };
+        });
+        var perros = Character<Perros>("perros", p =>
+        {
+            p.animationController_1 = Anim("perro1", "levantarse", "moviendo_cola", "correr");
+            p.animationController_2 = Anim("perro2", "levantarse", "moviendo_cola", "correr");
+            p.fx = new[] { new AudioClip(), new AudioClip() };
+        });
+        var aracne = Character<Aracne>("aracne", a =>
+        {
+            a.gameObject.AddComponent<DTween>();
+            a.animationController = Anim("anmAracne", "quieta", "caminar_frente", "come_abeja", "masticar", "caminar_atras", "volver_quieta");
+            a.tela = Anim("tela", "reposo", "llega_una_mosca", "mientras_camina_aracne");
+            a.destino = new Vector3(0, -300, 0);
+        });
+        var envidia = Character<Envidia>("envidia", e =>
+        {
+            e.mainAnimation = Anim("main", "front0", "front1", "front2");
+            e.upAnimation = Anim("up", "up0", "up1");
+            e.downAnimation = Anim("down", "down0", "down1");
+            e.dummy = new GameObject("dummy").transform;
+            e.sightDistY = new Vector2(300, 600);
+            e.sightMarginsX = new Vector2(-100, 100);
+        });
+        Add<controladorMonos>(new GameObject("Controller"), c => c.enabled = false);
+        var effect = Add<efectoObjetos>(new GameObject("effect", typeof(AudioSource)), e => { e.tweeners = new[] { Tween("destello") }; e.yieldTimes = new float[] { 0 }; });
+        var mono = Add<Moono>(new GameObject("mono", typeof(BoxCollider2D)), m => m.effect = effect.transform);
+        Engine.Step();
+        Assert.False(mono.GetComponent<Collider2D>().enabled);
+        Assert.Equal(-2000, effect.transform.position.z);
+
+        atenea.CambiarEstado(ateneaFSB.cubrirReloj);
+        barranco.StartCoroutine(barranco.CambiarEstado(ninoBarrancoFSB.mirarAlice));
+        playa.StartCoroutine(playa.CambiarEstado(ninoPlayaFSB.mirarAlice));
+        mentira.StartCoroutine(mentira.CambiarEstado(mentiraFSB.despertar));
+        perros.StartCoroutine(perros.CambiarEstado(perrosFSB.levantarse));
+        aracne.ComerAvispas(4, 3, 3);
+        mono.Activar();
+        mono.SendMessage("MyOnMouseEnter");
+        Engine.RunSeconds(2);
+        Assert.Equal("protegiendo_reloj", Clip(atenea.animationControllerCuerpo));
+        Assert.Equal("negar_dch", Clip(atenea.animationControllerCabeza));
+        Assert.Equal("quieto_mirando_a_alice", Clip(barranco.animationController));
+        Assert.Equal("quietomirandoaalice", Clip(playa.animationController));
+        Assert.Equal("posicion_normal", Clip(mentira.animationController));
+        Assert.Equal("mascara", Array.Find(fxPlayer.sCanal, c => c.audio.isPlaying).audio.clip.name);
+        Assert.Equal("moviendo_cola", Clip(perros.animationController_2));
+        Assert.InRange(aracne.transform.position.y, -299, -1);
+        Assert.Equal(("front0", 1f, 0f), (Clip(envidia.mainAnimation), envidia.mainAnimation.transform.localScale.x, envidia.upAnimation.transform.localScale.x));
+        Assert.True(mono.GetComponent<Collider2D>().enabled);
+        Assert.Equal(Vector3.one, effect.tweeners[0].transform.localScale);
+
+        barranco.StartCoroutine(barranco.CambiarEstado(ninoBarrancoFSB.volverMirarAlice));
+        playa.StartCoroutine(playa.CambiarEstado(ninoPlayaFSB.volver));
+        perros.StartCoroutine(perros.CambiarEstado(perrosFSB.salirCorriendo));
+        alice.position = new Vector3(0, -200, 0);
+        Engine.RunSeconds(1.5f);
+        Assert.Equal("cuerpo", Clip(atenea.animationControllerCuerpo));
+        Assert.Equal("quieto_triste", Clip(barranco.animationController));
+        Assert.True(barranco.IsInvoking("MirarTelescopio"));
+        Assert.Equal("quietomirandoalmar", Clip(playa.animationController));
+        Assert.True(playa.IsInvoking("Pestanyear"));
+        Assert.InRange(perros.transform.position.x, -1012, -1000);
+        Assert.Equal(("up0", 0f, 1f), (Clip(envidia.upAnimation), envidia.mainAnimation.transform.localScale.x, envidia.upAnimation.transform.localScale.x));
+
+        Engine.RunSeconds(2);
+        Assert.True(mentira.IsInvoking("senyalarEspejos"));
+        mentira.StartCoroutine(mentira.CambiarEstado(mentiraFSB.dormir));
+        Assert.Equal("dormida", Clip(mentira.animationController));
+        Assert.False(mentira.IsInvoking("senyalarEspejos"));
+        Engine.RunSeconds(7);
+        Assert.Equal(Vector3.zero, aracne.transform.position);
+        Assert.Equal("volver_quieta", Clip(aracne.animationController));
+        Assert.True(aracne.IsInvoking("Pestanyear"));
+        for (int i = 0; i < 2; i++)
+        {
+            alice.position = Vector3.zero;
+            Engine.RunSeconds(8);
+            Assert.Equal("front2", Clip(envidia.mainAnimation));
+            alice.position = new Vector3(1000, 0, 0);
+            Engine.RunSeconds(1);
+        }
+        Assert.Empty(Engine.Errors);
+    }
+
+    static string State(GameObject g)
+    {
+        var r = g.GetComponent<Renderer>();
+        return $"{g.transform.position}{g.transform.localScale}{g.transform.eulerAngles}{r?.material.mainTextureOffset}{r?.material.color.a}";
+    }
+
+    [Fact]
+    public void Scenery_runs_in_its_scene()
+    {
+        Host.Fresh();
+        FxPlayer();
+        var hoja = Prefab("hoja");
+        hoja.GetComponent<hoja>().spline = new[] { hoja.transform.GetChild(0) };
+        var scenery = new GameObject[] {
+            new GameObject("rio", typeof(MeshRenderer), typeof(rio)),
+            new GameObject("lava", typeof(MeshRenderer), typeof(lava)),
+            new GameObject("pendulo", typeof(pendulo_trastero)),
+            new GameObject("nubeFondo", typeof(nubesFondoGigante)),
+            Add<nubePlamasGigente>(new GameObject("nubePalmas"), n => { n.radP = 10; n.velP = 30; n.radT = 0.1f; n.velT = 30; }).gameObject,
+            new GameObject("reflejos", typeof(reflejos)),
+            new GameObject("ola", typeof(MeshRenderer), typeof(ola)),
+            new GameObject("gaviota", typeof(gaviotas)),
+            Add<nubes>(new GameObject("nubes", typeof(MeshRenderer)), n => { n.renderer.sharedMaterial = new Material((Shader)null); n.SetWind(10); }).gameObject,
+            Add<mariposa>(new GameObject("mariposa"), m => { m.reflejo = new GameObject("reflejo").transform; m.vmin = 20; m.vmax = 60; }).gameObject,
+            Add<saltamontes>(new GameObject("saltamontes"), m => m.reflejo = new GameObject("reflejo").transform).gameObject,
+            Add<gota>(new GameObject("gota", typeof(DTween)), g => { g.startPosY = 100; g.endPosY = -100; }).gameObject,
+            Add<mosca>(new GameObject("mosca"), m => m.gameObject.AddComponent<SplineFollower>().route = Route(0, 100, 200).gameObject).gameObject,
+            Add<setMyZ>(new GameObject("setMyZ"), z => { z.perspective = true; z.transform.position = new Vector3(20, -500, 0); }).gameObject,
+            new GameObject("rama", typeof(rama_colgante)),
+            Add<Bounce>(new GameObject("bounce", typeof(DTween)), b => b.bounceActive = true).gameObject,
+        };
+        Anim("gotaAnim", "nace", "caer", "tocasuelo", "stop").transform.parent = scenery[11].transform;
+        var rama = new GameObject("ramaArbol").transform;
+        Add<ramas_arbol>(new GameObject("ramas"), r => r.ramas = new[] { rama });
+        Add<hojasRio>(new GameObject("hojasRio"), h => h.hojas = hoja);
+        var parpado = Anim("parpado", "parpadeo");
+        Add<parpadoOjo>(new GameObject("ojo"), o => o.parpado = parpado.gameObject);
+        var before = Array.ConvertAll(scenery, State);
+        var ramaBefore = rama.eulerAngles;
+        Engine.RunSeconds(45.5f);
+        for (int i = 0; i < scenery.Length; i++) Assert.NotEqual(before[i], State(scenery[i]));
+        Assert.NotEqual(ramaBefore, rama.eulerAngles);
+        Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(typeof(hoja)));
+        Assert.Equal("parpadeo", parpado.GetAniName());
+        Assert.Empty(Engine.Errors);
+    }
 }
