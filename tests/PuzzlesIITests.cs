@@ -1,0 +1,178 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Puzzles II (J45–J50): monkey tiles, vultures, rope balance, mirror room, engine room, computer.
+public class PuzzlesIITests
+{
+    // ---- scene: the objects the jobs find by name or tag, with the fields the scenes set ----
+
+    static GameObject Go(string name, Transform parent = null)
+    {
+        var g = new GameObject(name);
+        if (parent != null) g.transform.parent = parent;
+        return g;
+    }
+
+    // Adds a script with its fields set before it wakes, as a scene does.
+    static T Make<T>(string name, Action<T> set = null, Transform parent = null) where T : Component
+    {
+        var g = Go(name, parent);
+        g.SetActive(false);
+        var c = g.AddComponent<T>();
+        set?.Invoke(c);
+        g.SetActive(true);
+        return c;
+    }
+
+    static T With<T>(GameObject g) where T : Component => g.GetComponent<T>() ?? g.AddComponent<T>();
+
+    // A sprite-sheet animation with one frame per clip: "name,loop,ms,frame".
+    static animation Anim(string name, params string[] clips) => Make<animation>(name, a =>
+    {
+        var quad = With<MeshFilter>(a.gameObject).mesh;
+        quad.vertices = new Vector3[4];
+        quad.uv = new Vector2[4];
+        With<MeshRenderer>(a.gameObject).material.mainTexture = new Texture2D(8, 8);
+        a.dummy = Go(name + "_dummy");
+        a.dummy.AddComponent<MeshRenderer>();
+        a.sheetData = "0,0,8,8,0,0";
+        a.sheetExposure = clips.Select(c => c + ",false,100,1").ToArray();
+        a.autoRun = false;
+    });
+
+    static string Clip(animation a) => a.GetAniName();
+
+    static AudioClip Sound(string name, float length = 1f) => new AudioClip { name = name, length = length };
+
+    // Camera, sound channels, stats, achievements, loading screen, notebook, music: what every
+    // room holds.
+    static void Room()
+    {
+        Host.Fresh();
+        var cam = Go("camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        var fx = Go("_fxPlayer");
+        for (int i = 0; i < 16; i++)
+        {
+            var ch = Go("canal" + i, fx.transform);
+            ch.AddComponent<AudioSource>();
+            ch.AddComponent<fxPlayerCanal>();
+        }
+        fx.AddComponent<fxPlayer>();
+        Host.Add<statsManager>("StatsManager");
+        Host.Add<SteamManager>("SteamManager");
+        var back = Go("Background");
+        Make<loadingScreen>("loadingScreen", l =>
+        {
+            l.gameObject.AddComponent<MeshRenderer>();
+            l.gameObject.AddComponent<DTween>();
+            l.cat = With<DTween>(Go("cat"));
+            l.cat.gameObject.AddComponent<MeshRenderer>();
+            l.tipText = Go("tip").AddComponent<TextMesh>();
+            l.tipText.gameObject.AddComponent<MeshRenderer>();
+            l.tipText.gameObject.AddComponent<DTween>();
+            l.cameras = new Camera[0];
+        }, back.transform);
+        Make<libretaController>("libreta", l =>
+        {
+            l.objsPagina0 = new DTween[0];
+            l.hojaSuperior = Go("hoja");
+            l.hojaSuperior.AddComponent<SpriteRenderer>();
+            l.textBox = Go("pagina").AddComponent<TextMesh>();
+            l.drawObj = Go("draw").transform;
+            l.bloqueadorLibreta = Go("bloqueador").AddComponent<BoxCollider2D>();
+            l.btnSalir = Go("salir").AddComponent<BoxCollider2D>();
+        });
+        Host.Add<musicPlayer>("_musicPlayer");
+        Engine.Step();
+        Make<_Music>("MusicManager", m => { m.mix = new[] { Sound("cancion", 100) }; m.unlockableMusicIds = new int[0]; });
+        Engine.Step();
+    }
+
+    static exitMinigameButton ExitButton(GameObject miniGame) => Make<exitMinigameButton>("exitgamebutton", b => b.miniGame = miniGame);
+
+    // Alice with her walk mask, animations and cursor; a few frames let her wake and settle.
+    static Alice Alice(Vector3 at)
+    {
+        var cursor = Make<cursorPointer>("cursorPointer", c => c.pointers = new[] { Go("mano") });
+        cursor.tag = "cursorPointer";
+        var mask = new Texture2D(80, 60);
+        mask.SetPixels(Enumerable.Repeat(Color.white, 80 * 60).ToArray());
+        var alice = Make<Alice>("Alice", a =>
+        {
+            a.tag = "Alice";
+            a.transform.position = at;
+            a.mask = mask;
+            a.freezeRectangle = Go("freezeRectangle");
+            a.pivotLR = Go("pivotLR", a.transform);
+            a.fxPasos = Enumerable.Range(0, 5).Select(i => Sound("paso" + i, 0.1f)).ToArray();
+            a.fx = Enumerable.Range(0, 4).Select(i => Sound("fx" + i, 0.1f)).ToArray();
+            a.gameObject.AddComponent<DTween>();
+            var anims = a.gameObject.AddComponent<AliceGenAnims>();
+            anims.dummy = Go("aliceDummy");
+            anims.exceptionalDummie = Go("aliceQuieta").AddComponent<SpriteRenderer>();
+            anims.animations = Enumerable.Range(0, 19).Select(i => Anim("aliceAnim" + i, "a", "b", "c")).ToArray();
+            foreach (var an in anims.animations)
+                Make<AnimationSecuence>("seq", s => { s.secuences = new[] { "0", "1" }; s.animController = an; s.alice = a; }, an.transform);
+        });
+        Engine.Run(10);
+        return alice;
+    }
+
+    static void NoErrors() => Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
+
+    static void Click() { Input.SetMouseButton(0, true); Engine.Step(); Input.SetMouseButton(0, false); Engine.Step(); }
+
+    // ---- J50: the computer game ----
+
+    static a500 Computer()
+    {
+        var amiga = Make<a500>("amiga500", a =>
+        {
+            a.musica = Enumerable.Range(0, 4).Select(i => Sound("amiga" + i, 5)).ToArray();
+            foreach (var n in new[] { "disco", "amigaDos", "portada", "gameover", "puntos" })
+                typeof(a500).GetField(n).SetValue(a, Go(n, a.transform));
+            a.puntos.AddComponent<TextMesh>();
+            a.afro = Go("afro", a.transform).transform;
+            a.carro = Go("carro", a.transform).transform;
+            a.sombra = Go("sombra", a.transform).transform;
+            a.suelo = Go("suelo", a.transform).transform;
+            a.scroll = Go("scroll", a.transform).transform;
+        });
+        amiga.exitArrow = ExitButton(amiga.gameObject);
+        return amiga;
+    }
+
+    [Fact]
+    public void Computer_with_the_disk_plays_its_game_and_the_exit_button_brings_the_music_back()
+    {
+        Room();
+        Alice(new Vector3(600, -600, 0));
+        var amiga = Computer();
+        var music = GameObject.Find("_musicPlayer").GetComponents<AudioSource>();
+        Engine.Run(5);
+        Assert.Contains(music, s => s.isPlaying && s.clip.name == "cancion");
+        _Flags.SetFlagValue("disquetteMetido", "true");
+
+        GameObject.Find("amiga500").SendMessage("Enciende");
+        Engine.RunSeconds(20);
+        Assert.Equal("menu", amiga.estado);
+        Assert.Equal(1f, amiga.portada.transform.localPosition.z);
+        Click();
+        Assert.Equal("gameplay", amiga.estado);
+        amiga.carro.localPosition = new Vector3(60, 0, 5);
+        Engine.RunSeconds(2);
+        Assert.Equal("gameover", amiga.estado);
+
+        amiga.exitArrow.MyOnMouseUp();
+        Engine.RunSeconds(3);
+        Assert.Equal("off", amiga.estado);
+        Assert.Equal(-1, amiga.musicaLoop);
+        Assert.DoesNotContain(fxPlayer.sCanal, c => c.audio.isPlaying && c.audio.loop);
+        Assert.Contains(music, s => s.isPlaying && s.clip.name == "cancion");
+        NoErrors();
+    }
+}
