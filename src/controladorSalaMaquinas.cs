@@ -298,7 +298,6 @@ public class controladorSalaMaquinas : MonoBehaviour
             this.puertaI.Play("abrir");
             this.puertaD.Play("abrir");
             this.missionStatus = this.MS_PUERTA_ABIERTA;
-            this.SaveMissionStatus();
             this.puertaCamino.SetActive(true);
             // Opening the doors after the cranks are done ends the steam puzzle for good: VS_FIN
             // plus the miniGameVaporTerminado flag.
@@ -309,6 +308,7 @@ public class controladorSalaMaquinas : MonoBehaviour
                 _Flags.SetFlagValue("miniGameVaporTerminado", "true");
                 _Flags.SetFlagValue("miniGameEnvidia", "1");
             }
+            this.SaveMissionStatus();
         }
         else if (this.missionStatus == this.MS_PUERTA_ABIERTA)
         {
@@ -317,7 +317,6 @@ public class controladorSalaMaquinas : MonoBehaviour
             this.puertaI.Play("cerrar");
             this.puertaD.Play("cerrar");
             this.missionStatus = this.MS_PUERTA_CERRADA;
-            this.SaveMissionStatus();
             this.puertaCamino.SetActive(false);
             this.StartCoroutine_Auto(this.DesactivarVaporPuerta());
             // A VS_FIN status falls back to VS_ON_TERMINADO when the doors close, so reopening
@@ -332,6 +331,7 @@ public class controladorSalaMaquinas : MonoBehaviour
             }
             else if (this.vaporStatus == this.VS_FIN)
                 this.vaporStatus = this.VS_ON_TERMINADO;
+            this.SaveMissionStatus();
         }
         yield return new WaitForSeconds(1.5f);
         GameObject.Find("Alice").GetComponent<Alice>().UnFreeze();

@@ -175,4 +175,96 @@ public class PuzzlesIITests
         Assert.Contains(music, s => s.isPlaying && s.clip.name == "cancion");
         NoErrors();
     }
+
+    // ---- J49: the engine room ----
+
+    const string MachineClips = "cerrado,abierto,abrir,cerrar,abre,cierra,pause,manivela_girando,medio,flojo,fuerte,on,encendido,izq,dcha,girar_dch,caer_palanca,palanca_quieta,comienza,saliendo,para,stop,vapor";
+
+    static animation Machine(string name) => Anim(name, MachineClips.Split(','));
+
+    // A steam crank: a click turns it a quarter; rotNecesaria is its place.
+    static manivela Crank(int id, float from, float place) => Make<manivela>("manivela" + id, m =>
+    {
+        m.id = id;
+        m.rotInicial = from;
+        m.rotNecesaria = place;
+        m.manivelaAnimation = Anim("manivelaAnim" + id, "0", "90", "180", "270");
+        m.effect = Go("efecto" + id).transform;
+        m.vaporAnimsN = m.vaporAnimsS = m.vaporAnimsE = m.vaporAnimsO = new animation[0];
+        m.gameObject.AddComponent<BoxCollider2D>();
+        m.gameObject.AddComponent<AudioSource>();
+    });
+
+    static controladorSalaMaquinas EngineRoom()
+    {
+        var cranks = new[] { Crank(0, 90, 180), Crank(1, 270, 90) };
+        return Make<controladorSalaMaquinas>("Controller", c =>
+        {
+            c.fx = Enumerable.Range(0, 8).Select(i => Sound("maquinas" + i)).ToArray();
+            foreach (var f in typeof(controladorSalaMaquinas).GetFields().Where(f => f.FieldType == typeof(animation)))
+                f.SetValue(c, Machine(f.Name));
+            c.vaporInicial = new[] { Machine("vaporInicial0") };
+            c.vaporesSenyal = new[] { Machine("vaporSenyal0"), Machine("vaporSenyal1") };
+            c.manivelas = cranks;
+            c.collTrampilla = Go("object_trampilla").AddComponent<BoxCollider2D>();
+            c.manivela = Go("object_manivela");
+            c.puertaCamino = Go("caminoPuerta");
+            c.cilindroTrans = Go("cilindro").transform;
+            c.vaporFondo = Go("vaporFondo").AddComponent<DTween>();
+        });
+    }
+
+    static int Achievements(int id) => GameObject.Find("SteamManager").GetComponent<SteamManager>().unlocked.Count(a => a == id);
+
+    [Fact]
+    public void Engine_room_steps_lead_to_the_steam_cranks_which_solve_and_the_open_doors_save_the_end()
+    {
+        Room();
+        var alice = Alice(new Vector3(600, -600, 0));
+        var room = EngineRoom();
+        Engine.Run(2);
+        Assert.Equal("cerrado", Clip(room.animTrampilla));
+
+        room.AbrirTrampilla();
+        Assert.True(room.manivela.activeSelf);
+        room.CogerManivela();
+        Engine.RunSeconds(1.2f);
+        Assert.Equal("cerrar", Clip(room.animTrampilla));
+        room.ColocarManivela();
+        Assert.True(room.PuedoAbrirPuerta());
+        Assert.Equal("3", _Flags.GetFlagValue("miniGameSalaMaquinas"));
+
+        alice.StartCoroutine(room.UsarTuboVentilador());
+        room.ActivarVentilador();
+        room.ColocarCilindroManivela();
+        room.ColocarManivelaCompleta();
+        room.UsarManivelaRoja();
+        Assert.Equal("medio", Clip(room.aniManijaAlcantarilla));
+        room.UsarManivelaAzul();
+        Assert.Equal("fuerte", Clip(room.aniManijaAlcantarilla));
+        Engine.RunSeconds(5);
+        Assert.Equal(4, room.vaporStatus);
+        Assert.All(room.manivelas, m => Assert.True(m.GetComponent<Collider2D>().enabled));
+
+        foreach (var m in new[] { room.manivelas[0], room.manivelas[1], room.manivelas[1] })
+        {
+            m.gameObject.SendMessage("MyOnMouseUp");
+            Engine.RunSeconds(3);
+        }
+        Engine.RunSeconds(3);
+        Assert.Equal("5", _Flags.GetFlagValue("miniGameEnvidia"));
+        Assert.Equal("5", _Flags.GetFlagValue("miniGameVapor"));
+        Assert.Equal(1, Achievements(_Flags.ACH_VAPOR));
+        Assert.False(alice.freeze);
+
+        alice.StartCoroutine(room.AbrirPuerta());
+        Engine.RunSeconds(2);
+        Assert.Equal("abrir", Clip(room.puertaI));
+        Assert.True(room.puertaCamino.activeSelf);
+        Assert.Equal("true", _Flags.GetFlagValue("miniGameVaporTerminado"));
+        Assert.Equal("4", _Flags.GetFlagValue("miniGameSalaMaquinas"));
+        Assert.Equal("6", _Flags.GetFlagValue("miniGameVapor"));
+        Assert.False(alice.freeze);
+        NoErrors();
+    }
 }
