@@ -51,6 +51,8 @@ public class PuzzlesIITests
     static void Room()
     {
         Host.Fresh();
+        LangManager.PreloadTexts();
+        LangManager.LoadTexts("ES");
         var cam = Go("camera");
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
@@ -118,8 +120,17 @@ public class PuzzlesIITests
             foreach (var an in anims.animations)
                 Make<AnimationSecuence>("seq", s => { s.secuences = new[] { "0", "1" }; s.animController = an; s.alice = a; }, an.transform);
         });
+        Cam();
         Engine.Run(10);
         return alice;
+    }
+
+    // The game's camera script: it fades out on travel and follows what is tagged "Alice".
+    static camera Cam()
+    {
+        var cam = GameObject.Find("camera").AddComponent<camera>();
+        cam.musicManager = GameObject.Find("MusicManager");
+        return cam;
     }
 
     static void NoErrors() => Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
@@ -265,6 +276,89 @@ public class PuzzlesIITests
         Assert.Equal("4", _Flags.GetFlagValue("miniGameSalaMaquinas"));
         Assert.Equal("6", _Flags.GetFlagValue("miniGameVapor"));
         Assert.False(alice.freeze);
+        NoErrors();
+    }
+
+    // ---- J47: balance on the rope ----
+
+    static fakeAlice Rope(float endPos, float windMin, float windMax)
+    {
+        var fake = Make<fakeAlice>("fakeAlice", f =>
+        {
+            f.tag = "Alice";
+            f.endPos = endPos;
+            f.gameObject.AddComponent<DTween>();
+            f.cuerdas = Go("cuerdas").transform;
+            f.piernas = Anim("piernas", "0", "1", "2", "3", "4");
+            f.torso = Anim("torso", Enumerable.Range(0, 17).Select(i => "" + i).ToArray());
+            f.caida = Anim("caida", "caida", "tambaleo");
+            f.cabeza = Go("cabeza").transform;
+            f.caidaMirror = Go("caidaMirror").transform;
+            f.caidaMirror.gameObject.AddComponent<DTween>();
+        });
+        Make<controladorEquilibrio>("Controller", c =>
+        {
+            c.Alice = fake;
+            c.Nubes = new[] { Make<nubes>("nubes", n => n.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null)) };
+            c.windSets = new[]
+            {
+                new windChangeClass { windMargins = new Vector2(windMin, windMax), lastPosition = 5, windType = WindType.left },
+                new windChangeClass { windMargins = new Vector2(windMin, windMax), lastPosition = 1000, windType = WindType.left },
+            };
+            c.tuto = Make<TutoText>("tuto", t => t.gameObject.AddComponent<DTween>());
+            c.coleta = Anim("coleta", "coleta", "comienza_viento_fuerte", "viento_fuerte", "finaliza_viento_fuerte");
+            c.coletaMirror = Go("coletaMirror").transform;
+        });
+        Cam();
+        return fake;
+    }
+
+    // The player pushes the mouse against the way she leans, for the given seconds.
+    static bool Balance(fakeAlice fake, Func<bool> until) => Engine.RunUntil(() =>
+    {
+        Input.SetAxis("Mouse X", fake.equilibrio > 0 ? -0.3f : 0.3f);
+        return until();
+    }, 900);
+
+    [Fact]
+    public void Rope_pushed_against_the_wind_reaches_the_end_and_travels_to_the_giant()
+    {
+        Room();
+        var fake = Rope(40, 10, 20);
+        Assert.True(Balance(fake, () => _Flags.GetFlagValue("miniGameEquilibrioTerminado") == "true"));
+        Assert.InRange(fake.equilibrio, -30, 30);
+        Assert.True(fake.transform.position.y >= 40);
+        Assert.Equal("true", _Flags.GetFlagValue("miniGameEquilibrioTerminado"));
+        Assert.Equal(1, Achievements(_Flags.ACH_CUERDA));
+        Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 10));
+        Engine.RunSeconds(2);
+        Assert.Equal(new[] { "gigante" }, Engine.LevelsRequested);
+        Assert.Equal("precipicio", _Flags.GetFlagValue("entry"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void Rope_fall_wakes_her_in_the_bedroom_or_after_that_sends_her_back_to_the_roof()
+    {
+        Room();
+        var fake = Rope(1000, 10, 20);
+        Engine.RunSeconds(10);
+        Assert.True(fake.equilibrio < -200);
+        Assert.Equal("caida", Clip(fake.caida));
+        Engine.RunSeconds(4.5f);
+        Assert.Equal(new[] { "dormitorio" }, Engine.LevelsRequested);
+        Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 10));
+        Assert.Equal(1, PlayerPrefs.GetInt("DormitorioOrigen"));
+        Assert.Equal("false", _Flags.GetFlagValue("miniGameEquilibrioTerminado"));
+
+        Room();
+        _Flags.SetFlagValue("caidaPrecipicio", "true");
+        fake = Rope(1000, -20, -10);
+        Engine.RunSeconds(14.5f);
+        Assert.True(fake.equilibrio > 200);
+        Assert.True(fake.caidaMirror.localScale.x < 0);
+        Assert.Equal(new[] { "precipicio" }, Engine.LevelsRequested);
+        Assert.Equal("atalayaAzotea", _Flags.GetFlagValue("entry"));
         NoErrors();
     }
 }
