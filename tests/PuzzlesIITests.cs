@@ -29,17 +29,37 @@ public class PuzzlesIITests
     static T With<T>(GameObject g) where T : Component => g.GetComponent<T>() ?? g.AddComponent<T>();
 
     // A sprite-sheet animation with one frame per clip: "name,loop,ms,frame".
-    static animation Anim(string name, params string[] clips) => Make<animation>(name, a =>
+    static animation Anim(string name, params string[] clips) => Make<animation>(name, a => Sheet(a, clips));
+
+    static void Sheet(animation a, string[] clips)
     {
         var quad = With<MeshFilter>(a.gameObject).mesh;
         quad.vertices = new Vector3[4];
         quad.uv = new Vector2[4];
         With<MeshRenderer>(a.gameObject).material.mainTexture = new Texture2D(8, 8);
-        a.dummy = Go(name + "_dummy");
+        a.dummy = Go(a.name + "_dummy");
         a.dummy.AddComponent<MeshRenderer>();
         a.sheetData = "0,0,8,8,0,0";
         a.sheetExposure = clips.Select(c => c + ",false,100,1").ToArray();
         a.autoRun = false;
+    }
+
+    // An object of a prefab, outside the scene until instantiated.
+    static GameObject Asset(string name, Transform parent = null) =>
+        Resources.Build(name, System.Text.Json.JsonDocument.Parse("{}").RootElement, parent);
+
+    // The hint lectern with its text.
+    static atril Lectern(string name, int id) => Make<atril>(name, a =>
+    {
+        a.atrilId = id;
+        a.gameObject.AddComponent<DTween>();
+        a.gameObject.AddComponent<BoxCollider2D>();
+        a.texto = Make<TextObject>(name + "_texto", t =>
+        {
+            t.gameObject.AddComponent<TextMesh>();
+            t.gameObject.AddComponent<MeshRenderer>();
+            t.gameObject.AddComponent<DTween>();
+        });
     });
 
     static string Clip(animation a) => a.GetAniName();
@@ -359,6 +379,101 @@ public class PuzzlesIITests
         Assert.True(fake.caidaMirror.localScale.x < 0);
         Assert.Equal(new[] { "precipicio" }, Engine.LevelsRequested);
         Assert.Equal("atalayaAzotea", _Flags.GetFlagValue("entry"));
+        NoErrors();
+    }
+
+    // ---- J46: the vultures ----
+
+    static GameObject VulturePrefab(string name)
+    {
+        var p = Asset(name);
+        var v = p.AddComponent<buitre>();
+        p.AddComponent<DTween>();
+        p.AddComponent<BoxCollider2D>();
+        v.fx = Enumerable.Range(0, 9).Select(i => Sound("graznido" + i, 0.1f)).ToArray();
+        v.effect = Asset("efecto", p.transform).transform;
+        Sheet(Asset("anim", p.transform).AddComponent<animation>(), new[] { "buitre_standBy", "buitre_salto", "buitre_negacion", "buitre_graznido" });
+        return p;
+    }
+
+    // The board: every cell holds a vulture of kind 0 but the three given; -1 is the free cell.
+    static controladorBuitres Vultures(Alice alice, int[] start, int[] solution)
+    {
+        Lectern("atril_obj", 3);
+        Lectern("atril_obj2", 4);
+        Go("posicionMinijuegoBuitres");
+        var malo = Anim("buitreMalo", "buitre_comer_standBy", "buitre_comer_salto", "buitre_comer_comer");
+        malo.gameObject.AddComponent<DTween>();
+        Go("object_buitreMalo").AddComponent<BoxCollider2D>();
+        var exit = ExitButton(null);
+        return Make<controladorBuitres>("Controller", c =>
+        {
+            c.sonidos = new[] { Sound("aparatejo"), Sound("paso") };
+            c.fx = new[] { Sound("resuelto") };
+            c.exitButton = exit.gameObject;
+            exit.miniGame = c.gameObject;
+            c.buitreMalo = malo;
+            c.caminoCuerda = Go("caminoCuerda");
+            c.caminoGigante = Go("caminoGigante");
+            c.comida = Go("comida");
+            c.sAlice = alice;
+            c.fullMask = new Texture2D(80, 60);
+            c.ascensor = Go("ascensor").AddComponent<DTween>();
+            c.aliceCollider = Go("aliceCollider").AddComponent<BoxCollider2D>();
+            c.inicioInput = start;
+            c.solucionInput = solution;
+            c.posiciones = Enumerable.Range(0, 16).Select(i => Go("posicion" + i).transform).ToArray();
+            for (int i = 0; i < 16; i++) c.posiciones[i].position = new Vector3(100 * (i % 4), -100 * (i / 4), 0);
+            c.tipoBuitre0 = new[] { VulturePrefab("buitreA") };
+            c.tipoBuitre1 = new[] { VulturePrefab("buitreB") };
+        });
+    }
+
+    static int[] Board(int one, int free) => Enumerable.Range(0, 16).Select(i => i == one ? 1 : i == free ? -1 : 0).ToArray();
+
+    static buitre VultureAt(int x, int y) =>
+        ((buitre[])UnityEngine.Object.FindObjectsOfType(typeof(buitre))).Single(b => b.posicion == new Vector2(x, y));
+
+    [Fact]
+    public void Vultures_slide_to_the_solution_and_food_on_the_bad_one_opens_the_feeding_path()
+    {
+        Room();
+        var alice = Alice(new Vector3(600, -600, 0));
+        var game = Vultures(alice, Board(14, 15), Board(15, 14));
+        Engine.Run(2);
+        Assert.False(game.comida.activeSelf);
+        Assert.False(game.caminoCuerda.activeSelf);
+
+        var stuck = VultureAt(0, 0);
+        stuck.gameObject.SendMessage("MyOnMouseUp");
+        Assert.Equal("buitre_negacion", Clip(stuck.anim));
+        Assert.True(alice.inMiniGame);
+        var mover = VultureAt(3, 2);
+        Engine.RunSeconds(1);
+        mover.gameObject.SendMessage("MyOnMouseUp");
+        Assert.Equal("buitre_salto", Clip(mover.anim));
+        Assert.Equal(new Vector2(3, 3), mover.posicion);
+        Engine.RunSeconds(1);
+        Assert.Equal(new Vector3(300, -330, 0), mover.transform.position);
+        Assert.Equal(1, Achievements(_Flags.ACH_BUITRES));
+        Engine.RunSeconds(9);
+        Assert.Equal("1", _Flags.GetFlagValue("miniGameBuitres"));
+        Assert.False(mover.GetComponent<Collider2D>().enabled);
+        Assert.False(game.aliceCollider.enabled);
+        Assert.Equal("true", _Flags.GetFlagValue("atril_3"));
+        Assert.False(alice.freeze);
+        mover.gameObject.SendMessage("MyOnMouseUp");
+        Assert.Equal(new Vector2(3, 3), mover.posicion);
+
+        alice.StartCoroutine(game.DarComidaABuitre());
+        Engine.RunSeconds(4);
+        Assert.Equal("buitre_comer_comer", Clip(game.buitreMalo));
+        Assert.True(game.comida.activeSelf);
+        Assert.True(game.caminoCuerda.activeSelf);
+        Assert.Equal("2", _Flags.GetFlagValue("miniGameBuitres"));
+        Assert.False(GameObject.Find("object_buitreMalo").GetComponent<Collider2D>().enabled);
+        Assert.Equal(-80, game.buitreMalo.transform.position.y, 3);
+        Assert.Equal("true", _Flags.GetFlagValue("atril_4"));
         NoErrors();
     }
 }
