@@ -116,6 +116,14 @@ public class PuzzlesIITests
 
     static exitMinigameButton ExitButton(GameObject miniGame) => Make<exitMinigameButton>("exitgamebutton", b => b.miniGame = miniGame);
 
+    static void Sequence(animation an, Alice alice, params string[] secuences)
+    {
+        var s = an.gameObject.AddComponent<AnimationSecuence>();
+        s.secuences = secuences;
+        s.animController = an;
+        s.alice = alice;
+    }
+
     // Alice with her walk mask, animations and cursor; a few frames let her wake and settle.
     static Alice Alice(Vector3 at)
     {
@@ -137,8 +145,13 @@ public class PuzzlesIITests
             anims.dummy = Go("aliceDummy");
             anims.exceptionalDummie = Go("aliceQuieta").AddComponent<SpriteRenderer>();
             anims.animations = Enumerable.Range(0, 19).Select(i => Anim("aliceAnim" + i, "a", "b", "c")).ToArray();
-            foreach (var an in anims.animations)
-                Make<AnimationSecuence>("seq", s => { s.secuences = new[] { "0", "1" }; s.animController = an; s.alice = a; }, an.transform);
+            foreach (var an in anims.animations) Sequence(an, a, "0", "1");
+            a.especificAnimationManager = Make<AliceLocalAnims>("aliceLocal", l =>
+            {
+                l.aliceAnims = anims;
+                l.animations = new[] { Anim("aliceLocal0", "a", "b") };
+                Sequence(l.animations[0], a, "0,1");
+            });
         });
         Cam();
         Engine.Run(10);
@@ -474,6 +487,71 @@ public class PuzzlesIITests
         Assert.False(GameObject.Find("object_buitreMalo").GetComponent<Collider2D>().enabled);
         Assert.Equal(-80, game.buitreMalo.transform.position.y, 3);
         Assert.Equal("true", _Flags.GetFlagValue("atril_4"));
+        NoErrors();
+    }
+
+    // ---- J48: the mirror room ----
+
+    static controladorEspejos MirrorRoom()
+    {
+        Make<pickableObject>("AnimsObjetos", p => p.objetos = new[] { Anim("mascara", "coger", "dejar") });
+        var fade = Go("whiteFade");
+        fade.AddComponent<MeshRenderer>();
+        fade.AddComponent<DTween>();
+        var mentira = Make<Mentira>("psi_mentira", m =>
+        {
+            m.animationController = Anim("mentiraAnim", "dormida", "dormida_colocan_mascara", "despertar", "posicion_normal",
+                "se_pone_haciendo_punetas", "haciendo_punetas_quieto", "de_haciendo_punetas_a_mostrar_espejos", "mostrando_espejos",
+                "de_mostrar_espejos_a_haciendo_punetas", "de_haciendo_punetas_a_posicion_normal");
+            m.gameObject.AddComponent<AudioSource>().clip = Sound("despierta");
+        });
+        var eyes = Enumerable.Range(0, 5).Select(i => Make<ojoEspejo>("ojo" + i, o =>
+        {
+            o.id = i;
+            o.margenOjosX = new Vector2(-10, 10);
+            o.anim = Anim("ojoAnim" + i, "abierto", "parpadeo", "cerrado", "abrir", "cerrar");
+            o.pupila = Go("pupila" + i).transform;
+            o.pupila.gameObject.AddComponent<DTween>();
+        })).ToArray();
+        return Make<controladorEspejos>("Controller", c =>
+        {
+            c.anmMentira = mentira;
+            c.ojos = eyes;
+            c.caminos = Enumerable.Range(0, 5).Select(i => Go("camino" + i)).ToArray();
+            c.actions = Enumerable.Range(0, 5).Select(i => Go("object_espejo" + i)).ToArray();
+        });
+    }
+
+    [Fact]
+    public void Mirror_room_mask_wakes_Mentira_the_eyes_point_and_the_right_mirror_leads_on()
+    {
+        Room();
+        var alice = Alice(new Vector3(600, -600, 0));
+        var room = MirrorRoom();
+        Engine.Run(2);
+        Assert.Equal("dormida", Clip(room.anmMentira.animationController));
+        Assert.All(room.actions, a => Assert.False(a.activeSelf));
+
+        room.ColocarMascara();
+        Assert.Equal("dormida_colocan_mascara", Clip(room.anmMentira.animationController));
+        Assert.Equal("dejar", Clip(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().objetos[0]));
+        Assert.Equal("true", _Flags.GetFlagValue("mascaraColocada"));
+        Engine.RunSeconds(2);
+        Assert.Equal("posicion_normal", Clip(room.anmMentira.animationController));
+
+        room.ActivarOjos();
+        int chosen = _Flags.espejoElegido;
+        Assert.All(room.actions, a => Assert.True(a.activeSelf));
+        Engine.RunSeconds(5);
+        Assert.All(room.ojos, o => Assert.Equal(ojoFSB.mirarCorrecto, o.estado));
+        foreach (var o in room.ojos)
+            Assert.Equal(o.id == chosen ? 0 : o.id < chosen ? 10 : -10, o.pupila.localPosition.x, 3);
+
+        alice.SendMessage("MSGCatch", "object_espejo" + chosen + "/700/-600/1/");
+        Engine.RunSeconds(5);
+        Assert.Equal(new[] { "atalayaInterior" }, Engine.LevelsRequested);
+        Assert.Equal("espejos", _Flags.GetFlagValue("entry"));
+        Assert.Equal(3, PlayerPrefs.GetInt("DormitorioOrigen"));
         NoErrors();
     }
 }
