@@ -560,7 +560,7 @@ public class controladorMonos : MonoBehaviour
 				yield return new WaitForSeconds(tiemposCanciones[solucionActual]);
 				for (int i=0; i<=solucionActual;i++)
 				{
-					monos[i].Play("REPOSO");
+					monos[i].Play("reposo");
 				}
 			
 				monosOcupados = false;
@@ -578,9 +578,6 @@ public class controladorMonos : MonoBehaviour
 		{
 			Debug.Log("MALA SOLUCION");
 			StartCoroutine(playMalaSolucion());
-			// Only the press count resets here. The recorded path is shortened afterwards, in
-			// playMalaSolucion, by QuitarBaldosa.
-			pulsacion = 0;
 		}
 	}
 	
@@ -646,7 +643,7 @@ public class controladorMonos : MonoBehaviour
 		AudioClip sonido = null;
 		for (int i=1; i <= casillasBorrar; i++)
 		{
-			GameObject.Find("Casilla_" + lastBaldosaPulsada).GetComponent<Pulse>().pulseActive = false;
+			GameObject.Find("Casilla_" + lastBaldosaPulsada).GetComponent<baldosa>().GoDown(false);
 			sonido = GameObject.Find("Casilla_" + lastBaldosaPulsada).GetComponent<baldosa>().sound;	
 			// Each removal makes the previous tile the last one, so the next pass takes the tile
 			// before it.

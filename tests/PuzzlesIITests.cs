@@ -149,8 +149,8 @@ public class PuzzlesIITests
             a.especificAnimationManager = Make<AliceLocalAnims>("aliceLocal", l =>
             {
                 l.aliceAnims = anims;
-                l.animations = new[] { Anim("aliceLocal0", "a", "b") };
-                Sequence(l.animations[0], a, "0,1");
+                l.animations = new[] { Anim("aliceLocal0", "a", "b"), Anim("aliceLocal1", "a", "b") };
+                foreach (var an in l.animations) Sequence(an, a, "0,1");
             });
         });
         Cam();
@@ -539,8 +539,10 @@ public class PuzzlesIITests
         Engine.RunSeconds(2);
         Assert.Equal("posicion_normal", Clip(room.anmMentira.animationController));
 
+        UnityEngine.Random.InitState(9);
         room.ActivarOjos();
         int chosen = _Flags.espejoElegido;
+        Assert.Equal(2, chosen);
         Assert.All(room.actions, a => Assert.True(a.activeSelf));
         Engine.RunSeconds(5);
         Assert.All(room.ojos, o => Assert.Equal(ojoFSB.mirarCorrecto, o.estado));
@@ -552,6 +554,161 @@ public class PuzzlesIITests
         Assert.Equal(new[] { "atalayaInterior" }, Engine.LevelsRequested);
         Assert.Equal("espejos", _Flags.GetFlagValue("entry"));
         Assert.Equal(3, PlayerPrefs.GetInt("DormitorioOrigen"));
+        NoErrors();
+    }
+
+    // ---- J45: the monkey tiles ----
+
+    const string Melody1 = "0304091413121718", Melody2 = "2324292833383736", Melody3 = "4146474853545560", Melody4 = "6564636873787776";
+
+    static controladorMonos Monkeys()
+    {
+        Go("Casillas");
+        Go("danceCenter");
+        Lectern("atril_obj", 5);
+        Lectern("atril_obj2", 6);
+        var route = Go("rutaLibelula");
+        Go("p0", route.transform).transform.position = new Vector3(0, 0, 0);
+        Go("p1", route.transform).transform.position = new Vector3(100, 0, 0);
+        Make<libelula>("libelula", l =>
+        {
+            l.libelulaFlag = "libelulaMonos";
+            l.rutas = new[] { route };
+            l.tiemposRutas = new[] { 2f };
+            l.gameObject.AddComponent<BoxCollider2D>().enabled = false;
+            l.gameObject.AddComponent<SplineFollower>();
+        });
+        var tile = Asset("casilla");
+        var b = tile.AddComponent<baldosa>();
+        b.fx = new[] { Sound("sube", 0.1f), Sound("baja", 0.1f) };
+        b.randomColors = new[] { Color.red, Color.blue };
+        tile.AddComponent<SpriteRenderer>();
+        tile.AddComponent<Pulse>();
+        tile.AddComponent<DTween>();
+        tile.AddComponent<PolygonCollider2D>();
+        var doors = Enumerable.Range(0, 4).Select(i => Anim("puerta" + i, "cerrada", "abierta", "abrir", "cerrar")).ToArray();
+        var monkeys = Enumerable.Range(0, 4).Select(i =>
+        {
+            var m = Anim("mono" + i, "toca", "reposo");
+            m.gameObject.AddComponent<BoxCollider2D>();
+            var moono = m.gameObject.AddComponent<Moono>();
+            moono.monoId = i;
+            moono.effect = Go("efectoMono" + i).transform;
+            return m;
+        }).ToArray();
+        var dogs = Make<Perros>("perretes", p =>
+        {
+            p.fx = new[] { Sound("grunido"), Sound("carrera") };
+            var clips = new[] { "durmiendo", "levantarse", "moviendo_cola", "grunir", "gruniendo", "parar_grunir", "volver_a_durmiendo", "correr" };
+            p.animationController_1 = Anim("perro1", clips);
+            p.animationController_2 = Anim("perro2", clips);
+        });
+        var lift = Anim("ascensor", "abajo", "arriba", "elevador_sube", "elevador_baja");
+        lift.gameObject.AddComponent<DTween>();
+        var quit = Make<monosCollider>("salirMonos", m =>
+        {
+            m.gameObject.AddComponent<BoxCollider2D>();
+            m._atril = GameObject.Find("atril_obj").GetComponent<atril>();
+        });
+        ExitButton(quit.gameObject);
+        return Make<controladorMonos>("Controller", c =>
+        {
+            c.puertas = doors;
+            c.monos = monkeys;
+            c.tiemposCanciones = Enumerable.Repeat(1f, 9).ToArray();
+            c.musicas = Enumerable.Range(0, 14).Select(i => Sound("musica" + i)).ToArray();
+            c.perretes = dogs.gameObject;
+            c.anmPerros = dogs;
+            c.ascensor = lift;
+            c.preGamecolliders = new[] { Go("preGame").transform };
+            c.paloLanzado = Asset("palo");
+            c.tipoCasilla = tile;
+            c.solutions = new[] { Melody1, Melody2, Melody3, Melody4 };
+            c.orientacionesSoluciones = Enumerable.Repeat("44444444", 4).ToArray();
+            c.baldosasPrincipales = Enumerable.Range(0, 5).Select(i => new Vector3(500 + 300 * i, -610, 0)).ToArray();
+            c.travelAscensor = Go("travelAscensor");
+            c.travelAscensor.SetActive(false);
+            c.boxColGame = Go("boxColGame").AddComponent<BoxCollider2D>();
+            var bonus = c.gameObject.AddComponent<bonusManager>();
+            bonus.danceCenter = GameObject.Find("danceCenter").transform;
+            bonus.musicaBonus = Sound("disco", 60);
+            bonus.bolaDisco = Go("bolaDisco").AddComponent<DTween>();
+            bonus.luces = Go("luces").transform;
+            bonus.spritesAOscurecer = new[] { Go("fondo").AddComponent<SpriteRenderer>() };
+            bonus.animMonos = monkeys;
+            bonus.animPuertas = doors;
+            bonus.aliceLanza = Anim("aliceLanza", "baile");
+            bonus.aliceAnda = Anim("aliceAnda", "anda");
+            bonus.aliceAnda.gameObject.AddComponent<DTween>();
+        });
+    }
+
+    static baldosa Tile(int id) => GameObject.Find("Casilla_" + id).GetComponent<baldosa>();
+
+    // The player taps the tiles of a melody, two digits each, when Alice can be moved again.
+    static void Tap(Alice alice, string tiles)
+    {
+        for (int i = 0; i < tiles.Length; i += 2)
+        {
+            Assert.True(Engine.RunUntil(() => !alice.freeze, 1200));
+            Tile(int.Parse(tiles.Substring(i, 2))).gameObject.SendMessage("MyOnMouseUp");
+            Engine.RunSeconds(0.3f);
+        }
+    }
+
+    static bool Raised(int id) => Tile(id).GetComponent<SpriteRenderer>().color == Color.white;
+
+    [Fact]
+    public void Monkey_tiles_the_stick_frees_the_food_the_melodies_solve_and_a_wrong_one_is_undone()
+    {
+        Room();
+        var alice = Alice(new Vector3(400, -610, 0));
+        var game = Monkeys();
+        Engine.Run(2);
+        Assert.Equal("cerrada", Clip(game.puertas[0]));
+
+        Assert.False(game.PillarComidaPerros());
+        Assert.Equal("grunir", Clip(game.anmPerros.animationController_1));
+        Engine.RunSeconds(5);
+        alice.StartCoroutine(game.UsarPaloConPerros());
+        Engine.RunSeconds(5.5f);
+        Assert.Equal("correr", Clip(game.anmPerros.animationController_1));
+        Assert.True(game.perretes.transform.position.x < -1000);
+        Assert.NotNull(GameObject.Find("palo(Clone)"));
+        Assert.True(game.PillarComidaPerros());
+        Assert.False(alice.freeze);
+
+        Tile(0).gameObject.SendMessage("MyOnMouseUp");
+        Engine.RunSeconds(3.5f);
+        Assert.Equal("abrir", Clip(game.puertas[0]));
+        Assert.Equal("toca", Clip(game.monos[0]));
+        Tap(alice, "0304091413121716");
+        Engine.RunSeconds(4);
+        Assert.Equal("030409141312", game.combinacionBaldosas);
+        Assert.False(Raised(16) || Raised(17));
+        Assert.True(Raised(12));
+
+        Tap(alice, "1718");
+        Engine.RunSeconds(2.5f);
+        Assert.Equal(1, game.solucionActual);
+        Assert.Equal("reposo", Clip(game.monos[0]));
+        Engine.RunSeconds(2);
+        Assert.Equal("abrir", Clip(game.puertas[1]));
+        Tap(alice, Melody2);
+        Engine.RunSeconds(2.5f);
+        Tap(alice, Melody3);
+        Engine.RunSeconds(2.5f);
+        Assert.Equal(3, game.solucionActual);
+        Tap(alice, Melody4);
+        Engine.RunSeconds(12);
+        Assert.Equal("true", _Flags.GetFlagValue("miniGameMonosTerminado"));
+        Assert.Equal("1", _Flags.GetFlagValue("miniGameMonos"));
+        Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 52));
+        Assert.Equal(1, Achievements(_Flags.ACH_BALDOSAS));
+        Assert.True(game.travelAscensor.activeSelf);
+        Assert.Equal("1", _Flags.GetFlagValue("libelulaMonos"));
+        Assert.All(game.monos, m => Assert.Equal("toca", Clip(m)));
+        Assert.False(alice.freeze);
         NoErrors();
     }
 }
