@@ -711,4 +711,33 @@ public class PuzzlesIITests
         Assert.False(alice.freeze);
         NoErrors();
     }
+
+    [Fact]
+    public void Monkey_tiles_bonus_path_starts_the_disco_and_a_click_ends_it()
+    {
+        Room();
+        var alice = Alice(new Vector3(400, -610, 0));
+        var game = Monkeys();
+        var bonus = game.GetComponent<bonusManager>();
+        Engine.Run(2);
+        Tile(0).gameObject.SendMessage("MyOnMouseUp");
+        Tap(alice, "0302010611121318");
+        Engine.RunSeconds(15);
+        Assert.Equal(4, bonus.luces.localScale.x);
+        Assert.Equal(1, Achievements(_Flags.ACH_BONUS_DISCO));
+        Assert.Contains(fxPlayer.sCanal, c => c.audio.loop && c.audio.clip.name == "disco");
+        Assert.Equal(1000000, alice.transform.position.y);
+        Assert.All(game.monos, m => Assert.Equal("toca", Clip(m)));
+
+        Click();
+        Engine.RunSeconds(9);
+        Assert.Equal(0, bonus.luces.localScale.x);
+        Assert.DoesNotContain(fxPlayer.sCanal, c => c.audio.isPlaying && c.audio.loop);
+        Assert.All(game.monos, m => Assert.Equal("reposo", Clip(m)));
+        Assert.Equal(Color.white, bonus.spritesAOscurecer[0].color);
+        Assert.Equal("", game.combinacionBaldosas);
+        Assert.False(alice.inMiniGame);
+        Assert.Equal(GameObject.Find("Casilla_0").transform.position.x, alice.transform.position.x, 1);
+        NoErrors();
+    }
 }
