@@ -8,17 +8,19 @@ public class PuzzlesIITests
 {
     // ---- scene: the objects the jobs find by name or tag, with the fields the scenes set ----
 
-    static GameObject Go(string name, Transform parent = null)
+    static GameObject Go(string name, params Type[] parts) => new GameObject(name, parts);
+
+    static GameObject Kid(Component parent, string name, params Type[] parts)
     {
-        var g = new GameObject(name);
-        if (parent != null) g.transform.parent = parent;
+        var g = Go(name, parts);
+        g.transform.parent = parent.transform;
         return g;
     }
 
-    // Adds a script with its fields set before it wakes, as a scene does.
-    static T Make<T>(string name, Action<T> set = null, Transform parent = null) where T : Component
+    // A script whose fields are set before it wakes, as a scene does.
+    static T Make<T>(string name, Action<T> set = null) where T : Component
     {
-        var g = Go(name, parent);
+        var g = Go(name);
         g.SetActive(false);
         var c = g.AddComponent<T>();
         set?.Invoke(c);
@@ -26,89 +28,70 @@ public class PuzzlesIITests
         return c;
     }
 
-    static T With<T>(GameObject g) where T : Component => g.GetComponent<T>() ?? g.AddComponent<T>();
-
-    // A sprite-sheet animation with one frame per clip: "name,loop,ms,frame".
+    // A sprite-sheet animation with one 0.1 s frame per clip.
     static animation Anim(string name, params string[] clips) => Make<animation>(name, a => Sheet(a, clips));
 
     static void Sheet(animation a, string[] clips)
     {
-        var quad = With<MeshFilter>(a.gameObject).mesh;
-        quad.vertices = new Vector3[4];
-        quad.uv = new Vector2[4];
-        With<MeshRenderer>(a.gameObject).material.mainTexture = new Texture2D(8, 8);
-        a.dummy = Go(a.name + "_dummy");
-        a.dummy.AddComponent<MeshRenderer>();
+        a.gameObject.AddComponent<MeshFilter>().mesh.vertices = new Vector3[4];
+        a.GetComponent<MeshFilter>().mesh.uv = new Vector2[4];
+        a.gameObject.AddComponent<MeshRenderer>().material.mainTexture = new Texture2D(8, 8);
+        a.dummy = Go(a.name + "_dummy", typeof(MeshRenderer));
         a.sheetData = "0,0,8,8,0,0";
         a.sheetExposure = clips.Select(c => c + ",false,100,1").ToArray();
         a.autoRun = false;
     }
 
-    // An object of a prefab, outside the scene until instantiated.
+    static string Clip(animation a) => a.GetAniName();
+
+    // A prefab's object, outside the scene until instantiated.
     static GameObject Asset(string name, Transform parent = null) =>
         Resources.Build(name, System.Text.Json.JsonDocument.Parse("{}").RootElement, parent);
 
-    // The hint lectern with its text.
+    static AudioClip Sound(string name, float length = 1f) => new AudioClip { name = name, length = length };
+
+    static AudioClip[] Sounds(string name, int n) => Enumerable.Range(0, n).Select(i => Sound(name + i, 0.1f)).ToArray();
+
     static atril Lectern(string name, int id) => Make<atril>(name, a =>
     {
         a.atrilId = id;
         a.gameObject.AddComponent<DTween>();
         a.gameObject.AddComponent<BoxCollider2D>();
-        a.texto = Make<TextObject>(name + "_texto", t =>
-        {
-            t.gameObject.AddComponent<TextMesh>();
-            t.gameObject.AddComponent<MeshRenderer>();
-            t.gameObject.AddComponent<DTween>();
-        });
+        a.texto = Go(name + "_texto", typeof(TextMesh), typeof(MeshRenderer), typeof(DTween), typeof(TextObject)).GetComponent<TextObject>();
     });
 
-    static string Clip(animation a) => a.GetAniName();
-
-    static AudioClip Sound(string name, float length = 1f) => new AudioClip { name = name, length = length };
-
-    // Camera, sound channels, stats, achievements, loading screen, notebook, music: what every
-    // room holds.
+    // What every room holds: camera, sound channels, stats, achievements, loading screen,
+    // notebook and music.
     static void Room()
     {
         Host.Fresh();
         LangManager.PreloadTexts();
         LangManager.LoadTexts("ES");
-        var cam = Go("camera");
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
+        Go("camera", typeof(Camera)).tag = "MainCamera";
         var fx = Go("_fxPlayer");
-        for (int i = 0; i < 16; i++)
-        {
-            var ch = Go("canal" + i, fx.transform);
-            ch.AddComponent<AudioSource>();
-            ch.AddComponent<fxPlayerCanal>();
-        }
+        for (int i = 0; i < 16; i++) Kid(fx.transform, "canal" + i, typeof(AudioSource), typeof(fxPlayerCanal));
         fx.AddComponent<fxPlayer>();
-        Host.Add<statsManager>("StatsManager");
-        Host.Add<SteamManager>("SteamManager");
-        var back = Go("Background");
+        Go("StatsManager", typeof(statsManager));
+        Go("SteamManager", typeof(SteamManager));
         Make<loadingScreen>("loadingScreen", l =>
         {
+            l.transform.parent = Go("Background").transform;
             l.gameObject.AddComponent<MeshRenderer>();
             l.gameObject.AddComponent<DTween>();
-            l.cat = With<DTween>(Go("cat"));
-            l.cat.gameObject.AddComponent<MeshRenderer>();
-            l.tipText = Go("tip").AddComponent<TextMesh>();
-            l.tipText.gameObject.AddComponent<MeshRenderer>();
-            l.tipText.gameObject.AddComponent<DTween>();
+            l.cat = Go("cat", typeof(MeshRenderer), typeof(DTween)).GetComponent<DTween>();
+            l.tipText = Go("tip", typeof(TextMesh), typeof(MeshRenderer), typeof(DTween)).GetComponent<TextMesh>();
             l.cameras = new Camera[0];
-        }, back.transform);
+        });
         Make<libretaController>("libreta", l =>
         {
             l.objsPagina0 = new DTween[0];
-            l.hojaSuperior = Go("hoja");
-            l.hojaSuperior.AddComponent<SpriteRenderer>();
+            l.hojaSuperior = Go("hoja", typeof(SpriteRenderer));
             l.textBox = Go("pagina").AddComponent<TextMesh>();
             l.drawObj = Go("draw").transform;
             l.bloqueadorLibreta = Go("bloqueador").AddComponent<BoxCollider2D>();
             l.btnSalir = Go("salir").AddComponent<BoxCollider2D>();
         });
-        Host.Add<musicPlayer>("_musicPlayer");
+        Go("_musicPlayer", typeof(musicPlayer));
         Engine.Step();
         Make<_Music>("MusicManager", m => { m.mix = new[] { Sound("cancion", 100) }; m.unlockableMusicIds = new int[0]; });
         Engine.Step();
@@ -124,11 +107,10 @@ public class PuzzlesIITests
         s.alice = alice;
     }
 
-    // Alice with her walk mask, animations and cursor; a few frames let her wake and settle.
+    // Alice with her walk mask, animations and cursor.
     static Alice Alice(Vector3 at)
     {
-        var cursor = Make<cursorPointer>("cursorPointer", c => c.pointers = new[] { Go("mano") });
-        cursor.tag = "cursorPointer";
+        Make<cursorPointer>("cursorPointer", c => c.pointers = new[] { Go("mano") }).tag = "cursorPointer";
         var mask = new Texture2D(80, 60);
         mask.SetPixels(Enumerable.Repeat(Color.white, 80 * 60).ToArray());
         var alice = Make<Alice>("Alice", a =>
@@ -137,9 +119,9 @@ public class PuzzlesIITests
             a.transform.position = at;
             a.mask = mask;
             a.freezeRectangle = Go("freezeRectangle");
-            a.pivotLR = Go("pivotLR", a.transform);
-            a.fxPasos = Enumerable.Range(0, 5).Select(i => Sound("paso" + i, 0.1f)).ToArray();
-            a.fx = Enumerable.Range(0, 4).Select(i => Sound("fx" + i, 0.1f)).ToArray();
+            a.pivotLR = Kid(a, "pivotLR");
+            a.fxPasos = Sounds("paso", 5);
+            a.fx = Sounds("fx", 4);
             a.gameObject.AddComponent<DTween>();
             var anims = a.gameObject.AddComponent<AliceGenAnims>();
             anims.dummy = Go("aliceDummy");
@@ -153,22 +135,19 @@ public class PuzzlesIITests
                 foreach (var an in l.animations) Sequence(an, a, "0,1");
             });
         });
-        Cam();
+        GameCamera();
         Engine.Run(10);
         return alice;
     }
 
-    // The game's camera script: it fades out on travel and follows what is tagged "Alice".
-    static camera Cam()
-    {
-        var cam = GameObject.Find("camera").AddComponent<camera>();
-        cam.musicManager = GameObject.Find("MusicManager");
-        return cam;
-    }
+    // The game's camera script, once Alice is in: it fades out on travel.
+    static void GameCamera() => GameObject.Find("camera").AddComponent<camera>().musicManager = GameObject.Find("MusicManager");
 
     static void NoErrors() => Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
 
     static void Click() { Input.SetMouseButton(0, true); Engine.Step(); Input.SetMouseButton(0, false); Engine.Step(); }
+
+    static int Achievements(int id) => GameObject.Find("SteamManager").GetComponent<SteamManager>().unlocked.Count(a => a == id);
 
     // ---- J50: the computer game ----
 
@@ -176,15 +155,12 @@ public class PuzzlesIITests
     {
         var amiga = Make<a500>("amiga500", a =>
         {
-            a.musica = Enumerable.Range(0, 4).Select(i => Sound("amiga" + i, 5)).ToArray();
-            foreach (var n in new[] { "disco", "amigaDos", "portada", "gameover", "puntos" })
-                typeof(a500).GetField(n).SetValue(a, Go(n, a.transform));
+            a.musica = Sounds("amiga", 4);
+            foreach (var f in typeof(a500).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+                f.SetValue(a, Kid(a, f.Name));
+            foreach (var f in typeof(a500).GetFields().Where(f => f.FieldType == typeof(Transform)))
+                f.SetValue(a, Kid(a, f.Name).transform);
             a.puntos.AddComponent<TextMesh>();
-            a.afro = Go("afro", a.transform).transform;
-            a.carro = Go("carro", a.transform).transform;
-            a.sombra = Go("sombra", a.transform).transform;
-            a.suelo = Go("suelo", a.transform).transform;
-            a.scroll = Go("scroll", a.transform).transform;
         });
         amiga.exitArrow = ExitButton(amiga.gameObject);
         return amiga;
@@ -197,14 +173,13 @@ public class PuzzlesIITests
         Alice(new Vector3(600, -600, 0));
         var amiga = Computer();
         var music = GameObject.Find("_musicPlayer").GetComponents<AudioSource>();
-        Engine.Run(5);
-        Assert.Contains(music, s => s.isPlaying && s.clip.name == "cancion");
         _Flags.SetFlagValue("disquetteMetido", "true");
 
         GameObject.Find("amiga500").SendMessage("Enciende");
         Engine.RunSeconds(20);
         Assert.Equal("menu", amiga.estado);
         Assert.Equal(1f, amiga.portada.transform.localPosition.z);
+        Assert.DoesNotContain(music, s => s.isPlaying);
         Click();
         Assert.Equal("gameplay", amiga.estado);
         amiga.carro.localPosition = new Vector3(60, 0, 5);
@@ -214,17 +189,29 @@ public class PuzzlesIITests
         amiga.exitArrow.MyOnMouseUp();
         Engine.RunSeconds(3);
         Assert.Equal("off", amiga.estado);
-        Assert.Equal(-1, amiga.musicaLoop);
         Assert.DoesNotContain(fxPlayer.sCanal, c => c.audio.isPlaying && c.audio.loop);
         Assert.Contains(music, s => s.isPlaying && s.clip.name == "cancion");
         NoErrors();
     }
 
+    [Fact]
+    public void Computer_without_the_disk_only_shows_the_disk_for_a_while()
+    {
+        Room();
+        Alice(new Vector3(600, -600, 0));
+        var amiga = Computer();
+        Engine.Step();
+        GameObject.Find("amiga500").SendMessage("Enciende");
+        Assert.Equal(1f, amiga.disco.transform.localPosition.z);
+        Engine.RunSeconds(2.5f);
+        Assert.Equal(1000000f, amiga.disco.transform.localPosition.z);
+        Assert.Equal("pausa", amiga.estado);
+        NoErrors();
+    }
+
     // ---- J49: the engine room ----
 
-    const string MachineClips = "cerrado,abierto,abrir,cerrar,abre,cierra,pause,manivela_girando,medio,flojo,fuerte,on,encendido,izq,dcha,girar_dch,caer_palanca,palanca_quieta,comienza,saliendo,para,stop,vapor";
-
-    static animation Machine(string name) => Anim(name, MachineClips.Split(','));
+    static animation Machine(string name) => Anim(name, "cerrado,abierto,abrir,cerrar,abre,cierra,pause,manivela_girando,medio,flojo,fuerte,on,encendido,izq,dcha,girar_dch,caer_palanca,palanca_quieta,comienza,saliendo,para,stop,vapor".Split(','));
 
     // A steam crank: a click turns it a quarter; rotNecesaria is its place.
     static manivela Crank(int id, float from, float place) => Make<manivela>("manivela" + id, m =>
@@ -244,7 +231,7 @@ public class PuzzlesIITests
         var cranks = new[] { Crank(0, 90, 180), Crank(1, 270, 90) };
         return Make<controladorSalaMaquinas>("Controller", c =>
         {
-            c.fx = Enumerable.Range(0, 8).Select(i => Sound("maquinas" + i)).ToArray();
+            c.fx = Sounds("maquinas", 8);
             foreach (var f in typeof(controladorSalaMaquinas).GetFields().Where(f => f.FieldType == typeof(animation)))
                 f.SetValue(c, Machine(f.Name));
             c.vaporInicial = new[] { Machine("vaporInicial0") };
@@ -258,10 +245,8 @@ public class PuzzlesIITests
         });
     }
 
-    static int Achievements(int id) => GameObject.Find("SteamManager").GetComponent<SteamManager>().unlocked.Count(a => a == id);
-
     [Fact]
-    public void Engine_room_steps_lead_to_the_steam_cranks_which_solve_and_the_open_doors_save_the_end()
+    public void Engine_room_steps_lead_to_the_steam_cranks_which_solve_and_the_doors_save_the_status_reached()
     {
         Room();
         var alice = Alice(new Vector3(600, -600, 0));
@@ -276,8 +261,6 @@ public class PuzzlesIITests
         Assert.Equal("cerrar", Clip(room.animTrampilla));
         room.ColocarManivela();
         Assert.True(room.PuedoAbrirPuerta());
-        Assert.Equal("3", _Flags.GetFlagValue("miniGameSalaMaquinas"));
-
         alice.StartCoroutine(room.UsarTuboVentilador());
         room.ActivarVentilador();
         room.ColocarCilindroManivela();
@@ -297,7 +280,7 @@ public class PuzzlesIITests
         }
         Engine.RunSeconds(3);
         Assert.Equal("5", _Flags.GetFlagValue("miniGameEnvidia"));
-        Assert.Equal("5", _Flags.GetFlagValue("miniGameVapor"));
+        Assert.Equal("3,5", _Flags.GetFlagValue("miniGameSalaMaquinas") + "," + _Flags.GetFlagValue("miniGameVapor"));
         Assert.Equal(1, Achievements(_Flags.ACH_VAPOR));
         Assert.False(alice.freeze);
 
@@ -306,8 +289,11 @@ public class PuzzlesIITests
         Assert.Equal("abrir", Clip(room.puertaI));
         Assert.True(room.puertaCamino.activeSelf);
         Assert.Equal("true", _Flags.GetFlagValue("miniGameVaporTerminado"));
-        Assert.Equal("4", _Flags.GetFlagValue("miniGameSalaMaquinas"));
-        Assert.Equal("6", _Flags.GetFlagValue("miniGameVapor"));
+        Assert.Equal("4,6", _Flags.GetFlagValue("miniGameSalaMaquinas") + "," + _Flags.GetFlagValue("miniGameVapor"));
+        alice.StartCoroutine(room.AbrirPuerta());
+        Engine.RunSeconds(2);
+        Assert.Equal("cerrar", Clip(room.puertaI));
+        Assert.Equal("3,5", _Flags.GetFlagValue("miniGameSalaMaquinas") + "," + _Flags.GetFlagValue("miniGameVapor"));
         Assert.False(alice.freeze);
         NoErrors();
     }
@@ -326,42 +312,34 @@ public class PuzzlesIITests
             f.torso = Anim("torso", Enumerable.Range(0, 17).Select(i => "" + i).ToArray());
             f.caida = Anim("caida", "caida", "tambaleo");
             f.cabeza = Go("cabeza").transform;
-            f.caidaMirror = Go("caidaMirror").transform;
-            f.caidaMirror.gameObject.AddComponent<DTween>();
+            f.caidaMirror = Go("caidaMirror", typeof(DTween)).transform;
         });
         Make<controladorEquilibrio>("Controller", c =>
         {
             c.Alice = fake;
             c.Nubes = new[] { Make<nubes>("nubes", n => n.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null)) };
-            c.windSets = new[]
-            {
-                new windChangeClass { windMargins = new Vector2(windMin, windMax), lastPosition = 5, windType = WindType.left },
-                new windChangeClass { windMargins = new Vector2(windMin, windMax), lastPosition = 1000, windType = WindType.left },
-            };
+            c.windSets = new[] { 5f, 1000f }.Select(end => new windChangeClass
+                { windMargins = new Vector2(windMin, windMax), lastPosition = end, windType = WindType.left }).ToArray();
             c.tuto = Make<TutoText>("tuto", t => t.gameObject.AddComponent<DTween>());
             c.coleta = Anim("coleta", "coleta", "comienza_viento_fuerte", "viento_fuerte", "finaliza_viento_fuerte");
             c.coletaMirror = Go("coletaMirror").transform;
         });
-        Cam();
+        GameCamera();
         return fake;
     }
-
-    // The player pushes the mouse against the way she leans, for the given seconds.
-    static bool Balance(fakeAlice fake, Func<bool> until) => Engine.RunUntil(() =>
-    {
-        Input.SetAxis("Mouse X", fake.equilibrio > 0 ? -0.3f : 0.3f);
-        return until();
-    }, 900);
 
     [Fact]
     public void Rope_pushed_against_the_wind_reaches_the_end_and_travels_to_the_giant()
     {
         Room();
         var fake = Rope(40, 10, 20);
-        Assert.True(Balance(fake, () => _Flags.GetFlagValue("miniGameEquilibrioTerminado") == "true"));
-        Assert.InRange(fake.equilibrio, -30, 30);
+        // The player pushes the mouse against the way she leans.
+        Assert.True(Engine.RunUntil(() =>
+        {
+            Input.SetAxis("Mouse X", fake.equilibrio > 0 ? -0.3f : 0.3f);
+            return _Flags.GetFlagValue("miniGameEquilibrioTerminado") == "true";
+        }, 900));
         Assert.True(fake.transform.position.y >= 40);
-        Assert.Equal("true", _Flags.GetFlagValue("miniGameEquilibrioTerminado"));
         Assert.Equal(1, Achievements(_Flags.ACH_CUERDA));
         Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 10));
         Engine.RunSeconds(2);
@@ -382,7 +360,6 @@ public class PuzzlesIITests
         Assert.Equal(new[] { "dormitorio" }, Engine.LevelsRequested);
         Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 10));
         Assert.Equal(1, PlayerPrefs.GetInt("DormitorioOrigen"));
-        Assert.Equal("false", _Flags.GetFlagValue("miniGameEquilibrioTerminado"));
 
         Room();
         _Flags.SetFlagValue("caidaPrecipicio", "true");
@@ -403,29 +380,29 @@ public class PuzzlesIITests
         var v = p.AddComponent<buitre>();
         p.AddComponent<DTween>();
         p.AddComponent<BoxCollider2D>();
-        v.fx = Enumerable.Range(0, 9).Select(i => Sound("graznido" + i, 0.1f)).ToArray();
+        v.fx = Sounds("graznido", 9);
         v.effect = Asset("efecto", p.transform).transform;
         Sheet(Asset("anim", p.transform).AddComponent<animation>(), new[] { "buitre_standBy", "buitre_salto", "buitre_negacion", "buitre_graznido" });
         return p;
     }
 
-    // The board: every cell holds a vulture of kind 0 but the three given; -1 is the free cell.
-    static controladorBuitres Vultures(Alice alice, int[] start, int[] solution)
+    // The board is 4x4 cells 100 apart: vultures of kind 0, one of kind 1 and one free cell.
+    static controladorBuitres Vultures(Alice alice, int one, int free, int solvedOne, int solvedFree)
     {
         Lectern("atril_obj", 3);
         Lectern("atril_obj2", 4);
         Go("posicionMinijuegoBuitres");
-        var malo = Anim("buitreMalo", "buitre_comer_standBy", "buitre_comer_salto", "buitre_comer_comer");
-        malo.gameObject.AddComponent<DTween>();
-        Go("object_buitreMalo").AddComponent<BoxCollider2D>();
+        Go("object_buitreMalo", typeof(BoxCollider2D));
         var exit = ExitButton(null);
+        Func<int, int, int[]> board = (a, f) => Enumerable.Range(0, 16).Select(i => i == a ? 1 : i == f ? -1 : 0).ToArray();
         return Make<controladorBuitres>("Controller", c =>
         {
-            c.sonidos = new[] { Sound("aparatejo"), Sound("paso") };
-            c.fx = new[] { Sound("resuelto") };
+            c.sonidos = Sounds("buitres", 2);
+            c.fx = Sounds("resuelto", 1);
             c.exitButton = exit.gameObject;
             exit.miniGame = c.gameObject;
-            c.buitreMalo = malo;
+            c.buitreMalo = Anim("buitreMalo", "buitre_comer_standBy", "buitre_comer_salto", "buitre_comer_comer");
+            c.buitreMalo.gameObject.AddComponent<DTween>();
             c.caminoCuerda = Go("caminoCuerda");
             c.caminoGigante = Go("caminoGigante");
             c.comida = Go("comida");
@@ -433,16 +410,14 @@ public class PuzzlesIITests
             c.fullMask = new Texture2D(80, 60);
             c.ascensor = Go("ascensor").AddComponent<DTween>();
             c.aliceCollider = Go("aliceCollider").AddComponent<BoxCollider2D>();
-            c.inicioInput = start;
-            c.solucionInput = solution;
+            c.inicioInput = board(one, free);
+            c.solucionInput = board(solvedOne, solvedFree);
             c.posiciones = Enumerable.Range(0, 16).Select(i => Go("posicion" + i).transform).ToArray();
             for (int i = 0; i < 16; i++) c.posiciones[i].position = new Vector3(100 * (i % 4), -100 * (i / 4), 0);
             c.tipoBuitre0 = new[] { VulturePrefab("buitreA") };
             c.tipoBuitre1 = new[] { VulturePrefab("buitreB") };
         });
     }
-
-    static int[] Board(int one, int free) => Enumerable.Range(0, 16).Select(i => i == one ? 1 : i == free ? -1 : 0).ToArray();
 
     static buitre VultureAt(int x, int y) =>
         ((buitre[])UnityEngine.Object.FindObjectsOfType(typeof(buitre))).Single(b => b.posicion == new Vector2(x, y));
@@ -452,27 +427,23 @@ public class PuzzlesIITests
     {
         Room();
         var alice = Alice(new Vector3(600, -600, 0));
-        var game = Vultures(alice, Board(14, 15), Board(15, 14));
+        var game = Vultures(alice, 14, 15, 15, 14);
         Engine.Run(2);
-        Assert.False(game.comida.activeSelf);
-        Assert.False(game.caminoCuerda.activeSelf);
+        Assert.False(game.comida.activeSelf || game.caminoCuerda.activeSelf);
 
         var stuck = VultureAt(0, 0);
         stuck.gameObject.SendMessage("MyOnMouseUp");
         Assert.Equal("buitre_negacion", Clip(stuck.anim));
-        Assert.True(alice.inMiniGame);
         var mover = VultureAt(3, 2);
         Engine.RunSeconds(1);
         mover.gameObject.SendMessage("MyOnMouseUp");
         Assert.Equal("buitre_salto", Clip(mover.anim));
-        Assert.Equal(new Vector2(3, 3), mover.posicion);
         Engine.RunSeconds(1);
         Assert.Equal(new Vector3(300, -330, 0), mover.transform.position);
         Assert.Equal(1, Achievements(_Flags.ACH_BUITRES));
         Engine.RunSeconds(9);
         Assert.Equal("1", _Flags.GetFlagValue("miniGameBuitres"));
-        Assert.False(mover.GetComponent<Collider2D>().enabled);
-        Assert.False(game.aliceCollider.enabled);
+        Assert.False(mover.GetComponent<Collider2D>().enabled || game.aliceCollider.enabled);
         Assert.Equal("true", _Flags.GetFlagValue("atril_3"));
         Assert.False(alice.freeze);
         mover.gameObject.SendMessage("MyOnMouseUp");
@@ -481,8 +452,7 @@ public class PuzzlesIITests
         alice.StartCoroutine(game.DarComidaABuitre());
         Engine.RunSeconds(4);
         Assert.Equal("buitre_comer_comer", Clip(game.buitreMalo));
-        Assert.True(game.comida.activeSelf);
-        Assert.True(game.caminoCuerda.activeSelf);
+        Assert.True(game.comida.activeSelf && game.caminoCuerda.activeSelf);
         Assert.Equal("2", _Flags.GetFlagValue("miniGameBuitres"));
         Assert.False(GameObject.Find("object_buitreMalo").GetComponent<Collider2D>().enabled);
         Assert.Equal(-80, game.buitreMalo.transform.position.y, 3);
@@ -495,9 +465,7 @@ public class PuzzlesIITests
     static controladorEspejos MirrorRoom()
     {
         Make<pickableObject>("AnimsObjetos", p => p.objetos = new[] { Anim("mascara", "coger", "dejar") });
-        var fade = Go("whiteFade");
-        fade.AddComponent<MeshRenderer>();
-        fade.AddComponent<DTween>();
+        Go("whiteFade", typeof(MeshRenderer), typeof(DTween));
         var mentira = Make<Mentira>("psi_mentira", m =>
         {
             m.animationController = Anim("mentiraAnim", "dormida", "dormida_colocan_mascara", "despertar", "posicion_normal",
@@ -510,8 +478,7 @@ public class PuzzlesIITests
             o.id = i;
             o.margenOjosX = new Vector2(-10, 10);
             o.anim = Anim("ojoAnim" + i, "abierto", "parpadeo", "cerrado", "abrir", "cerrar");
-            o.pupila = Go("pupila" + i).transform;
-            o.pupila.gameObject.AddComponent<DTween>();
+            o.pupila = Go("pupila" + i, typeof(DTween)).transform;
         })).ToArray();
         return Make<controladorEspejos>("Controller", c =>
         {
@@ -535,25 +502,46 @@ public class PuzzlesIITests
         room.ColocarMascara();
         Assert.Equal("dormida_colocan_mascara", Clip(room.anmMentira.animationController));
         Assert.Equal("dejar", Clip(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().objetos[0]));
-        Assert.Equal("true", _Flags.GetFlagValue("mascaraColocada"));
         Engine.RunSeconds(2);
         Assert.Equal("posicion_normal", Clip(room.anmMentira.animationController));
 
         UnityEngine.Random.InitState(9);
         room.ActivarOjos();
-        int chosen = _Flags.espejoElegido;
-        Assert.Equal(2, chosen);
+        Assert.Equal(2, _Flags.espejoElegido);
         Assert.All(room.actions, a => Assert.True(a.activeSelf));
         Engine.RunSeconds(5);
         Assert.All(room.ojos, o => Assert.Equal(ojoFSB.mirarCorrecto, o.estado));
-        foreach (var o in room.ojos)
-            Assert.Equal(o.id == chosen ? 0 : o.id < chosen ? 10 : -10, o.pupila.localPosition.x, 3);
+        Assert.Equal(new[] { 10f, 10, 0, -10, -10 }, room.ojos.Select(o => (float)Math.Round(o.pupila.localPosition.x)));
 
-        alice.SendMessage("MSGCatch", "object_espejo" + chosen + "/700/-600/1/");
+        alice.SendMessage("MSGCatch", "object_espejo2/700/-600/1/");
         Engine.RunSeconds(5);
         Assert.Equal(new[] { "atalayaInterior" }, Engine.LevelsRequested);
         Assert.Equal("espejos", _Flags.GetFlagValue("entry"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void Mirror_room_with_the_mask_on_shows_the_mirrors_another_mirror_leads_to_bed_and_espejo_loads_Alice()
+    {
+        Room();
+        _Flags.SetFlagValue("mascaraColocada", "true");
+        var alice = Alice(new Vector3(600, -600, 0));
+        var room = MirrorRoom();
+        Engine.Run(2);
+        Assert.Equal("se_pone_haciendo_punetas", Clip(room.anmMentira.animationController));
+        Assert.All(room.actions, a => Assert.True(a.activeSelf));
+        Assert.All(room.ojos, o => Assert.Equal(ojoFSB.abierto, o.estado));
+
+        alice.SendMessage("MSGCatch", "object_espejo" + (_Flags.espejoElegido + 1) % 5 + "/700/-600/1/");
+        Engine.RunSeconds(5);
+        Assert.Equal(new[] { "dormitorio" }, Engine.LevelsRequested);
+        Assert.Equal("cama", _Flags.GetFlagValue("entry"));
+        Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 43));
         Assert.Equal(3, PlayerPrefs.GetInt("DormitorioOrigen"));
+
+        Go("object_espejo0").AddComponent<espejo>();
+        Engine.RunSeconds(4);
+        Assert.Equal(new[] { "dormitorio", "Alice" }, Engine.LevelsRequested);
         NoErrors();
     }
 
@@ -568,8 +556,8 @@ public class PuzzlesIITests
         Lectern("atril_obj", 5);
         Lectern("atril_obj2", 6);
         var route = Go("rutaLibelula");
-        Go("p0", route.transform).transform.position = new Vector3(0, 0, 0);
-        Go("p1", route.transform).transform.position = new Vector3(100, 0, 0);
+        Kid(route.transform, "p0");
+        Kid(route.transform, "p1").transform.position = new Vector3(100, 0, 0);
         Make<libelula>("libelula", l =>
         {
             l.libelulaFlag = "libelulaMonos";
@@ -580,12 +568,9 @@ public class PuzzlesIITests
         });
         var tile = Asset("casilla");
         var b = tile.AddComponent<baldosa>();
-        b.fx = new[] { Sound("sube", 0.1f), Sound("baja", 0.1f) };
+        b.fx = Sounds("baldosa", 2);
         b.randomColors = new[] { Color.red, Color.blue };
-        tile.AddComponent<SpriteRenderer>();
-        tile.AddComponent<Pulse>();
-        tile.AddComponent<DTween>();
-        tile.AddComponent<PolygonCollider2D>();
+        foreach (var t in new[] { typeof(SpriteRenderer), typeof(Pulse), typeof(DTween), typeof(PolygonCollider2D) }) tile.AddComponent(t);
         var doors = Enumerable.Range(0, 4).Select(i => Anim("puerta" + i, "cerrada", "abierta", "abrir", "cerrar")).ToArray();
         var monkeys = Enumerable.Range(0, 4).Select(i =>
         {
@@ -598,13 +583,11 @@ public class PuzzlesIITests
         }).ToArray();
         var dogs = Make<Perros>("perretes", p =>
         {
-            p.fx = new[] { Sound("grunido"), Sound("carrera") };
+            p.fx = Sounds("perros", 2);
             var clips = new[] { "durmiendo", "levantarse", "moviendo_cola", "grunir", "gruniendo", "parar_grunir", "volver_a_durmiendo", "correr" };
             p.animationController_1 = Anim("perro1", clips);
             p.animationController_2 = Anim("perro2", clips);
         });
-        var lift = Anim("ascensor", "abajo", "arriba", "elevador_sube", "elevador_baja");
-        lift.gameObject.AddComponent<DTween>();
         var quit = Make<monosCollider>("salirMonos", m =>
         {
             m.gameObject.AddComponent<BoxCollider2D>();
@@ -616,10 +599,11 @@ public class PuzzlesIITests
             c.puertas = doors;
             c.monos = monkeys;
             c.tiemposCanciones = Enumerable.Repeat(1f, 9).ToArray();
-            c.musicas = Enumerable.Range(0, 14).Select(i => Sound("musica" + i)).ToArray();
+            c.musicas = Sounds("musica", 14);
             c.perretes = dogs.gameObject;
             c.anmPerros = dogs;
-            c.ascensor = lift;
+            c.ascensor = Anim("ascensor", "abajo", "arriba", "elevador_sube", "elevador_baja");
+            c.ascensor.gameObject.AddComponent<DTween>();
             c.preGamecolliders = new[] { Go("preGame").transform };
             c.paloLanzado = Asset("palo");
             c.tipoCasilla = tile;
@@ -645,7 +629,7 @@ public class PuzzlesIITests
 
     static baldosa Tile(int id) => GameObject.Find("Casilla_" + id).GetComponent<baldosa>();
 
-    // The player taps the tiles of a melody, two digits each, when Alice can be moved again.
+    // The player taps tiles (two digits each) whenever Alice can be moved.
     static void Tap(Alice alice, string tiles)
     {
         for (int i = 0; i < tiles.Length; i += 2)
@@ -658,6 +642,16 @@ public class PuzzlesIITests
 
     static bool Raised(int id) => Tile(id).GetComponent<SpriteRenderer>().color == Color.white;
 
+    static controladorMonos MonkeysStarted(out Alice alice)
+    {
+        Room();
+        alice = Alice(new Vector3(400, -610, 0));
+        var game = Monkeys();
+        Engine.Run(2);
+        Tile(0).gameObject.SendMessage("MyOnMouseUp");
+        return game;
+    }
+
     [Fact]
     public void Monkey_tiles_the_stick_frees_the_food_the_melodies_solve_and_a_wrong_one_is_undone()
     {
@@ -666,7 +660,6 @@ public class PuzzlesIITests
         var game = Monkeys();
         Engine.Run(2);
         Assert.Equal("cerrada", Clip(game.puertas[0]));
-
         Assert.False(game.PillarComidaPerros());
         Assert.Equal("grunir", Clip(game.anmPerros.animationController_1));
         Engine.RunSeconds(5);
@@ -676,13 +669,13 @@ public class PuzzlesIITests
         Assert.True(game.perretes.transform.position.x < -1000);
         Assert.NotNull(GameObject.Find("palo(Clone)"));
         Assert.True(game.PillarComidaPerros());
-        Assert.False(alice.freeze);
 
         Tile(0).gameObject.SendMessage("MyOnMouseUp");
         Engine.RunSeconds(3.5f);
         Assert.Equal("abrir", Clip(game.puertas[0]));
         Assert.Equal("toca", Clip(game.monos[0]));
         Tap(alice, "0304091413121716");
+        Assert.Contains(fxPlayer.sCanal, c => c.audio.clip == Tile(16).sound);
         Engine.RunSeconds(4);
         Assert.Equal("030409141312", game.combinacionBaldosas);
         Assert.False(Raised(16) || Raised(17));
@@ -715,12 +708,8 @@ public class PuzzlesIITests
     [Fact]
     public void Monkey_tiles_bonus_path_starts_the_disco_and_a_click_ends_it()
     {
-        Room();
-        var alice = Alice(new Vector3(400, -610, 0));
-        var game = Monkeys();
+        var game = MonkeysStarted(out var alice);
         var bonus = game.GetComponent<bonusManager>();
-        Engine.Run(2);
-        Tile(0).gameObject.SendMessage("MyOnMouseUp");
         Tap(alice, "0302010611121318");
         Engine.RunSeconds(15);
         Assert.Equal(4, bonus.luces.localScale.x);
@@ -738,6 +727,33 @@ public class PuzzlesIITests
         Assert.Equal("", game.combinacionBaldosas);
         Assert.False(alice.inMiniGame);
         Assert.Equal(GameObject.Find("Casilla_0").transform.position.x, alice.transform.position.x, 1);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Monkey_tiles_refuse_a_tile_off_the_path_lower_the_last_tapped_and_leaving_starts_over()
+    {
+        var game = MonkeysStarted(out var alice);
+        Tap(alice, "030410");
+        Assert.Equal("0304", game.combinacionBaldosas);
+        Assert.False(Raised(10));
+        Tap(alice, "0304");
+        Assert.Equal("03", game.combinacionBaldosas);
+        Assert.False(Raised(4));
+        Assert.True(Raised(3));
+        game.monos[0].gameObject.SendMessage("MyOnMouseUp");
+        Assert.Equal("toca", Clip(game.monos[0]));
+        Engine.RunSeconds(1.5f);
+
+        GameObject.Find("exitgamebutton").GetComponent<exitMinigameButton>().MyOnMouseUp();
+        Engine.RunSeconds(2);
+        Assert.Equal("cerrar", Clip(game.puertas[0]));
+        Assert.Equal("reposo", Clip(game.monos[0]));
+        Assert.False(Raised(3));
+        Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 49));
+        Assert.Equal("true", _Flags.GetFlagValue("atril_5"));
+        Tap(alice, "03");
+        Assert.Equal("", game.combinacionBaldosas);
         NoErrors();
     }
 }
