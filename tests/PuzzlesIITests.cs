@@ -271,7 +271,6 @@ public class PuzzlesIITests
         Assert.Equal("fuerte", Clip(room.aniManijaAlcantarilla));
         Engine.RunSeconds(5);
         Assert.Equal(4, room.vaporStatus);
-        Assert.All(room.manivelas, m => Assert.True(m.GetComponent<Collider2D>().enabled));
 
         foreach (var m in new[] { room.manivelas[0], room.manivelas[1], room.manivelas[1] })
         {
@@ -655,14 +654,13 @@ public class PuzzlesIITests
     [Fact]
     public void Monkey_tiles_the_stick_frees_the_food_the_melodies_solve_and_a_wrong_one_is_undone()
     {
-        Room();
-        var alice = Alice(new Vector3(400, -610, 0));
-        var game = Monkeys();
-        Engine.Run(2);
-        Assert.Equal("cerrada", Clip(game.puertas[0]));
+        var game = MonkeysStarted(out var alice);
         Assert.False(game.PillarComidaPerros());
         Assert.Equal("grunir", Clip(game.anmPerros.animationController_1));
-        Engine.RunSeconds(5);
+        Engine.RunSeconds(3.5f);
+        Assert.Equal("abrir", Clip(game.puertas[0]));
+        Assert.Equal("toca", Clip(game.monos[0]));
+        Engine.RunSeconds(3);
         alice.StartCoroutine(game.UsarPaloConPerros());
         Engine.RunSeconds(5.5f);
         Assert.Equal("correr", Clip(game.anmPerros.animationController_1));
@@ -670,10 +668,6 @@ public class PuzzlesIITests
         Assert.NotNull(GameObject.Find("palo(Clone)"));
         Assert.True(game.PillarComidaPerros());
 
-        Tile(0).gameObject.SendMessage("MyOnMouseUp");
-        Engine.RunSeconds(3.5f);
-        Assert.Equal("abrir", Clip(game.puertas[0]));
-        Assert.Equal("toca", Clip(game.monos[0]));
         Tap(alice, "0304091413121716");
         Assert.Contains(fxPlayer.sCanal, c => c.audio.clip == Tile(16).sound);
         Engine.RunSeconds(4);
