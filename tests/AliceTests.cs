@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class AliceTests
+{
+    // ---- scene: the objects the jobs find by name or tag, with the fields a scene sets ----
+    static readonly List<GameObject> roots = new List<GameObject>();
+
+    static GameObject Obj(string name, GameObject parent = null, string tag = null)
+    {
+        var g = new GameObject(name);
+        if (tag != null) g.tag = tag;
+        if (parent != null) g.transform.parent = parent.transform;
+        else { g.SetActive(false); roots.Add(g); }
+        return g;
+    }
+
+    // An object with a renderer and a tween, as the faded and slid pieces are.
+    static DTween Tw(string name, GameObject parent = null)
+    {
+        var g = Obj(name, parent);
+        g.AddComponent<MeshRenderer>();
+        return g.AddComponent<DTween>();
+    }
+
+    static T Col<T>(GameObject g, float w, float h) where T : Component
+    {
+        g.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
+        return g.GetComponent<T>();
+    }
+
+    static animation Anim(string name, GameObject parent, Alice alice = null)
+    {
+        var g = Obj(name, parent);
+        g.AddComponent<MeshRenderer>().material.mainTexture = new Texture2D(64, 64);
+        g.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new Vector3[4], uv = new Vector2[4] };
+        var a = g.AddComponent<animation>();
+        a.dummy = Obj("dummy", g);
+        a.dummy.AddComponent<MeshRenderer>();
+        a.sheetData = "0,0,32,32,0,0";
+        a.sheetExposure = new[] { "a,true,1000,1", "b,false,1000,1", "c,false,1000,1" };
+        var s = g.AddComponent<AnimationSecuence>();
+        s.animController = a;
+        s.alice = alice;
+        s.secuences = new[] { "1", "2", "1,2", "1", "1", "1", "1" };
+        return a;
+    }
+
+    static AudioClip[] Clips(int n, string name) => Enumerable.Range(0, n).Select(i => new AudioClip { name = name + i, length = 0.3f }).ToArray();
+
+    // A white (walkable) mask of w x h cells of 20 units; Alice's world spans x 20..(w-2)*20 and
+    // y -(h-2)*20..20.
+    static Texture2D Mask(int w, int h)
+    {
+        var t = new Texture2D(w, h);
+        for (int x = 0; x < w; x++) for (int y = 0; y < h; y++) t.SetPixel(x, y, Color.white);
+        return t;
+    }
+
+    static Alice Level(string location, Texture2D mask = null)
+    {
+        Host.Fresh();
+        roots.Clear();
+        _Flags.SetFlagValue("entry,location", "door," + location);
+        LangManager.PreloadTexts();
+        LangManager.LoadTexts("ES");
+        Obj("StatsManager").AddComponent<statsManager>();
+
+        var fx = Obj("_fxPlayer");
+        fx.AddComponent<fxPlayer>();
+        for (int i = 0; i < 16; i++) { var c = Obj("canal" + i, fx); c.AddComponent<AudioSource>(); c.AddComponent<fxPlayerCanal>(); }
+
+        var cursor = Obj("cursorPointer", null, "cursorPointer");
+        cursor.AddComponent<cursorPointer>().pointers = new[] { Obj("hand", cursor), Obj("icon_palo", cursor), Obj("icon_collar", cursor) };
+
+        var bg = Obj("Background");
+        var load = Tw("loadingScreen", bg).gameObject.AddComponent<loadingScreen>();
+        load.cat = Tw("cat", bg);
+        load.tipText = Tw("tip", bg).gameObject.AddComponent<TextMesh>();
+        load.cameras = new Camera[0];
+
+        var cam = Obj("camera", null, "MainCamera");
+        cam.transform.position = new Vector3(400, -300, -1000);
+        cam.AddComponent<Camera>().orthographicSize = 384;
+        cam.AddComponent<DTween>();
+        var c2 = cam.AddComponent<camera>();
+        c2.cine_up = Tw("cine_up", cam).gameObject;
+        c2.cine_down = Tw("cine_down", cam).gameObject;
+        c2.musicManager = Obj("musicManager");
+        c2.musicManager.AddComponent<_Music>().mix = new AudioClip[0];
+        c2.scrollMin = new Vector2(300, -400);
+        c2.scrollMax = new Vector2(700, -200);
+
+        var lib = Obj("libreta");
+        var l = lib.AddComponent<libretaController>();
+        l.objsPagina0 = new DTween[0];
+        l.hojaSuperior = Obj("hoja", lib);
+        l.hojaSuperior.AddComponent<SpriteRenderer>();
+        l.textBox = Obj("pag", lib).AddComponent<TextMesh>();
+        l.btnSalir = Col<Collider2D>(Obj("salir", lib), 1, 1);
+        l.drawObj = Obj("draw", lib).transform;
+        l.bloqueadorLibreta = Col<Collider2D>(Obj("bloqueador", lib), 1, 1);
+        Obj("panel_pause").AddComponent<panel_pause>().visible = false;
+
+        var a = Obj("Alice", null, "Alice");
+        var alice = a.AddComponent<Alice>();
+        var gen = a.AddComponent<AliceGenAnims>();
+        gen.dummy = Obj("dummyAlice", a);
+        gen.exceptionalDummie = Obj("exceptional", a).AddComponent<SpriteRenderer>();
+        gen.animations = Enumerable.Range(0, 19).Select(i => Anim("anim" + i, a, alice)).ToArray();
+        var loc = Obj("localAnims");
+        alice.especificAnimationManager = loc.AddComponent<AliceLocalAnims>();
+        alice.especificAnimationManager.aliceAnims = gen;
+        alice.especificAnimationManager.animations = Enumerable.Range(0, 8).Select(i => Anim("local" + i, loc, alice)).ToArray();
+        alice.mask = mask ?? Mask(40, 30);
+        alice.pivotLR = Obj("pivotLR", a);
+        alice.freezeRectangle = Obj("freeze", a);
+        alice.fxPasos = Clips(10, "paso");
+        alice.fx = Clips(8, "fx");
+        alice.fxCoger = Clips(1, "coger")[0];
+        var entry = Obj("entry").AddComponent<locationEntry>();
+        entry.entryName = "door";
+        entry.from = Obj("from", entry.gameObject);
+        entry.to = Obj("to", entry.gameObject);
+        entry.from.AddComponent<MeshRenderer>();
+        entry.to.AddComponent<MeshRenderer>();
+        entry.from.transform.position = new Vector3(40, -300, 0);
+        entry.to.transform.position = new Vector3(100, -300, 0);
+        return alice;
+    }
+
+    static void Start()
+    {
+        foreach (var r in roots.ToList()) r.SetActive(true);
+        Engine.RunSeconds(3);
+    }
+
+    // The click: the pointer over a screen point, pressed one frame and released the next.
+    static void Click(Vector2 world)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+        Input.SetMouseButton(0, true);
+        Engine.Step();
+        Input.SetMouseButton(0, false);
+        Engine.Step();
+    }
+
+    static GameObject WalkArea(Alice alice)
+    {
+        var g = Obj("walkArea");
+        g.transform.position = new Vector3(400, -300, 10);
+        g.AddComponent<BoxCollider2D>().size = new Vector2(2000, 2000);
+        g.AddComponent<aliceWalkRectangle>().Alice = alice.gameObject;
+        Obj("touch").AddComponent<OnTouchDown>();
+        return g;
+    }
+
+    [Fact]
+    public void Walk_follows_the_mask_around_a_wall_and_stops_at_the_click()
+    {
+        var mask = Mask(40, 30);
+        for (int y = 5; y < 29; y++) mask.SetPixel(15, y, Color.black);   // a wall at x 300..320 down to y -500
+        var alice = Level("pasillos", mask);
+        WalkArea(alice);
+        var zone = Obj("pasosArena").AddComponent<SetFXPasos>();
+        zone._Alice = alice.gameObject;
+        zone._min = Obj("min", zone.gameObject).transform;
+        zone._max = Obj("max", zone.gameObject).transform;
+        zone._min.position = new Vector3(-100, 100, 0);
+        zone._max.position = new Vector3(1000, -1000, 0);
+        var mirror = Obj("reflejo").AddComponent<aliceReflejo>();
+        mirror.alice = alice.gameObject;
+        mirror.animations = Obj("anims", mirror.gameObject);
+        mirror.anim_N = Anim("N", mirror.animations).gameObject;
+        mirror.anim_NE_NO = Anim("NE", mirror.animations).gameObject;
+        mirror.anim_E_O = Anim("E", mirror.animations).gameObject;
+        mirror.anim_SE_SO = Anim("SE", mirror.animations).gameObject;
+        mirror.anim_S = Anim("S", mirror.animations).gameObject;
+        Start();
+
+        var path = new List<Vector3>();
+        Click(new Vector2(500, -300));
+        Assert.True(alice.going);
+        Assert.True(Engine.RunUntil(() => { path.Add(alice.transform.position); return !alice.going; }, 1200));
+        Assert.Equal(new Vector3(500, -300, 0), alice.transform.position);
+        Assert.DoesNotContain(path, p => p.x >= 300 && p.x < 320 && p.y > -500);
+        var steps = fxPlayer.sCanal.Select(c => c.audio.clip).Where(c => c != null).Select(c => c.name).ToList();
+        Assert.NotEmpty(steps);
+        Assert.All(steps, n => Assert.Contains(n, new[] { "paso5", "paso6", "paso7", "paso8", "paso9" }));
+        Assert.Equal(new Vector3(520, -600, 1005), mirror.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+}
