@@ -41,7 +41,7 @@ public class locationEntryFlying : MonoBehaviour {
 			
 			
 			// She finishes at 0.98 of the lift time, so she lands just before the lift stops.
-			StartCoroutine(Alice.GetComponent<Alice>().Aparecer(linkedObj.transform.position + new Vector3(aliceOffset.x, aliceOffset.x/2, 0),  aliceOffset + linkedObj.transform.position +(to.transform.position - from.transform.position), 0.98f*time));
+			StartCoroutine(Alice.GetComponent<Alice>().Aparecer(linkedObj.transform.position + new Vector3(aliceOffset.x, aliceOffset.y, 0),  aliceOffset + linkedObj.transform.position +(to.transform.position - from.transform.position), 0.98f*time));
 			
 			print("ENTERED FLYING");
 			Camera.main.SendMessage("Entry", to.transform.position.x + "/" + to.transform.position.y + "/");

@@ -108,6 +108,7 @@ public class AliceTests
         var a = Obj("Alice", null, "Alice");
         var alice = a.AddComponent<Alice>();
         var gen = a.AddComponent<AliceGenAnims>();
+        a.AddComponent<DTween>();
         gen.dummy = Obj("dummyAlice", a);
         gen.exceptionalDummie = Obj("exceptional", a).AddComponent<SpriteRenderer>();
         gen.animations = Enumerable.Range(0, 19).Select(i => Anim("anim" + i, a, alice)).ToArray();
@@ -191,6 +192,73 @@ public class AliceTests
         Assert.NotEmpty(steps);
         Assert.All(steps, n => Assert.Contains(n, new[] { "paso5", "paso6", "paso7", "paso8", "paso9" }));
         Assert.Equal(new Vector3(520, -600, 1005), mirror.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // A door, a lift or a mirror: the object clicked, with the point Alice walks to and the one she
+    // leaves by.
+    static T Door<T>(string name, string location, string entry, Vector2 from, Vector2 to) where T : Component
+    {
+        var g = Obj(name);
+        g.transform.position = new Vector3(to.x, to.y, 0);
+        g.AddComponent<BoxCollider2D>().size = new Vector2(40, 40);
+        g.AddComponent<AudioSource>();
+        var d = g.AddComponent<T>();
+        var f = Obj("from", g); f.AddComponent<MeshRenderer>(); f.transform.position = from;
+        var t = Obj("to", g); t.AddComponent<MeshRenderer>(); t.transform.position = to;
+        foreach (var n in new[] { "location", "entryName", "from", "to" })
+            typeof(T).GetField(n)?.SetValue(d, n == "location" ? location : n == "entryName" ? entry : n == "from" ? f : (object)t);
+        return d;
+    }
+
+    [Fact]
+    public void Door_walks_Alice_there_then_sets_entry_and_location_and_asks_for_the_level()
+    {
+        var alice = Level("pasillos");
+        WalkArea(alice);
+        Door<actionTravel>("puertaSalaMaquinas", "salaMaquinas", "pasillo", new Vector2(600, -300), new Vector2(700, -300));
+        Start();
+        Click(new Vector2(700, -300));
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count > 0, 600));
+        Assert.Equal(new[] { "salaMaquinas" }, Engine.LevelsRequested);
+        Assert.Equal("pasillo", _Flags.GetFlagValue("entry"));
+        Assert.Equal("salaMaquinas", _Flags.GetFlagValue("location"));
+        Assert.Equal(new Vector3(700, -300, 0), alice.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Arrival_walks_Alice_in_from_the_entry_named_by_the_flag_and_places_the_camera()
+    {
+        var alice = Level("pasillos");
+        var other = Door<locationEntry>("entryOther", null, "otherDoor", new Vector2(600, -200), new Vector2(650, -200));
+        Start();
+        Assert.Equal(new Vector3(100, -300, 0), alice.transform.position);
+        Assert.False(alice.Frozen());
+        Assert.False(alice.inMiniGame);
+        Assert.Equal(new Vector3(300, -300, -1000), Camera.main.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Flying_arrival_carries_Alice_with_the_lift()
+    {
+        var alice = Level("atalayaInterior");
+        _Flags.SetFlagValue("entry", "ascensor");
+        var lift = Tw("elevador");
+        lift.transform.position = new Vector3(500, -500, 0);
+        var entry = Door<locationEntryFlying>("entryAscensor", null, "ascensor", new Vector2(0, -400), new Vector2(0, -200));
+        entry.linkedObj = lift.gameObject;
+        entry.time = 2;
+        entry.aliceOffset = new Vector3(10, 40, 0);
+        foreach (var r in roots.ToList()) r.SetActive(true);
+        Assert.True(Engine.RunUntil(() => alice.Frozen(), 60));
+        Assert.Equal(lift.transform.position + new Vector3(10, 40, 0), alice.transform.position);
+        Engine.RunSeconds(3);
+        Assert.Equal(new Vector3(510, -260, 0), alice.transform.position);
+        Assert.Equal(new Vector3(500, -300, 0), lift.transform.position);
+        Assert.False(alice.Frozen());
+        Assert.False(alice.inMiniGame);
         Assert.Empty(Engine.Errors);
     }
 }
