@@ -64,6 +64,9 @@ public class AliceTests
     {
         Host.Fresh();
         roots.Clear();
+        Application.LoadLevel(location);
+        Engine.Step();
+        Engine.LevelsRequested.Clear();
         _Flags.SetFlagValue("entry,location", "door," + location);
         LangManager.PreloadTexts();
         LangManager.LoadTexts("ES");
@@ -231,7 +234,7 @@ public class AliceTests
     public void Arrival_walks_Alice_in_from_the_entry_named_by_the_flag_and_places_the_camera()
     {
         var alice = Level("pasillos");
-        var other = Door<locationEntry>("entryOther", null, "otherDoor", new Vector2(600, -200), new Vector2(650, -200));
+        Door<locationEntry>("entryOther", null, "otherDoor", new Vector2(600, -200), new Vector2(650, -200));
         Start();
         Assert.Equal(new Vector3(100, -300, 0), alice.transform.position);
         Assert.False(alice.Frozen());
@@ -259,6 +262,33 @@ public class AliceTests
         Assert.Equal(new Vector3(500, -300, 0), lift.transform.position);
         Assert.False(alice.Frozen());
         Assert.False(alice.inMiniGame);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Lift_takes_Alice_down_with_it_and_travels()
+    {
+        var alice = Level("gigante");
+        WalkArea(alice);
+        var c = Obj("Controller").AddComponent<controladorBuitres>();
+        c.buitreMalo = Anim("buitreMalo", c.gameObject);
+        c.caminoCuerda = Obj("caminoCuerda", c.gameObject);
+        c.caminoGigante = Obj("caminoGigante", c.gameObject);
+        c.comida = Obj("comida", c.gameObject);
+        c.inicioInput = Enumerable.Repeat(-1, 16).ToArray();
+        c.solucionInput[0] = 1;
+        c.sonidos = Clips(2, "buitres");
+        c.ascensor = Tw("plataforma", c.gameObject);
+        c.posAscensor = new Vector2(-300, -500);
+        c.ascensorTiempo = 1;
+        Door<actionAscensor>("ascensor", "atalayaInterior", "ascensor", new Vector2(600, -300), new Vector2(650, -300));
+        Start();
+        Click(new Vector2(650, -300));
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count > 0, 600));
+        Assert.Equal(new[] { "atalayaInterior" }, Engine.LevelsRequested);
+        Assert.Equal("ascensor", _Flags.GetFlagValue("entry"));
+        Assert.Equal(new Vector3(600, -500, 0), alice.transform.position);
+        Assert.Equal(-500, c.ascensor.transform.position.y);
         Assert.Empty(Engine.Errors);
     }
 }
