@@ -291,4 +291,23 @@ public class AliceTests
         Assert.Equal(-500, c.ascensor.transform.position.y);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void Mirror_fades_to_white_and_sends_Alice_back_to_bed()
+    {
+        var alice = Level("espejos");
+        WalkArea(alice);
+        var fade = Tw("whiteFade").renderer;
+        Door<actionEspejo>("espejoSalida", "dormitorio", "cama", new Vector2(600, -300), new Vector2(650, -300));
+        Start();
+        Click(new Vector2(650, -300));
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count > 0, 600));
+        Assert.Equal(new[] { "dormitorio" }, Engine.LevelsRequested);
+        Assert.Equal("cama", _Flags.GetFlagValue("entry"));
+        Assert.Equal(3, PlayerPrefs.GetInt("DormitorioOrigen"));
+        Assert.Equal(1f, fade.material.color.a);
+        Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 43));
+        Assert.Equal('1', _Flags.GetConfigStatus("flagsProgreso3")[29]);
+        Assert.Empty(Engine.Errors);
+    }
 }
