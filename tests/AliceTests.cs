@@ -310,4 +310,71 @@ public class AliceTests
         Assert.Equal('1', _Flags.GetConfigStatus("flagsProgreso3")[29]);
         Assert.Empty(Engine.Errors);
     }
+
+    // The wheel: eye, mouth and hand on "actions", each with its enabled and disabled sprite, over
+    // a blocker that closes it.
+    static actionsWheel Wheel()
+    {
+        var w = Obj("ActionsWheel", null, "ActionsWheel");
+        var wheel = w.AddComponent<actionsWheel>();
+        wheel.actions = Obj("actions", w);
+        wheel.block = Obj("block", w);
+        wheel.block.transform.localPosition = new Vector3(0, 0, 5);
+        wheel.block.AddComponent<BoxCollider2D>().size = new Vector2(2000, 2000);
+        wheel.block.AddComponent<actionsWheelClose>().actionsWheel = w;
+        GameObject Icon<T>(string name, out GameObject on, out GameObject off) where T : Component
+        {
+            var g = Obj(name, wheel.actions);
+            g.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
+            typeof(T).GetField("actionsWheel").SetValue(g.AddComponent<T>(), w);
+            (on = Obj(name + "On", g)).AddComponent<MeshRenderer>();
+            (off = Obj(name + "Off", g)).AddComponent<MeshRenderer>();
+            return g;
+        }
+        wheel.actionEye = Icon<actionEye>("Eye", out wheel.actionEyeEnabled, out wheel.actionEyeDisabled);
+        wheel.actionMouth = Icon<actionMouth>("Mouth", out wheel.actionMouthEnabled, out wheel.actionMouthDisabled);
+        wheel.actionHand = Icon<actionHand>("Hand", out wheel.actionHandEnabled, out wheel.actionHandDisabled);
+        return wheel;
+    }
+
+    // A scene object with its actions and the points Alice goes to for each (facing left).
+    static objectActions Thing(string name, Vector2 at, bool eye, bool hand, bool mouth)
+    {
+        var g = Obj(name);
+        g.transform.position = at;
+        g.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
+        var o = g.AddComponent<objectActions>();
+        o.actionEye = eye; o.actionHand = hand; o.actionMouth = mouth;
+        GameObject Point(string n) { var p = Obj(n, g); p.transform.position = at + new Vector2(-60, -40); p.transform.localScale = new Vector3(-1, 1, 1); return p; }
+        o.actionEyePosition = Point("eyePos");
+        o.actionHandPosition = Point("handPos");
+        o.actionMouthPosition = Point("mouthPos");
+        o.actionUsePosition = Point("usePos");
+        return o;
+    }
+
+    [Fact]
+    public void Wheel_opens_with_the_actions_the_object_allows_and_the_eye_sends_Alice_to_look()
+    {
+        var alice = Level("pasillos");
+        WalkArea(alice);
+        var wheel = Wheel();
+        var thing = Thing("object_cajon", new Vector2(500, -250), eye: true, hand: true, mouth: false);
+        thing.checkLocation = false;
+        Start();
+        Click(thing.transform.position);
+        Assert.True(Engine.RunUntil(() => wheel.state == "wait", 120));
+        Assert.True(wheel.CanEye() && wheel.CanHand());
+        Assert.False(wheel.CanMouth());
+        Assert.True(wheel.actionMouthDisabled.renderer.enabled && !wheel.actionMouthEnabled.renderer.enabled);
+        Click(wheel.actionEye.transform.position);
+        Assert.Equal("close", wheel.state);
+        Assert.True(Engine.RunUntil(() => alice.action == "seeGo", 60));
+        Assert.True(Engine.RunUntil(() => alice.action == "" && !alice.going, 300));
+        Assert.Equal(new Vector3(440, -290, 0), alice.transform.position);
+        Assert.Equal(-1, alice.pivotLR.transform.localScale.x);
+        Engine.RunSeconds(1);
+        Assert.Equal(-1000000, wheel.transform.position.x);
+        Assert.Empty(Engine.Errors);
+    }
 }

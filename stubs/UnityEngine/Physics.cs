@@ -12,6 +12,8 @@ namespace UnityEngine
         internal virtual bool ContainsLocal(Vector2 p) => false;
         internal bool OverlapPoint(Vector2 world)
         {
+            // A collider scaled to nothing has no area.
+            if (transform.lossyScale.x == 0 || transform.lossyScale.y == 0) return false;
             Vector3 local = transform.InverseTransformPoint(new Vector3(world.x, world.y, transform.position.z));
             return ContainsLocal(new Vector2(local.x - offset.x, local.y - offset.y));
         }
