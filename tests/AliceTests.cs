@@ -60,6 +60,8 @@ public class AliceTests
         return t;
     }
 
+    static GameObject cam;
+
     static Alice Level(string location, Texture2D mask = null)
     {
         Host.Fresh();
@@ -85,7 +87,7 @@ public class AliceTests
         load.tipText = Tw("tip", bg).gameObject.AddComponent<TextMesh>();
         load.cameras = new Camera[0];
 
-        var cam = Obj("camera", null, "MainCamera");
+        cam = Obj("camera", null, "MainCamera");
         cam.transform.position = new Vector3(400, -300, -1000);
         cam.AddComponent<Camera>().orthographicSize = 384;
         cam.AddComponent<DTween>();
@@ -375,6 +377,68 @@ public class AliceTests
         Assert.Equal(-1, alice.pivotLR.transform.localScale.x);
         Engine.RunSeconds(1);
         Assert.Equal(-1000000, wheel.transform.position.x);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // The inventory box on the camera, its panel with the item icons, and the conversation panel
+    // that the inventory checks.
+    static inventory Box(params string[] icons)
+    {
+        var box = Obj("box", cam);
+        box.transform.localPosition = new Vector3(450, 300, 400);
+        box.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
+        var inv = box.AddComponent<inventory>();
+        var hud = Obj("hud", cam);
+        hud.transform.localPosition = new Vector3(700, 0, 500);
+        inv.panel = Obj("panel", hud);
+        inv.panel.AddComponent<BoxCollider2D>().size = new Vector2(2000, 150);
+        inv.panel.AddComponent<inventoryPanel>();
+        inv.bgLeft = Tw("bgLeft", inv.panel).gameObject;
+        inv.bgCenter = Tw("bgCenter", inv.panel).gameObject;
+        inv.bgRight = Tw("bgRight", inv.panel).gameObject;
+        inv.objects = icons.Select(n =>
+        {
+            var o = Tw(n, inv.panel).gameObject;
+            o.transform.localPosition = new Vector3(0, 0, -10);
+            o.AddComponent<BoxCollider2D>().size = new Vector2(80, 80);
+            var io = o.AddComponent<inventoryObject>();
+            io.panel = inv.panel;
+            io.glow = Obj("glow", o);
+            io.glow.AddComponent<MeshRenderer>();
+            return o;
+        }).ToArray();
+        var conv = Obj("panelConv", cam, "panelCamara");
+        conv.AddComponent<BoxCollider2D>();
+        var talk = conv.AddComponent<talkPanel>();
+        talk.fondoI = Tw("fondoI", conv).transform;
+        talk.fondoD = Tw("fondoD", conv).transform;
+        talk.fondoC = Tw("fondoC", conv).transform;
+        talk.nodosActivos = new talkNodo[0];
+        talk.nodosIniciales = new talkNodo[0];
+        return inv;
+    }
+
+    [Fact]
+    public void Take_removes_the_object_and_the_inventory_shows_it_with_Alice()
+    {
+        var alice = Level("laberintoEntrada");
+        WalkArea(alice);
+        var wheel = Wheel();
+        var inv = Box("icon_vela", "icon_piedra");
+        var stone = Thing("object_piedra", new Vector2(500, -250), eye: true, hand: true, mouth: false);
+        Start();
+        Click(stone.transform.position);
+        Assert.True(Engine.RunUntil(() => wheel.state == "wait", 120));
+        Click(wheel.actionHand.transform.position);
+        Assert.True(Engine.RunUntil(() => alice.action == "catchGo", 60));
+        Assert.True(Engine.RunUntil(() => !stone, 600));
+        Assert.True(Engine.RunUntil(() => _Flags.GetObjectLocation("piedra") == "Alice", 300));
+        Assert.True(inv.IsOpen());
+        Assert.True(inv.objects[1].activeSelf);
+        Assert.False(inv.objects[0].activeSelf);
+        Engine.RunSeconds(5);
+        Assert.False(inv.IsOpen());
+        Assert.False(alice.Frozen());
         Assert.Empty(Engine.Errors);
     }
 }
