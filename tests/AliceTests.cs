@@ -441,4 +441,70 @@ public class AliceTests
         Assert.False(alice.Frozen());
         Assert.Empty(Engine.Errors);
     }
+
+    static atril Lectern(string name, int id)
+    {
+        var a = Tw(name);
+        a.gameObject.AddComponent<BoxCollider2D>();
+        var l = a.gameObject.AddComponent<atril>();
+        l.atrilId = id;
+        l.tiempoTexto = 1;
+        l.texto = Tw("texto", a.gameObject).gameObject.AddComponent<TextObject>();
+        l.texto.gameObject.AddComponent<TextMesh>();
+        l.texto.codigoTexto = CodigoTexto.atril;
+        return l;
+    }
+
+    static TutoText Tuto(string name)
+    {
+        var t = Tw(name).gameObject.AddComponent<TutoText>();
+        t.hideTime = 1;
+        return t;
+    }
+
+    // Waits for Alice to take up the action sent and to finish it.
+    static void Act(Alice alice, string message, string par)
+    {
+        alice.SendMessage(message, par);
+        Assert.True(Engine.RunUntil(() => alice.action == "" && !alice.going, 600));
+        Assert.True(Engine.RunUntil(() => !alice.Frozen(), 1200));
+    }
+
+    [Fact]
+    public void Operated_objects_run_their_case_computer_switch_and_pendant_tree()
+    {
+        var alice = Level("arbol");
+        Box("icon_collar");
+        var amiga = Obj("amiga500").AddComponent<a500>();
+        foreach (var f in new[] { "disco", "amigaDos", "portada", "gameover", "puntos" }) typeof(a500).GetField(f).SetValue(amiga, Obj(f, amiga.gameObject));
+        foreach (var f in new[] { "afro", "carro", "sombra", "suelo", "scroll" }) typeof(a500).GetField(f).SetValue(amiga, Obj(f, amiga.gameObject).transform);
+        var celda = Obj("Controller").AddComponent<controladorCelda>();
+        celda.luz = Obj("luz", celda.gameObject).transform;
+        var dancer = Obj("bailarina").AddComponent<bailarina>();
+        dancer.manivelaOn = Obj("on", dancer.gameObject).transform;
+        dancer.manivelaOff = Obj("off", dancer.gameObject).transform;
+        var lectern = Lectern("atril_obj", 0);
+        var rama = Tw("Rama_07").gameObject.AddComponent<rama_colgante>();
+        rama.ramaColg = Obj("ramas").AddComponent<ramas_arbol>();
+        rama.ramaColg.ramas = new Transform[0];
+        Tuto("tuto_6");
+        Start();
+
+        Act(alice, "MSGCatch", "object_ordenador/300/-300/1/");
+        Assert.Equal(1, amiga.disco.transform.localPosition.z);
+
+        Act(alice, "MSGCatch", "object_interruptor/300/-300/1/");
+        Assert.Equal(Vector3.one, celda.luz.localScale);
+        celda.gameObject.SendMessage("SwitchSwitch", true);
+        Act(alice, "MSGCatch", "object_interruptor/300/-300/1/");
+        Assert.True(Engine.RunUntil(() => _Flags.GetFlagValue("miniGameCeldaTerminado") == "true", 120));
+        Assert.Equal(Vector3.zero, celda.luz.localScale);
+        Assert.True(dancer.activa);
+
+        alice.SendMessage("MSGCatch", "object_collar_obj/300/-300/1/");
+        Assert.True(Engine.RunUntil(() => _Flags.GetObjectLocation("collar") == "Alice", 1200));
+        Assert.Equal("true", _Flags.GetFlagValue("haCogidoCollar"));
+        Assert.Equal("true", _Flags.GetFlagValue("atril_0"));
+        Assert.Empty(Engine.Errors);
+    }
 }
