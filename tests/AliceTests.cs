@@ -507,4 +507,20 @@ public class AliceTests
         Assert.Equal("true", _Flags.GetFlagValue("atril_0"));
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void Look_shows_the_lectern_text_and_opens_the_minigame()
+    {
+        var alice = Level("atalayaInterior");
+        _Flags.SetFlagValue("atril_3", "true");
+        var lectern = Lectern("atril_obj", 3);
+        alice.miniGame = new[] { Resources.Build("ruedas", System.Text.Json.JsonDocument.Parse("{}").RootElement, null) };
+        Start();
+        alice.SendMessage("MSGSee", "atril_obj/300/-300/1/");
+        Assert.True(Engine.RunUntil(() => lectern.texto.renderer.material.color.a == 1, 300));
+        Act(alice, "MSGSee", "object_ruedaDummy/300/-300/1/");
+        Assert.True(Engine.RunUntil(() => GameObject.Find("ruedas(Clone)") != null, 60));
+        Assert.True(alice.inMiniGame);
+        Assert.Empty(Engine.Errors);
+    }
 }
