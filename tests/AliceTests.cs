@@ -61,6 +61,7 @@ public class AliceTests
     }
 
     static GameObject cam;
+    static talkPanel talk;
 
     static Alice Level(string location, Texture2D mask = null)
     {
@@ -409,12 +410,12 @@ public class AliceTests
         }).ToArray();
         var conv = Obj("panelConv", cam, "panelCamara");
         conv.AddComponent<BoxCollider2D>();
-        var talk = conv.AddComponent<talkPanel>();
+        talk = conv.AddComponent<talkPanel>();
         talk.fondoI = Tw("fondoI", conv).transform;
         talk.fondoD = Tw("fondoD", conv).transform;
         talk.fondoC = Tw("fondoC", conv).transform;
         talk.nodosActivos = new talkNodo[0];
-        talk.nodosIniciales = new talkNodo[0];
+        talk.nodosIniciales = new[] { Node("nodoArpa", 0, TalkerId.Arpa, false), Node("salir", 0, TalkerId.Generico, true) };
         return inv;
     }
 
@@ -440,6 +441,15 @@ public class AliceTests
         Assert.False(inv.IsOpen());
         Assert.False(alice.Frozen());
         Assert.Empty(Engine.Errors);
+    }
+
+    static talkNodo Node(string name, int id, TalkerId who, bool exits)
+    {
+        var n = Tw(name, talk.gameObject).gameObject.AddComponent<talkNodo>();
+        n.gameObject.AddComponent<SpriteRenderer>();
+        n.gameObject.AddComponent<BoxCollider2D>();
+        n.id = id; n.talkerId = who; n.exits = exits; n.panel = talk;
+        return n;
     }
 
     static atril Lectern(string name, int id)
@@ -521,6 +531,41 @@ public class AliceTests
         Act(alice, "MSGSee", "object_ruedaDummy/300/-300/1/");
         Assert.True(Engine.RunUntil(() => GameObject.Find("ruedas(Clone)") != null, 60));
         Assert.True(alice.inMiniGame);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Talk_opens_the_panel_for_the_talker_or_Alice_refuses_with_the_hint()
+    {
+        var alice = Level("arbol");
+        Box();
+        var tree = Obj("Controller").AddComponent<ArbolController>();
+        tree.btnSavegame = Obj("btnSavegame", tree.gameObject);
+        tree.btnSavegame_B = Obj("btnSavegame_B", tree.gameObject);
+        tree.palito = Tw("palito", tree.gameObject);
+        tree.palito.gameObject.AddComponent<BoxCollider2D>().enabled = false;
+        tree.palitoDestino = Obj("palitoDestino", tree.gameObject).transform;
+        tree.palitoDestino.position = new Vector3(200, -200, 0);
+        tree.flecha = Tw("flecha", tree.gameObject).gameObject;
+        tree.tutoPereza = Tuto("tuto_pereza");
+        Start();
+
+        Act(alice, "MSGTalk", "psi_arpa/300/-300/1/");
+        Assert.True(Engine.RunUntil(() => talk.IsVisible(), 60));
+        Assert.Equal(TalkerId.Arpa, talk.GetLastTalker());
+        Assert.All(talk.nodosIniciales, n => Assert.True(n.renderer.enabled));
+        Assert.Equal('1', _Flags.GetConfigStatus("flagsProgreso3")[18]);
+        talk.gameObject.SendMessage("Close");
+        Engine.RunSeconds(2);
+
+        alice.SendMessage("MSGTalk", "psi_pereza/300/-300/1/");
+        Engine.RunSeconds(7);
+        Assert.False(talk.IsVisible());
+        Assert.Contains(fxPlayer.sCanal, c => c.audio.clip == alice.fx[0]);
+        Assert.True(alice.Frozen());
+        Engine.RunSeconds(10);
+        Assert.Equal(new Vector3(200, -200, 0), tree.palito.transform.position);
+        Assert.True(tree.palito.GetComponent<Collider2D>().enabled);
         Assert.Empty(Engine.Errors);
     }
 }
