@@ -568,4 +568,60 @@ public class AliceTests
         Assert.True(tree.palito.GetComponent<Collider2D>().enabled);
         Assert.Empty(Engine.Errors);
     }
+
+    // Press on one point, drag to another and release there.
+    static void Drag(Vector2 from, Vector2 to)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(from);
+        Input.SetMouseButton(0, true);
+        Engine.Step();
+        Engine.Step();
+        Input.mousePosition = Camera.main.WorldToScreenPoint(to);
+        Engine.RunSeconds(0.2f);
+        Input.SetMouseButton(0, false);
+        Engine.Step();
+    }
+
+    [Fact]
+    public void Use_the_stick_from_the_box_on_Pereza_wakes_her_and_a_wrong_pair_is_refused()
+    {
+        var alice = Level("arbol");
+        WalkArea(alice);
+        var inv = Box("icon_palo");
+        _Flags.SetObjectLocation("palo", "Alice");
+        var pereza = Thing("psi_pereza", new Vector2(600, -200), eye: true, hand: false, mouth: true);
+        pereza.checkLocation = false;
+        var sloth = pereza.gameObject.AddComponent<Pereza>();
+        sloth.animationController = Anim("perezaAnim", pereza.gameObject);
+        sloth.fx = Clips(2, "pereza");
+        var trunk = Thing("object_tronco", new Vector2(300, -150), eye: true, hand: false, mouth: false);
+        trunk.checkLocation = false;
+        Tuto("tuto_3");
+        var sign = Tw("rotulo").gameObject.AddComponent<rotulo>();
+        sign.texto = Tw("textoRotulo", sign.gameObject).gameObject.AddComponent<TextObject>();
+        sign.texto.gameObject.AddComponent<TextMesh>();
+        Start();
+
+        Click(inv.transform.position);
+        Assert.True(Engine.RunUntil(() => inv.IsOpen() && inv.panel.transform.localPosition.y < -95, 120));
+        var stick = inv.objects[0];
+        Assert.True(stick.activeSelf);
+        Drag(stick.transform.position, trunk.transform.position);
+        Assert.True(Engine.RunUntil(() => alice.action == "useGo", 60));
+        Assert.True(Engine.RunUntil(() => alice.action == "" && !alice.going, 300));
+        Engine.RunSeconds(0.5f);
+        Assert.Contains(fxPlayer.sCanal, c => c.audio.clip == alice.fx[0]);
+        Assert.Equal("Alice", _Flags.GetObjectLocation("palo"));
+        Assert.Equal("false", _Flags.GetFlagValue("perezaDespierta"));
+        Assert.True(Engine.RunUntil(() => !alice.Frozen(), 300));
+
+        Click(inv.transform.position);
+        Assert.True(Engine.RunUntil(() => inv.panel.transform.localPosition.y < -95, 120));
+        Drag(stick.transform.position, pereza.transform.position);
+        Assert.True(Engine.RunUntil(() => sloth.estado == perezaFSB.despertar, 600));
+        Assert.Equal("true", _Flags.GetFlagValue("perezaDespierta"));
+        Assert.True(Engine.RunUntil(() => sign.renderer.material.color.a == 1, 600));
+        Assert.True(Engine.RunUntil(() => sloth.estado == perezaFSB.despierto, 600));
+        Assert.Empty(Engine.Errors);
+    }
 }
