@@ -27,7 +27,7 @@ public partial class TextAppear : MonoBehaviour
     public void SetTempTexture()
     {
         _tempTexture = (Texture2D) GetComponent<Renderer>().material.mainTexture;
-        textureSize = new Vector2(textureSize.x, textureSize.y);
+        textureSize = new Vector2(_tempTexture.width, _tempTexture.height);
     }
     /// <summary>
     /// Gusts the branches (faster and wider swing), sends the leaves along their splines, then

@@ -624,4 +624,50 @@ public class AliceTests
         Assert.True(Engine.RunUntil(() => sloth.estado == perezaFSB.despierto, 600));
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void New_game_intro_draws_the_title_and_a_tap_ends_it()
+    {
+        var alice = Level("arbol");
+        _Flags.SetFlagValue("entry,newGame", "cama,true");
+        var bed = Door<locationEntry>("entryCama", null, "cama", new Vector2(1200, -600), new Vector2(1200, -600));
+        bed.enterWalking = false;
+        var tree = Obj("Controller").AddComponent<ArbolController>();
+        tree.btnSavegame = Obj("btnSavegame", tree.gameObject);
+        tree.btnSavegame_B = Obj("btnSavegame_B", tree.gameObject);
+        tree.invBox = Obj("invBox", tree.gameObject).transform;
+        Obj("posicionTituloIntro").transform.position = new Vector3(1500, -300, 0);
+        Obj("watch").transform.localPosition = new Vector3(0, 80, 0);
+        Tuto("tuto_5");
+        var art = new Texture2D(16, 16);
+        art.SetPixel(8, 7, Color.red);
+        var t = Obj("titulo");
+        t.AddComponent<MeshRenderer>();
+        var title = t.AddComponent<titulo>();
+        title.textures = Enumerable.Repeat<Texture>(art, 7).ToArray();
+        title.subSprites = new Sprite[7];
+        title.subtitulo = Obj("subtitulo", t).AddComponent<SpriteRenderer>();
+        var reveal = t.AddComponent<TextAppear>();
+        reveal.alphaTexture = new Texture2D(4, 4);
+        reveal.subtituloTween = Tw("subtituloTween", t);
+        reveal.tutoTocar = Tuto("tuto_tocar");
+        reveal.hojas = new GameObject[0];
+        reveal.ramasArbol = Obj("ramas").AddComponent<ramas_arbol>();
+        reveal.ramasArbol.ramas = new Transform[0];
+        Start();
+
+        Assert.True(Engine.RunUntil(() => reveal._actualTexture.width == 16 && reveal._actualTexture.GetPixel(8, 7) == Color.red, 60 * 40));
+        Assert.Equal(new Vector3(1410, -627, 0), alice.transform.position);
+        Engine.RunSeconds(6);
+        Assert.True(alice.Frozen());
+        Click(new Vector2(600, -300));
+        Engine.RunSeconds(5);
+        Assert.False(t.GetComponent<Renderer>().enabled);
+        Assert.Equal(0, GameObject.Find("watch").transform.localPosition.y);
+        Click(new Vector2(600, -300));
+        Engine.RunSeconds(1);
+        Assert.False(alice.Frozen());
+        Assert.True(cam.GetComponent<camera>().follow);
+        Assert.Empty(Engine.Errors);
+    }
 }
