@@ -670,4 +670,24 @@ public class AliceTests
         Assert.True(cam.GetComponent<camera>().follow);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void Idle_Alice_waits_after_50_seconds_and_the_camera_follows_her_within_its_bounds()
+    {
+        var alice = Level("pasillos");
+        WalkArea(alice);
+        var waiting = alice.GetComponent<AliceGenAnims>().animations[6];
+        Start();
+        Click(new Vector2(740, -100));
+        var seen = new List<Vector3>();
+        Assert.True(Engine.RunUntil(() => { seen.Add(cam.transform.position); return !alice.going; }, 600));
+        Assert.True(Vector3.Distance(new Vector3(740, -100, 0), alice.transform.position) < 0.01f);
+        float stopped = Time.time;
+        Assert.True(Engine.RunUntil(() => { seen.Add(cam.transform.position); return waiting.IsPlaying(); }, 60 * 60));
+        Assert.InRange(Time.time - stopped, 50, 51);
+        Assert.All(seen, p => Assert.True(p.x >= 300 && p.x <= 700 && p.y >= -400 && p.y <= -200));
+        Assert.Equal(700, cam.transform.position.x, 0.5);
+        Assert.Equal(-200, cam.transform.position.y, 0.5);
+        Assert.Empty(Engine.Errors);
+    }
 }
