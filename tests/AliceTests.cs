@@ -690,4 +690,76 @@ public class AliceTests
         Assert.Equal(-200, cam.transform.position.y, 0.5);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void Walk_pushes_a_click_off_coloured_cells_and_stays_put_when_the_point_is_walled_off()
+    {
+        var mask = Mask(40, 30);
+        for (int x = 20; x < 23; x++) for (int y = 13; y < 18; y++) mask.SetPixel(x, y, Color.red);
+        for (int x = 29; x < 36; x++) for (int y = 10; y < 20; y++) mask.SetPixel(x, y, x == 29 || x == 35 || y == 10 || y == 19 ? Color.black : Color.white);
+        var alice = Level("pasillos", mask);
+        WalkArea(alice);
+        Start();
+        Click(new Vector2(405, -300));
+        Assert.True(Engine.RunUntil(() => !alice.going, 600));
+        Assert.Equal(465, alice.transform.position.x, 0.01);
+        Engine.RunSeconds(1);
+        Click(new Vector2(640, -300));
+        Engine.RunSeconds(2);
+        Assert.Equal(465, alice.transform.position.x, 0.01);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Clicks_do_nothing_in_a_minigame_and_a_click_cancels_a_pending_action()
+    {
+        var alice = Level("pasillos");
+        WalkArea(alice);
+        var door = Door<actionTravel>("puerta", "salaMaquinas", "pasillo", new Vector2(600, -300), new Vector2(700, -300));
+        Start();
+        alice.FreezeMiniGame();
+        Click(new Vector2(300, -300));
+        Click(new Vector2(700, -300));
+        Engine.RunSeconds(2);
+        Assert.Equal(new Vector3(100, -300, 0), alice.transform.position);
+        Assert.Empty(Engine.LevelsRequested);
+        alice.UnFreezeMiniGame();
+
+        Click(new Vector2(700, -300));
+        Assert.True(Engine.RunUntil(() => alice.action == "travel", 60));
+        Engine.RunSeconds(0.6f);
+        Click(new Vector2(300, -300));
+        Assert.Equal("", alice.action);
+        Engine.RunSeconds(3);
+        Assert.Empty(Engine.LevelsRequested);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Objects_carried_off_stay_out_of_their_level_and_one_without_actions_opens_no_wheel()
+    {
+        var alice = Level("arbol");
+        WalkArea(alice);
+        var wheel = Wheel();
+        _Flags.SetObjectLocation("vaso", "Alice");
+        var glass = Thing("object_vaso", new Vector2(500, -250), true, true, false);
+        var stick = Thing("object_palo", new Vector2(300, -250), true, true, false);
+        var rock = Thing("object_roca", new Vector2(400, -150), false, false, false);
+        rock.checkLocation = false;
+        Start();
+        Assert.False(glass);
+        Assert.True(stick);
+        Click(rock.transform.position);
+        Engine.RunSeconds(1);
+        Assert.Equal("", wheel.state);
+        Click(new Vector2(400, -400));
+        Assert.True(Engine.RunUntil(() => !alice.going, 600));
+        Click(stick.transform.position);
+        Engine.Run(3);
+        Click(new Vector2(400, -400));
+        Assert.True(Engine.RunUntil(() => wheel.state == "wait", 120));
+        Click(new Vector2(400, -400));
+        Assert.Equal("close", wheel.state);
+        Assert.Empty(Engine.Errors);
+    }
 }
