@@ -350,7 +350,6 @@ public class controladorTelaranya : MonoBehaviour
 					camera.HideAvisoMando();
 				}
 				_Flags.SetConversationFlag(TalkerId.Pereza, 2, 3);
-				controladorTelaranya.SaveMissionStatus();
 				_Flags.SetFlagValue("miniGameTelaTerminado", "true");
 				GameObject.Find("StatsManager").GetComponent<statsManager>().SetProgressFlag(32);
 				_Flags.GetAchievement(_Flags.ACH_TELA);
@@ -359,6 +358,7 @@ public class controladorTelaranya : MonoBehaviour
 				reloj.GameSolved();
 				colliderTelaranya.enabled = false;
 				missionStatus = MS_FIN;
+				controladorTelaranya.SaveMissionStatus();
 				GameObject.Find("libelula").GetComponent<libelula>().CheckStartingBehaviour();
 			}
 			else

@@ -2,6 +2,7 @@
 // star windows, cell, maze candle. Each scene builder below makes only the objects the job finds.
 using System;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
@@ -102,6 +103,13 @@ public class PuzzlesIIITests
         l.tiemposRutas = Enumerable.Repeat(2f, steps).ToArray();
         l.ultimoNodo = Obj("ultimoNodo").transform;
         return l;
+    }
+
+    // A prefab: an object tree outside the scene until it is instantiated.
+    static GameObject Asset(string name, GameObject parent = null)
+    {
+        using var doc = JsonDocument.Parse("{}");
+        return Resources.Build(name, doc.RootElement, parent == null ? null : parent.transform);
     }
 
     // What every level holds: camera, loading screen, music, sound channels, stats, the
@@ -231,6 +239,92 @@ public class PuzzlesIIITests
         Assert.Equal("3", _Flags.GetFlagValue("miniGameTela"));
         Assert.Equal("", _Flags.GetObjectLocation("arena"));
         Assert.False(c.EnElEscondite());
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J52 web minigame ----
+
+    // The minigame prefab: back button, clock, and 8 pairs of strand ends (ids k0/k1 join).
+    static GameObject WebMinigame()
+    {
+        var root = Asset("telaranya");
+        Asset("atras", root).AddComponent<minigameBackButton>();
+        var r = Asset("Reloj", root).AddComponent<reloj>();
+        SpriteRenderer Sand(string n) { var g = Asset(n, root); g.AddComponent<DTween>(); return g.AddComponent<SpriteRenderer>(); }
+        r.spritesUp = new[] { Sand("arriba0"), Sand("arriba1") };
+        r.spritesDown = new[] { Sand("abajo0"), Sand("abajo1") };
+        r.particleSystems = new[] { Asset("arena", root).AddComponent<ParticleSystem>() };
+        var sprite = Asset("tramoSprite");
+        sprite.AddComponent<SpriteRenderer>();
+        var ebra = Asset("ebra");
+        ebra.AddComponent<SpringJoint2D>();
+        ebra.AddComponent<SpringJoint2D>();
+        for (int k = 1; k <= 8; k++)
+        {
+            var ends = new tramoAranya[2];
+            for (int e = 0; e < 2; e++)
+            {
+                var g = Asset("tramo" + k + e, root);
+                g.tag = "Tela";
+                g.transform.position = new Vector3(k * 60, e * 60, 0);
+                g.AddComponent<Rigidbody2D>();
+                var n = g.AddComponent<LinkedNodes>();
+                n.tipoUnion = rigidez.elastico;
+                n.tipoTramo = sprite;
+                n.tipoEbraElastica = ebra;
+                n.esJuego = true;
+                ends[e] = g.AddComponent<tramoAranya>();
+                ends[e].tramoId = k * 10 + e;
+                ends[e].aciertoId = k - 1;
+                ends[e].nodosAPoseer = new[] { n };
+                ends[e].segmentoAPoseer = new[] { 0 };
+                ends[e].tipoTramo = sprite;
+            }
+            ends[0].nodoEnlace = ends[1];
+            ends[1].nodoEnlace = ends[0];
+            ends[0].GetComponent<LinkedNodes>().linkedNodes = new[] { ends[1].transform };
+            ends[1].GetComponent<LinkedNodes>().linkedNodes = new[] { ends[0].transform };
+        }
+        return root;
+    }
+
+    // Drags strand k's first end onto its other end, as the pointer does.
+    static void Join(int k)
+    {
+        GameObject.Find("tramo" + k + "0").SendMessage("MyOnMouseDown");
+        Engine.Step();
+        GameObject.Find("tramo" + k + "1").SendMessage("MyOnMouseEnter");
+        Engine.Step();
+    }
+
+    static controladorTelaranya WebScene(Alice alice, string missionStatus)
+    {
+        _Flags.SetFlagValue("miniGameTela", missionStatus);
+        var c = Telaranya();
+        c.minijuego = WebMinigame();
+        Libelula("libelulaAracne", 1);
+        Engine.Run(2);
+        Act(alice, "MSGCatch", "object_tela");
+        Engine.RunSeconds(2);
+        return c;
+    }
+
+    [Fact]
+    public void J52_joining_the_eight_strands_solves_the_web_and_saves_it_solved()
+    {
+        var alice = Level("telaranya", new Vector3(60, -60, 0));
+        var c = WebScene(alice, "3");
+        Assert.NotNull(GameObject.Find("Reloj"));
+
+        for (int k = 1; k <= 8; k++) Join(k);
+        Engine.RunSeconds(3);
+
+        Assert.Equal("true", _Flags.GetFlagValue("miniGameTelaTerminado"));
+        Assert.Equal("5", _Flags.GetFlagValue("miniGameTela"));
+        Assert.Contains(_Flags.ACH_TELA, GameObject.Find("SteamManager").GetComponent<SteamManager>().unlocked);
+        Assert.Equal("1", _Flags.GetFlagValue("libelulaAracne"));
+        Assert.False(c.colliderTelaranya.enabled);
+        Assert.Equal(0f, c.minijuegoInstancia.transform.localScale.y);
         Assert.Empty(Engine.Errors);
     }
 }
