@@ -183,7 +183,9 @@ public class PuzzlesIIITests
     {
         var c = Host.Add<controladorTelaranya>("Controller");
         c.musicas = new AudioClip[6];
-        c.colliderEscondite = Obj("escondido").AddComponent<BoxCollider2D>();
+        var fondo = Obj("dummyCollider");
+        c.colliderEscondite = fondo.AddComponent<BoxCollider2D>();
+        fondo.AddComponent<dummyBackground>();
         c.escondidoDummy = Obj("escondidoDummy");
         c.piedra0 = Follower("piedra0");
         c.piedra1 = Faded("piedra1").AddComponent<piedra>();
@@ -211,7 +213,6 @@ public class PuzzlesIIITests
         c.telaLoading = Faded("telaLoading").AddComponent<loadingTela>();
         c._atril = Atril("atril_obj");
         Obj("object_reloj");
-        Obj("dummyCollider").AddComponent<BoxCollider2D>();
         Obj("gota_01");
         return c;
     }
@@ -239,6 +240,41 @@ public class PuzzlesIIITests
         Assert.Equal("3", _Flags.GetFlagValue("miniGameTela"));
         Assert.Equal("", _Flags.GetObjectLocation("arena"));
         Assert.False(c.EnElEscondite());
+        Assert.Empty(Engine.Errors);
+    }
+
+    static bool AteneaCubreReloj(controladorTelaranya c) =>
+        Engine.RunUntil(() => c.atenea.animationControllerCuerpo.GetAniName() == "protegiendo_reloj", 60 * 3);
+
+    [Fact]
+    public void J51_sand_out_of_hiding_or_with_no_stuck_wasp_makes_Atenea_cover_the_clock_and_leaving_unhides()
+    {
+        var alice = Level("telaranya", new Vector3(60, -60, 0));
+        _Flags.SetFlagValue("miniGameTela", "1");
+        _Flags.SetObjectLocation("arena", "Alice");
+        var c = Telaranya();
+        Engine.Run(2);
+
+        Act(alice, "MSGUse", "object_reloj", "icon_arena");
+        Assert.True(AteneaCubreReloj(c));
+        Engine.RunSeconds(5);
+
+        Act(alice, "MSGCatch", "object_escondite");
+        Engine.RunSeconds(1);
+        Assert.True(c.EstoyEscondida());
+        Assert.False(c.AteneaMirandoTela());
+        Act(alice, "MSGUse", "object_reloj", "icon_arena");
+        Assert.True(AteneaCubreReloj(c));
+        Engine.RunSeconds(1);
+        Assert.True(c.EnElEscondite());
+        Assert.Equal("1", _Flags.GetFlagValue("miniGameTela"));
+        Assert.Equal("Alice", _Flags.GetObjectLocation("arena"));
+
+        c.colliderEscondite.SendMessage("MyOnMouseUp");
+        Engine.RunSeconds(3);
+        Assert.False(c.EnElEscondite());
+        Assert.False(c.EstoyEscondida());
+        Assert.True(c.colliderTelaranya.enabled == false && c.collidersEsconderse[0].enabled);
         Assert.Empty(Engine.Errors);
     }
 
@@ -325,6 +361,34 @@ public class PuzzlesIIITests
         Assert.Equal("1", _Flags.GetFlagValue("libelulaAracne"));
         Assert.False(c.colliderTelaranya.enabled);
         Assert.Equal(0f, c.minijuegoInstancia.transform.localScale.y);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J52_timeout_and_back_button_leave_the_web_unsolved_and_it_closes_itself_before_the_sand()
+    {
+        var alice = Level("telaranya", new Vector3(60, -60, 0));
+        var c = WebScene(alice, "3");
+        Join(1);
+        Engine.RunSeconds(61);
+        Assert.Equal(0f, c.minijuegoInstancia.transform.localScale.y);
+        Assert.Equal("3", _Flags.GetFlagValue("miniGameTela"));
+        Assert.Equal("false", _Flags.GetFlagValue("miniGameTelaTerminado"));
+
+        Act(alice, "MSGCatch", "object_tela");
+        Engine.RunSeconds(2);
+        Assert.Equal(1f, c.minijuegoInstancia.transform.localScale.y);
+        GameObject.Find("atras").SendMessage("MyOnMouseUp");
+        Engine.RunSeconds(3);
+        Assert.Equal(0f, c.minijuegoInstancia.transform.localScale.y);
+        Assert.Equal(8, c.numeroDeAciertos);
+
+        alice = Level("telaranya", new Vector3(60, -60, 0));
+        c = WebScene(alice, "1");
+        for (int k = 1; k <= 8; k++) Join(k);
+        Engine.RunSeconds(5);
+        Assert.Equal(0f, c.minijuegoInstancia.transform.localScale.y);
+        Assert.Equal("false", _Flags.GetFlagValue("miniGameTelaTerminado"));
         Assert.Empty(Engine.Errors);
     }
 }
