@@ -11,9 +11,9 @@ public class lucesLavadora : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		// The light blinks when the mask flag is "trastero" or unset. Any other location keeps it
-		// hidden.
-		running = (_Flags.GetFlagValue("mascara") == "trastero" )|| (_Flags.GetFlagValue("mascara") == String.Empty);
+		// The light blinks when the mask's location is "trastero" or empty. Any other location keeps
+		// it hidden.
+		running = (_Flags.GetObjectLocation("mascara") == "trastero" )|| (_Flags.GetObjectLocation("mascara") == String.Empty);
 	}
 	
 	public virtual void Update () 

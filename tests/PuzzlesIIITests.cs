@@ -112,6 +112,14 @@ public class PuzzlesIIITests
         return Resources.Build(name, doc.RootElement, parent == null ? null : parent.transform);
     }
 
+    // A walk mask that is open everywhere.
+    static Texture2D Mask()
+    {
+        var mask = new Texture2D(32, 32);
+        mask.SetPixels(Enumerable.Repeat(Color.white, 32 * 32).ToArray());
+        return mask;
+    }
+
     // What every level holds: camera, loading screen, music, sound channels, stats, the
     // achievements receiver and Alice standing at `at` on an open walk mask.
     static Alice Level(string level, Vector3 at)
@@ -140,12 +148,34 @@ public class PuzzlesIIITests
         var cursor = Obj("cursorPointer");
         cursor.tag = "cursorPointer";
         cursor.AddComponent<cursorPointer>().pointers = new[] { Obj("mano"), Obj("icon") };
-        var lib = Obj("libreta");
-        lib.SetActive(false);
-        _Flags.librObj = lib.AddComponent<libretaController>();
+        var conv = Faded("panelConv");
+        conv.tag = "panelCamara";
+        conv.AddComponent<BoxCollider2D>();
+        var panel = conv.AddComponent<talkPanel>();
+        panel.nodosActivos = panel.nodosIniciales = new talkNodo[0];
+        panel.fondoI = Faded("fondoI").transform;
+        panel.fondoD = Faded("fondoD").transform;
+        panel.fondoC = Faded("fondoC").transform;
+        Faded("panel_pause").AddComponent<panel_pause>();
+        Inactive<libretaController>("libreta", l =>
+        {
+            l.objsPagina0 = new DTween[0];
+            l.hojaSuperior = Obj("hojaSuperior");
+            l.hojaSuperior.AddComponent<SpriteRenderer>();
+            l.textBox = Obj("paginas").AddComponent<TextMesh>();
+            l.drawObj = Obj("dibujo").transform;
+            l.bloqueadorLibreta = Obj("bloqueador").AddComponent<BoxCollider2D>();
+            l.btnSalir = Obj("btnSalir").AddComponent<BoxCollider2D>();
+        });
+        var box = Host.Add<inventory>("box");
+        box.panel = Obj("panel");
+        box.panel.AddComponent<BoxCollider2D>();
+        box.panel.AddComponent<inventoryPanel>();
+        box.bgLeft = Faded("bgLeft");
+        box.bgCenter = Faded("bgCenter");
+        box.bgRight = Faded("bgRight");
+        box.objects = new GameObject[0];
 
-        var mask = new Texture2D(8, 8);
-        mask.SetPixels(Enumerable.Repeat(Color.white, 64).ToArray());
         var gen = Inactive<AliceGenAnims>("AliceAnims", g =>
         {
             g.dummy = Obj("aliceDummy");
@@ -160,7 +190,7 @@ public class PuzzlesIIITests
         local.aliceAnims = gen;
         local.animations = Enumerable.Range(0, 6).Select(i => Anim("local" + i)).ToArray();
         foreach (var a in local.animations) a.GetComponent<AnimationSecuence>().alice = alice;
-        alice.mask = mask;
+        alice.mask = Mask();
         alice.freezeRectangle = Obj("freezeRectangle");
         alice.pivotLR = Obj("pivotLR");
         alice.fx = new AudioClip[4];
@@ -389,6 +419,250 @@ public class PuzzlesIIITests
         Engine.RunSeconds(5);
         Assert.Equal(0f, c.minijuegoInstancia.transform.localScale.y);
         Assert.Equal("false", _Flags.GetFlagValue("miniGameTelaTerminado"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J53 storeroom ----
+
+    static viento Vent(int i)
+    {
+        var v = Obj("psi_viento_" + i);
+        v.AddComponent<BoxCollider2D>();
+        var w = v.AddComponent<viento>();
+        w._time = 1f;
+        w.idSoplido = i + 1;
+        var niebla = Inactive<nieblaTrastero>("niebla" + i, n =>
+        {
+            n.gameObject.AddComponent<SpriteRenderer>();
+            n.gameObject.AddComponent<DTween>();
+            n.posiciones = new Vector2[4];
+        });
+        w.nieblas = new[] { niebla };
+        return w;
+    }
+
+    static Collider2D[] Colliders(string name) => new Collider2D[] { Obj(name).AddComponent<BoxCollider2D>() };
+
+    static controladorTrastero Trastero()
+    {
+        var c = Host.Add<controladorTrastero>("Controller");
+        c.mask_final = Mask();
+        c.mask_envidia = Mask();
+        c.mask_vapor_0 = Mask();
+        c.mask_vapor_1 = Mask();
+        c.collidersMaskFinal = Colliders("maskFinal");
+        c.collidersMaskVapor0 = Colliders("maskVapor0");
+        c.collidersMaskVapor1 = Colliders("maskVapor1");
+        c.collidersMaskenvidia = Colliders("maskEnvidia");
+        c.mascara = Obj("object_mascara");
+        c.mascara.AddComponent<BoxCollider2D>();
+        c.mascaraAnim = Anim("mascaraAnim", "quieta", "cae");
+        c.vapor_0 = Vent(0);
+        c.vapor_1 = Vent(1);
+        c.vapor_2 = Vent(2);
+        c.vaporAmbientePoco = Obj("vaporPoco");
+        c.vaporAmbienteMucho = Obj("vaporMucho");
+        c.lampara = Obj("object_lampara");
+        c.lampara.AddComponent<BoxCollider2D>();
+        c.fondoVapor = Obj("fondoVapor");
+        c.libEfecto = Obj("libEfecto").transform;
+        c.ventanilla = Faded("ventanilla").GetComponent<DTween>();
+        c.mando = Obj("object_mando").transform;
+        c.mandoAnims = Anim("mandoAnims", "apagado", "encendido");
+        c.luz_1 = Obj("luz_1").transform;
+        c.luz_2 = Obj("luz_2").transform;
+        Faded("trastero_luz_lavadora").AddComponent<lucesLavadora>();
+        Atril("atril_obj");
+        Libelula("libelulaEnvidia", 1);
+        return c;
+    }
+
+    [Fact]
+    public void J53_vents_in_order_then_lamp_and_remote_on_the_car_door_free_the_mask()
+    {
+        var alice = Level("trastero", new Vector3(60, -60, 0));
+        _Flags.SetFlagValue("miniGameEnvidia", "1");
+        var c = Trastero();
+        Engine.Run(2);
+        Assert.Same(c.mask_vapor_0, alice.mask);
+
+        string[] saved = { "6", "2", "3" };
+        for (int i = 0; i < 3; i++)
+        {
+            Act(alice, "MSGTalk", "psi_viento_" + i);
+            Engine.RunSeconds(6);
+            Assert.Equal(saved[i], _Flags.GetFlagValue("miniGameEnvidia"));
+            Assert.False(c.GetComponent<controladorTrastero>().vapor_0.gameObject.activeSelf);
+        }
+        Assert.Same(c.mask_final, alice.mask);
+        Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 4));
+
+        Act(alice, "MSGCatch", "object_lampara");
+        Engine.RunSeconds(2);
+        Assert.Equal(0.5f, c.mando.localScale.x);
+
+        _Flags.SetObjectLocation("mando", "Alice");
+        Act(alice, "MSGUse", "object_puerta_coche", "icon_mando");
+        Engine.RunSeconds(4);
+        Assert.Equal("true", _Flags.GetFlagValue("mascaraLiberada"));
+        Assert.Equal("trastero", _Flags.GetObjectLocation("mascara"));
+        Assert.Equal("", _Flags.GetObjectLocation("mando"));
+        Assert.Equal(-500f, c.mascara.transform.localPosition.z);
+        Assert.Equal("cae", c.mascaraAnim.GetAniName());
+        Assert.False(alice.Frozen());
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J54 ravine: window, glasses, star windows ----
+
+    static Transform Effect(string name)
+    {
+        var g = Obj(name);
+        g.AddComponent<AudioSource>();
+        g.AddComponent<efectoObjetos>().tweeners = new DTween[0];
+        return g.transform;
+    }
+
+    static antena Antena(string name, compAntena accion)
+    {
+        var g = Obj(name);
+        g.AddComponent<SpriteRenderer>();
+        var a = g.AddComponent<antena>();
+        a.accion = accion;
+        a.effect = Effect(name + "_efecto");
+        a.mouseOverSprite = new Sprite { name = "over" };
+        return a;
+    }
+
+    // Building b: floors × windows; lit are the windows of its solution ("floor-window").
+    static buildingStruct Building(int b, params string[] solution) => new buildingStruct
+    {
+        piso = Enumerable.Range(0, 2).Select(f => new winRowStruct
+        {
+            ventanas = Enumerable.Range(0, 2).Select(w => new ventana
+            {
+                obj = Faded("ventana" + b + f + w).GetComponent<SpriteRenderer>(),
+                esSolucion = solution.Contains(f + "-" + w),
+            }).ToArray()
+        }).ToArray()
+    };
+
+    static DTween Flecha(string name)
+    {
+        var g = Faded(name);
+        g.AddComponent<Alpha>();
+        return g.GetComponent<DTween>();
+    }
+
+    static controladorVentanas Barranco()
+    {
+        var g = Obj("Controller");
+        g.SetActive(false);
+        var c = g.AddComponent<controladorVentanas>();
+        var ext = g.AddComponent<externScene>();
+        c.fx = new AudioClip[4];
+        c.caminoSalaMaquinas = Obj("caminoSalaMaquinas");
+        c.fsbVentanas = Inactive<VentanaBarranco>("ventanas", v =>
+        {
+            v.animationController_1 = Anim("ventana_1", "cerrada", "Barranco_Ventana_01_Abrir", "Barranco_Ventana_01_Suave");
+            v.animationController_2 = Anim("ventana_2", "cerrada", "Barranco_Ventana_01_Abrir", "Barranco_Ventana_01_Suave");
+        });
+        c.fsbNino = Inactive<NinoBarranco>("psi_ninoBarranco", n => n.animationController = Anim("ninoAnim", "quieto_triste", "coge_gafas_de_alice-1", "mirar_a_casas"));
+        c.flecha_1 = Flecha("flecha_1");
+        c.flecha_2 = Flecha("flecha_2");
+        c.rotuloFondo = Rotulo();
+        c.controladorNubes = Host.Add<setNubes>("nubes");
+        c.controladorNubes.nubes = new[] { Obj("nube0").transform };
+        c.controladorNubes.speeds = new[] { 10f };
+        c.controladorNubes.maxPosX = new[] { 500f };
+        c.controladorNubes.minPosX = new[] { -500f };
+        c.ruedaInventario = Obj("rueda").transform;
+        c.ruedaInventario.localScale = Vector3.zero;
+        c.constelations = new[] { Host.Add<estrellas>("constelacion0"), Host.Add<estrellas>("constelacion1") };
+        foreach (var e in c.constelations) e.stars = new[] { Faded(e.name + "_estrella").GetComponent<SpriteRenderer>() };
+        c.luna = Obj("luna");
+        c.luna.transform.position = new Vector3(400, 300, 100);
+        var cielo = Obj("cielo").AddComponent<BoxCollider>();
+        cielo.transform.position = new Vector3(0, 0, 200);
+        cielo.size = new Vector3(1e5f, 1e5f, 1);
+        c.edificios = new[] { Building(0, "0-0", "1-1"), Building(1, "1-0", "0-1") };
+        c.windowSelector = Obj("windowSelector").transform;
+        c.windowSelector.gameObject.AddComponent<SpriteRenderer>();
+        c.puertaAOficina = Obj("puertaAOficina");
+        c.puertaAOficina.SetActive(false);
+        c.backButton = Host.Add<exitMinigameButton>("exitgamebutton");
+        c.backButton.miniGame = g;
+        c.antenas = new[]
+        {
+            Antena("Barranco_Antena_01", compAntena.sgteVentana),
+            Antena("Barranco_Antena_02", compAntena.sgtePiso),
+            Antena("Barranco_Antena_03", compAntena.Encender_Apagar),
+        };
+        Obj("cameraLoading");
+        ext.externObjects = new[] { Obj("escenaLibelula").transform };
+        ext.fireflyPaths = new[] { Follower("vueloEscena").GetComponent<SplineFollower>().route };
+        ext.fireflyPathTimes = new[] { 3f };
+        ext.libelula = Follower("libelulaEscena");
+        Obj("chispas", ext.libelula.transform).AddComponent<ParticleSystem>();
+        ext.objectsToHide = ext.objectsToShow = new showHideObject[0];
+        ext.soundsToPlay = new SoundsToPlay[0];
+        ext.fx = new AudioClip[2];
+        Atril("atril_obj");
+        Atril("atril_obj2");
+        Anim("QuadGafas");
+        Libelula("libelulaEnvidia", 3);
+        g.SetActive(true);
+        return c;
+    }
+
+    // A press of an antenna, then the time its click lock takes.
+    static void Press(string antena)
+    {
+        GameObject.Find(antena).SendMessage("MyOnMouseUp");
+        Engine.RunSeconds(0.3f);
+    }
+
+    static void StartWindows(controladorVentanas c)
+    {
+        Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 3, 0);
+        Input.SetMouseButton(0, true);
+        Engine.Step();
+        Input.SetMouseButton(0, false);
+        Assert.True(Engine.RunUntil(() => c.GameRunning(), 60 * 20));
+    }
+
+    [Fact]
+    public void J54_window_and_glasses_then_the_lit_buildings_solve_the_star_windows()
+    {
+        var alice = Level("barranco", new Vector3(60, -60, 0));
+        _Flags.SetObjectLocation("gafas", "Alice");
+        var c = Barranco();
+        Engine.Run(2);
+
+        Act(alice, "MSGCatch", "object_ventana");
+        Engine.RunSeconds(2);
+        Assert.Equal("1", _Flags.GetFlagValue("miniGameVentanas"));
+        Act(alice, "MSGUse", "psi_ninoBarranco", "icon_gafas");
+        Engine.RunSeconds(5);
+        Assert.Equal("3", _Flags.GetFlagValue("miniGameVentanas"));
+        Assert.Equal("", _Flags.GetObjectLocation("gafas"));
+
+        StartWindows(c);
+        Press("Barranco_Antena_03");
+        Press("Barranco_Antena_02");
+        Press("Barranco_Antena_01");
+        Press("Barranco_Antena_03");
+        Assert.Equal("1", _Flags.GetFlagValue("edificiosEncendidos"));
+        Press("Barranco_Antena_01");
+        Press("Barranco_Antena_03");
+        Engine.RunSeconds(8);
+
+        Assert.Equal("true", _Flags.GetFlagValue("miniGameVentanasTerminado"));
+        Assert.Equal("4", _Flags.GetFlagValue("miniGameVentanas"));
+        Assert.Contains(_Flags.ACH_ESTRELLAS, GameObject.Find("SteamManager").GetComponent<SteamManager>().unlocked);
+        Assert.True(c.caminoSalaMaquinas.activeSelf);
+        Assert.False(c.GameRunning());
+        Assert.Equal("1", _Flags.GetFlagValue("libelulaEnvidia"));
         Assert.Empty(Engine.Errors);
     }
 }
