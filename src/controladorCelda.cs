@@ -21,6 +21,21 @@ public class controladorCelda : MonoBehaviour
 
 	private bool interruptorActivo = false;
 
+	/// <summary>
+	/// On a load the cell comes back as it was left: dark with the dancer armed once it is
+	/// finished, else with the switch armed when the calendar's last sheet was torn.
+	/// </summary>
+	public virtual void Start ()
+	{
+		if (_Flags.GetFlagValue("miniGameCeldaTerminado") == "true")
+		{
+			luz.localScale = new Vector3(0,0,0);
+			GameObject.Find("bailarina").GetComponent<bailarina>().activa = true;
+		}
+		else
+			SwitchSwitch(_Flags.GetFlagValue("miniGameCelda") == "12");
+	}
+
 	public virtual bool CanUseSwitch ()
 	{
 		return interruptorActivo;

@@ -665,4 +665,202 @@ public class PuzzlesIIITests
         Assert.Equal("1", _Flags.GetFlagValue("libelulaEnvidia"));
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void J54_glasses_before_the_window_exit_keeps_the_lit_windows_and_the_cell_window_plays_the_dragonfly()
+    {
+        var alice = Level("barranco", new Vector3(60, -60, 0));
+        _Flags.SetFlagValue("miniGameVentanas", "2");
+        var c = Barranco();
+        Engine.Run(2);
+        Act(alice, "MSGCatch", "object_ventana");
+        Engine.RunSeconds(2);
+        Assert.Equal("3", _Flags.GetFlagValue("miniGameVentanas"));
+        Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 27));
+
+        alice = Level("barranco", new Vector3(60, -60, 0));
+        _Flags.SetFlagValue("miniGameVentanas,edificiosEncendidos", "3,1");
+        c = Barranco();
+        Engine.Run(2);
+        Assert.True(c.edificios[0].piso[1].ventanas[1].status);
+        StartWindows(c);
+        Press("Barranco_Antena_03");
+        GameObject.Find("exitgamebutton").SendMessage("MyOnMouseUp");
+        Engine.RunSeconds(2);
+        Assert.False(c.GameRunning());
+        string lit = _Flags.GetFlagValue("ventanasEncendidas");
+        Assert.Equal("0-0T1-0T", lit);
+
+        alice = Level("barranco", new Vector3(60, -60, 0));
+        _Flags.SetFlagValue("miniGameVentanas,edificiosEncendidos,ventanasEncendidas", "3,1," + lit);
+        c = Barranco();
+        Engine.RunSeconds(4);
+        Assert.True(c.edificios[1].piso[0].ventanas[0].status);
+        Assert.True(c.edificios[1].piso[0].ventanas[0].obj.enabled);
+
+        StartWindows(c);
+        Press("Barranco_Antena_02");
+        Press("Barranco_Antena_03");
+        Assert.Equal("true", _Flags.GetFlagValue("escenaLibBarranco"));
+        Assert.True(alice.Frozen());
+        Engine.RunSeconds(11);
+        Assert.True(c.puertaAOficina.activeSelf);
+        Assert.False(c.GameRunning());
+        Assert.False(alice.Frozen());
+        Assert.True(c.edificios[1].piso[1].ventanas[0].obj.enabled);
+        Assert.Null(GameObject.Find("escenaLibelula"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J55 cell: calendar, switch, phone, dancer ----
+
+    // The phone keypad prefab: the keypad manager "Telefono" and its number buttons.
+    static GameObject Phone(string number)
+    {
+        var root = Asset("telefonoJuego");
+        var t = Asset("Telefono", root).AddComponent<telefonoJuego>();
+        t.numero = number;
+        t.fx = new AudioClip[2];
+        for (int d = 0; d < 10; d++)
+        {
+            var b = Asset("boton" + d, t.gameObject);
+            b.AddComponent<SpriteRenderer>();
+            b.AddComponent<BotonTelefono>().btnId = "" + d;
+        }
+        return root;
+    }
+
+    static controladorCelda Celda()
+    {
+        var c = Host.Add<controladorCelda>("Controller");
+        c.luz = Obj("luz").transform;
+        c.telefono = Phone("0451");
+        var cal = Obj("calendario");
+        cal.SetActive(false);
+        cal.AddComponent<CircleCollider2D>();
+        var k = cal.AddComponent<calendario>();
+        for (int i = 1; i <= 12; i++) Faded("calen" + i, cal.transform);
+        k.libros = Enumerable.Range(0, 12).Select(i =>
+        {
+            var l = Faded("libro" + i).AddComponent<libro>();
+            l.librosSuperiores = new libro[0];
+            return l;
+        }).ToArray();
+        k.grietas = Enumerable.Range(0, 12).Select(i => Obj("grieta" + i).transform).ToArray();
+        k.particulas = Obj("particulas").AddComponent<ParticleSystem>();
+        k.particulasPosition = new Vector3[12];
+        k.fxGrieta = new AudioClip[12];
+        k.effect = Effect("calendario_efecto").GetComponent<efectoObjetos>();
+        k.newMask = Mask();
+        cal.SetActive(true);
+        var b = Faded("bailarina");
+        b.AddComponent<Animator>();
+        b.AddComponent<AudioSource>();
+        var dancer = b.AddComponent<bailarina>();
+        dancer.codigo = Faded("codigo").GetComponent<DTween>();
+        dancer.manivelaOn = Obj("manivelaOn").transform;
+        dancer.manivelaOff = Obj("manivelaOff").transform;
+        return c;
+    }
+
+    static void TearCalendar(calendario k)
+    {
+        Input.mousePosition = Vector3.zero;
+        for (int i = 1; i <= 12; i++)
+        {
+            k.SendMessage("MyOnMouseDown");
+            Engine.RunSeconds(1.5f);
+        }
+    }
+
+    static void Dial(string number)
+    {
+        foreach (char d in number)
+        {
+            GameObject.Find("boton" + d).SendMessage("MyOnMouseUp");
+            Engine.RunSeconds(0.6f);
+        }
+    }
+
+    [Fact]
+    public void J55_twelve_sheets_arm_the_switch_the_dancer_shows_the_code_and_the_phone_takes_it()
+    {
+        var alice = Level("celda", new Vector3(60, -60, 0));
+        var c = Celda();
+        Engine.Run(2);
+        var k = GameObject.Find("calendario").GetComponent<calendario>();
+
+        TearCalendar(k);
+        Assert.Equal("12", _Flags.GetFlagValue("miniGameCelda"));
+        Assert.True(c.CanUseSwitch());
+        Assert.Same(k.newMask, alice.mask);
+        Assert.False(k.GetComponent<Collider2D>().enabled);
+
+        Act(alice, "MSGCatch", "object_interruptor");
+        Engine.RunSeconds(3);
+        Assert.Equal(Vector3.zero, c.luz.localScale);
+        Assert.Equal("true", _Flags.GetFlagValue("miniGameCeldaTerminado"));
+        Assert.False(c.CanUseSwitch());
+
+        var dancer = GameObject.Find("bailarina").GetComponent<bailarina>();
+        Act(alice, "MSGCatch", "object_bailarina");
+        Engine.RunSeconds(1);
+        Assert.True(dancer.GetComponent<Animator>().GetBool("dance"));
+        Assert.Equal(1f, dancer.manivelaOn.localScale.x);
+        Engine.RunSeconds(7);
+        Assert.False(dancer.GetComponent<Animator>().GetBool("dance"));
+
+        Act(alice, "MSGCatch", "object_telefonoMesa");
+        Engine.RunSeconds(1);
+        Assert.NotNull(GameObject.Find("Telefono"));
+        Dial("0451");
+        Engine.RunSeconds(3);
+        Assert.Contains(_Flags.ACH_TELEFONO, GameObject.Find("SteamManager").GetComponent<SteamManager>().unlocked);
+        Assert.Null(GameObject.Find("Telefono"));
+        Assert.False(alice.inMiniGame);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J55_switch_dancer_and_phone_refuse_before_their_step_a_wrong_number_clears_and_a_reload_keeps_the_cell()
+    {
+        var alice = Level("celda", new Vector3(60, -60, 0));
+        var c = Celda();
+        Engine.Run(2);
+        var dancer = GameObject.Find("bailarina").GetComponent<bailarina>();
+        foreach (var obj in new[] { "object_interruptor", "object_bailarina", "object_telefonoMesa" })
+        {
+            Act(alice, "MSGCatch", obj);
+            Engine.RunSeconds(4);
+        }
+        Assert.Equal(Vector3.one, c.luz.localScale);
+        Assert.False(dancer.GetComponent<Animator>().GetBool("dance"));
+        Assert.Null(GameObject.Find("Telefono"));
+
+        _Flags.SetFlagValue("miniGameCeldaTerminado", "true");
+        Act(alice, "MSGCatch", "object_telefonoMesa");
+        Engine.RunSeconds(1);
+        Dial("1234");
+        Engine.RunSeconds(3);
+        Assert.NotNull(GameObject.Find("Telefono"));
+        Dial("0451");
+        Engine.RunSeconds(3);
+        Assert.Null(GameObject.Find("Telefono"));
+        Assert.Equal(new[] { _Flags.ACH_TELEFONO }, GameObject.Find("SteamManager").GetComponent<SteamManager>().unlocked);
+
+        alice = Level("celda", new Vector3(60, -60, 0));
+        _Flags.SetFlagValue("miniGameCelda,miniGameCeldaTerminado", "12,true");
+        c = Celda();
+        Engine.Run(2);
+        Assert.Equal(Vector3.zero, c.luz.localScale);
+        Assert.True(c.CanUseBailarina());
+        Assert.False(c.CanUseSwitch());
+
+        alice = Level("celda", new Vector3(60, -60, 0));
+        _Flags.SetFlagValue("miniGameCelda", "12");
+        c = Celda();
+        Engine.Run(2);
+        Assert.True(c.CanUseSwitch());
+        Assert.Empty(Engine.Errors);
+    }
 }
