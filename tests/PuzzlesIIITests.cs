@@ -120,11 +120,15 @@ public class PuzzlesIIITests
         return mask;
     }
 
-    // What every level holds: camera, loading screen, music, sound channels, stats, the
-    // achievements receiver and Alice standing at `at` on an open walk mask.
+    // What every level holds (after the boot has loaded the texts): camera, loading screen, music,
+    // sound channels, stats, the achievements receiver and Alice standing at `at` on an open mask.
     static Alice Level(string level, Vector3 at)
     {
         Host.Fresh();
+        LangManager.PreloadTexts();
+        LangManager.LoadTexts("ES");
+        Application.LoadLevel(level);
+        Engine.Step();
         _Flags.SetFlagValue("location", level);
         var fx = Obj("_fxPlayer");
         for (int i = 0; i < 16; i++)
@@ -513,6 +517,43 @@ public class PuzzlesIIITests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void J53_a_vent_out_of_order_does_nothing_the_pendant_frees_the_dragonfly_and_the_washer_blinks_while_the_mask_is_there()
+    {
+        var alice = Level("trastero", new Vector3(60, -60, 0));
+        _Flags.SetFlagValue("miniGameEnvidia", "1");
+        var c = Trastero();
+        var luz = GameObject.Find("trastero_luz_lavadora").GetComponent<lucesLavadora>();
+        Engine.Run(2);
+        Assert.True(luz.running);
+        Assert.False(c.vapor_2.GetComponent<Collider2D>().enabled);
+
+        Act(alice, "MSGTalk", "psi_viento_2");
+        Engine.RunSeconds(6);
+        Assert.Equal("1", _Flags.GetFlagValue("miniGameEnvidia"));
+        Assert.True(c.vapor_2.gameObject.activeSelf);
+
+        var lib = GameObject.Find("libelula").GetComponent<libelula>();
+        Act(alice, "MSGUse", "libelulaRuedas", "icon_collar");
+        Engine.RunSeconds(1);
+        Assert.True(lib.GetComponent<Collider2D>().enabled);
+        Engine.RunSeconds(4);
+        Assert.Equal("1", _Flags.GetFlagValue("libelulaEnvidia"));
+        Assert.Equal(Vector3.zero, c.libEfecto.localScale);
+        Assert.False(lib.GetComponent<Collider2D>().enabled);
+        Assert.False(alice.Frozen());
+
+        Level("trastero", new Vector3(60, -60, 0));
+        _Flags.SetFlagValue("miniGameEnvidia", "4");
+        _Flags.SetObjectLocation("mascara", "Alice");
+        Trastero();
+        luz = GameObject.Find("trastero_luz_lavadora").GetComponent<lucesLavadora>();
+        Engine.Run(2);
+        Assert.False(luz.running);
+        Assert.False(luz.GetComponent<Renderer>().enabled);
+        Assert.Empty(Engine.Errors);
+    }
+
     // ---- J54 ravine: window, glasses, star windows ----
 
     static Transform Effect(string name)
@@ -861,6 +902,60 @@ public class PuzzlesIIITests
         c = Celda();
         Engine.Run(2);
         Assert.True(c.CanUseSwitch());
+        Assert.Empty(Engine.Errors);
+    }
+
+    // ---- J56 maze candle ----
+
+    static candle Vela()
+    {
+        var m = Obj("laberintoManager");
+        m.AddComponent<AudioSource>();
+        m.AddComponent<laberintoManager>();
+        var v = Faded("vela").AddComponent<candle>();
+        v.fade = Faded("fadeVela");
+        return v;
+    }
+
+    [Fact]
+    public void J56_after_ninety_seconds_the_candle_goes_out_and_Alice_is_sent_back_to_bed()
+    {
+        var alice = Level("laberinto1", new Vector3(60, -60, 0));
+        var vela = Vela();
+        var fade = vela.fade.GetComponent<SpriteRenderer>();
+        Engine.RunSeconds(89);
+        Assert.Equal(0f, fade.color.a);
+        Assert.Single(Engine.LevelsRequested);
+
+        Engine.RunSeconds(5.5f);
+        Assert.Equal(1f, fade.color.a);
+        Assert.True(alice.Frozen());
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count == 2, 60 * 10));
+        Assert.Equal("dormitorio", Engine.LevelsRequested[1]);
+        Assert.Equal("cama", _Flags.GetFlagValue("entry"));
+        Assert.Equal(2, PlayerPrefs.GetInt("DormitorioOrigen"));
+        Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 23));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J56_frozen_time_does_not_burn_the_candle_and_a_later_blackout_moves_Pereza_on()
+    {
+        var alice = Level("laberinto1", new Vector3(60, -60, 0));
+        var vela = Vela();
+        Engine.RunSeconds(5);
+        float burnt = laberintoManager.laberintoCandleTime;
+        alice.Freeze();
+        Engine.RunSeconds(10);
+        Assert.Equal(burnt, laberintoManager.laberintoCandleTime);
+        alice.UnFreeze();
+
+        _Flags.SetConversationFlag(TalkerId.Pereza, 23, 1);
+        _Flags.SetPerezaFlag(23);
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count == 2, 60 * 110));
+        Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 23));
+        Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 24));
+        Assert.Equal("0", _Flags.GetConversationFlag(TalkerId.Pereza, 25));
         Assert.Empty(Engine.Errors);
     }
 }
