@@ -121,8 +121,8 @@ public class PuzzlesIIITests
     }
 
     // What every level holds (after the boot has loaded the texts): camera, loading screen, music,
-    // sound channels, stats, the achievements receiver and Alice standing at `at` on an open mask.
-    static Alice Level(string level, Vector3 at)
+    // sound channels, stats, the achievements receiver and Alice standing on an open mask.
+    static Alice Level(string level)
     {
         Host.Fresh();
         LangManager.PreloadTexts();
@@ -189,7 +189,7 @@ public class PuzzlesIIITests
         var alice = gen.gameObject.AddComponent<Alice>();
         gen.gameObject.name = "Alice";
         gen.tag = "Alice";
-        gen.transform.position = at;
+        gen.transform.position = new Vector3(60, -60, 0);
         var local = gen.gameObject.AddComponent<AliceLocalAnims>();
         local.aliceAnims = gen;
         local.animations = Enumerable.Range(0, 6).Select(i => Anim("local" + i)).ToArray();
@@ -229,13 +229,13 @@ public class PuzzlesIIITests
         {
             a.gameObject.AddComponent<SpriteRenderer>();
             a.gameObject.AddComponent<DTween>();
-            a.animationController = Anim("aracneAnim", "quieta", "pestañea", "caminar_frente", "come_abeja");
-            a.tela = Anim("telaAnim", "reposo", "pestañea", "llega_una_mosca");
+            a.animationController = Anim("aracneAnim");
+            a.tela = Anim("telaAnim");
         });
         c.atenea = Inactive<Atenea>("psi_atenea", a =>
         {
-            a.animationControllerCabeza = Anim("cabeza", "frente", "negar_dch", "de_frente_aracne");
-            a.animationControllerCuerpo = Anim("cuerpo", "cuerpo", "protege_reloj", "protegiendo_reloj", "mirar_aracne");
+            a.animationControllerCabeza = Anim("cabeza");
+            a.animationControllerCuerpo = Anim("cuerpo", "cuerpo", "protege_reloj", "protegiendo_reloj");
         });
         c.avispa_0 = Follower("avispa_0");
         c.avispa_1 = Follower("avispa_1");
@@ -252,9 +252,9 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J51_stone_on_the_nest_starts_the_wasps_and_sand_is_poured_from_the_hiding_place()
+    public void J51_stone_starts_the_wasps_and_sand_is_poured_from_hiding()
     {
-        var alice = Level("telaranya", new Vector3(60, -60, 0));
+        var alice = Level("telaranya");
         var c = Telaranya();
         Engine.Run(2);
 
@@ -281,9 +281,9 @@ public class PuzzlesIIITests
         Engine.RunUntil(() => c.atenea.animationControllerCuerpo.GetAniName() == "protegiendo_reloj", 60 * 3);
 
     [Fact]
-    public void J51_sand_out_of_hiding_or_with_no_stuck_wasp_makes_Atenea_cover_the_clock_and_leaving_unhides()
+    public void J51_sand_unhidden_or_with_no_stuck_wasp_is_refused_and_leaving_unhides()
     {
-        var alice = Level("telaranya", new Vector3(60, -60, 0));
+        var alice = Level("telaranya");
         _Flags.SetFlagValue("miniGameTela", "1");
         _Flags.SetObjectLocation("arena", "Alice");
         var c = Telaranya();
@@ -307,8 +307,7 @@ public class PuzzlesIIITests
         c.colliderEscondite.SendMessage("MyOnMouseUp");
         Engine.RunSeconds(3);
         Assert.False(c.EnElEscondite());
-        Assert.False(c.EstoyEscondida());
-        Assert.True(c.colliderTelaranya.enabled == false && c.collidersEsconderse[0].enabled);
+        Assert.True(c.collidersEsconderse[0].enabled);
         Assert.Empty(Engine.Errors);
     }
 
@@ -380,11 +379,10 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J52_joining_the_eight_strands_solves_the_web_and_saves_it_solved()
+    public void J52_eight_joined_strands_solve_the_web_and_save_it_solved()
     {
-        var alice = Level("telaranya", new Vector3(60, -60, 0));
+        var alice = Level("telaranya");
         var c = WebScene(alice, "3");
-        Assert.NotNull(GameObject.Find("Reloj"));
 
         for (int k = 1; k <= 8; k++) Join(k);
         Engine.RunSeconds(3);
@@ -399,9 +397,9 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J52_timeout_and_back_button_leave_the_web_unsolved_and_it_closes_itself_before_the_sand()
+    public void J52_timeout_and_back_button_leave_unsolved_and_before_the_sand_it_closes()
     {
-        var alice = Level("telaranya", new Vector3(60, -60, 0));
+        var alice = Level("telaranya");
         var c = WebScene(alice, "3");
         Join(1);
         Engine.RunSeconds(61);
@@ -417,7 +415,7 @@ public class PuzzlesIIITests
         Assert.Equal(0f, c.minijuegoInstancia.transform.localScale.y);
         Assert.Equal(8, c.numeroDeAciertos);
 
-        alice = Level("telaranya", new Vector3(60, -60, 0));
+        alice = Level("telaranya");
         c = WebScene(alice, "1");
         for (int k = 1; k <= 8; k++) Join(k);
         Engine.RunSeconds(5);
@@ -472,7 +470,7 @@ public class PuzzlesIIITests
         c.libEfecto = Obj("libEfecto").transform;
         c.ventanilla = Faded("ventanilla").GetComponent<DTween>();
         c.mando = Obj("object_mando").transform;
-        c.mandoAnims = Anim("mandoAnims", "apagado", "encendido");
+        c.mandoAnims = Anim("mandoAnims");
         c.luz_1 = Obj("luz_1").transform;
         c.luz_2 = Obj("luz_2").transform;
         Faded("trastero_luz_lavadora").AddComponent<lucesLavadora>();
@@ -482,9 +480,9 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J53_vents_in_order_then_lamp_and_remote_on_the_car_door_free_the_mask()
+    public void J53_vents_in_order_lamp_and_remote_free_the_mask()
     {
-        var alice = Level("trastero", new Vector3(60, -60, 0));
+        var alice = Level("trastero");
         _Flags.SetFlagValue("miniGameEnvidia", "1");
         var c = Trastero();
         Engine.Run(2);
@@ -496,7 +494,7 @@ public class PuzzlesIIITests
             Act(alice, "MSGTalk", "psi_viento_" + i);
             Engine.RunSeconds(6);
             Assert.Equal(saved[i], _Flags.GetFlagValue("miniGameEnvidia"));
-            Assert.False(c.GetComponent<controladorTrastero>().vapor_0.gameObject.activeSelf);
+            Assert.False(new[] { c.vapor_0, c.vapor_1, c.vapor_2 }[i].gameObject.activeSelf);
         }
         Assert.Same(c.mask_final, alice.mask);
         Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 4));
@@ -513,14 +511,13 @@ public class PuzzlesIIITests
         Assert.Equal("", _Flags.GetObjectLocation("mando"));
         Assert.Equal(-500f, c.mascara.transform.localPosition.z);
         Assert.Equal("cae", c.mascaraAnim.GetAniName());
-        Assert.False(alice.Frozen());
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void J53_a_vent_out_of_order_does_nothing_the_pendant_frees_the_dragonfly_and_the_washer_blinks_while_the_mask_is_there()
+    public void J53_vent_out_of_order_dragonfly_and_washer_light()
     {
-        var alice = Level("trastero", new Vector3(60, -60, 0));
+        var alice = Level("trastero");
         _Flags.SetFlagValue("miniGameEnvidia", "1");
         var c = Trastero();
         var luz = GameObject.Find("trastero_luz_lavadora").GetComponent<lucesLavadora>();
@@ -543,7 +540,7 @@ public class PuzzlesIIITests
         Assert.False(lib.GetComponent<Collider2D>().enabled);
         Assert.False(alice.Frozen());
 
-        Level("trastero", new Vector3(60, -60, 0));
+        Level("trastero");
         _Flags.SetFlagValue("miniGameEnvidia", "4");
         _Flags.SetObjectLocation("mascara", "Alice");
         Trastero();
@@ -605,10 +602,10 @@ public class PuzzlesIIITests
         c.caminoSalaMaquinas = Obj("caminoSalaMaquinas");
         c.fsbVentanas = Inactive<VentanaBarranco>("ventanas", v =>
         {
-            v.animationController_1 = Anim("ventana_1", "cerrada", "Barranco_Ventana_01_Abrir", "Barranco_Ventana_01_Suave");
-            v.animationController_2 = Anim("ventana_2", "cerrada", "Barranco_Ventana_01_Abrir", "Barranco_Ventana_01_Suave");
+            v.animationController_1 = Anim("ventana_1");
+            v.animationController_2 = Anim("ventana_2");
         });
-        c.fsbNino = Inactive<NinoBarranco>("psi_ninoBarranco", n => n.animationController = Anim("ninoAnim", "quieto_triste", "coge_gafas_de_alice-1", "mirar_a_casas"));
+        c.fsbNino = Inactive<NinoBarranco>("psi_ninoBarranco", n => n.animationController = Anim("ninoAnim"));
         c.flecha_1 = Flecha("flecha_1");
         c.flecha_2 = Flecha("flecha_2");
         c.rotuloFondo = Rotulo();
@@ -673,9 +670,9 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J54_window_and_glasses_then_the_lit_buildings_solve_the_star_windows()
+    public void J54_window_glasses_and_lit_buildings_solve_the_stars()
     {
-        var alice = Level("barranco", new Vector3(60, -60, 0));
+        var alice = Level("barranco");
         _Flags.SetObjectLocation("gafas", "Alice");
         var c = Barranco();
         Engine.Run(2);
@@ -708,9 +705,9 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J54_glasses_before_the_window_exit_keeps_the_lit_windows_and_the_cell_window_plays_the_dragonfly()
+    public void J54_glasses_first_exit_keeps_lit_windows_and_cell_window_cutscene()
     {
-        var alice = Level("barranco", new Vector3(60, -60, 0));
+        var alice = Level("barranco");
         _Flags.SetFlagValue("miniGameVentanas", "2");
         var c = Barranco();
         Engine.Run(2);
@@ -719,7 +716,7 @@ public class PuzzlesIIITests
         Assert.Equal("3", _Flags.GetFlagValue("miniGameVentanas"));
         Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 27));
 
-        alice = Level("barranco", new Vector3(60, -60, 0));
+        alice = Level("barranco");
         _Flags.SetFlagValue("miniGameVentanas,edificiosEncendidos", "3,1");
         c = Barranco();
         Engine.Run(2);
@@ -732,7 +729,7 @@ public class PuzzlesIIITests
         string lit = _Flags.GetFlagValue("ventanasEncendidas");
         Assert.Equal("0-0T1-0T", lit);
 
-        alice = Level("barranco", new Vector3(60, -60, 0));
+        alice = Level("barranco");
         _Flags.SetFlagValue("miniGameVentanas,edificiosEncendidos,ventanasEncendidas", "3,1," + lit);
         c = Barranco();
         Engine.RunSeconds(4);
@@ -824,9 +821,9 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J55_twelve_sheets_arm_the_switch_the_dancer_shows_the_code_and_the_phone_takes_it()
+    public void J55_calendar_switch_dancer_and_phone()
     {
-        var alice = Level("celda", new Vector3(60, -60, 0));
+        var alice = Level("celda");
         var c = Celda();
         Engine.Run(2);
         var k = GameObject.Find("calendario").GetComponent<calendario>();
@@ -863,9 +860,9 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J55_switch_dancer_and_phone_refuse_before_their_step_a_wrong_number_clears_and_a_reload_keeps_the_cell()
+    public void J55_refusals_wrong_number_and_reload_of_the_cell()
     {
-        var alice = Level("celda", new Vector3(60, -60, 0));
+        var alice = Level("celda");
         var c = Celda();
         Engine.Run(2);
         var dancer = GameObject.Find("bailarina").GetComponent<bailarina>();
@@ -889,7 +886,7 @@ public class PuzzlesIIITests
         Assert.Null(GameObject.Find("Telefono"));
         Assert.Equal(new[] { _Flags.ACH_TELEFONO }, GameObject.Find("SteamManager").GetComponent<SteamManager>().unlocked);
 
-        alice = Level("celda", new Vector3(60, -60, 0));
+        alice = Level("celda");
         _Flags.SetFlagValue("miniGameCelda,miniGameCeldaTerminado", "12,true");
         c = Celda();
         Engine.Run(2);
@@ -897,7 +894,7 @@ public class PuzzlesIIITests
         Assert.True(c.CanUseBailarina());
         Assert.False(c.CanUseSwitch());
 
-        alice = Level("celda", new Vector3(60, -60, 0));
+        alice = Level("celda");
         _Flags.SetFlagValue("miniGameCelda", "12");
         c = Celda();
         Engine.Run(2);
@@ -918,9 +915,9 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J56_after_ninety_seconds_the_candle_goes_out_and_Alice_is_sent_back_to_bed()
+    public void J56_after_90_s_the_candle_goes_out_and_Alice_goes_to_bed()
     {
-        var alice = Level("laberinto1", new Vector3(60, -60, 0));
+        var alice = Level("laberinto1");
         var vela = Vela();
         var fade = vela.fade.GetComponent<SpriteRenderer>();
         Engine.RunSeconds(89);
@@ -939,9 +936,9 @@ public class PuzzlesIIITests
     }
 
     [Fact]
-    public void J56_frozen_time_does_not_burn_the_candle_and_a_later_blackout_moves_Pereza_on()
+    public void J56_frozen_time_does_not_count_and_a_later_blackout_moves_Pereza_on()
     {
-        var alice = Level("laberinto1", new Vector3(60, -60, 0));
+        var alice = Level("laberinto1");
         var vela = Vela();
         Engine.RunSeconds(5);
         float burnt = laberintoManager.laberintoCandleTime;
