@@ -8,14 +8,16 @@ using UnityEngine;
 
 static class Host
 {
-    // The game keeps its flags, objects and config in static tables: a fresh program starts
-    // from the values they had before the first test.
+    // The game keeps its flags, objects, config and other state in static fields: a fresh
+    // program starts from the values they had before the first test.
     static readonly Dictionary<FieldInfo, object> statics = new Dictionary<FieldInfo, object>();
 
     static Host()
     {
-        foreach (var f in typeof(_Flags).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            if (!f.IsLiteral && !f.IsInitOnly) statics[f] = Copy(f.GetValue(null));
+        foreach (var t in typeof(_Flags).Assembly.GetTypes())
+            if (!t.ContainsGenericParameters)
+                foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) statics[f] = Copy(f.GetValue(null));
     }
 
     static object Copy(object v) => v is Array a ? a.Clone() : v;

@@ -6,16 +6,8 @@ using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-public class PuzzlesIIITests : IDisposable
+public class PuzzlesIIITests
 {
-    // The sound channel cursor and the maze's run live in static fields that outlast a scene:
-    // the next test starts them as a fresh program does.
-    public void Dispose()
-    {
-        typeof(fxPlayer).GetField("_audioIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
-        laberintoManager.Reset();
-    }
-
     // ---- scene data ----
 
     static GameObject Obj(string name, Transform parent = null)
