@@ -155,7 +155,6 @@ namespace UnityEngine
             pendingLevel = null;
             foreach (var g in scene.ToList()) if (!g.destroyed && g.transform.parent == null && !g.keep) g.DestroyNow();
             Application.loadedLevelName = level;
-            Time.timeSinceLevelLoadStart = now;
             LevelLoaded?.Invoke(level);
         }
 
@@ -261,20 +260,13 @@ namespace UnityEngine
         public static float fixedDeltaTime => 1f / 60f;
         public static float deltaTime => fixedDeltaTime * timeScale;
         public static float time => (float)Engine.now;
-        public static float realtimeSinceStartup => frameCount * fixedDeltaTime;
-        internal static double timeSinceLevelLoadStart;
-        public static float timeSinceLevelLoad => (float)(Engine.now - timeSinceLevelLoadStart);
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, WiiU }
     public enum SystemLanguage { Basque, English, French, German, Italian, Portuguese, Spanish, Unknown }
 
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = Engine.Levels[0];
-        public static int loadedLevel => Array.IndexOf(Engine.Levels, loadedLevelName);
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
         public static void LoadLevel(string name) => Engine.RequestLevel(name);
         public static void LoadLevel(int index) => Engine.RequestLevel(Engine.Levels[index]);
         public static void Quit() => Engine.QuitRequested = true;
@@ -321,7 +313,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
         public static void LogError(object message)
         {
             Engine.Errors.Add(message?.ToString());
@@ -353,15 +344,10 @@ namespace UnityEngine
         }
         static void Set(string key, string value) { Values[key] = value; Save(); }
         public static void Save() => File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"), JsonSerializer.Serialize(Values));
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) =>
             Values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
     }
 

@@ -47,10 +47,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int b) => held.Contains("mouse" + b);
         public static bool GetMouseButtonDown(int b) => down.Contains("mouse" + b);
         public static bool GetMouseButtonUp(int b) => up.Contains("mouse" + b);
-        public static bool GetKey(KeyCode k) => held.Contains("key" + k);
         public static bool GetKeyDown(KeyCode k) => down.Contains("key" + k);
         public static bool GetKeyUp(KeyCode k) => up.Contains("key" + k);
-        public static bool GetKey(string k) => GetKey(KeyName(k));
         public static bool GetKeyDown(string k) => GetKeyDown(KeyName(k));
         public static bool GetKeyUp(string k) => GetKeyUp(KeyName(k));
         static KeyCode KeyName(string k) => (KeyCode)System.Enum.Parse(typeof(KeyCode), k.Replace(" ", ""), true);

@@ -12,10 +12,6 @@ namespace UnityEngine
     public enum Space { World, Self }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
 
     public class Object
     {
@@ -25,7 +21,6 @@ namespace UnityEngine
         string objName;
 
         public virtual string name { get => objName; set => objName = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => name;
 
         static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
@@ -41,7 +36,6 @@ namespace UnityEngine
         {
             if (Alive(o)) Engine.ScheduleDestroy(o, Engine.now + t);
         }
-        public static void DestroyImmediate(Object o) { if (Alive(o)) o.DestroyNow(); }
         internal virtual void DestroyNow() { destroyed = true; }
 
         public static void DontDestroyOnLoad(Object o)
@@ -113,7 +107,6 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.tag == t;
         public bool active { get => go.active; set => go.active = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
@@ -127,7 +120,6 @@ namespace UnityEngine
         public void SendMessage(string m, object v) => go.SendMessage(m, v);
         public void SendMessage(string m, SendMessageOptions o) => go.SendMessage(m, o);
         public void SendMessage(string m, object v, SendMessageOptions o) => go.SendMessage(m, v, o);
-        public void BroadcastMessage(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(m, v, o);
 
         public Renderer renderer => go.renderer;
         public AudioSource audio => go.audio;
@@ -135,7 +127,6 @@ namespace UnityEngine
         public Collider collider => go.collider;
         public Rigidbody2D rigidbody2D => go.rigidbody2D;
         public Camera camera => go.GetComponent<Camera>();
-        public ParticleSystem particleSystem => go.particleSystem;
 
         internal override void DestroyNow()
         {
@@ -162,7 +153,6 @@ namespace UnityEngine
                 if (awoken && go.activeInHierarchy) Call(value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => isEnabled && go != null && go.activeInHierarchy;
 
         internal object Call(string method, params object[] args)
         {
@@ -180,7 +170,6 @@ namespace UnityEngine
         internal readonly List<Engine.Invocation> invokes = new List<Engine.Invocation>();
 
         public static void print(object message) => Debug.Log(message);
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -241,7 +230,6 @@ namespace UnityEngine
         public static explicit operator Component(GameObject g) => g.transform;
         public Transform transform => (Transform)components[0];
         public string tag { get => objTag; set => objTag = value; }
-        public bool CompareTag(string t) => objTag == t;
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool active { get => activeInHierarchy; set => SetActive(value); }
@@ -308,7 +296,6 @@ namespace UnityEngine
         public Collider2D collider2D => GetComponent<Collider2D>();
         public Collider collider => GetComponent<Collider>();
         public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
-        public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 
         public void SendMessage(string m) => SendMessage(m, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string m, object v) => SendMessage(m, v, SendMessageOptions.RequireReceiver);
@@ -327,11 +314,6 @@ namespace UnityEngine
             if (!received && o == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + m + " has no receiver! (" + name + ")");
         }
-        public void BroadcastMessage(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in transform.Tree().ToList()) g.SendMessage(m, v, SendMessageOptions.DontRequireReceiver);
-        }
-
         internal override void DestroyNow()
         {
             if (destroyed) return;
@@ -420,13 +402,10 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
-        public bool IsChildOf(Transform p) => this == p || (parentT != null && parentT.IsChildOf(p));
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
         public Quaternion rotation
@@ -450,7 +429,7 @@ namespace UnityEngine
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
         public void Translate(Vector3 d) => Translate(d, Space.Self);
@@ -473,6 +452,5 @@ namespace UnityEngine
             if (space == Space.Self) localRot = localRot * q;
             else rotation = q * rotation;
         }
-        public void LookAt(Vector3 target) => rotation = Quaternion.FromToRotation(Vector3.forward, target - position);
     }
 }

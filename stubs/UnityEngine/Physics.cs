@@ -8,7 +8,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; }
-        public bool isTrigger { get; set; }
         internal virtual bool ContainsLocal(Vector2 p) => false;
         internal bool OverlapPoint(Vector2 world)
         {
@@ -42,42 +41,25 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode2D { Force, Impulse }
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public bool isKinematic { get; set; }
-        public float gravityScale { get; set; } = 1f;
-        public float mass { get; set; } = 1f;
-        public bool fixedAngle { get; set; }
         bool sleeping;
-        public bool IsSleeping() => sleeping;
         public void Sleep() => sleeping = true;
         public void WakeUp() => sleeping = false;
-        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += mode == ForceMode2D.Impulse ? force / mass : force * (Time.fixedDeltaTime / mass);
-        public void AddTorque(float torque) => angularVelocity += torque * Time.fixedDeltaTime / mass;
     }
 
-    public struct JointMotor2D
-    {
-        public float motorSpeed { get; set; }
-        public float maxMotorTorque { get; set; }
-    }
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody { get; set; }
     }
     public class HingeJoint2D : Joint2D
     {
-        public bool useMotor { get; set; }
-        public JointMotor2D motor { get; set; }
     }
     public class SpringJoint2D : Joint2D
     {
         public float distance { get; set; } = 1f;
-        public float frequency { get; set; } = 1f;
     }
     public class DistanceJoint2D : Joint2D
     {
@@ -122,10 +104,6 @@ namespace UnityEngine
         public Vector3 size { get; set; } = Vector3.one;
         public Vector3 center { get; set; }
         internal override bool Hit(Ray ray, out RaycastHit hit) => Quad.Hit(this, ray, size, center, out hit);
-    }
-    public class MeshCollider : Collider
-    {
-        internal override bool Hit(Ray ray, out RaycastHit hit) => Quad.Hit(this, ray, Vector3.one, Vector3.zero, out hit);
     }
 
     // Hit test against the collider's local x/y face; the texture coordinate is the quad's uv.

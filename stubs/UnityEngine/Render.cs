@@ -12,13 +12,10 @@ namespace UnityEngine
         public virtual int height { get; protected set; }
     }
 
-    public enum TextureFormat { ARGB32, RGBA32, RGB24, Alpha8 }
-
     public class Texture2D : Texture
     {
         Color[] pixels;
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+        public Texture2D(int width, int height)
         {
             this.width = width; this.height = height;
             pixels = new Color[width * height];
@@ -27,16 +24,13 @@ namespace UnityEngine
         int Index(int x, int y) => Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1);
         public Color GetPixel(int x, int y) => pixels[Index(x, y)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[Index(x, y)] = c; }
-        public Color[] GetPixels() => (Color[])pixels.Clone();
         public void SetPixels(Color[] colors) => Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
         public void Apply() { }
-        public void Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; }
     }
 
     public class Sprite : Object
     {
         public Texture2D texture { get; set; }
-        public Rect rect => texture == null ? new Rect(0, 0, 0, 0) : new Rect(0, 0, texture.width, texture.height);
     }
 
     public class Shader : Object
@@ -52,7 +46,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public void SetTextureOffset(string property, Vector2 offset) => mainTextureOffset = offset;
         public Vector2 GetTextureOffset(string property) => mainTextureOffset;
     }
@@ -61,8 +54,6 @@ namespace UnityEngine
     {
         Material shared, own;
         public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public Material sharedMaterial { get => own ?? shared; set { shared = value; own = null; } }
         // Reading material gives this renderer its own copy, as the engine does.
         public Material material
@@ -70,7 +61,6 @@ namespace UnityEngine
             get => own ??= new Material(shared ?? new Material((Shader)null));
             set { own = value; }
         }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
@@ -90,13 +80,11 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
     public class MeshRenderer : Renderer { }
-    public class LineRenderer : Renderer { }
 
     public class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
-        public int[] triangles { get; set; } = new int[0];
         public Bounds bounds { get; private set; }
         public void RecalculateBounds()
         {
@@ -114,22 +102,13 @@ namespace UnityEngine
     {
         Mesh m;
         public Mesh mesh { get => m ??= new Mesh(); set => m = value; }
-        public Mesh sharedMesh { get => mesh; set => m = value; }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum TextAlignment { Left, Center, Right }
-    public class Font : Object { }
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
         public float characterSize { get; set; } = 1f;
-        public int fontSize { get; set; }
-        public float lineSpacing { get; set; } = 1f;
         public Color color { get; set; } = Color.white;
-        public TextAnchor anchor { get; set; }
-        public TextAlignment alignment { get; set; }
-        public Font font { get; set; }
     }
 
     public class Light : Behaviour
@@ -150,7 +129,6 @@ namespace UnityEngine
     {
         public float orthographicSize { get; set; } = 5f;
         public bool orthographic { get; set; } = true;
-        public Color backgroundColor { get; set; }
         public float depth { get; set; }
         public float aspect => (float)Screen.width / Screen.height;
         public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
@@ -184,7 +162,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying => startedAt >= 0 && clip != null && (loop || Time.time - startedAt < clip.length / Math.Max(pitch, 1e-3f));
         public float time
@@ -195,26 +172,17 @@ namespace UnityEngine
         public void Play() => startedAt = Time.time;
         public void Stop() => startedAt = -1;
         public void Pause() => startedAt = -1;
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volume) { }
     }
 
     public class ParticleSystem : Component
     {
         bool playing;
         public bool isPlaying => playing;
-        public float emissionRate { get; set; } = 10f;
-        public bool enableEmission { get; set; } = true;
-        public Color startColor { get; set; } = Color.white;
-        public float startSize { get; set; } = 1f;
-        public float startSpeed { get; set; } = 5f;
-        public float startLifetime { get; set; } = 5f;
         public bool loop { get; set; } = true;
         public void Play() => playing = true;
         public void Stop() => playing = false;
         public void Pause() => playing = false;
         public void Clear() { }
-        public void Emit(int count) { }
     }
 
     public class Animator : Behaviour
@@ -222,18 +190,9 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public string state { get; private set; }
         public void Play(string name) => state = name;
-        public void SetTrigger(string name) => state = name;
         readonly System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
     }
 
-    public class Animation : Behaviour
-    {
-        public bool isPlaying { get; private set; }
-        public string clipName { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Play(string name) { clipName = name; isPlaying = true; }
-        public void Stop() => isPlaying = false;
-    }
 }
