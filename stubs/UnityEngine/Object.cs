@@ -141,7 +141,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
+        internal bool isEnabled = true;
         internal bool awoken, started;
         public bool enabled
         {
@@ -154,13 +154,14 @@ namespace UnityEngine
             }
         }
 
-        internal object Call(string method, params object[] args)
+        // Calls the method of that name, if the script has one; false when it has none.
+        internal bool Call(string method, params object[] args)
         {
             MethodInfo m = Engine.FindMethod(GetType(), method, args);
-            if (m == null) return null;
+            if (m == null) return false;
             object r = m.Invoke(this, m.GetParameters().Length == 0 ? null : args);
             if (r is IEnumerator e && this is MonoBehaviour mb) mb.StartCoroutine(e);
-            return r;
+            return true;
         }
     }
 
@@ -262,7 +263,7 @@ namespace UnityEngine
                 if (c is Transform) continue;
                 var nc = (Component)Activator.CreateInstance(c.GetType(), true);
                 nc.go = copy;
-                if (c is Behaviour b) ((Behaviour)nc).SetEnabledRaw(b.enabled);
+                if (c is Behaviour b) ((Behaviour)nc).isEnabled = b.enabled;
                 copy.components.Add(nc);
                 map[c] = nc;
             }
@@ -305,12 +306,7 @@ namespace UnityEngine
             bool received = false;
             if (activeInHierarchy)
                 foreach (var b in Live.OfType<MonoBehaviour>().Where(b => b.enabled).ToList())
-                {
-                    MethodInfo method = Engine.FindMethod(b.GetType(), m, v == null ? new object[0] : new[] { v });
-                    if (method == null) continue;
-                    received = true;
-                    b.Call(m, v == null ? new object[0] : new[] { v });
-                }
+                    received |= b.Call(m, v == null ? new object[0] : new[] { v });
             if (!received && o == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + m + " has no receiver! (" + name + ")");
         }
@@ -342,14 +338,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.SceneObjects().Where(g => g.activeInHierarchy && g.objTag == tag).ToArray();
-    }
-
-    public static class BehaviourExtensions
-    {
-        internal static void SetEnabledRaw(this Behaviour b, bool v)
-        {
-            if (b.enabled != v) { bool aw = b.awoken; b.awoken = false; b.enabled = v; b.awoken = aw; }
-        }
     }
 
     public class Transform : Component, IEnumerable
