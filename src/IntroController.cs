@@ -6,6 +6,8 @@ public class IntroController : MonoBehaviour
 	public bool chetoMode = true;
     
 	public virtual void  Start (){
+		// Positions are written into messages as text and read back by parseFloat, which takes ".".
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		_Flags.DoBackup();
 		_Flags.ReadConfig();
 		_Flags.InitVibration();

@@ -12,7 +12,7 @@ public class _Flags : MonoBehaviour
     public static int espejoElegido;
 
     [NonSerialized]
-    public static int saveSlot;
+    public static int saveSlot = 3;
 
     [NonSerialized]
     public static bool wiimoteEnabled;
@@ -533,6 +533,7 @@ public class _Flags : MonoBehaviour
         saveSlot = _saveSlot;
         SaveObjects();
         SaveFlags();
+        File.WriteAllText(Application.persistentDataPath + "/libreta" + saveSlot + ".dat", libreta + "\n");
         SaveConfig();
         SaveCloudStorage();
         saveSlot = 3;
@@ -593,7 +594,10 @@ public class _Flags : MonoBehaviour
     {
         saveSlot = _slotId;
         // Puts objects and flags back to the copy taken by DoBackup before the cleared slot is
-        // written. DoBackup must have run first, or initialFlags is null.
+        // written, and the running game's tables back once it is. DoBackup must have run first,
+        // or initialFlags is null.
+        string[] runningFlags = (string[]) flags.Clone();
+        string[] runningObjects = (string[]) objects.Clone();
         RestoreBackup();
         SetConfigStatus("gameTime" + saveSlot, "0");
         // Progress is stored as "00" here and in StartNewGame, while the initial table and NewGame
@@ -610,6 +614,8 @@ public class _Flags : MonoBehaviour
         SaveFlags();
         SaveConfig();
         PrintSlotStatus();
+        flags = runningFlags;
+        objects = runningObjects;
         // saveSlot goes back to the working slot 3 once the cleared files are written.
         saveSlot = 3;
     }
@@ -660,7 +666,7 @@ public class _Flags : MonoBehaviour
         }
 
         streamReader.Close();
-        // The drawing has its own file, written by SaveLibreta once the player has drawn.
+        // The drawing has its own file, written by SaveLibreta once the player has drawn and by SaveSlot.
         libreta = string.Empty;
         if (File.Exists(Application.persistentDataPath + "/libreta" + saveSlot + ".dat"))
         {

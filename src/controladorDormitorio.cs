@@ -163,6 +163,7 @@ public class controladorDormitorio : MonoBehaviour {
 
 	public IEnumerator Continuar(){
 		_Flags.Continue();
+		GameObject.Find("StatsManager").GetComponent<statsManager>().StartRecording();
 		GameObject Alice = GameObject.Find("Alice");
 		// The short wait comes after _Flags.Continue() and before the location and entry flags are
 		// read.

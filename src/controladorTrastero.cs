@@ -59,10 +59,6 @@ public class controladorTrastero : MonoBehaviour
 		missionStatus					= MS_SIN_VAPOR;
 	}
 	
-	/// <summary>
-	/// Only SoplarVapor calls this. The statuses set by UsarLampara and UsarPuertaCoche stay in
-	/// memory and are not saved here.
-	/// </summary>
 	private void SaveMissionStatus() => _Flags.SetFlagValue("miniGameEnvidia",missionStatus.ToString());
 	//Readear solo los datos necesarios. NO cargar aquí los sprites y demás, porque EL CONTROLADOR CAMBIA CADA FRAME SUS VALORES
 	private void ReadMissionStatus() {
@@ -342,6 +338,7 @@ public class controladorTrastero : MonoBehaviour
 		mascaraAnim.Play("cae");
 		// Aqui activamos el final
 		missionStatus = MS_FIN;
+		SaveMissionStatus();
 		_Flags.SetObjectLocation ("mascara", "trastero");
 		_Flags.SetFlagValue("mascaraLiberada", "true");
 		yield return new WaitForSeconds(1f);
@@ -359,6 +356,7 @@ public class controladorTrastero : MonoBehaviour
 		if (missionStatus == MS_VAPOR_0)
 		{
 			missionStatus = LAMPARA_APAGADA;
+			SaveMissionStatus();
 			print("Enciendo la luz");
 			if (mando!=null)
 				mando.localScale = new Vector3(0.5f,0.5f,1);

@@ -60,6 +60,7 @@ public class mainMenu : UnityEngine.MonoBehaviour{
 		//NUEVA PARTIDA
 		else if(behaviour == behaviourButton.startNewGame){
 			UnityEngine.GameObject.Find("Alice").GetComponent<Alice>().Freeze();
+			UnityEngine.GameObject.Find("StatsManager").GetComponent<statsManager>().StartNewGame();
 			UnityEngine.GameObject.Find("Controller").GetComponent<controladorDormitorio>().StartNewGame();
 			fxPlayer.Play(sonidosSacarMenu);
 		}

@@ -349,6 +349,21 @@ public class AliceTests
     }
 
     [Fact]
+    public void Arrival_after_a_start_on_a_machine_with_a_decimal_comma_reads_the_entry_points()
+    {
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+        Host.Fresh();
+        Host.Add<IntroController>("IntroController");
+        Engine.Step();
+        var alice = Level("pasillos");
+        _Flags.SetFlagValue("entry", "coma");
+        Door<locationEntry>("entryComa", null, "coma", new Vector2(40.5f, -380.5f), new Vector2(150.5f, -380.5f));
+        Run();
+        Assert.Equal(new Vector3(150.5f, -380.5f, 0), alice.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void Flying_arrival_carries_Alice_with_the_lift()
     {
         var alice = Level("atalayaInterior");

@@ -275,7 +275,9 @@ public class OptionsAndSavesTests
         Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Contains("laberintoEntrada"), 600));
         Assert.Equal("cueva", _Flags.GetFlagValue("entry"));
         Assert.Equal("true", _Flags.GetFlagValue("perezaDespierta"));
-        Assert.Equal("00:02:00", stats.GetTiempoJuego(3));
+        Assert.StartsWith("00:02:0", stats.GetTiempoJuego(3));
+        Engine.RunSeconds(15);
+        Assert.StartsWith("00:02:1", stats.GetTiempoJuego(3));
         NoErrors();
     }
 
@@ -291,6 +293,7 @@ public class OptionsAndSavesTests
         _Flags.SetObjectLocation("palo", "Alice");
         stats.SetStats(3, 3725, 0);
         stats.SetProgressFlag(25);
+        _Flags.libreta = "0110";
         _Flags.SaveSlot(1);
 
         Reboot(data);
@@ -309,6 +312,7 @@ public class OptionsAndSavesTests
         Assert.Equal("Alice", _Flags.GetObjectLocation("palo"));
         Assert.StartsWith("01:02:0", stats.GetTiempoJuego(3));
         Assert.Equal("05%", stats.GetProgreso(3));
+        Assert.Equal("0110", _Flags.ReadLibreta());
         Assert.True(stats.recording);
         Assert.Equal("1", _Flags.GetConfigStatus("actSlot"));
         NoErrors();
@@ -383,6 +387,7 @@ public class OptionsAndSavesTests
         Assert.Contains("gameTime0=0" + Environment.NewLine, ConfigFile(data));
         Assert.Contains("progreso0=0" + Environment.NewLine, ConfigFile(data));
         Assert.Equal("Juego borrado", Notice());
+        Assert.Equal("dormitorio", _Flags.GetFlagValue("location"));
         NoErrors();
     }
 
@@ -431,15 +436,18 @@ public class OptionsAndSavesTests
     {
         Host.Fresh();
         BootToBedroom();
-        Menus();
+        var stats = Menus();
         Bedroom();
         var button = Button(behaviourButton.startNewGame);
         Engine.Step();
         _Flags.SetFlagValue("perezaDespierta", "true");
+        stats.SetStats(3, 39, 6);
         Click(button);
         Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Contains("arbol"), 180));
         Assert.Equal("cama", _Flags.GetFlagValue("entry"));
         Assert.Equal("false", _Flags.GetFlagValue("perezaDespierta"));
+        Assert.StartsWith("00:00:0", stats.GetTiempoJuego(3));
+        Assert.Equal("00%", stats.GetProgreso(3));
         NoErrors();
     }
 

@@ -384,31 +384,40 @@ public class PauseQuitBedroomTests
     [Fact]
     public void Level_select_without_preset_loads_the_stored_game_and_the_loader_button_goes_back_to_level_0()
     {
-        Host.Fresh();
-        PauseScene.Level();
-        var stored = Button<gameLoader>("Partida guardada", g => { g.loadFlags = false; g.entry = "puerta"; });
-        loaderButton back = null;
-        Engine.LevelLoaded += level =>
-        {
-            if (level == "cueva") back = Button<loaderButton>("btn_loader", null);
-            else Host.Add<IntroController>("IntroController");
-        };
+        string data = Host.Fresh();
+        Host.Add<statsManager>("StatsManager");
         Engine.Step();
         _Flags.SetFlagValueNoSave("entry,location", "laberintoEntrada,cueva");
         _Flags.SetObjectLocationNoSave("vela", "Alice");
         _Flags.Save();
-        _Flags.SetFlagValueNoSave("entry,location", "cama,arbol");
-        _Flags.SetObjectLocationNoSave("vela", "laberintoEntrada");
+
+        // A new start on that data: the boot asks for the level select.
+        Host.Fresh();
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", data);
+        gameLoader stored = null;
+        loaderButton back = null;
+        Engine.LevelLoaded += level =>
+        {
+            if (level == "cueva") back = Button<loaderButton>("btn_loader", null);
+            else if (level != "loader") Host.Add<IntroController>("IntroController");
+            else if (stored == null)
+            {
+                PauseScene.Level();
+                stored = Button<gameLoader>("Partida guardada", g => { g.loadFlags = false; g.entry = "puerta"; });
+            }
+        };
+        Host.Add<IntroController>("IntroController");
+        Engine.Run(2);
 
         stored.SendMessage("MyOnMouseUp");
-        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count > 0, 600));
-        Assert.Equal("cueva", Engine.LevelsRequested[0]);
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count > 1, 600));
+        Assert.Equal("cueva", Engine.LevelsRequested[1]);
         Assert.Equal("laberintoEntrada", _Flags.GetFlagValue("entry"));
         Assert.Equal("Alice", _Flags.GetObjectLocation("vela"));
 
         back.SendMessage("MyOnMouseUp");
-        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count == 3, 300));
-        Assert.Equal(new[] { "cueva", Engine.Levels[0], "loader" }, Engine.LevelsRequested);
+        Assert.True(Engine.RunUntil(() => Engine.LevelsRequested.Count == 4, 300));
+        Assert.Equal(new[] { "loader", "cueva", Engine.Levels[0], "loader" }, Engine.LevelsRequested);
         Assert.Equal("loader", _Flags.GetFlagValue("location"));
         Assert.Equal("puerta", _Flags.GetFlagValue("entry"));
         Assert.Empty(Engine.Errors);

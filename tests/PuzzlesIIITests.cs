@@ -502,11 +502,13 @@ public class PuzzlesIIITests
         Act(alice, "MSGCatch", "object_lampara");
         Engine.RunSeconds(2);
         Assert.Equal(0.5f, c.mando.localScale.x);
+        Assert.Equal("7", _Flags.GetFlagValue("miniGameEnvidia"));
 
         _Flags.SetObjectLocation("mando", "Alice");
         Act(alice, "MSGUse", "object_puerta_coche", "icon_mando");
         Engine.RunSeconds(4);
         Assert.Equal("true", _Flags.GetFlagValue("mascaraLiberada"));
+        Assert.Equal("4", _Flags.GetFlagValue("miniGameEnvidia"));
         Assert.Equal("trastero", _Flags.GetObjectLocation("mascara"));
         Assert.Equal("", _Flags.GetObjectLocation("mando"));
         Assert.Equal(-500f, c.mascara.transform.localPosition.z);
