@@ -276,6 +276,7 @@ public partial class Alice : characterInGame {
 					PlayFX(2);
 					GameObject.Find("flor5").GetComponent<animation>().Play("crece");
 					_Flags.SetFlagValue("florDespierta","true");
+					GameObject.Find("flor5").transform.parent.SendMessage("CheckFlorDespierta");
 					animationManager.CambiarEstado(aliceFSB.relax);
 					StartCoroutine(useIt());
 					UnFreeze();

@@ -185,8 +185,10 @@ public class cablesManager : MonoBehaviour {
 			// Release without passing the 10-unit threshold cancels back to "wait" and the board
 			// is unchanged.
 			if(_Flags.PadEnabled() && Input.GetButtonUp("Fire1") || !_Flags.PadEnabled() && Input.GetMouseButtonUp(0))
-				if (mouseMove=="none")
+				if (mouseMove=="none") {
 					state="wait";
+					break;
+				}
 				else
 					state="shift";
 			if (mouseMove!="up" && mouseMove!="down")
@@ -381,7 +383,8 @@ public class cablesManager : MonoBehaviour {
 		GameObject.Find("camera").GetComponent<camera>().HideAvisoMando();
 		yield return new WaitForSeconds(0.5f);
 		_Flags.SetConversationFlag(TalkerId.Pereza,4,1);
-		_Flags.SetConversationFlag(TalkerId.Pereza,35,1);
+		if(_Flags.GetFlagValue("miniGameCablesTerminado")!="true")
+			_Flags.SetConversationFlag(TalkerId.Pereza,35,1);
 		// Removes the whole puzzle, including this manager's parent.
 		Destroy(transform.parent.gameObject);
 	}

@@ -210,7 +210,6 @@ public class controladorBuitres : MonoBehaviour {
 		this.sAlice.Freeze();
 		GameObject.Find("exitgamebutton").GetComponent<exitMinigameButton>().HideMe();
 		yield return new WaitForSeconds(2.0f);
-		_Flags.SetConversationFlag(TalkerId.Pereza, 53, 3);
 		this.AbrirCamino(false);
 		this.aliceCollider.enabled = false;
 		this.missionStatus = this.MS_PUZZLE_COMP;
@@ -218,6 +217,7 @@ public class controladorBuitres : MonoBehaviour {
 		yield return new WaitForSeconds(6.0f);
         StartCoroutine(GameObject.Find("atril_obj").GetComponent<atril>().Show());
 		this.StopMiniGame();
+		_Flags.SetConversationFlag(TalkerId.Pereza, 53, 3);
 		this.sAlice.UnFreeze();
 	}
 

@@ -626,8 +626,7 @@ public class controladorMonos : MonoBehaviour
 	{		
 		yield return new WaitForSeconds(2.0f);
 		int casillasBorrar = 0;
-		// The number of tiles removed after a wrong answer grows with the melody. Any other value
-		// of solucionActual removes none.
+		// The number of tiles removed after a wrong answer grows with the melody.
 		switch(solucionActual)
 		{
 		case 0:
@@ -639,6 +638,9 @@ public class controladorMonos : MonoBehaviour
 		case 2:	
 			casillasBorrar = 4;
 			break;	
+		case 3:
+			casillasBorrar = 5;
+			break;
 		}
 		AudioClip sonido = null;
 		for (int i=1; i <= casillasBorrar; i++)

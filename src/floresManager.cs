@@ -15,6 +15,7 @@ public class floresManager : MonoBehaviour
         if (_Flags.GetFlagValue("libelulaArpa") == "0") StartCoroutine(rotuloFondo.ShowRotulo(13));
         var tmp = GameObject.FindWithTag("Alice");
 		if (tmp) sAlice = tmp.GetComponent("Alice") as Alice;
+		CheckFlorDespierta();
 	}
 	
 	public virtual void CheckFlorDespierta()

@@ -444,6 +444,7 @@ public class PuzzlesIITests
         Assert.Equal("1", _Flags.GetFlagValue("miniGameBuitres"));
         Assert.False(mover.GetComponent<Collider2D>().enabled || game.aliceCollider.enabled);
         Assert.Equal("true", _Flags.GetFlagValue("atril_3"));
+        Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 53));
         Assert.False(alice.freeze);
         mover.gameObject.SendMessage("MyOnMouseUp");
         Assert.Equal(new Vector2(3, 3), mover.posicion);
@@ -686,7 +687,10 @@ public class PuzzlesIITests
         Tap(alice, Melody3);
         Engine.RunSeconds(2.5f);
         Assert.Equal(3, game.solucionActual);
-        Tap(alice, Melody4);
+        Tap(alice, "6564636873787772");
+        Engine.RunSeconds(5);
+        Assert.Equal("656463", game.combinacionBaldosas);
+        Tap(alice, "6873787776");
         Engine.RunSeconds(12);
         Assert.Equal("true", _Flags.GetFlagValue("miniGameMonosTerminado"));
         Assert.Equal("1", _Flags.GetFlagValue("miniGameMonos"));

@@ -130,7 +130,40 @@ public class PuzzlesITests
         Assert.Equal('1', _Flags.GetConfigStatus("flagsProgreso3")[23]);
         Assert.Contains(_Flags.ACH_CABLES, Steam.unlocked);
         Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 4));
+        Assert.Equal("3", _Flags.GetConversationFlag(TalkerId.Pereza, 35));
         Assert.False(cables);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J39_cables_left_unsolved_offer_their_hint()
+    {
+        var alice = Scene(CablesPrefab());
+        var cables = Open<cablesManager>(alice, "MSGCatch", "object_cajaCables");
+        cables.SendMessage("GoOut");
+        Engine.RunSeconds(1);
+        Assert.Equal("1", _Flags.GetConversationFlag(TalkerId.Pereza, 35));
+        Assert.False(cables);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J39_cables_a_flick_released_in_the_frame_it_moves_changes_nothing()
+    {
+        var alice = Scene(CablesPrefab());
+        var cables = Open<cablesManager>(alice, "MSGCatch", "object_cajaCables");
+        string Board() => string.Join("/", Enumerable.Range(0, 5).Select(r => Row(cables.gameObject, r)));
+        string start = Board();
+        Mouse(630, -70);
+        Input.SetMouseButton(0, true);
+        Engine.Step();
+        Mouse(430, -70);
+        Input.SetMouseButton(0, false);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(start, Board());
+        Drag('D', 3, 1);
+        // Column 3 holds tile 18, so column 4 goes down with it.
+        Assert.Equal("22,13,14,25,20/10,6,1,9,21/11,7,23,4,5/16,12,3,18,19/17,2,8,24,15", Board());
         Assert.Empty(Engine.Errors);
     }
 
@@ -354,12 +387,26 @@ public class PuzzlesITests
         anim.enabled = false;
         anim.sheetExposure = new[] { "valanceo,true,100,1", "toca,false,100,1" };
         var manager = new GameObject("flores");
+        manager.SetActive(false);
         manager.AddComponent<floresManager>().rotuloFondo = sign;
-        return Enumerable.Range(1, 5).Select(n =>
+        Host.Add<OnTouchDown>("touch");
+        // Flower 5 wakes withered: the withered plant lies over it and its own collider is off.
+        var volcan = Host.Add<BoxCollider2D>("object_florVolcan");
+        volcan.size = new Vector2(60, 60);
+        volcan.transform.position = new Vector3(500, -600, -1);
+        Host.Add<SpriteRenderer>("flor5_dummy").enabled = false;
+        var flowers = Enumerable.Range(1, 5).Select(n =>
         {
-            var g = new GameObject("ig_flor" + n);
+            var g = new GameObject(n == 5 ? "flor5" : "ig_flor" + n);
             g.SetActive(false);
             g.transform.parent = manager.transform;
+            g.transform.position = new Vector3(100 * n, -600, 0);
+            var box = g.AddComponent<BoxCollider2D>();
+            box.size = new Vector2(60, 60);
+            box.enabled = n < 5;
+            var grow = g.AddComponent<animation>();
+            grow.enabled = false;
+            grow.sheetExposure = new[] { "crece,false,100,1" };
             var f = g.AddComponent<flor>();
             f.nota = n;
             f.fxNota = new AudioClip();
@@ -367,23 +414,39 @@ public class PuzzlesITests
             f.piezaPuente.AddComponent<MeshRenderer>();
             f.piezaPuente.AddComponent<puente>();
             f.ani = anim.transform;
-            f.effect = new GameObject("efecto" + n).transform;
+            f.effect = new GameObject("efecto" + n, typeof(AudioSource)).transform;
+            f.effect.gameObject.AddComponent<efectoObjetos>().tweeners = new DTween[0];
             g.SetActive(true);
             return f;
         }).ToArray();
+        manager.SetActive(true);
+        return flowers;
     }
 
     static float Alpha(GameObject g) => g.GetComponent<Renderer>().material.color.a;
 
     [Fact]
-    public void J43_flowers_played_in_order_power_the_bridge()
+    public void J43_water_wakes_the_withered_flower_and_the_flowers_played_in_order_power_the_bridge()
     {
         var flowers = FlowersScene();
         var alice = GameObject.Find("Alice").GetComponent<Alice>();
+        var local = alice.especificAnimationManager = alice.gameObject.AddComponent<AliceLocalAnims>();
+        local.aliceAnims = alice.GetComponent<AliceGenAnims>();
+        local.animations = alice.GetComponent<AliceGenAnims>().animations;
+        GameObject.Find("anims").GetComponent<AnimationSecuence>().alice = alice;
+        Host.Add<MeshRenderer>("box").gameObject.AddComponent<inventory>().objects = new GameObject[0];
         Engine.Step();
+        _Flags.SetObjectLocation("vaso_agua", "Alice");
+        alice.SendMessage("MSGUse", "object_florVolcan/300/-300/1/icon_vaso_agua");
+        Assert.True(Engine.RunUntil(() => alice.action == "" && !alice.freeze, 900));
+        Assert.Equal("true", _Flags.GetFlagValue("florDespierta"));
+        Assert.Null(GameObject.Find("object_florVolcan"));
         foreach (var f in flowers)
         {
-            f.SendMessage("MyOnMouseUp");
+            Mouse(f.transform.position.x, f.transform.position.y);
+            Input.SetMouseButton(0, true);
+            Engine.Step();
+            Input.SetMouseButton(0, false);
             Engine.RunSeconds(0.5f);
         }
         Assert.True(alice.freeze);
@@ -395,6 +458,18 @@ public class PuzzlesITests
         Assert.Equal("true", _Flags.GetFlagValue("atril_0"));
         Assert.All(flowers, f => Assert.True(Alpha(f.piezaPuente) > 0.99f));
         Assert.False(alice.freeze);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J43_a_visit_after_the_water_finds_flower_5_awake()
+    {
+        var flowers = FlowersScene();
+        _Flags.SetFlagValue("florDespierta", "true");
+        Engine.Step();
+        Assert.True(flowers[4].GetComponent<Collider2D>().enabled);
+        Assert.True(GameObject.Find("flor5_dummy").GetComponent<Renderer>().enabled);
+        Assert.Null(GameObject.Find("object_florVolcan"));
         Assert.Empty(Engine.Errors);
     }
 
