@@ -54,14 +54,14 @@ public class SecretController : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		
 		// The second image appears first and only after two or more completions; each image waits
-		// for a left click.
+		// for a tap (the pad's Fire1 when the pad is on).
 		if (times > 1){
 			
 			img_2.Alpha(0,1,0.5f,CurveType.smooth);
 			
 			yield return new WaitForSeconds(0.5f);
 			
-			while(!Input.GetMouseButtonDown (0)){
+			while(!(_Flags.PadEnabled() && Input.GetButtonDown("Fire1") || !_Flags.PadEnabled() && Input.GetMouseButtonDown (0))){
 				yield return null;
 			}
 			
@@ -74,7 +74,7 @@ public class SecretController : MonoBehaviour
 		
 		yield return new WaitForSeconds(0.5f);
 		
-		while(!Input.GetMouseButtonDown (0)){
+		while(!(_Flags.PadEnabled() && Input.GetButtonDown("Fire1") || !_Flags.PadEnabled() && Input.GetMouseButtonDown (0))){
 			yield return null;
 		}
 		

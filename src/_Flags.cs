@@ -1062,6 +1062,9 @@ public class _Flags : MonoBehaviour
         // TalkerId's order is the N of GetConversationFlag: Pereza 0 ... Mentira 5.
         string text = "conversaciones_" + (int)_tId;
         char[] array = GetFlagValue(text).ToCharArray();
+        // An id past the end of the talker's string names no conversation: nothing is written.
+        if (convId >= array.Length)
+            return;
         array[convId] = ("" + value)[0];
         SetFlagValue(text, new string(array));
     }

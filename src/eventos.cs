@@ -82,8 +82,6 @@ public class eventos : MonoBehaviour {
 			espejoCamara = GameObject.Find("CamaraPersona0").GetComponent<Camera>();
 		}
 		
-		// OldTake is called directly rather than through StartCoroutine, so if it is a coroutine
-		// its body does not run.
 		StartCoroutine(GameObject.Find("object_espejo0").GetComponent<pickableObject>().OldTake(2));
 		if(Application.loadedLevelName == "Espejos"){
 			StartCoroutine(GameObject.Find("AnimsObjetos").GetComponent<pickableObject>().Leave(2));

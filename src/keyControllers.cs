@@ -15,8 +15,13 @@ public class keyControllers : MonoBehaviour {
 		if (sAlice.inMiniGame && Input.GetKeyDown(KeyCode.Escape))
 			ExitMiniGames();
 	
-		if (sAlice.freeze || sAlice.inMiniGame)
+		// The open notebook holds Alice in a mini game, so Return closes it here.
+		if (sAlice.freeze || sAlice.inMiniGame) {
+			GameObject libreta = GameObject.Find("libreta");
+			if (Input.GetKeyDown(KeyCode.Return) && libreta && libreta.GetComponent<libretaController>().IsVisible())
+				StartCoroutine(libreta.GetComponent<libretaController>().HideMe(true));
 			return;
+		}
 		
 		// Caja
 		if (Input.GetKeyDown(KeyCode.Space)) {

@@ -56,9 +56,7 @@ public class musicJukebox : MonoBehaviour
     public string GetTimeFormat(float _time)
     {
         string minutes = Mathf.Floor(_time / 60).ToString("00");
-        // Seconds are formatted from the remainder, which is not floored, so 59.6 seconds shows as
-        // "60" rather than "59".
-        string seconds = (_time % 60).ToString("00");
+        string seconds = Mathf.Floor(_time % 60).ToString("00");
         return minutes + ":" + seconds;
     }
 
@@ -161,6 +159,7 @@ public class musicJukebox : MonoBehaviour
         if (currentClip == null)
         {
             currentClip = clips[0];
+            if (!_Flags.SongUnlocked(0)) currentClip = clips[GetNextFreeId()];
             currentClip.SetColor();
         }
         audio.clip = currentClip.GetSong();

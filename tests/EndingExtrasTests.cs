@@ -283,6 +283,22 @@ public class EndingExtrasTests
     }
 
     [Fact]
+    public void Jukebox_play_with_no_song_chosen_takes_the_first_unlocked_and_shows_whole_seconds()
+    {
+        Host.Fresh();
+        foreach (int id in new[] { 3, 6, 11 }) _Flags.UnlockSong(id);
+        var juke = Jukebox(12);
+        juke.clips[3].song.length = 119.7f;
+        var play = JukeButton(global::JukeButton.play);
+        Engine.Step();
+        Click(play);
+        Engine.Step();
+        Assert.Equal("tema3", juke.audio.clip.name);
+        Assert.Equal("01:59", juke.songTimerText.text);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void Jukebox_moves_on_when_a_song_ends_restarts_it_late_and_scrolls_within_the_list()
     {
         Host.Fresh();
@@ -299,7 +315,7 @@ public class EndingExtrasTests
         Engine.RunSeconds(2.5f);
         Assert.Equal("tema3", juke.audio.clip.name);
         Engine.RunSeconds(6);
-        Assert.Equal("00:24", juke.songTimerText.text);
+        Assert.Equal("00:23", juke.songTimerText.text);
         Click(prev);
         Engine.Step();
         Assert.Equal("tema3", juke.audio.clip.name);
@@ -431,6 +447,30 @@ public class EndingExtrasTests
         Tap();
         Engine.RunSeconds(1.5f);
         Assert.Equal(0f, Alpha(secret.img_1));
+        Assert.False(secret.backCollider.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Rewards_with_the_pad_on_go_on_with_its_Fire1()
+    {
+        var secret = Rewards(2);
+        Add<GamePadController>(new GameObject("camera"), p => { p.enabled = false; p.puntero = new GameObject("puntero").transform; });
+        new GameObject("cursorPointer").tag = "cursorPointer";
+        _Flags.SetPadMode(true);
+        secret.StartCoroutine(secret.ShowImages());
+        Engine.RunSeconds(1.5f);
+        Tap();
+        Engine.RunSeconds(1.5f);
+        Assert.Equal(1f, Alpha(secret.img_2));
+        for (int i = 0; i < 2; i++)
+        {
+            Input.SetButton("Fire1", true);
+            Engine.Step();
+            Input.SetButton("Fire1", false);
+            Engine.RunSeconds(1.5f);
+        }
+        Assert.Equal(0f, Alpha(secret.img_1) + Alpha(secret.img_2));
         Assert.False(secret.backCollider.activeSelf);
         Assert.Empty(Engine.Errors);
     }

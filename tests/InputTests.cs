@@ -43,7 +43,7 @@ public class InputTests
     });
 
     [Fact]
-    public void Space_toggles_the_box_Escape_the_pause_and_Return_opens_the_notebook()
+    public void Space_toggles_the_box_Escape_the_pause_and_Return_opens_and_closes_the_notebook()
     {
         Host.Fresh();
         PauseScene.Base();
@@ -68,6 +68,11 @@ public class InputTests
         Press(KeyCode.Return);
         Assert.True(libreta.IsVisible());
         Assert.True(alice.inMiniGame);
+        Engine.RunSeconds(1);
+        Press(KeyCode.Return);
+        Engine.RunSeconds(1);
+        Assert.False(libreta.IsVisible());
+        Assert.False(alice.inMiniGame);
         Assert.Empty(Engine.Errors);
     }
 

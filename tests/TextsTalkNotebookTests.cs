@@ -713,4 +713,19 @@ public class TextsTalkNotebookTests
         Assert.False(alice.freeze);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void J38_EventAtenea_writes_nothing_past_the_end_of_Atenea_s_conversations()
+    {
+        Host.Fresh();
+        var ev = Host.Add<eventos>("eventos");
+        var btn = Off("boton", typeof(BoxCollider2D)).AddComponent<RunFunctionOnMouse>();
+        btn.funcObject = ev.gameObject; btn.functionToRun = "EventAtenea";
+        btn.gameObject.SetActive(true);
+        Engine.Step();
+        string before = _Flags.GetFlagValue("conversaciones_2");
+        btn.SendMessage("MyOnMouseUp");
+        Assert.Equal(before, _Flags.GetFlagValue("conversaciones_2"));
+        Assert.Empty(Engine.Errors);
+    }
 }

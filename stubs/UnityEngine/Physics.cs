@@ -106,7 +106,7 @@ namespace UnityEngine
         internal override bool Hit(Ray ray, out RaycastHit hit) => Quad.Hit(this, ray, size, center, out hit);
     }
 
-    // Hit test against the collider's local x/y face; the texture coordinate is the quad's uv.
+    // Hit test against the collider's local x/y face ahead of the ray; the texture coordinate is the quad's uv.
     static class Quad
     {
         internal static bool Hit(Collider c, Ray ray, Vector3 size, Vector3 center, out RaycastHit hit)
@@ -116,7 +116,7 @@ namespace UnityEngine
             Vector3 d = Quaternion.Inverse(c.transform.rotation) * ray.direction;
             float t = Mathf.Abs(d.z) < 1e-6f ? 0 : -o.z / d.z;
             Vector3 p = o + d * t;
-            if (Mathf.Abs(p.x) > size.x / 2 || Mathf.Abs(p.y) > size.y / 2) return false;
+            if (t < 0 || Mathf.Abs(p.x) > size.x / 2 || Mathf.Abs(p.y) > size.y / 2) return false;
             hit = new RaycastHit
             {
                 collider = c,
