@@ -533,7 +533,7 @@ public class _Flags : MonoBehaviour
         saveSlot = _saveSlot;
         SaveObjects();
         SaveFlags();
-        File.WriteAllText(Application.persistentDataPath + "/libreta" + saveSlot + ".dat", libreta + "\n");
+        SaveLibretaFile();
         SaveConfig();
         SaveCloudStorage();
         saveSlot = 3;
@@ -863,6 +863,13 @@ public class _Flags : MonoBehaviour
             }
         }
 
+        SaveLibretaFile();
+    }
+
+    // Writes the drawing kept in libreta to the file of saveSlot, as SaveObjects and SaveFlags do
+    // for their tables.
+    public static void SaveLibretaFile()
+    {
         StreamWriter streamWriter = null;
         streamWriter = File.CreateText(Application.persistentDataPath + "/libreta" + saveSlot + ".dat");
         streamWriter.WriteLine(libreta);
