@@ -120,7 +120,7 @@ public class DTween : MonoBehaviour
 			break;
 
 		case CurveType.cos:
-			_res = Mathf.Cos (_timePerc * Mathf.PI * 0.5f);
+			_res = 1 - Mathf.Cos (_timePerc * Mathf.PI * 0.5f);
 			break;
 
 		case CurveType.quad:

@@ -46,13 +46,13 @@ public class OnTouchDown : MonoBehaviour
 	{
 	return;
 	}
-	// While the heroine is frozen, hovering stops and the target is dropped without an exit
-	// message.
+	// While the heroine is frozen, hovering stops and the target is dropped with an exit message.
 	if (sAlice && sAlice.freeze)
 	{
 	_off = true;
 	if (entidad)
 	{
+	entidad.transform.gameObject.SendMessage("MyOnMouseExit", SendMessageOptions.DontRequireReceiver);
 	entidad = null;
 	}
 	}

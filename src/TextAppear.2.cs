@@ -74,10 +74,10 @@ public partial class TextAppear : MonoBehaviour
             lastWidth = tempWidth;
             // tempWidth is a float position in SecuenciaPixels; speed is pixels per second, so
             // e.g. speed 600 at 60 fps reveals about 10 pixels per frame.
-            tempWidth = tempWidth + Time.deltaTime * speed;
-            // Checked before indexing so the loop below never reads past the end of
-            // SecuenciaPixels.
-            if (tempWidth >= SecuenciaPixels.Length)
+            tempWidth = Mathf.Min(tempWidth + Time.deltaTime * speed, SecuenciaPixels.Length - 1);
+            // tempWidth stops at the last stroke pixel, so the loop below copies up to it and never
+            // reads past the end of SecuenciaPixels; the frame after, the reveal ends.
+            if (lastWidth >= SecuenciaPixels.Length - 1)
             {
                 tempWidth = textureSize.x;
                 fadingIn = false;

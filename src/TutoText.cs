@@ -75,11 +75,13 @@ public class TutoText : MonoBehaviour {
 		
 		switch(hideAxis){
 		case HideAxis.x:
-			// Only the x and y axes are tweened on show and hide.
 			GetComponent<DTween>().LocalPositionX(hidePos,endPos,showTime,CurveType.smooth);
 			break;
 		case HideAxis.y:
 			GetComponent<DTween>().LocalPositionY(hidePos,endPos,showTime,CurveType.smooth);
+			break;
+		case HideAxis.z:
+			GetComponent<DTween>().LocalPosition(transform.localPosition,new Vector3(transform.localPosition.x,transform.localPosition.y,endPos),showTime,CurveType.smooth);
 			break;
 		}
 		
@@ -146,6 +148,9 @@ public class TutoText : MonoBehaviour {
 			break;
 		case HideAxis.y:
 			GetComponent<DTween>().LocalPositionY(endPos,hidePos,0.5f,CurveType.smooth);
+			break;
+		case HideAxis.z:
+			GetComponent<DTween>().LocalPosition(transform.localPosition,new Vector3(transform.localPosition.x,transform.localPosition.y,hidePos),0.5f,CurveType.smooth);
 			break;
 		}
 		

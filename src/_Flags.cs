@@ -571,11 +571,11 @@ public class _Flags : MonoBehaviour
             StreamReader streamReader = new StreamReader(Application.persistentDataPath + "/flags" + _slotId + ".dat");
             // Only the third line of the flags file is used; given the table order this is the
             // "location" entry, so moving entries in flags changes what this returns. A file with
-            // fewer than three lines throws here.
+            // fewer than three lines reads as a missing slot.
             for (int i = 0; i < 3; i++)
             {
                 string text2 = streamReader.ReadLine();
-                if (i == 2)
+                if (i == 2 && text2 != null)
                 {
                     // An empty string is returned when the slot file does not exist, and
                     // DeleteSaveGame stores an empty location, so a deleted slot and a missing
@@ -647,6 +647,7 @@ public class _Flags : MonoBehaviour
         for (int i = 0; i < objects.Length; i += 2)
         {
             text = streamReader.ReadLine();
+            if (text == null) break;
             // Split on '=' keeps only the first two parts, so a value that itself contains '=' is
             // cut at that sign when it is read back.
             string[] array = text.Split("="[0]);
@@ -660,6 +661,7 @@ public class _Flags : MonoBehaviour
         for (int i = 0; i < flags.Length; i += 2)
         {
             text = streamReader.ReadLine();
+            if (text == null) break;
             string[] array2 = text.Split("="[0]);
             flags[i] = array2[0];
             flags[i + 1] = array2[1];
@@ -776,11 +778,11 @@ public class _Flags : MonoBehaviour
             streamReader = new StreamReader(Application.persistentDataPath + "/aliceConfig.bin");
 
             // Config entries are overwritten by position rather than by name, so the file order
-            // must match the table. A file with fewer lines throws partway through, leaving the
-            // table partly replaced.
+            // must match the table. A file with fewer lines replaces only the entries it holds.
             for (int i = 0; i < config.Length; i += 2)
             {
                 text = streamReader.ReadLine();
+                if (text == null) break;
                 string[] array = text.Split("="[0]);
                 config[i] = array[0];
                 config[i + 1] = array[1];

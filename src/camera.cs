@@ -141,7 +141,7 @@ downColor.a=downAlpha;
 cine_down.renderer.material.color=downColor;
 }
 var speed=scrollVel/(Time.deltaTime*60);
-float posX = 0;
+float posX = transform.position.x;
 float posY = 0;
 if(follow&&followObject!=null){
 posX=followObject.transform.position.x;
@@ -227,9 +227,9 @@ if(avisoObj != null && avisoTxt != null){
 	if(soundId >= 0){
 		fxPlayer.Play(sonidosFX[soundId]);
 	}
-	// After 4 seconds the notice slides back up 110 units and a new notice is allowed.
+	// After 4 seconds the notice slides back up 110 units; a new notice is allowed once it is up.
 	Invoke("HideAviso",4f);
-	Invoke("RestoreAviso",4f);
+	Invoke("RestoreAviso",4.5f);
 }
 }
 private void HideAviso (){

@@ -29,7 +29,7 @@ public class efectoObjetos : MonoBehaviour
 	{
 		startScale = new Vector3(0f, 0f, 0f);
 		endScale = new Vector3(1, 1, 1);
-		startAlpha = 1f;
+		endAlpha = 1f;
 		effectTime = 1f;
 		playSound = true;
 	}

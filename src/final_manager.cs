@@ -65,7 +65,7 @@ public class final_manager : MonoBehaviour
 			_Flags.Save();
 			_Flags.SetFlagValueNoSave("location", "dormitorio");
 			_Flags.SetFlagValueNoSave("entry", "puerta");
-			sMusicPlayer.volumeMax = 0.125f;
+			if ((bool)sMusicPlayer) sMusicPlayer.volumeMax = 0.125f;
 			Application.LoadLevel("dormitorio");
 		}
 	}

@@ -78,8 +78,9 @@ public class fxPlayer : MonoBehaviour
     public static void Play(AudioClip _clip, float pos)
     {
         // Tries channels in turn from the last position until one accepts the clip. If none
-        // accepts, this loop never ends. Indices 0 to 15 are hard-coded, so at least 16 channels
-        // must exist in sCanal.
+        // accepts in a full round, the channel at the cursor is stopped and takes it. Indices 0 to
+        // 15 are hard-coded, so at least 16 channels must exist in sCanal.
+        int tries = 0;
         while (!sCanal[_audioIndex].Play(_clip, pos))
         {
             _audioIndex++;
@@ -87,6 +88,7 @@ public class fxPlayer : MonoBehaviour
             {
                 _audioIndex = 0;
             }
+            if (++tries > 15) sCanal[_audioIndex].StopLoop();
         }
         // The cursor moves past the channel that was just used, so the next call starts searching
         // at the following channel.
@@ -99,6 +101,7 @@ public class fxPlayer : MonoBehaviour
 
     public static void Play(AudioClip _clip, Transform trans)
     {
+        int tries = 0;
         while (!sCanal[_audioIndex].Play(_clip, trans))
         {
             _audioIndex++;
@@ -106,6 +109,7 @@ public class fxPlayer : MonoBehaviour
             {
                 _audioIndex = 0;
             }
+            if (++tries > 15) sCanal[_audioIndex].StopLoop();
         }
         _audioIndex++;
         if (_audioIndex > 15)
@@ -121,6 +125,7 @@ public class fxPlayer : MonoBehaviour
 
     public static int PlayLoop(AudioClip _clip, Transform trans)
     {
+        int tries = 0;
         while (!sCanal[_audioIndex].PlayLoop(_clip, trans))
         {
             _audioIndex++;
@@ -128,6 +133,7 @@ public class fxPlayer : MonoBehaviour
             {
                 _audioIndex = 0;
             }
+            if (++tries > 15) sCanal[_audioIndex].StopLoop();
         }
         // The index is captured before the cursor advances. Callers keep it and pass it to
         // StopLoop to end this loop.

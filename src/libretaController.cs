@@ -350,6 +350,7 @@ public partial class libretaController : MonoBehaviour
 		if(pintarSelected)
 		{
 			StartCoroutine(BackFromDrawing());
+			pintarSelected = false;
 		}
 		
 		if(lastObjSeleccionado)

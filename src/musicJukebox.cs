@@ -169,6 +169,7 @@ public class musicJukebox : MonoBehaviour
         playing = true;
         audio.Play();
         canGoBack = true;
+        CancelInvoke("SetGoBack");
         // For five seconds after a track starts, PrevSong goes to the previous song; after that it
         // restarts the current one.
         Invoke("SetGoBack", 5f);
@@ -274,6 +275,11 @@ public class musicJukebox : MonoBehaviour
                             StartCoroutine(GoUp());
                             yield return new WaitForSeconds(1.3f);
                         }
+                    while (tId < actSong)
+                    {
+                        StartCoroutine(GoDown());
+                        yield return new WaitForSeconds(1.3f);
+                    }
                 }
                 else
                 {

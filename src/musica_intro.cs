@@ -12,7 +12,7 @@ public class musica_intro : MonoBehaviour {
 
 	public void Start () { audio.Play(); }
 
-	public void stop () { audio.Stop(); }
+	public void stop () { audio.Stop(); enabled = false; }
 
 	public void Update () {
 		if (_muere)
@@ -21,7 +21,7 @@ public class musica_intro : MonoBehaviour {
 			audio.volume = Mathf.Lerp(audio.volume,0, Time.deltaTime);
 			if (audio.volume < 0.01f) Destroy(gameObject);
 		}
-		// Restarts whenever playback stops, including after stop().
+		// Restarts whenever playback stops, but not after stop(), which switches Update off.
 		if (! audio.isPlaying)
 			audio.Play();
 	}

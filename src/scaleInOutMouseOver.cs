@@ -31,14 +31,12 @@ public class scaleInOutMouseOver : MonoBehaviour {
 			// start size.
 			ang *= 0.9f;
 		}
-		float scale = (1.0f + Mathf.Sin(ang*Mathf.Deg2Rad)*0.05f)*init_scale.x;
+		float scale = 1.0f + Mathf.Sin(ang*Mathf.Deg2Rad)*0.05f;
 		Vector3 localScale = transform.localScale;
-		localScale.x = scale;
+		localScale.x = scale*init_scale.x;
 		transform.localScale = localScale;
 		localScale = transform.localScale;
-		// Y is scaled from the new x, not from scale alone, so y ends as init.x times the factor
-		// times init.y.
-		localScale.y = transform.localScale.x*init_scale.y;
+		localScale.y = scale*init_scale.y;
 		transform.localScale = localScale;
 	}
 	

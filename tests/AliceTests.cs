@@ -653,10 +653,42 @@ public class AliceTests
         Assert.All(seen, p => Assert.True(p.x >= 300 && p.x <= 700 && p.y >= -400 && p.y <= -200));
         Assert.Equal(700, cam.transform.position.x, 0.5);
         Assert.Equal(-200, cam.transform.position.y, 0.5);
+        // A camera that follows nobody does not scroll, and neither does its ol layer.
+        var ol = cam.GetComponent<camera>().ol = new GameObject("ol").transform;
+        cam.GetComponent<camera>().follow = false;
+        Engine.RunSeconds(1);
+        Assert.Equal(0, ol.position.x);
         Assert.Empty(Engine.Errors);
     }
 
     // ---- the rules these jobs rest on ----
+
+    [Fact]
+    public void A_cos_tween_eases_in_from_where_it_starts()
+    {
+        Host.Fresh();
+        var t = new GameObject("t").AddComponent<DTween>();
+        t.PositionX(0, 100, 1, CurveType.cos);
+        Engine.RunSeconds(0.5f);
+        Assert.InRange(t.transform.position.x, 25, 35);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(100, t.transform.position.x);
+    }
+
+    [Fact]
+    public void A_hovered_object_pulses_keeping_its_proportions()
+    {
+        Host.Fresh();
+        Host.Add<cursorPointer>("cursorPointer").tag = "cursorPointer";
+        var b = new GameObject("button");
+        b.transform.localScale = new Vector3(2, 3, 1);
+        b.AddComponent<scaleInOutMouseOver>();
+        Engine.Step();
+        b.SendMessage("MyOnMouseEnter");
+        Engine.RunSeconds(0.5f);
+        Assert.InRange(b.transform.localScale.x, 2.01f, 2.1f);
+        Assert.Equal(1.5f, b.transform.localScale.y / b.transform.localScale.x, 3);
+    }
 
     [Fact]
     public void Walk_pushes_a_click_off_coloured_cells_and_stays_put_when_the_point_is_walled_off()

@@ -214,6 +214,13 @@ public class EndingExtrasTests
             UnityEngine.Object.Destroy(manager.gameObject);
         }
         Assert.Equal("7", _Flags.GetConfigStatus("firstSaveId"));
+        // With no music player in the scene the timer still takes the game to the bedroom.
+        var last = Host.Add<final_manager>("manager");
+        last.componentes = new Transform[0];
+        last.mix = new AudioClip[0];
+        last.timer = 292;
+        Engine.Step();
+        Assert.Equal(new[] { "dormitorio" }, Engine.LevelsRequested);
         Assert.Empty(Engine.Errors);
     }
 
@@ -657,7 +664,7 @@ public class EndingExtrasTests
         Assert.InRange(aracne.transform.position.y, -299, -1);
         Assert.Equal(("front0", 1f, 0f), (Clip(envidia.mainAnimation), envidia.mainAnimation.transform.localScale.x, envidia.upAnimation.transform.localScale.x));
         Assert.True(mono.GetComponent<Collider2D>().enabled);
-        Assert.Equal(Vector3.one, effect.tweeners[0].transform.localScale);
+        Assert.Equal((Vector3.one, 1f), (effect.tweeners[0].transform.localScale, Alpha(effect.tweeners[0])));
 
         barranco.StartCoroutine(barranco.CambiarEstado(ninoBarrancoFSB.volverMirarAlice));
         playa.StartCoroutine(playa.CambiarEstado(ninoPlayaFSB.volver));

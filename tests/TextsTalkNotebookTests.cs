@@ -215,6 +215,25 @@ public class TextsTalkNotebookTests
     }
 
     [Fact]
+    public void J31_a_tutorial_hidden_along_z_slides_in_and_out_on_z()
+    {
+        Host.Fresh();
+        Texts("ES");
+        Cam(); Fx();
+        AliceIn();
+        var tuto = Tuto("tuto_z", Label("t0", CodigoTexto.tutorialMover));
+        tuto.hideAxis = HideAxis.z;
+        tuto.transform.localPosition = new Vector3(0, 0, 5);
+        Engine.Step();
+        tuto.StartCoroutine(tuto.ShowTuto());
+        Engine.RunSeconds(2.1f);
+        Assert.Equal(5, tuto.transform.localPosition.z);
+        Click();
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(-1000, tuto.transform.localPosition.z);
+    }
+
+    [Fact]
     public void Text_rules_wrapping_unset_sizes_and_the_notice_texts()
     {
         Host.Fresh();
@@ -657,6 +676,10 @@ public class TextsTalkNotebookTests
         Assert.Equal(new[] { loop }, Enumerable.Range(0, 16).Where(i => ch[i].audio.isPlaying));
         fxPlayer.StopLoop(loop);
         Assert.False(ch[2].audio.isPlaying);
+        // With every channel busy a new sound takes the channel at the cursor instead of waiting.
+        for (int i = 0; i < 16; i++) fxPlayer.Play(a);
+        Assert.True(System.Threading.Tasks.Task.Run(() => fxPlayer.Play(Clip(2))).Wait(1000));
+        Assert.Single(ch, c => c.audio.isPlaying && c.audio.clip.length == 2);
         Assert.Empty(Engine.Errors);
     }
 
