@@ -151,8 +151,8 @@ public class cablesManager : MonoBehaviour {
 			mouse.y=-mouse.y;
 			if(mouse.x<transform.position.x) mouse.x=transform.position.x;
 			if(mouse.x>transform.position.x+700) mouse.x=transform.position.x+700;
-			if(mouse.y<transform.position.y) mouse.y=transform.position.y;
-			if(mouse.y>transform.position.y+700) mouse.y=transform.position.y+700;
+			if(mouse.y<-transform.position.y) mouse.y=-transform.position.y;
+			if(mouse.y>-transform.position.y+700) mouse.y=-transform.position.y+700;
 			Vector2 aux=new Vector2();
 			aux.x=mouse.x-mouseIni.x;
 			aux.y=mouse.y-mouseIni.y;

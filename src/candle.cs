@@ -142,8 +142,8 @@ public class candle : MonoBehaviour {
 		print(" F23 : "+_Flags.GetPerezaFlag(23)+" F24 : "+_Flags.GetPerezaFlag(24)+" F25 : "+_Flags.GetPerezaFlag(25));
 		print(" P23 : "+_Flags.GetConversationFlag(TalkerId.Pereza, 23)+" P24 : "+_Flags.GetConversationFlag(TalkerId.Pereza, 24)+" P25 : "+_Flags.GetConversationFlag(TalkerId.Pereza, 25));
 		alice.GetComponent<Alice>().Freeze();
-		// Flag 23 set to 1 here is read again on the next line, so a first failure also sets 24;
-		// order of these checks matters.
+		// The checks read whether a talk was read (GetPerezaFlag), which these sets do not
+		// change: a failure opens 23, then 24 once 23 was read, then 25 once 24 was read.
 		if(_Flags.GetPerezaFlag(23) == "0") _Flags.SetConversationFlag(TalkerId.Pereza, 23, 1);
 		if(_Flags.GetPerezaFlag(23) == "1") {
 			_Flags.SetConversationFlag(TalkerId.Pereza, 24, 1);

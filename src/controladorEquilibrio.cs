@@ -64,8 +64,9 @@ void Update () {
 			Quaternion quatMap = Input.gyro.attitude * inverseInitialRotation;
 		}
 		
-		// The next wind set begins once Alice climbs above the current set's height.
-		if( Alice.transform.position.y > actWindSet.lastPosition) ChangeWindSet();
+		// The next wind set begins once Alice climbs above the current set's height; the last set,
+		// once reached, keeps its wind.
+		if( Alice.transform.position.y > actWindSet.lastPosition && actWindSet != windSets[actWindId]) ChangeWindSet();
 	}
 	// The view drifts against the wind, easing toward a tenth of its value.
 	windPan = Mathf.Lerp(windPan, wind * 0.1f, Time.deltaTime);
@@ -131,14 +132,14 @@ private IEnumerator UpdateAliceColeta(){
 		yield break;	
 	}
 	// Winds between -2 and 2 only flip the ponytail's side; zero keeps its current state.
-	if(wind < 0 && coletaFSM!= 1){
+	if(wind < 0 && wind >= -2 && coletaFSM!= 1){
 		s = coletaMirror.localScale;
 		s.x = -1;
 		coletaMirror.localScale = s;
 		
 		coleta.Play("coleta");
 		coletaFSM= 1;
-	}else if(wind >0 && coletaFSM != 2){
+	}else if(wind >0 && wind <= 2 && coletaFSM != 2){
 		s = coletaMirror.localScale;
 		s.x = 1;
 		coletaMirror.localScale = s;

@@ -557,7 +557,7 @@ public class controladorMonos : MonoBehaviour
 				}
 				// Clips 4 onward are the group versions of each melody, one per solved step.
 				fxPlayer.Play(musicas[4+solucionActual]);
-				yield return new WaitForSeconds(tiemposCanciones[solucionActual]);
+				yield return new WaitForSeconds(tiemposCanciones[4+solucionActual]);
 				for (int i=0; i<=solucionActual;i++)
 				{
 					monos[i].Play("reposo");
@@ -671,8 +671,8 @@ public class controladorMonos : MonoBehaviour
 			for (int i = 1; i < 21; i++)
 			{			
 				// Each set covers the 20 tiles from 1+20·_set to 20+20·_set. For example, set 1
-				// covers tiles 21 to 40.
-				baldosasLista[i+(20*_set)].GetComponent<baldosa>().Restore(false);
+				// covers tiles 21 to 40. baldosasLista holds tile 80 first, so tile n is at 80-n.
+				baldosasLista[80-(i+(20*_set))].GetComponent<baldosa>().Restore(false);
 			}
 		}
 	}

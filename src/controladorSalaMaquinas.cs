@@ -372,14 +372,15 @@ public class controladorSalaMaquinas : MonoBehaviour
     }
     /// <summary>
     /// Enables or disables the crank colliders. It is forced to false when the fan flag is "false"
-    /// and does nothing once miniGameEnvidia reaches 5.
+    /// and does nothing once miniGameEnvidia is above 0: 5 when the cranks are done, then the
+    /// storeroom's steps from 1 once the doors let the steam through.
     /// </summary>
     public virtual void EstadoManivelas(bool st)
     {
         if (_Flags.GetFlagValue("ventiladorActivo") == "false")
             st = false;
 
-        if (UnityBuiltins.parseInt(_Flags.GetFlagValue("miniGameEnvidia")) >= 5)
+        if (UnityBuiltins.parseInt(_Flags.GetFlagValue("miniGameEnvidia")) > 0)
             return;
 
         if (st)

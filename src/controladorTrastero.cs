@@ -258,7 +258,7 @@ public class controladorTrastero : MonoBehaviour
 	{
 		if (missionStatus == MS_VAPOR_3 && _idViento == 0)
 		{
-			Alice.ChangeMask(mask_envidia);
+			Alice.ChangeMask(mask_vapor_0);
 			print("Vapor soplado 0");
 			// The status is changed only after this one-second wait, so a blow that arrives during
 			// the wait still sees the old status.

@@ -44,7 +44,9 @@ public class solucionCajaCables : MonoBehaviour
 			s.y += (1 - s.y) / 4.0f;
 			s.z += (1 - s.z) / 4.0f;
 			
-			e.z += (0 - e.z) / 4.0f;	
+			// Angles read back in 0..360, so the step takes the short way round the seam: a tilt
+			// read as 355 eases 5 degrees back to 0, not 355.
+			e.z += ((0 - e.z + 540) % 360 - 180) / 4.0f;	
 		}
 		else
 		{
@@ -56,7 +58,7 @@ public class solucionCajaCables : MonoBehaviour
 			s.y += (tam.y - s.y) / 4.0f;
 			s.z += (tam.z - s.z) / 4.0f;
 			
-			e.z += (ang - e.z) / 4.0f;	
+			e.z += ((ang - e.z + 540) % 360 - 180) / 4.0f;	
 		}
 		
 		transform.position = p;

@@ -30,10 +30,11 @@ public class tramoNormal : MonoBehaviour
 
 	public virtual void AddJointList(GameObject _tempEbra, Vector3 punto_1, Vector3 punto_2)
 	{
-		// A stored joint's initial scale stays 0 here unless something else sets it, so rescaling
-		// that joint yields 0.
+		// The initial scale is the height LinkedNodes gives the joint, its length over 2.2, so
+		// restoring puts it back as drawn.
 		tramosRelacionados[listLength] = _tempEbra;
 		longitudesInicialesTramos[listLength] = Vector3.Distance(punto_1, punto_2);
+		escalasInicialesTramos[listLength] = longitudesInicialesTramos[listLength] / 2.2f;
 		listLength++;
 	}
 	

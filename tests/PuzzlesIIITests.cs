@@ -397,6 +397,29 @@ public class PuzzlesIIITests
     }
 
     [Fact]
+    public void J52_a_hinged_strand_restored_keeps_the_height_it_was_drawn_at()
+    {
+        Host.Fresh();
+        var b = Obj("nodoB");
+        b.transform.position = new Vector3(44, 0, 0);
+        b.AddComponent<Rigidbody2D>();
+        var tramo = b.AddComponent<tramoNormal>();
+        var a = Obj("nodoA");
+        a.AddComponent<Rigidbody2D>();
+        var n = a.AddComponent<LinkedNodes>();
+        n.tipoUnion = rigidez.bisagra;
+        n.linkedNodes = new[] { b.transform };
+        n.tipoTramo = Asset("tramoSprite");
+        n.tipoEbraBisagra = Asset("bisagra");
+        n.tipoEbraBisagra.AddComponent<HingeJoint2D>();
+        n.tipoEbraBisagra.AddComponent<HingeJoint2D>();
+        Engine.Step();
+        tramo.RestoreJoints();
+        Assert.Equal(20f, GameObject.Find("bisagra(Clone)").transform.localScale.y, 3);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void J52_timeout_and_back_button_leave_unsolved_and_before_the_sand_it_closes()
     {
         var alice = Level("telaranya");
@@ -489,11 +512,13 @@ public class PuzzlesIIITests
         Assert.Same(c.mask_vapor_0, alice.mask);
 
         string[] saved = { "6", "2", "3" };
+        var masks = new[] { c.mask_vapor_0, c.mask_vapor_1, c.mask_final };
         for (int i = 0; i < 3; i++)
         {
             Act(alice, "MSGTalk", "psi_viento_" + i);
             Engine.RunSeconds(6);
             Assert.Equal(saved[i], _Flags.GetFlagValue("miniGameEnvidia"));
+            Assert.Same(masks[i], alice.mask);
             Assert.False(new[] { c.vapor_0, c.vapor_1, c.vapor_2 }[i].gameObject.activeSelf);
         }
         Assert.Same(c.mask_final, alice.mask);

@@ -348,6 +348,21 @@ public class PuzzlesIITests
     }
 
     [Fact]
+    public void Rope_above_the_last_wind_set_keeps_its_wind()
+    {
+        Room();
+        var fake = Rope(1000, 10, 20);
+        ((controladorEquilibrio)UnityEngine.Object.FindObjectOfType(typeof(controladorEquilibrio))).windSets[1].lastPosition = 30;
+        var clouds = GameObject.Find("nubes").GetComponent<nubes>();
+        bool Push() { Input.SetAxis("Mouse X", fake.equilibrio > 0 ? -0.3f : 0.3f); return false; }
+        Assert.True(Engine.RunUntil(() => Push() || fake.transform.position.y > 32, 900));
+        float wind = clouds.wantedWind;
+        Engine.RunUntil(Push, 30);
+        Assert.Equal(wind, clouds.wantedWind);
+        NoErrors();
+    }
+
+    [Fact]
     public void Rope_fall_wakes_her_in_the_bedroom_or_after_that_sends_her_back_to_the_roof()
     {
         Room();

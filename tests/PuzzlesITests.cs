@@ -592,6 +592,22 @@ public class PuzzlesITests
     }
 
     [Fact]
+    public void Cables_a_board_placed_lower_slides_a_column_down_into_its_bottom_row()
+    {
+        var cables = Open<cablesManager>(Scene(CablesPrefab()), "MSGCatch", "object_cajaCables");
+        cables.transform.position = new Vector3(0, -100, 0);
+        Mouse(70, -100 - 70 - 140 * 3);
+        Input.SetMouseButton(0, true);
+        Engine.Step();
+        Mouse(70, -100 - 70 - 140 * 4);
+        Engine.Step();
+        Input.SetMouseButton(0, false);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal("17,13,14,9,21", Row(cables.gameObject, 0));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void Padlock_a_wrong_code_stays_closed_and_a_symbol_wraps_past_the_last_slot()
     {
         var alice = Scene(null, PadlockPrefab());
