@@ -245,9 +245,9 @@ public partial class Alice : characterInGame {
 				yield return new WaitForSeconds(_tempTime);
 				
 				
-				// The disk is only granted if Alice does not already carry it, so digging twice
-				// gives no duplicate.
-				if(_Flags.GetObjectLocation("disquette")!="Alice")
+				// The disk is only granted if it was never taken, so digging again, with the disk
+				// carried or already in the computer, gives no duplicate.
+				if(_Flags.GetFlagValue("disquetteCogido")!="true")
 				{
 					print("DISQUETTE COGIDO");
 					_Flags.SetFlagValue("disquetteCogido","true");

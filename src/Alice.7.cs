@@ -65,10 +65,11 @@ public partial class Alice : characterInGame
 						self.StartCoroutine_Auto(self.especificAnimationManager.PlayEspecificAnimation(1, 0, time, false));
 						return Yield(9, new WaitForSeconds(time));
 					case 9:
-						// If the disk is not already held, picking it up through the sand sets
+						// If the disk was never taken, picking it up through the sand sets
 						// disquetteCogido and shows it entering the inventory. Repeating the
-						// action while holding it only plays the animation.
-						if (_Flags.GetObjectLocation("disquette") != "Alice")
+						// action later, even once the disk is in the computer, only plays the
+						// animation.
+						if (_Flags.GetFlagValue("disquetteCogido") != "true")
 						{
 							UnityEngine.Debug.Log("DISQUETTE COGIDO");
 							_Flags.SetFlagValue("disquetteCogido", "true");

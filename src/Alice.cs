@@ -76,9 +76,7 @@ public partial class Alice : characterInGame
 		if(_Flags.GetFlagValue("location") != "dormitorio")
 			_Flags.Save();
 		MakeMaskPath();
-		// Spins until the component appears. If the object has no AliceGenAnims, Start never
-		// returns, so the null check below can only run once the component is found.
-		while(animationManager == null)
+		if(animationManager == null)
 			animationManager = GetComponent<AliceGenAnims>();
         
 		if(animationManager == null)

@@ -26,8 +26,8 @@ public class Aracne : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Any pending blink is cancelled first, so the state that starts now is the only one to
-	/// schedule the next blink.
+	/// Any pending blink is cancelled first, and a sequence whose state has since changed ends at
+	/// its next wait, so the state that starts now is the only one to schedule the next blink.
 	/// </summary>
 	public IEnumerator CambiarEstado(aracneFSB _nuevoEstado)
 	{
@@ -38,6 +38,7 @@ public class Aracne : MonoBehaviour {
 			case aracneFSB.relax:
 				animationController.Play("quieta");
 				yield return new WaitForSeconds(animationController.GetAnimationDuration());
+				if(estado != aracneFSB.relax) yield break;
                 // The next blink is queued 5 to 8 seconds after the idle clip ends, which keeps
                 // the spider blinking until the state changes.
                 Invoke("Pestanyear", Random.Range(5f, 8f));
@@ -47,8 +48,10 @@ public class Aracne : MonoBehaviour {
 				animationController.Play("pestañea");
 				tela.Play("pestañea");
 				yield return new WaitForSeconds(animationController.GetAnimationDuration());
+				if(estado != aracneFSB.pestanyeo) yield break;
 				animationController.Play("quieta");
 				yield return new WaitForSeconds(animationController.GetAnimationDuration());
+				if(estado != aracneFSB.pestanyeo) yield break;
                 Invoke("Pestanyear", Random.Range(5f, 8f));
 				break;
 			case aracneFSB.comerAbeja:

@@ -6,7 +6,7 @@ public enum ateneaCabezaFSB{frente,izda,dcha};
 
 /// <summary>
 /// Drives head and body on two separate controllers; idle coroutines stop cooperatively by polling
-/// breakSecuence rather than being stopped with StopCoroutine.
+/// breakSecuence and the count of returns to rest rather than being stopped with StopCoroutine.
 /// </summary>
 public class Atenea : MonoBehaviour{
 
@@ -17,6 +17,8 @@ public class Atenea : MonoBehaviour{
 	public animation animationControllerCuerpo;
 
 	bool breakSecuence;
+	// Counts the returns to rest; an idle loop of an earlier rest ends at its next check.
+	int reposo;
 	bool cabezaEnMovimiento;
 
 	public bool debugPlay;
@@ -51,6 +53,7 @@ public class Atenea : MonoBehaviour{
 		// Cleared before the rest cycle starts; CubrirReloj and MirarAracne set it to true to end
 		// the cycle.
 		breakSecuence = false;
+		int miReposo = ++reposo;
 		animationControllerCuerpo.Play("cuerpo");
 		yield return new WaitForSeconds(animationControllerCuerpo.GetAnimationDuration());
 
@@ -63,6 +66,7 @@ public class Atenea : MonoBehaviour{
 		while(!breakSecuence){
 			tmp ++;
 			yield return new WaitForSeconds(Random.Range(3f, 6f));
+			if(miReposo != reposo)yield break;
 			// Each tap sequence runs as its own coroutine, so if a tap lasts longer than the 3 to
 			// 6 second gap, two taps can overlap on the body controller.
 			StartCoroutine(GolpearSuelo());
@@ -130,12 +134,12 @@ public class Atenea : MonoBehaviour{
 
 
 	public virtual IEnumerator Pestanyeo(){
+		int miReposo = reposo;
 		while(!breakSecuence){
 			yield return new WaitForSeconds(Random.Range(1f, 10f));
-			// While the head is turning, this leaves the loop for good, so blinking stops until
-			// the next return to rest.
-			if(cabezaEnMovimiento)break;
-			if(breakSecuence)yield break;
+			// While the head is turning, this blink is skipped and the loop waits for the next.
+			if(cabezaEnMovimiento)continue;
+			if(breakSecuence || miReposo != reposo)yield break;
 			switch(estadoCabeza){
 				case ateneaCabezaFSB.frente:
 				animationControllerCabeza.Play("frente_pestaneo");
@@ -163,9 +167,10 @@ public class Atenea : MonoBehaviour{
 
 	public virtual IEnumerator CambiarLadoMirada(){
 
+		int miReposo = reposo;
 		while(!breakSecuence){
 			yield return new WaitForSeconds(Random.Range(3f, 6f));
-			if(breakSecuence)yield break;
+			if(breakSecuence || miReposo != reposo)yield break;
 			ateneaCabezaFSB nuevaDir;
 			// The int overload of Random.Range excludes the upper bound, so rand is 0, 1 or 2 and
 			// the final else never runs.

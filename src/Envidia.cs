@@ -81,6 +81,8 @@ public class Envidia : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
+		if ((mainAnimation == null) || (upAnimation == null) || (downAnimation == null))
+			print("ERROR, CONTROLADOR DE ANIMACIÓN NO ENCONTRADO");
 		Vector3 scale;
 		scale = default(Vector3);
 		scale.x = 0;
@@ -102,8 +104,6 @@ public class Envidia : MonoBehaviour
 			estado = envidiaFSB.relax;
 		else if (UnityBuiltins.parseInt(_Flags.GetFlagValue("miniGameEnvidia")) == 5)
 			estado = envidiaFSB.relax;
-		if ((mainAnimation == null) || (upAnimation == null) || (downAnimation == null))
-			print("ERROR, CONTROLADOR DE ANIMACIÓN NO ENCONTRADO");
 		// Looked up by object name, so the scene must hold an object called "Alice" or this line
 		// throws.
 		alice = GameObject.Find("Alice").transform;

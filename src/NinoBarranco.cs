@@ -6,8 +6,8 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 	private ninoBarrancoFSB estado;
 	public animation animationController;
 	/// <summary>
-	/// Set while the glasses or houses-and-stars sequences run; the telescope sequence checks it
-	/// after every clip and stops early.
+	/// Set while the glasses or houses-and-stars sequences run; the telescope sequence checks it,
+	/// and that its state still holds, after every clip and stops early.
 	/// </summary>
 	private bool breakOut;
 	public NinoBarranco()
@@ -41,20 +41,20 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 				animationController.Play("mirar_al_telescopio_roto");
 				yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
 				// A running telescope coroutine is not stopped by a new state; these checks end it
-				// once breakOut is set.
-				if (breakOut) yield break;
+				// once breakOut is set or another state has been entered.
+				if (breakOut || estado != ninoBarrancoFSB.mirarTelescopioRoto) yield break;
 				animationController.Play("mirar_por_telescopio_roto");
 				yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
-				if (breakOut) yield break;
+				if (breakOut || estado != ninoBarrancoFSB.mirarTelescopioRoto) yield break;
 				animationController.Play("mirar_a_alice");
 				yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
-				if (breakOut) yield break;
+				if (breakOut || estado != ninoBarrancoFSB.mirarTelescopioRoto) yield break;
 				animationController.Play("quieto_mirando_a_alice");
 				yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
-				if (breakOut) yield break;
+				if (breakOut || estado != ninoBarrancoFSB.mirarTelescopioRoto) yield break;
 				animationController.Play("volver_de_mirar_a_alice_a_triste");
 				yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
-				if (breakOut) yield break;
+				if (breakOut || estado != ninoBarrancoFSB.mirarTelescopioRoto) yield break;
 				animationController.Play("quieto_triste");
 				// Returns to idle without calling CambiarEstado, so no state log or timer cancel
 				// happens here.

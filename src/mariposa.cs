@@ -44,7 +44,7 @@ public class mariposa : MonoBehaviour {
 			int dir = -1;
 			// Entering from the right gives a negative x speed and a flipped sprite.
 			velD.x = Random.Range(-vmin, -vmax);
-			transform.localScale = new Vector3(dir, transform.localScale.y, transform.localScale.z);
+			transform.localScale = new Vector3(dir * transform.localScale.x, transform.localScale.y, transform.localScale.z);
 		}
 	}
 
@@ -62,11 +62,11 @@ public class mariposa : MonoBehaviour {
 		{
 			timeImpulso = Random.Range(0.1f, 1);
 			velD.y = Random.Range(-vmax, vmax);
-			// On each impulse there is a 10% chance of a new x speed, with the sprite flipped.
+			// On each impulse there is a 10% chance of a new x speed, with the sprite turned to face it.
 			if (Random.Range(0, 100) < 10)
 			{
 				velD.x = Random.Range(-vmax, vmax);
-				transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
+				transform.localScale = new Vector3(Mathf.Sign(velD.x) * Mathf.Abs(transform.localScale.x), transform.localScale.y, transform.localScale.z);
 			}
 		}
 		// Speed eases a tenth of the way toward the target each frame, so turns are smooth.

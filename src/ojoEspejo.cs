@@ -25,22 +25,27 @@ public class ojoEspejo : MonoBehaviour
 	private Vector3 aliceLastPos;
 	private float stopMargin = 3f;
 	private float stopTime = 4f;
+	// Counts the state changes; an open-state blink wait of an earlier change ends without acting.
+	private int cambios;
 	
 	/// <summary>
 	/// Open state blinks after a random 4 to 8 seconds and then reenters itself, so it loops while
-	/// the state stays open.
+	/// the state stays open and no other change is made.
 	/// </summary>
 	public virtual IEnumerator CambiarEstado(ojoFSB _nuevoEstado)
 	{
 		estado = _nuevoEstado;
+		int cambio = ++cambios;
 		switch (_nuevoEstado)
 		{
 			case ojoFSB.abierto:
 				{
 					anim.Play(0);
 					yield return new WaitForSeconds(Random.Range(4f, 8f));
+					if (cambio != cambios) yield break;
 					anim.Play(1);
 					yield return new WaitForSeconds(anim.GetAnimationDuration());
+					if (cambio != cambios) yield break;
 					DelayedSetEstado(ojoFSB.abierto);
 					break;
 				}

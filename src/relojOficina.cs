@@ -36,8 +36,8 @@ public class relojOficina : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Keeps the targets in the 0 to 360 range that eulerAngles reports, so the comparisons in
-	/// Update stay valid. For example, a start of 5 gives 5 - 10 = -5, which becomes 355.
+	/// Keeps the targets in the 0 to 360 range that eulerAngles reports. For example, a start of 5
+	/// gives 5 - 10 = -5, which becomes 355.
 	/// </summary>
 	public void ClampRotation ()
 	{
@@ -50,6 +50,15 @@ public class relojOficina : MonoBehaviour {
 			wantedRot.y -= 360;
 		else if(wantedRot.y < 0)
 			wantedRot.y += 360;
+	}
+	
+	/// <summary>
+	/// How far angle a lies past angle b, the short way round, from -180 to 180: 0 is 10 past 350.
+	/// Update compares the hands with their targets through it.
+	/// </summary>
+	static float Pasado (float a, float b)
+	{
+		return (a - b + 540) % 360 - 180;
 	}
 	
 	public void CambiarTipoReloj (bool forzar)
@@ -76,14 +85,14 @@ public class relojOficina : MonoBehaviour {
 		if (forceHour) {
 			// Past the target, the hand moves backwards. Once it crosses the target, the target
 			// flips to the other side.
-			if(horario.rotation.eulerAngles.z > wantedRot.y) {
+			if(Pasado(horario.rotation.eulerAngles.z, wantedRot.y) > 0) {
 				float z = horario.rotation.eulerAngles.z - speedManijas.y * Time.deltaTime;
 				Quaternion r = horario.rotation;
 				Vector3 q = r.eulerAngles;
 				q.z = z;
 				r.eulerAngles = q;
 				horario.rotation = r;
-				if(horario.rotation.eulerAngles.z < wantedRot.y)
+				if(Pasado(horario.rotation.eulerAngles.z, wantedRot.y) < 0)
 					wantedRot.y = initialRotHorario + 10;
 			}
 			else {
@@ -93,20 +102,20 @@ public class relojOficina : MonoBehaviour {
 				q.z = z;
 				r.eulerAngles = q;
 				horario.rotation = r;
-				if(horario.rotation.eulerAngles.z > wantedRot.y)
+				if(Pasado(horario.rotation.eulerAngles.z, wantedRot.y) > 0)
 					wantedRot.y = initialRotHorario - 10;
 			}
 			
 			
 			
-			if(minutero.rotation.eulerAngles.z > wantedRot.x) {
+			if(Pasado(minutero.rotation.eulerAngles.z, wantedRot.x) > 0) {
 				float z = minutero.rotation.eulerAngles.z - speedManijas.x * Time.deltaTime;
 				Quaternion r = minutero.rotation;
 				Vector3 q = r.eulerAngles;
 				q.z = z;
 				r.eulerAngles = q;
 				minutero.rotation = r;
-				if(minutero.rotation.eulerAngles.z < wantedRot.x)
+				if(Pasado(minutero.rotation.eulerAngles.z, wantedRot.x) < 0)
 					wantedRot.x = initialRotMinutero + 3;
 			}
 			else {
@@ -116,7 +125,7 @@ public class relojOficina : MonoBehaviour {
 				q.z = z;
 				r.eulerAngles = q;
 				minutero.rotation = r;
-				if(minutero.rotation.eulerAngles.z > wantedRot.x)
+				if(Pasado(minutero.rotation.eulerAngles.z, wantedRot.x) > 0)
 					wantedRot.x = initialRotMinutero - 3;
 			}
 			this.ClampRotation();

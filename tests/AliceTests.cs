@@ -594,6 +594,43 @@ public class AliceTests
     }
 
     [Fact]
+    public void Alice_without_her_animations_says_so_and_the_level_runs_on()
+    {
+        var alice = Level("pasillos");
+        Object.Destroy(alice.GetComponent<AliceGenAnims>());
+        Engine.Step();
+        var said = new System.IO.StringWriter();
+        var stdout = System.Console.Out;
+        System.Console.SetOut(said);
+        var run = new System.Threading.Thread(() => Run(1));
+        run.Start();
+        bool ended = run.Join(5000);
+        if (!ended) alice.gameObject.AddComponent<AliceGenAnims>();   // ends a Start that waits for it
+        run.Join();
+        System.Console.SetOut(stdout);
+        Assert.True(ended);
+        Assert.Contains("CONTROLADOR DE ANIMACIONES NO ENCONTRADO", said.ToString());
+    }
+
+    [Fact]
+    public void Digging_the_sand_gives_the_disk_once_even_after_it_went_into_the_computer()
+    {
+        var alice = Level("playa");
+        Box("icon_palo", "icon_disquette");
+        _Flags.SetObjectLocation("palo", "Alice");
+        Run();
+        Act(alice, "MSGUse", "object_arenaDummy/300/-300/1/icon_palo");
+        Engine.RunSeconds(3);
+        Assert.Equal("Alice", _Flags.GetObjectLocation("disquette"));
+        Act(alice, "MSGUse", "object_ordenador/300/-300/1/icon_disquette");
+        Assert.Equal(("true", ""), (_Flags.GetFlagValue("disquetteMetido"), _Flags.GetObjectLocation("disquette")));
+        Act(alice, "MSGUse", "object_arenaDummy/300/-300/1/icon_palo");
+        Engine.RunSeconds(3);
+        Assert.Equal("", _Flags.GetObjectLocation("disquette"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void New_game_intro_draws_the_title_and_a_tap_once_it_is_drawn_ends_it()
     {
         var alice = Level("arbol");

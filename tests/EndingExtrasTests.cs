@@ -699,6 +699,55 @@ public class EndingExtrasTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void Characters_end_a_sequence_that_a_new_state_replaces()
+    {
+        Host.Fresh();
+        var aracne = Character<Aracne>("aracne", a =>
+        {
+            a.gameObject.AddComponent<DTween>();
+            a.animationController = Anim("anmAracne", "quieta", "pestañea", "caminar_frente");
+            a.tela = Anim("tela", "reposo", "pestañea", "llega_una_mosca", "mientras_camina_aracne");
+        });
+        var barranco = Character<NinoBarranco>("psi_ninoBarranco", n => n.animationController = Anim("barranco", "mirar_al_telescopio_roto",
+            "mirar_por_telescopio_roto", "mirar_a_alice", "quieto_mirando_a_alice", "volver_de_mirar_a_alice_a_triste", "quieto_triste"));
+        var atenea = Character<Atenea>("psi_atenea", a =>
+        {
+            a.animationControllerCabeza = Anim("cabeza", "negar_dch", "frente");
+            a.animationControllerCuerpo = Anim("cuerpo", "cuerpo", "protege_reloj", "protegiendo_reloj", "desprotege_reloj", "golpear_suelo");
+        });
+        aracne.Pestanyear();
+        aracne.ComerAvispas(4, 3, 3);
+        barranco.MirarTelescopio();
+        atenea.CambiarEstado(ateneaFSB.quieto);
+        Engine.RunSeconds(0.25f);
+        barranco.StartCoroutine(barranco.CambiarEstado(ninoBarrancoFSB.mirarAlice));
+        Engine.RunSeconds(0.35f);
+        atenea.CambiarEstado(ateneaFSB.cubrirReloj);
+        Engine.RunSeconds(3.1f);
+        Assert.False(aracne.IsInvoking("Pestanyear"));
+        Assert.Equal(("quieto_mirando_a_alice", false), (Clip(barranco.animationController), barranco.IsInvoking("MirarTelescopio")));
+        // Back at rest: the new rest taps 3 s after its body clip at the soonest, so a tap now is an old loop's.
+        Assert.False(Engine.RunUntil(() => Clip(atenea.animationControllerCuerpo) == "golpear_suelo", 190));
+    }
+
+    [Fact]
+    public void Forced_office_clock_sways_its_hands_a_few_degrees_round_a_start_at_zero()
+    {
+        Host.Fresh();
+        var clock = Character<relojOficina>("reloj", r => (r.horario, r.minutero) = (new GameObject("h").transform, new GameObject("m").transform));
+        Engine.Step();
+        clock.CambiarTipoReloj(true);
+        float hour = 0, minute = 0;
+        for (int i = 0; i < 60 * 40; i++)
+        {
+            Engine.Step();
+            hour = Math.Max(hour, Math.Abs((clock.horario.eulerAngles.z + 180) % 360 - 180));
+            minute = Math.Max(minute, Math.Abs((clock.minutero.eulerAngles.z + 180) % 360 - 180));
+        }
+        Assert.Equal((10f, 3f), ((float)Math.Round(hour, 1), (float)Math.Round(minute, 1)));
+    }
+
     static string State(GameObject g)
     {
         var r = g.GetComponent<Renderer>();

@@ -527,6 +527,8 @@ public class PuzzlesIITests
         Engine.RunSeconds(5);
         Assert.All(room.ojos, o => Assert.Equal(ojoFSB.mirarCorrecto, o.estado));
         Assert.Equal(new[] { 10f, 10, 0, -10, -10 }, room.ojos.Select(o => (float)Math.Round(o.pupila.localPosition.x)));
+        // The blink waits begun while they were open (4 to 8 s) end with the eyes still pointing.
+        Assert.False(Engine.RunUntil(() => room.ojos.Any(o => Clip(o.anim) == "parpadeo" || o.estado != ojoFSB.mirarCorrecto), 240));
 
         alice.SendMessage("MSGCatch", "object_espejo2/700/-600/1/");
         Engine.RunSeconds(5);
