@@ -52,15 +52,6 @@ public class relojOficina : MonoBehaviour {
 			wantedRot.y += 360;
 	}
 	
-	/// <summary>
-	/// How far angle a lies past angle b, the short way round, from -180 to 180: 0 is 10 past 350.
-	/// Update compares the hands with their targets through it.
-	/// </summary>
-	static float Pasado (float a, float b)
-	{
-		return (a - b + 540) % 360 - 180;
-	}
-	
 	public void CambiarTipoReloj (bool forzar)
 	{
 		forceHour = forzar;
@@ -85,14 +76,14 @@ public class relojOficina : MonoBehaviour {
 		if (forceHour) {
 			// Past the target, the hand moves backwards. Once it crosses the target, the target
 			// flips to the other side.
-			if(Pasado(horario.rotation.eulerAngles.z, wantedRot.y) > 0) {
+			if(Mathf.DeltaAngle(wantedRot.y, horario.rotation.eulerAngles.z) > 0) {
 				float z = horario.rotation.eulerAngles.z - speedManijas.y * Time.deltaTime;
 				Quaternion r = horario.rotation;
 				Vector3 q = r.eulerAngles;
 				q.z = z;
 				r.eulerAngles = q;
 				horario.rotation = r;
-				if(Pasado(horario.rotation.eulerAngles.z, wantedRot.y) < 0)
+				if(Mathf.DeltaAngle(wantedRot.y, horario.rotation.eulerAngles.z) < 0)
 					wantedRot.y = initialRotHorario + 10;
 			}
 			else {
@@ -102,20 +93,20 @@ public class relojOficina : MonoBehaviour {
 				q.z = z;
 				r.eulerAngles = q;
 				horario.rotation = r;
-				if(Pasado(horario.rotation.eulerAngles.z, wantedRot.y) > 0)
+				if(Mathf.DeltaAngle(wantedRot.y, horario.rotation.eulerAngles.z) > 0)
 					wantedRot.y = initialRotHorario - 10;
 			}
 			
 			
 			
-			if(Pasado(minutero.rotation.eulerAngles.z, wantedRot.x) > 0) {
+			if(Mathf.DeltaAngle(wantedRot.x, minutero.rotation.eulerAngles.z) > 0) {
 				float z = minutero.rotation.eulerAngles.z - speedManijas.x * Time.deltaTime;
 				Quaternion r = minutero.rotation;
 				Vector3 q = r.eulerAngles;
 				q.z = z;
 				r.eulerAngles = q;
 				minutero.rotation = r;
-				if(Pasado(minutero.rotation.eulerAngles.z, wantedRot.x) < 0)
+				if(Mathf.DeltaAngle(wantedRot.x, minutero.rotation.eulerAngles.z) < 0)
 					wantedRot.x = initialRotMinutero + 3;
 			}
 			else {
@@ -125,7 +116,7 @@ public class relojOficina : MonoBehaviour {
 				q.z = z;
 				r.eulerAngles = q;
 				minutero.rotation = r;
-				if(Pasado(minutero.rotation.eulerAngles.z, wantedRot.x) > 0)
+				if(Mathf.DeltaAngle(wantedRot.x, minutero.rotation.eulerAngles.z) > 0)
 					wantedRot.x = initialRotMinutero - 3;
 			}
 			this.ClampRotation();

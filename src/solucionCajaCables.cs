@@ -46,7 +46,7 @@ public class solucionCajaCables : MonoBehaviour
 			
 			// Angles read back in 0..360, so the step takes the short way round the seam: a tilt
 			// read as 355 eases 5 degrees back to 0, not 355.
-			e.z += ((0 - e.z + 540) % 360 - 180) / 4.0f;	
+			e.z += Mathf.DeltaAngle(e.z, 0) / 4.0f;	
 		}
 		else
 		{
@@ -58,7 +58,7 @@ public class solucionCajaCables : MonoBehaviour
 			s.y += (tam.y - s.y) / 4.0f;
 			s.z += (tam.z - s.z) / 4.0f;
 			
-			e.z += ((ang - e.z + 540) % 360 - 180) / 4.0f;	
+			e.z += Mathf.DeltaAngle(e.z, ang) / 4.0f;	
 		}
 		
 		transform.position = p;
