@@ -13,18 +13,18 @@ public class Alpha : MonoBehaviour
 
 	public Alpha()
 	{
-		inouttime = ((float)2);
+		inouttime = 2;
 	}
 
 	public virtual void Start()
 	{
 		// FadeOut and FadeIn need a DTween on this object.
-		tweener = (DTween)((Component)this).gameObject.GetComponent<DTween>();
+		tweener = gameObject.GetComponent<DTween>();
 	}
 
 	public virtual void FadeOut()
 	{
-		tweener.Alpha(((float)1), ((float)0), inouttime / ((float)2), CurveType.smooth);
+		tweener.Alpha(1, 0, inouttime / 2, CurveType.smooth);
 		// Fade takes half of inouttime, then holds; with 2, one second fading, one second
 		// transparent, then FadeIn.
 		Invoke("FadeIn", inouttime);
@@ -32,7 +32,7 @@ public class Alpha : MonoBehaviour
 
 	public virtual void FadeIn()
 	{
-		tweener.Alpha(((float)0), ((float)1), inouttime / ((float)2), CurveType.smooth);
+		tweener.Alpha(0, 1, inouttime / 2, CurveType.smooth);
 		Invoke("FadeOut", inouttime);
 	}
 
