@@ -17,35 +17,32 @@ public class fadeWithMouse : MonoBehaviour
 
 	public void Start()
 	{
-		float a = 0;
 		// The icon starts fully transparent.
 		Color color = icon.renderer.material.color;
-		color.a = a;
+		color.a = 0;
 		icon.renderer.material.color = color;
-		GameObject gameObject = GameObject.FindGameObjectWithTag("cursorPointer");
-		sCursorPointer = gameObject.GetComponent("cursorPointer") as cursorPointer;
+		GameObject cursorPointerObject = GameObject.FindGameObjectWithTag("cursorPointer");
+		sCursorPointer = cursorPointerObject.GetComponent<cursorPointer>();
 		alice = GameObject.Find("Alice").GetComponent<Alice>();
 	}
 
 	public void Update()
 	{
-		float a;
-		float num3;
 		if (fade)
 		{
 			// Alpha moves a tenth of the remaining distance each frame, so the fade depends on
 			// frame rate: from 1 toward 0 it goes 0.9, 0.81, 0.729.
-			a = icon.renderer.material.color.a + (0 - icon.renderer.material.color.a) / 10f;
-			Color color2 = icon.renderer.material.color;
-			color2.a = a;
-			icon.renderer.material.color = color2;
+			float alpha = icon.renderer.material.color.a + (0 - icon.renderer.material.color.a) / 10f;
+			Color color = icon.renderer.material.color;
+			color.a = alpha;
+			icon.renderer.material.color = color;
 		}
 		else
 		{
-			num3 = icon.renderer.material.color.a + (1f - icon.renderer.material.color.a) / 10f;
-			Color color5 = icon.renderer.material.color;
-			color5.a = num3;
-			icon.renderer.material.color = color5;
+			float alpha = icon.renderer.material.color.a + (1f - icon.renderer.material.color.a) / 10f;
+			Color color = icon.renderer.material.color;
+			color.a = alpha;
+			icon.renderer.material.color = color;
 		}
 	}
 
@@ -57,7 +54,7 @@ public class fadeWithMouse : MonoBehaviour
 		{
 			fade = false;
 			// Registered so that releasing the cursor sends MyOnMouseExit back here.
-			sCursorPointer.SetOver(base.gameObject);
+			sCursorPointer.SetOver(gameObject);
 		}
 	}
 
