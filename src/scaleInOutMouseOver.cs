@@ -16,7 +16,7 @@ public class scaleInOutMouseOver : MonoBehaviour {
 		init_scale = transform.localScale;
 		
 		GameObject cursorPointerObject = GameObject.FindGameObjectWithTag("cursorPointer");
-		sCursorPointer = (cursorPointerObject.GetComponent("cursorPointer") as cursorPointer);
+		sCursorPointer = cursorPointerObject.GetComponent<cursorPointer>();
 	}
 	
 	void  Update () {
