@@ -38,7 +38,7 @@ public class efectoObjetos : MonoBehaviour
 	{
 		audio.playOnAwake = false;
 		// Moves every descendant onto the "UI" layer; the root object keeps its own layer.
-		ChangeLayersRecursively(base.transform, "UI");
+		ChangeLayersRecursively(transform, "UI");
 	}
 
 	public virtual void ChangeLayersRecursively(Transform trans, string name)
@@ -50,9 +50,9 @@ public class efectoObjetos : MonoBehaviour
 			{
 				object current = enumerator.Current;
 				// Children that are not already a Transform are coerced through Boo's runtime.
-				Transform transform = (Transform)((!(current is Transform)) ? ((Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Transform))) : current);
-				transform.gameObject.layer = LayerMask.NameToLayer(name);
-				ChangeLayersRecursively(transform, name);
+				Transform child = (Transform)((!(current is Transform)) ? ((Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Transform))) : current);
+				child.gameObject.layer = LayerMask.NameToLayer(name);
+				ChangeLayersRecursively(child, name);
 			}
 		}
 		finally
@@ -79,9 +79,9 @@ public class efectoObjetos : MonoBehaviour
 
 	public virtual IEnumerator ShowEffect()
 	{
-		if (playSound && (bool)audio.clip)
+		if (playSound && audio.clip)
 		{
-			fxPlayer.Play(audio.clip, base.transform);
+			fxPlayer.Play(audio.clip, transform);
 		}
 		for (int i = 0; i < tweeners.Length; i++)
 		{
