@@ -11,12 +11,12 @@ public class SetFXPasos : MonoBehaviour
 	private Alice sAlice;
 	private bool _in;
 
-	public virtual new void Start ()
+	public virtual void Start ()
 	{
-		sAlice = _Alice.GetComponent("Alice") as Alice;
+		sAlice = _Alice.GetComponent<Alice>();
 	}
 
-	public virtual new void Update ()
+	public virtual void Update ()
 	{
 		// Zone holds while Alice is right of and below _min, and left of and above _max.
 		if ((_Alice.transform.position.x > _min.position.x && _Alice.transform.position.y < _min.position.y) && ((_Alice.transform.position.x < _max.position.x && _Alice.transform.position.y > _max.position.y))) {
