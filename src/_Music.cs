@@ -22,19 +22,19 @@ public class _Music : MonoBehaviour
 			print("Nuevo juego no cargo la musica");
 			yield break;
 		}
-		var o = GameObject.Find("_musicPlayer");
+		var musicPlayerObject = GameObject.Find("_musicPlayer");
 		
 		// Without a _musicPlayer object in the scene, nothing is loaded or unlocked.
-		if (o) {
-			sMusicPlayer = o.GetComponent("musicPlayer") as musicPlayer;
+		if (musicPlayerObject) {
+			sMusicPlayer = musicPlayerObject.GetComponent<musicPlayer>();
 			
-			var ar = new UnityScript.Lang.Array();
+			var playlist = new UnityScript.Lang.Array();
 			
 			for (int j = 0; j < mix.Length; ++j) {
-				ar.push(mix[j]);
+				playlist.push(mix[j]);
 			}
 				
-			sMusicPlayer.newMix(ar);
+			sMusicPlayer.newMix(playlist);
 			
 			// Songs unlock two seconds after the new mix is handed to the player.
 			yield return new WaitForSeconds(2);
