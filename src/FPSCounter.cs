@@ -22,7 +22,7 @@ public class fpsCounter : MonoBehaviour
 		_tMesh = GetComponent<TextMesh>();
 		count = 0;
 		// Kept across scene loads so the display stays on screen.
-		UnityEngine.Object.DontDestroyOnLoad(base.transform.gameObject);
+		DontDestroyOnLoad(transform.gameObject);
 	}
 
 	public void Update()

@@ -65,14 +65,14 @@ public class fxPlayer : MonoBehaviour
         {
             // If a child has no fxPlayerCanal, its entry is null and Play will fail when it
             // reaches that channel.
-            sCanal[index] = canal[index].gameObject.GetComponent("fxPlayerCanal") as fxPlayerCanal;
+            sCanal[index] = canal[index].gameObject.GetComponent<fxPlayerCanal>();
             index++;
         }
     }
 
     public static void Play(AudioClip _clip)
     {
-        Play(_clip, (Transform)null);
+        Play(_clip, null);
     }
 
     public static void Play(AudioClip _clip, float pos)

@@ -29,10 +29,10 @@ public class musicPlayer : MonoBehaviour
     public void Start()
     {
         this.transform.position = new Vector3(0, 0, 1);
-        this._audioTV[0] = this.gameObject.AddComponent("AudioSource") as AudioSource;
+        this._audioTV[0] = this.gameObject.AddComponent<AudioSource>();
         this._audioTV[0].volume = 0;
         this._audioTV[0].playOnAwake = false;
-        this._audioTV[1] = this.gameObject.AddComponent("AudioSource") as AudioSource;
+        this._audioTV[1] = this.gameObject.AddComponent<AudioSource>();
         this._audioTV[1].volume = 0;
         this._audioTV[1].playOnAwake = false;
     }
