@@ -43,26 +43,19 @@ public class animation : UnityEngine.MonoBehaviour
     {
         // The quad copies the dummy's x and y position, and the dummy's renderer is then hidden;
         // the z position is kept.
-        float g = dummy.transform.localPosition.x;
-        UnityEngine.Vector3 h;
-        h = transform.localPosition;
-        float i;
-        UnityEngine.Vector3 l;
-        h.x = g;
-        transform.localPosition = h;
-        i = dummy.transform.localPosition.y;
-        l = transform.localPosition;
-        l.y = i;
-        transform.localPosition = l;
+        UnityEngine.Vector3 position = transform.localPosition;
+        position.x = dummy.transform.localPosition.x;
+        transform.localPosition = position;
+        position = transform.localPosition;
+        position.y = dummy.transform.localPosition.y;
+        transform.localPosition = position;
         this.initZ = transform.localPosition.z;
         dummy.GetComponent<UnityEngine.Renderer>().enabled = false;
         // The texture size must be read before frames are parsed, because every UV is a fraction
         // of it.
-        this.texSize.x = this.GetComponent<UnityEngine.Renderer>().material.mainTexture.width;
-        this.texSize.y = this.GetComponent<UnityEngine.Renderer>().material.mainTexture.height;
-        int a;
-        a = 0;
-        this.mesh = ((UnityEngine.MeshFilter)this.GetComponent(typeof(UnityEngine.MeshFilter))).mesh;
+        this.texSize.x = GetComponent<UnityEngine.Renderer>().material.mainTexture.width;
+        this.texSize.y = GetComponent<UnityEngine.Renderer>().material.mainTexture.height;
+        this.mesh = GetComponent<UnityEngine.MeshFilter>().mesh;
         this.ver = this.mesh.vertices;
         this.uvs = this.mesh.uv;
         this.bounds = this.mesh.bounds;
@@ -73,22 +66,20 @@ public class animation : UnityEngine.MonoBehaviour
         this.ph = new float[this.frames.Length];
         this.ox = new float[this.frames.Length];
         this.oy = new float[this.frames.Length];
-        a = 0;
-        for (; a < this.frames.Length; a++)
+        for (int i = 0; i < this.frames.Length; i++)
         {
-            string[] b;
-            b = this.frames[a].Split(new char[] { ',' });
+            string[] fields = this.frames[i].Split(new char[] { ',' });
             // Each sheet entry is "x,y,w,h,offsetX,offsetY" in pixels, with entries separated by
             // '/'. The first four values are divided by the texture size to get UVs, and the
             // offsets stay in pixels.
-            this.px[a] = UnityScript.Lang.UnityBuiltins.parseFloat(b[0]) / this.texSize.x;
+            this.px[i] = UnityScript.Lang.UnityBuiltins.parseFloat(fields[0]) / this.texSize.x;
             // UV y grows upward while sheet y grows downward, so the top edge is flipped; e.g.
             // y=64 on a 256-high sheet gives 0.75.
-            this.py[a] = 1f - UnityScript.Lang.UnityBuiltins.parseFloat(b[1]) / this.texSize.y;
-            this.pw[a] = UnityScript.Lang.UnityBuiltins.parseFloat(b[2]) / this.texSize.x;
-            this.ph[a] = UnityScript.Lang.UnityBuiltins.parseFloat(b[3]) / this.texSize.y;
-            this.ox[a] = UnityScript.Lang.UnityBuiltins.parseFloat(b[4]);
-            this.oy[a] = UnityScript.Lang.UnityBuiltins.parseFloat(b[5]);
+            this.py[i] = 1f - UnityScript.Lang.UnityBuiltins.parseFloat(fields[1]) / this.texSize.y;
+            this.pw[i] = UnityScript.Lang.UnityBuiltins.parseFloat(fields[2]) / this.texSize.x;
+            this.ph[i] = UnityScript.Lang.UnityBuiltins.parseFloat(fields[3]) / this.texSize.y;
+            this.ox[i] = UnityScript.Lang.UnityBuiltins.parseFloat(fields[4]);
+            this.oy[i] = UnityScript.Lang.UnityBuiltins.parseFloat(fields[5]);
         }
         // A named base clip takes priority over auto-running the first clip.
         if (this.aniBase != string.Empty) this.Play(this.aniBase); else if (this.autoRun) this.Play(0);
@@ -103,34 +94,32 @@ public class animation : UnityEngine.MonoBehaviour
 
     public virtual void SetFrame()
     {
-        int a;
-        a = (int)f;
-        // aniData holds name, loop flag and duration before the frame numbers, so frame a sits at
-        // index a+3; once f passes the last frame nothing is drawn.
-        if (this.aniData.Length <= a + 3 || this.ver == null) return;
-        int b;
+        int frame = (int)f;
+        // aniData holds name, loop flag and duration before the frame numbers, so frame sits at
+        // index frame+3; once f passes the last frame nothing is drawn.
+        if (this.aniData.Length <= frame + 3 || this.ver == null) return;
         // Frame numbers in a clip are 1-based, while px/py/pw/ph/ox/oy are 0-based.
-        b = (int)(UnityScript.Lang.UnityBuiltins.parseFloat(this.aniData[a + 3]) - 1);
-        this.ver[3].x = this.ox[b];
-        this.ver[3].y = -this.oy[b];
+        int sheetFrame = (int)(UnityScript.Lang.UnityBuiltins.parseFloat(this.aniData[frame + 3]) - 1);
+        this.ver[3].x = this.ox[sheetFrame];
+        this.ver[3].y = -this.oy[sheetFrame];
         // Width and height are turned back into pixels, so the quad is sized one unit per sheet
         // pixel. y is negated so the frame hangs downward from its offset.
-        this.ver[1].x = this.ox[b] + this.pw[b] * this.texSize.x;
-        this.ver[1].y = -this.oy[b];
-        this.ver[2].x = this.ox[b] + this.pw[b] * this.texSize.x;
-        this.ver[2].y = -(this.oy[b] + this.ph[b] * this.texSize.y);
-        this.ver[0].x = this.ox[b];
-        this.ver[0].y = -(this.oy[b] + this.ph[b] * this.texSize.y);
+        this.ver[1].x = this.ox[sheetFrame] + this.pw[sheetFrame] * this.texSize.x;
+        this.ver[1].y = -this.oy[sheetFrame];
+        this.ver[2].x = this.ox[sheetFrame] + this.pw[sheetFrame] * this.texSize.x;
+        this.ver[2].y = -(this.oy[sheetFrame] + this.ph[sheetFrame] * this.texSize.y);
+        this.ver[0].x = this.ox[sheetFrame];
+        this.ver[0].y = -(this.oy[sheetFrame] + this.ph[sheetFrame] * this.texSize.y);
         this.mesh.vertices = this.ver;
         this.mesh.RecalculateBounds();
-        this.uvs[3].x = this.px[b];
-        this.uvs[3].y = this.py[b];
-        this.uvs[1].x = this.px[b] + this.pw[b];
-        this.uvs[1].y = this.py[b];
-        this.uvs[2].x = this.px[b] + this.pw[b];
-        this.uvs[2].y = this.py[b] - this.ph[b];
-        this.uvs[0].x = this.px[b];
-        this.uvs[0].y = this.py[b] - this.ph[b];
+        this.uvs[3].x = this.px[sheetFrame];
+        this.uvs[3].y = this.py[sheetFrame];
+        this.uvs[1].x = this.px[sheetFrame] + this.pw[sheetFrame];
+        this.uvs[1].y = this.py[sheetFrame];
+        this.uvs[2].x = this.px[sheetFrame] + this.pw[sheetFrame];
+        this.uvs[2].y = this.py[sheetFrame] - this.ph[sheetFrame];
+        this.uvs[0].x = this.px[sheetFrame];
+        this.uvs[0].y = this.py[sheetFrame] - this.ph[sheetFrame];
         this.mesh.uv = this.uvs;
         // f advances through the frame list at aniLength/aniDuration frames per second; e.g. 10
         // frames over 0.5 s gives 20 frames per second, so the clip ends after 0.5 s.
@@ -152,16 +141,13 @@ public class animation : UnityEngine.MonoBehaviour
 
     public virtual void Play(string nombre)
     {
-        int a;
         // Playing resets x scale to 1, undoing StopAndHide, which zeroes it.
-        int b = 1;
-        UnityEngine.Vector3 c;
-        c = transform.localScale;
-        c.x = b;
-        transform.localScale = c;
-        for (a = 0; a < this.sheetExposure.Length; a++)
+        UnityEngine.Vector3 scale = transform.localScale;
+        scale.x = 1;
+        transform.localScale = scale;
+        for (int i = 0; i < this.sheetExposure.Length; i++)
         {
-            this.aniData = this.sheetExposure[a].Split(new char[] { ',' });
+            this.aniData = this.sheetExposure[i].Split(new char[] { ',' });
             if (this.aniData[0] == nombre)
             {
                 // The three header fields are excluded, so aniLength is the number of frames in
@@ -185,12 +171,9 @@ public class animation : UnityEngine.MonoBehaviour
 
     public virtual void Play(int n)
     {
-        int a;
-        a = 1;
-        UnityEngine.Vector3 b;
-        b = transform.localScale;
-        b.x = a;
-        transform.localScale = b;
+        UnityEngine.Vector3 scale = transform.localScale;
+        scale.x = 1;
+        transform.localScale = scale;
         this.aniData = this.sheetExposure[n].Split(new char[] { ',' });
         if (this.aniData.Length < n) return;
         this.aniLength = this.aniData.Length - 3;
@@ -223,12 +206,9 @@ public class animation : UnityEngine.MonoBehaviour
     public virtual void StopAndHide(bool inmediate)
     {
         Stop(inmediate);
-        int b;
-        b = 0;
-        UnityEngine.Vector3 c;
-        c = transform.localScale;
-        c.x = b;
-        transform.localScale = c;
+        UnityEngine.Vector3 scale = transform.localScale;
+        scale.x = 0;
+        transform.localScale = scale;
     }
 
     public virtual void PlayDebugAnim()
@@ -242,9 +222,8 @@ public class animation : UnityEngine.MonoBehaviour
 
     public virtual float GetAnimationDuration(int n)
     {
-        string[] a;
-        a = this.sheetExposure[n].Split(new char[] { ',' });
-        return UnityScript.Lang.UnityBuiltins.parseFloat(a[2]) / 1000f;
+        string[] fields = this.sheetExposure[n].Split(new char[] { ',' });
+        return UnityScript.Lang.UnityBuiltins.parseFloat(fields[2]) / 1000f;
     }
 
     public virtual float GetAnimationDuration()
