@@ -474,10 +474,10 @@ public class _Flags : MonoBehaviour
     {
         // Saving is skipped while the player is in any level listed in unsafeLevels; the location
         // flag must match an entry exactly, including case.
-        string text = GetFlagValue("location");
+        string location = GetFlagValue("location");
         for (int i = 0; i < unsafeLevels.Length; i++)
         {
-            if (text == unsafeLevels[i])
+            if (location == unsafeLevels[i])
                 return;
         }
 
@@ -501,10 +501,10 @@ public class _Flags : MonoBehaviour
 
     public static void SaveSlot(int _saveSlot)
     {
-        string text = GetFlagValue("location");
+        string location = GetFlagValue("location");
         for (int i = 0; i < unsafeLevels.Length; i++)
         {
-            if (text == unsafeLevels[i])
+            if (location == unsafeLevels[i])
                 return;
         }
 
@@ -545,8 +545,7 @@ public class _Flags : MonoBehaviour
 
     public static void SaveObjects()
     {
-        StreamWriter streamWriter = null;
-        streamWriter = File.CreateText(Application.persistentDataPath + "/objects" + saveSlot + ".dat");
+        StreamWriter streamWriter = File.CreateText(Application.persistentDataPath + "/objects" + saveSlot + ".dat");
         for (int i = 0; i < objects.Length; i += 2)
             streamWriter.WriteLine(objects[i] + "=" + objects[i + 1]);
 
@@ -555,8 +554,7 @@ public class _Flags : MonoBehaviour
 
     public static void SaveFlags()
     {
-        StreamWriter streamWriter = null;
-        streamWriter = File.CreateText(Application.persistentDataPath + "/flags" + saveSlot + ".dat");
+        StreamWriter streamWriter = File.CreateText(Application.persistentDataPath + "/flags" + saveSlot + ".dat");
         for (int i = 0; i < flags.Length; i += 2)
             streamWriter.WriteLine(flags[i] + "=" + flags[i + 1]);
 
@@ -565,7 +563,7 @@ public class _Flags : MonoBehaviour
 
     public static string GetSlotStatus(int _slotId)
     {
-        string text = "";
+        string location = "";
         if (File.Exists(Application.persistentDataPath + "/flags" + _slotId + ".dat"))
         {
             StreamReader streamReader = new StreamReader(Application.persistentDataPath + "/flags" + _slotId + ".dat");
@@ -574,20 +572,20 @@ public class _Flags : MonoBehaviour
             // fewer than three lines reads as a missing slot.
             for (int i = 0; i < 3; i++)
             {
-                string text2 = streamReader.ReadLine();
-                if (i == 2 && text2 != null)
+                string line = streamReader.ReadLine();
+                if (i == 2 && line != null)
                 {
                     // An empty string is returned when the slot file does not exist, and
                     // DeleteSaveGame stores an empty location, so a deleted slot and a missing
                     // slot read the same here.
-                    string[] array = text2.Split("="[0]);
-                    text = array[1];
+                    string[] parts = line.Split("="[0]);
+                    location = parts[1];
                 }
             }
             streamReader.Close();
         }
 
-        return text;
+        return location;
     }
 
     public static IEnumerator DeleteSaveGame(int _slotId)
@@ -636,23 +634,22 @@ public class _Flags : MonoBehaviour
 
     public static void Load()
     {
-        string text = null;
-        StreamReader streamReader = null;
+        string line = null;
         // A StreamReader constructor throws if the file is missing rather than returning null, so
         // a slot that was never written fails here before any table is touched.
-        streamReader = new StreamReader(Application.persistentDataPath + "/objects" + saveSlot + ".dat");
+        StreamReader streamReader = new StreamReader(Application.persistentDataPath + "/objects" + saveSlot + ".dat");
         if (streamReader != null)
             MonoBehaviour.print("EXISTO !!!!!!!");
 
         for (int i = 0; i < objects.Length; i += 2)
         {
-            text = streamReader.ReadLine();
-            if (text == null) break;
+            line = streamReader.ReadLine();
+            if (line == null) break;
             // Split on '=' keeps only the first two parts, so a value that itself contains '=' is
             // cut at that sign when it is read back.
-            string[] array = text.Split("="[0]);
-            objects[i] = array[0];
-            objects[i + 1] = array[1];
+            string[] parts = line.Split("="[0]);
+            objects[i] = parts[0];
+            objects[i + 1] = parts[1];
         }
 
         streamReader.Close();
@@ -660,11 +657,11 @@ public class _Flags : MonoBehaviour
 
         for (int i = 0; i < flags.Length; i += 2)
         {
-            text = streamReader.ReadLine();
-            if (text == null) break;
-            string[] array2 = text.Split("="[0]);
-            flags[i] = array2[0];
-            flags[i + 1] = array2[1];
+            line = streamReader.ReadLine();
+            if (line == null) break;
+            string[] parts = line.Split("="[0]);
+            flags[i] = parts[0];
+            flags[i + 1] = parts[1];
         }
 
         streamReader.Close();
@@ -686,24 +683,23 @@ public class _Flags : MonoBehaviour
 
     public static string GetConversationFlag(TalkerId _tId, int convId)
     {
-        string text = "conversaciones_";
-        TalkerId talkerId = _tId;
-        if (talkerId == TalkerId.Pereza)
-            text += "0";
-        else if (talkerId == TalkerId.Arpa)
-            text += "1";
-        else if (talkerId == TalkerId.Atenea)
-            text += "2";
-        else if (talkerId == TalkerId.NinyoPlaya)
-            text += "3";
-        else if (talkerId == TalkerId.NinyoBarranco)
-            text += "4";
-        else if (talkerId == TalkerId.Mentira)
-            text += "5";
-        else if (talkerId == TalkerId.Generico)
+        string flagName = "conversaciones_";
+        if (_tId == TalkerId.Pereza)
+            flagName += "0";
+        else if (_tId == TalkerId.Arpa)
+            flagName += "1";
+        else if (_tId == TalkerId.Atenea)
+            flagName += "2";
+        else if (_tId == TalkerId.NinyoPlaya)
+            flagName += "3";
+        else if (_tId == TalkerId.NinyoBarranco)
+            flagName += "4";
+        else if (_tId == TalkerId.Mentira)
+            flagName += "5";
+        else if (_tId == TalkerId.Generico)
             return string.Empty;
 
-        string flagValue = GetFlagValue(text);
+        string flagValue = GetFlagValue(flagName);
         // convId indexes one character of the talker's conversation string, which must be longer
         // than convId. For example, "conversaciones_2" holds "11", so only 0 and 1 are valid. Any
         // talker not listed leaves the name as "conversaciones_" with no digit; that flag does not
@@ -726,27 +722,27 @@ public class _Flags : MonoBehaviour
     /// </summary>
     public static void SetConfigStatus(string _name, string status)
     {
-        string text = CleanName(_name);
+        string cleanName = CleanName(_name);
         // CleanName is applied to the whole list, so its prefixes are removed from every name in
         // it.
-        string[] array = text.Split(","[0]);
-        string[] array2 = status.Split(","[0]);
-        for (int i = 0; i < array.Length; i++)
+        string[] names = cleanName.Split(","[0]);
+        string[] values = status.Split(","[0]);
+        for (int i = 0; i < names.Length; i++)
         {
             for (int j = 0; j < config.Length; j += 2)
             {
-                if (config[j] == array[i])
-                    config[j + 1] = array2[i];
+                if (config[j] == names[i])
+                    config[j + 1] = values[i];
             }
         }
     }
 
     public static string GetConfigStatus(string _name)
     {
-        string text = CleanName(_name);
+        string cleanName = CleanName(_name);
         for (int i = 0; i < config.Length; i += 2)
         {
-            if (config[i] == text)
+            if (config[i] == cleanName)
                 return config[i + 1];
         }
 
@@ -759,8 +755,7 @@ public class _Flags : MonoBehaviour
         // There is one config file shared by all slots, and it is rewritten on every save. Only
         // the stats are saved per slot.
         GameObject.Find("StatsManager").GetComponent<statsManager>().SaveAll(saveSlot);
-        StreamWriter streamWriter = null;
-        streamWriter = File.CreateText(Application.persistentDataPath + "/aliceConfig.bin");
+        StreamWriter streamWriter = File.CreateText(Application.persistentDataPath + "/aliceConfig.bin");
         for (int i = 0; i < config.Length; i += 2)
             streamWriter.WriteLine(config[i] + "=" + config[i + 1]);
 
@@ -770,22 +765,21 @@ public class _Flags : MonoBehaviour
     public static void ReadConfig()
     {
         wiimoteEnabled = false;
-        string text = null;
-        StreamReader streamReader = null;
+        string line = null;
         if (!File.Exists(Application.persistentDataPath + "/aliceConfig.bin")) MonoBehaviour.print(" **--- CONFIG NO ENCONTRADO");
         else
         {
-            streamReader = new StreamReader(Application.persistentDataPath + "/aliceConfig.bin");
+            StreamReader streamReader = new StreamReader(Application.persistentDataPath + "/aliceConfig.bin");
 
             // Config entries are overwritten by position rather than by name, so the file order
             // must match the table. A file with fewer lines replaces only the entries it holds.
             for (int i = 0; i < config.Length; i += 2)
             {
-                text = streamReader.ReadLine();
-                if (text == null) break;
-                string[] array = text.Split("="[0]);
-                config[i] = array[0];
-                config[i + 1] = array[1];
+                line = streamReader.ReadLine();
+                if (line == null) break;
+                string[] parts = line.Split("="[0]);
+                config[i] = parts[0];
+                config[i + 1] = parts[1];
             }
             streamReader.Close();
         }
@@ -793,16 +787,16 @@ public class _Flags : MonoBehaviour
 
     public static void SetObjectLocation(string _name, string location)
     {
-        string text = CleanName(_name);
-        string[] array = text.Split(","[0]);
-        string[] array2 = location.Split(","[0]);
+        string cleanName = CleanName(_name);
+        string[] names = cleanName.Split(","[0]);
+        string[] locations = location.Split(","[0]);
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < names.Length; i++)
         {
             for (int j = 0; j < objects.Length; j += 2)
             {
-                if (objects[j] == array[i])
-                    objects[j + 1] = array2[i];
+                if (objects[j] == names[i])
+                    objects[j + 1] = locations[i];
             }
         }
     }
@@ -812,26 +806,26 @@ public class _Flags : MonoBehaviour
     /// </summary>
     public static void SetObjectLocationNoSave(string _name, string location)
     {
-        string text = CleanName(_name);
-        string[] array = text.Split(","[0]);
-        string[] array2 = location.Split(","[0]);
+        string cleanName = CleanName(_name);
+        string[] names = cleanName.Split(","[0]);
+        string[] locations = location.Split(","[0]);
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < names.Length; i++)
         {
             for (int j = 0; j < objects.Length; j += 2)
             {
-                if (objects[j] == array[i])
-                    objects[j + 1] = array2[i];
+                if (objects[j] == names[i])
+                    objects[j + 1] = locations[i];
             }
         }
     }
 
     public static string GetObjectLocation(string _name)
     {
-        string text = CleanName(_name);
+        string cleanName = CleanName(_name);
         for (int i = 0; i < objects.Length; i += 2)
         {
-            if (objects[i] == text)
+            if (objects[i] == cleanName)
                 return objects[i + 1];
         }
 
@@ -844,9 +838,8 @@ public class _Flags : MonoBehaviour
     /// </summary>
     public static string CleanName(string _name)
     {
-        string text = _name;
-        text = text.Replace("object_", string.Empty);
-        return text.Replace("icon_", string.Empty);
+        string cleanName = _name.Replace("object_", string.Empty);
+        return cleanName.Replace("icon_", string.Empty);
     }
 
     public static void SaveLibreta(Texture2D _inTexture)
@@ -872,8 +865,7 @@ public class _Flags : MonoBehaviour
     // for their tables.
     public static void SaveLibretaFile()
     {
-        StreamWriter streamWriter = null;
-        streamWriter = File.CreateText(Application.persistentDataPath + "/libreta" + saveSlot + ".dat");
+        StreamWriter streamWriter = File.CreateText(Application.persistentDataPath + "/libreta" + saveSlot + ".dat");
         streamWriter.WriteLine(libreta);
         streamWriter.Close();
     }
@@ -889,28 +881,28 @@ public class _Flags : MonoBehaviour
     /// </summary>
     public static void SetFlagValue(string name, string _value)
     {
-        string[] array = name.Split(","[0]);
-        string[] array2 = _value.Split(","[0]);
-        for (int i = 0; i < array.Length; i++)
+        string[] names = name.Split(","[0]);
+        string[] values = _value.Split(","[0]);
+        for (int i = 0; i < names.Length; i++)
         {
             for (int j = 0; j < flags.Length; j += 2)
             {
-                if (array[i] == flags[j])
-                    flags[j + 1] = array2[i];
+                if (names[i] == flags[j])
+                    flags[j + 1] = values[i];
             }
         }
     }
 
     public static void SetFlagValueNoSave(string name, string _value)
     {
-        string[] array = name.Split(","[0]);
-        string[] array2 = _value.Split(","[0]);
-        for (int i = 0; i < array.Length; i++)
+        string[] names = name.Split(","[0]);
+        string[] values = _value.Split(","[0]);
+        for (int i = 0; i < names.Length; i++)
         {
             for (int j = 0; j < flags.Length; j += 2)
             {
-                if (array[i] == flags[j])
-                    flags[j + 1] = array2[i];
+                if (names[i] == flags[j])
+                    flags[j + 1] = values[i];
             }
         }
     }
@@ -950,26 +942,26 @@ public class _Flags : MonoBehaviour
 
     public static int CuantasLibelulas()
     {
-        int num = 0;
+        int count = 0;
         // Each dragonfly counts only when its counter is at its final value: 5, 4, 3 and 5. So the
         // result runs from 0 to 4.
         if (GetFlagValue("libelulaEnvidia") == "5")
-            num++;
+            count++;
         if (GetFlagValue("libelulaArpa") == "4")
-            num++;
+            count++;
         if (GetFlagValue("libelulaAracne") == "3")
-            num++;
+            count++;
         if (GetFlagValue("libelulaMonos") == "5")
-            num++;
-        return num;
+            count++;
+        return count;
     }
 
     public static void PrintConversations()
     {
-        string text = "public static var pathsLibreta:String[] = [ \n";
+        string listing = "public static var pathsLibreta:String[] = [ \n";
         for (int i = 0; i < pathsLibreta.Length; i++)
-            text = text + " \"" + pathsLibreta[i] + "\",\n";
-        text += "];";
+            listing = listing + " \"" + pathsLibreta[i] + "\",\n";
+        listing += "];";
     }
 
     public static Sprite GetPaginaLibreta(int _convId)
@@ -995,15 +987,15 @@ public class _Flags : MonoBehaviour
     public static void SetFlagsFinJuego()
     {
         string flagValue = GetFlagValue("randomId");
-        int num = UnityBuiltins.parseInt(GetConfigStatus("timesFinished"));
-        if (num <= 2)
+        int timesFinished = UnityBuiltins.parseInt(GetConfigStatus("timesFinished"));
+        if (timesFinished <= 2)
         {
-            if (num == 0)
+            if (timesFinished == 0)
             {
                 SetConfigStatus("timesFinished", "1");
                 SetConfigStatus("firstSaveId", flagValue);
             }
-            else if (num == 1)
+            else if (timesFinished == 1)
             {
                 if (GetConfigStatus("firstSaveId") == flagValue)
                     return;
@@ -1069,13 +1061,13 @@ public class _Flags : MonoBehaviour
         if (_tId == TalkerId.Generico)
             return;
         // TalkerId's order is the N of GetConversationFlag: Pereza 0 ... Mentira 5.
-        string text = "conversaciones_" + (int)_tId;
-        char[] array = GetFlagValue(text).ToCharArray();
+        string flagName = "conversaciones_" + (int)_tId;
+        char[] digits = GetFlagValue(flagName).ToCharArray();
         // An id past the end of the talker's string names no conversation: nothing is written.
-        if (convId >= array.Length)
+        if (convId >= digits.Length)
             return;
-        array[convId] = ("" + value)[0];
-        SetFlagValue(text, new string(array));
+        digits[convId] = ("" + value)[0];
+        SetFlagValue(flagName, new string(digits));
     }
 
     /// <summary>
@@ -1084,9 +1076,9 @@ public class _Flags : MonoBehaviour
     /// </summary>
     public static void SetPerezaFlag(int convId)
     {
-        char[] array = GetFlagValue("conversacionesPerezaLeidas").ToCharArray();
-        array[convId] = '1';
-        SetFlagValue("conversacionesPerezaLeidas", new string(array));
+        char[] digits = GetFlagValue("conversacionesPerezaLeidas").ToCharArray();
+        digits[convId] = '1';
+        SetFlagValue("conversacionesPerezaLeidas", new string(digits));
     }
 
     /// <summary>
@@ -1107,9 +1099,9 @@ public class _Flags : MonoBehaviour
     /// </summary>
     public static void showConversacion(int id, string codigo)
     {
-        char[] array = GetFlagValue("libretaConversaciones").ToCharArray();
-        array[id] = '1';
-        SetFlagValue("libretaConversaciones", new string(array));
+        char[] digits = GetFlagValue("libretaConversaciones").ToCharArray();
+        digits[id] = '1';
+        SetFlagValue("libretaConversaciones", new string(digits));
         if (id < pathsLibreta.Length) pathsLibreta[id] = codigo;
     }
 
@@ -1120,9 +1112,9 @@ public class _Flags : MonoBehaviour
     /// </summary>
     public static void UnlockSong(int id)
     {
-        char[] array = GetConfigStatus("canciones").ToCharArray();
-        array[id] = '1';
-        SetConfigStatus("canciones", new string(array));
+        char[] digits = GetConfigStatus("canciones").ToCharArray();
+        digits[id] = '1';
+        SetConfigStatus("canciones", new string(digits));
         SetConfigStatus("anysongunlocked", "true");
     }
 
