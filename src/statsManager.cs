@@ -73,11 +73,11 @@ public class statsManager : MonoBehaviour
         string horas = Mathf.Floor(gameTime[_id] / 3600).ToString("00");
         string minutos = Mathf.Floor(gameTime[_id] % 3600 / 60).ToString("00");
         string segundos = Mathf.Floor(gameTime[_id] % 3600 % 60).ToString("00");
-        return RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(horas, ":"), minutos), ":"), segundos);
+        return horas + ":" + minutos + ":" + segundos;
     }
     public virtual string GetProgreso(int _id)
     {
-        return RuntimeServices.op_Addition(progreso[_id].ToString("00"), "%");
+        return progreso[_id].ToString("00") + "%";
     }
     public virtual void SetStats(int _slot, float _time, float _prog)
     {
@@ -95,7 +95,7 @@ public class statsManager : MonoBehaviour
     public virtual void SetProgressFlag(int _id)
     {
         string flags = _Flags.GetConfigStatus(RuntimeServices.op_Addition("flagsProgreso", actualSlot));
-        if (((flags == null) || (flags == string.Empty)))
+        if (flags == null || flags == string.Empty)
         {
             // A missing flag string starts as 38 zeros, so _id must be below 38 or Remove throws.
             flags = "00000000000000000000000000000000000000";
@@ -110,7 +110,7 @@ public class statsManager : MonoBehaviour
     {
         string flags = _Flags.GetConfigStatus(RuntimeServices.op_Addition("flagsProgreso", _slot));
         int total = 0;
-        if (((flags != null) && (flags != string.Empty)))
+        if (flags != null && flags != string.Empty)
         {
             for (int i = 0; i < flags.Length; i++)
             {
@@ -139,7 +139,7 @@ public class statsManager : MonoBehaviour
             }
         }
         // Example: all 38 flags set gives 22 + 18 + 65 = 105, which is clamped to 100.
-        total = (int) Mathf.Clamp((float) total, 0, 100f);
+        total = (int) Mathf.Clamp(total, 0, 100f);
         progreso[_slot] = total;
         _Flags.SetConfigStatus(RuntimeServices.op_Addition("progreso", _slot), RuntimeServices.op_Addition(string.Empty, progreso[_slot]));
     }
