@@ -92,12 +92,12 @@ public class slotManager : MonoBehaviour
         if (accepted)
         {
             _Flags.SetFlagValueNoSave("newGame", "true");
-            StartCoroutine(((controladorDormitorio) GameObject.Find("Controller").GetComponent("controladorDormitorio")).QuitarMenu());
+            StartCoroutine(GameObject.Find("Controller").GetComponent<controladorDormitorio>().QuitarMenu());
             // The slot number is turned into a string before it is stored as "actSlot".
             _Flags.SetConfigStatus("actSlot", RuntimeServices.op_Addition(string.Empty, tempSlot));
             _Flags.SaveConfig();
-            ((statsManager) GameObject.Find("StatsManager").GetComponent("statsManager")).ResetSlot(tempSlot);
-            ((statsManager) GameObject.Find("StatsManager").GetComponent("statsManager")).StartRecording();
+            GameObject.Find("StatsManager").GetComponent<statsManager>().ResetSlot(tempSlot);
+            GameObject.Find("StatsManager").GetComponent<statsManager>().StartRecording();
         }
     }
     public virtual void ShowDeletePannel(int _tSlot)
@@ -115,7 +115,7 @@ public class slotManager : MonoBehaviour
             // This waits a fixed 1.5 s for the delete coroutine rather than for it to finish, then
             // refreshes that slot's button.
             yield return new WaitForSeconds(1.5f);
-            ((gameSlot) GameObject.Find(RuntimeServices.op_Addition("btn_slot_", tempSlot + 1)).GetComponent("gameSlot")).UpdateData();
+            GameObject.Find(RuntimeServices.op_Addition("btn_slot_", tempSlot + 1)).GetComponent<gameSlot>().UpdateData();
         }
         Vector3 scale = deletePanel.localScale;
         scale.x = 0;

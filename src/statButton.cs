@@ -14,7 +14,7 @@ public class statButton : MonoBehaviour
 
     public virtual void Start()
     {
-        statsM = ((statsManager) GameObject.Find("StatsManager").GetComponent("statsManager"));
+        statsM = GameObject.Find("StatsManager").GetComponent<statsManager>();
         UpdateStats();
     }
     public virtual void UpdateStats()
@@ -23,17 +23,16 @@ public class statButton : MonoBehaviour
         // if none exists.
         while (statsM == null)
         {
-            statsM = ((statsManager) GameObject.Find("StatsManager").GetComponent("statsManager"));
+            statsM = GameObject.Find("StatsManager").GetComponent<statsManager>();
         }
         // A tipo other than tiempo or progreso leaves the text as it is.
-        _tipo tipoActual = tipo;
-        if (tipoActual == _tipo.tiempo)
+        if (tipo == _tipo.tiempo)
         {
-            ((TextMesh) GetComponent("TextMesh")).text = statsM.GetTiempoJuego(id);
+            GetComponent<TextMesh>().text = statsM.GetTiempoJuego(id);
         }
-        else if (tipoActual == _tipo.progreso)
+        else if (tipo == _tipo.progreso)
         {
-            ((TextMesh) GetComponent("TextMesh")).text = statsM.GetProgreso(id);
+            GetComponent<TextMesh>().text = statsM.GetProgreso(id);
         }
     }
     public virtual void Main()
