@@ -75,8 +75,7 @@ public class hideIfFlagValue : MonoBehaviour
         // Reached only when the hide condition holds; the object is hidden by moving it to y =
         // 1000000 every frame.
         aLaVista=0;
-        int yind = 1000000;
-        transform.position = new Vector3(transform.position.x, yind, transform.position.z);
+        transform.position = new Vector3(transform.position.x, 1000000, transform.position.z);
     }
 
 
