@@ -127,17 +127,17 @@ public class slotManager : MonoBehaviour
     /// </summary>
     public virtual bool Saving()
     {
-        int result;
+        bool result;
         if (saving)
         {
-            result = 1;
+            result = true;
         }
         else
         {
             saving = true;
-            result = 0;
+            result = false;
         }
-        return result != 0;
+        return result;
     }
     public virtual void PlayFX(int n)
     {
