@@ -240,9 +240,9 @@ public class LangManager : MonoBehaviour
             // Strings are swapped first so that SetText reads the new language. FindObjectsOfType
             // returns only active objects, so inactive ones keep their old text until they set it
             // themselves.
-            UnityEngine.Object[] tos = GameObject.FindObjectsOfType(typeof(TextObject)) as TextObject[];
+            TextObject[] tos = GameObject.FindObjectsOfType(typeof(TextObject)) as TextObject[];
             for (int i = 0, cnt = tos.Length; i < cnt; i++)
-                ((TextObject)tos[i]).SetText();  
+                tos[i].SetText();  
         }
     }
     /// <summary>

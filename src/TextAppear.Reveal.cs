@@ -127,7 +127,7 @@ public partial class TextAppear : MonoBehaviour
             // The last pass still runs after reaching zero so column 0 is cleared too.
             for (float i = (int)tempWidth; i <= (int)lastWidth; i++)
                 for (int j = 0; j < textureSize.y; j++)
-                    _actualTexture.SetPixel((int)i, (int)j, transparent);
+                    _actualTexture.SetPixel((int)i, j, transparent);
             _actualTexture.Apply();
         }
     }
