@@ -28,7 +28,7 @@ public partial class loadingScreen : MonoBehaviour {
 		for (int i=0; i < cameras.Length; i++)
 			cameras[i].enabled = true;
 		
-		this.GetComponent<DTween>().Alpha(0,1,1,CurveType.smooth);
+		GetComponent<DTween>().Alpha(0,1,1,CurveType.smooth);
 		cat.Alpha(0,1,1,CurveType.smooth);
 		tipText.gameObject.GetComponent<DTween>().Alpha(0,1,1,CurveType.smooth);
 		
@@ -41,7 +41,7 @@ public partial class loadingScreen : MonoBehaviour {
 	public IEnumerator HideLoadingScreen() {
 		yield return new WaitForSeconds (0.5f);
 		
-		this.GetComponent<DTween>().Alpha(1,0,1,CurveType.quad);
+		GetComponent<DTween>().Alpha(1,0,1,CurveType.quad);
 		cat.Alpha(1,0,0.8f,CurveType.quad);
 		tipText.gameObject.GetComponent<DTween>().Alpha(1,0,1,CurveType.quad);
 		
@@ -57,7 +57,7 @@ public partial class loadingScreen : MonoBehaviour {
 	public IEnumerator FadeOut(bool destroy) {
 		yield return new WaitForSeconds (0.5f);
 
-		this.GetComponent<DTween>().Alpha(1,0,1,CurveType.quad);
+		GetComponent<DTween>().Alpha(1,0,1,CurveType.quad);
 		
 		yield return new WaitForSeconds (1);
 		// Without destroy the cameras stay on after the fade, leaving the screen ready for FadeIn.
@@ -71,7 +71,7 @@ public partial class loadingScreen : MonoBehaviour {
 		for (int i=0; i < cameras.Length; i++)
 			cameras[i].enabled = true;
 		
-		this.GetComponent<DTween>().Alpha(0,1,1,CurveType.smooth);
+		GetComponent<DTween>().Alpha(0,1,1,CurveType.smooth);
 	}
 	
 	public void Main () {}
