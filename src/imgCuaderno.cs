@@ -40,46 +40,35 @@ public class imgCuaderno : MonoBehaviour
             // The outgoing page is copied onto the overlay sprite, which fades out over 1s while
             // this renderer fades the new page in over 0.5s, giving the crossfade.
             imagetoFade.GetComponent<SpriteRenderer>().sprite = GetComponent<SpriteRenderer>().sprite;
-            float scaleX;
-            float scaleY = scaleX = 1f;
-            Vector3 updated;
-            float updated2;
-            Vector3 updated3 = updated = imagetoFade.transform.localScale;
-            updated3.x = updated2 = scaleX;
-            Vector3 updated4;
-            imagetoFade.transform.localScale = updated4 = updated3;
-            imagetoFade.GetComponent<DTween>().Alpha(1f, (float)0, 1f, CurveType.smooth);
+            Vector3 fadeScale = imagetoFade.transform.localScale;
+            fadeScale.x = 1f;
+            imagetoFade.transform.localScale = fadeScale;
+            imagetoFade.GetComponent<DTween>().Alpha(1f, 0, 1f, CurveType.smooth);
             GetComponent<SpriteRenderer>().sprite = images[actImg];
-            GetComponent<DTween>().Alpha((float)0, (float)1, 0.5f, CurveType.smooth);
+            GetComponent<DTween>().Alpha(0, 1, 0.5f, CurveType.smooth);
             yield return new WaitForSeconds(1f);
-            float scaleX2;
-            float scaleY2 = scaleX2 = 0;
-            Vector3 updated5;
-            float updated6;
-            Vector3 updated7 = updated5 = imagetoFade.transform.localScale;
+            fadeScale = imagetoFade.transform.localScale;
             // The fade overlay is collapsed to zero width once the crossfade ends, hiding it until
             // the next page change.
-            updated7.x = updated6 = scaleX2;
-            Vector3 updated8;
-            imagetoFade.transform.localScale = updated8 = updated7;
+            fadeScale.x = 0;
+            imagetoFade.transform.localScale = fadeScale;
             canBeQuit = true;
         }
     }
 
-    public virtual IEnumerator Show(string[] _img, string imgHeader, TalkerId id, int[] libretaIds, bool platformDependant)
+    public virtual IEnumerator Show(string[] _img, string imgHeader, TalkerId talkerId, int[] libretaIds, bool platformDependant)
     {
         hiding = false;
         canBeQuit = false;
         images = new Sprite[_img.Length];
-        string tTalkerId = null;
-        TalkerId talkerId = id;
-        if (talkerId == TalkerId.Pereza) tTalkerId = "Pereza/";
-        else if (talkerId == TalkerId.Arpa) tTalkerId = "Arpa/";
-        else if (talkerId == TalkerId.Atenea) tTalkerId = "Atenea/";
-        else if (talkerId == TalkerId.NinyoPlaya) tTalkerId = "NinyoPlaya/";
-        else if (talkerId == TalkerId.NinyoBarranco) tTalkerId = "NinyoBarranco/";
-        else if (talkerId == TalkerId.Mentira) tTalkerId = "Mentira/";
-        else if (talkerId == TalkerId.Generico) tTalkerId = string.Empty;
+        string talkerFolder = null;
+        if (talkerId == TalkerId.Pereza) talkerFolder = "Pereza/";
+        else if (talkerId == TalkerId.Arpa) talkerFolder = "Arpa/";
+        else if (talkerId == TalkerId.Atenea) talkerFolder = "Atenea/";
+        else if (talkerId == TalkerId.NinyoPlaya) talkerFolder = "NinyoPlaya/";
+        else if (talkerId == TalkerId.NinyoBarranco) talkerFolder = "NinyoBarranco/";
+        else if (talkerId == TalkerId.Mentira) talkerFolder = "Mentira/";
+        else if (talkerId == TalkerId.Generico) talkerFolder = string.Empty;
         // A non-empty header becomes a subfolder; an empty one adds nothing to the path.
         if (imgHeader != string.Empty) imgHeader = $"{imgHeader}/";
         string modifier = string.Empty;
@@ -87,32 +76,24 @@ public class imgCuaderno : MonoBehaviour
         if (platformDependant) modifier = "PC";
         for (int i = 0; i < _img.Length; i++)
         {
-            images[i] = (Sprite)Resources.Load($"Conversaciones/{tTalkerId}{imgHeader}{_img[i]}{modifier}", typeof(Sprite));
+            images[i] = (Sprite)Resources.Load($"Conversaciones/{talkerFolder}{imgHeader}{_img[i]}{modifier}", typeof(Sprite));
             // libretaIds is indexed in step with _img, so when it is not empty it must be at least
             // as long as _img. The journal path leaves out the "PC" suffix, so both platform
             // variants share one entry.
-            if (libretaIds.Length > 0) _Flags.showConversacion(libretaIds[i], $"Conversaciones/{tTalkerId}{imgHeader}{_img[i]}");
+            if (libretaIds.Length > 0) _Flags.showConversacion(libretaIds[i], $"Conversaciones/{talkerFolder}{imgHeader}{_img[i]}");
         }
         actImg = 0;
         // _img must not be empty, or indexing page 0 throws.
         GetComponent<SpriteRenderer>().sprite = images[actImg];
         // The dialogue panel stays locked until Hide calls RestorePanel.
         panel.bloqueado = true;
-        GetComponent<DTween>().Alpha((float)0, (float)1, 0.5f, CurveType.smooth);
-        float scaleX = 1f;
-        Vector3 updated;
-        float updated2;
-        Vector3 updated3 = updated = transform.localScale;
-        updated3.x = updated2 = scaleX;
-        Vector3 updated4;
-        transform.localScale = updated4 = updated3;
-        float scaleY = 1f;
-        Vector3 updated5;
-        float updated6;
-        Vector3 updated7 = updated5 = transform.localScale;
-        updated7.y = updated6 = scaleY;
-        Vector3 updated8;
-        transform.localScale = updated8 = updated7;
+        GetComponent<DTween>().Alpha(0, 1, 0.5f, CurveType.smooth);
+        Vector3 scale = transform.localScale;
+        scale.x = 1f;
+        transform.localScale = scale;
+        scale = transform.localScale;
+        scale.y = 1f;
+        transform.localScale = scale;
         yield return new WaitForSeconds(0.75f);
         canBeQuit = true;
     }
@@ -120,24 +101,23 @@ public class imgCuaderno : MonoBehaviour
     /// <summary>
     /// Records the conversations in the journal without loading or showing any image.
     /// </summary>
-    public virtual void debugSetConvPaths(string[] _img, string imgHeader, TalkerId id, int[] libretaIds)
+    public virtual void debugSetConvPaths(string[] _img, string imgHeader, TalkerId talkerId, int[] libretaIds)
     {
         if (libretaIds.Length > 0)
         {
             images = new Sprite[_img.Length];
-            string tTalkerId = null;
-            TalkerId talkerId = id;
-            if (talkerId == TalkerId.Pereza) tTalkerId = "Pereza/";
-            else if (talkerId == TalkerId.Arpa) tTalkerId = "Arpa/";
-            else if (talkerId == TalkerId.Atenea) tTalkerId = "Atenea/";
-            else if (talkerId == TalkerId.NinyoPlaya) tTalkerId = "NinyoPlaya/";
-            else if (talkerId == TalkerId.NinyoBarranco) tTalkerId = "NinyoBarranco/";
-            else if (talkerId == TalkerId.Mentira) tTalkerId = "Mentira/";
-            else if (talkerId == TalkerId.Generico) tTalkerId = string.Empty;
+            string talkerFolder = null;
+            if (talkerId == TalkerId.Pereza) talkerFolder = "Pereza/";
+            else if (talkerId == TalkerId.Arpa) talkerFolder = "Arpa/";
+            else if (talkerId == TalkerId.Atenea) talkerFolder = "Atenea/";
+            else if (talkerId == TalkerId.NinyoPlaya) talkerFolder = "NinyoPlaya/";
+            else if (talkerId == TalkerId.NinyoBarranco) talkerFolder = "NinyoBarranco/";
+            else if (talkerId == TalkerId.Mentira) talkerFolder = "Mentira/";
+            else if (talkerId == TalkerId.Generico) talkerFolder = string.Empty;
             if (imgHeader != string.Empty) imgHeader = $"{imgHeader}/";
             for (int i = 0; i < _img.Length; i++)
             {
-                _Flags.showConversacion(libretaIds[i], $"Conversaciones/{tTalkerId}{imgHeader}{_img[i]}");
+                _Flags.showConversacion(libretaIds[i], $"Conversaciones/{talkerFolder}{imgHeader}{_img[i]}");
             }
         }
     }
@@ -148,25 +128,17 @@ public class imgCuaderno : MonoBehaviour
         // only once; Show resets it.
         if (hiding) yield break;
         hiding = true;
-        GetComponent<DTween>().Alpha(1f, (float)0, 0.5f, CurveType.quad);
+        GetComponent<DTween>().Alpha(1f, 0, 0.5f, CurveType.quad);
         panel.CheckNodos(panel.GetLastTalker(), false);
         // Scale is collapsed and the panel unlocked only after the 0.5s fade-out has finished.
         yield return new WaitForSeconds(0.5f);
         panel.GrafsDown();
-        float scaleX = 0f;
-        Vector3 updated;
-        float updated2;
-        Vector3 updated3 = updated = transform.localScale;
-        updated3.x = updated2 = scaleX;
-        Vector3 updated4;
-        transform.localScale = updated4 = updated3;
-        float scaleY = 0f;
-        Vector3 updated5;
-        float updated6;
-        Vector3 updated7 = updated5 = transform.localScale;
-        updated7.y = updated6 = scaleY;
-        Vector3 updated8;
-        transform.localScale = updated8 = updated7;
+        Vector3 scale = transform.localScale;
+        scale.x = 0f;
+        transform.localScale = scale;
+        scale = transform.localScale;
+        scale.y = 0f;
+        transform.localScale = scale;
         RestorePanel();
     }
 
