@@ -43,14 +43,13 @@ public class talkPanel : MonoBehaviour
 		// DesaparecerPanel reads its Length.
 		StartCoroutine_Auto(DesaparecerPanel());
 		visible = false;
-		Vector3 newScale = base.transform.localScale;
+		Vector3 newScale = transform.localScale;
 		// A y scale of 0 keeps the panel flat until Open sets it back to 1.
 		newScale.y = 0;
-		base.transform.localScale = newScale;
-		base.transform.collider2D.enabled = false;
+		transform.localScale = newScale;
+		transform.collider2D.enabled = false;
 		nodos = nodosIniciales;
-		GameObject gameObject = GameObject.FindGameObjectWithTag("cursorPointer");
-		sCursorPointer = gameObject.GetComponent("cursorPointer") as cursorPointer;
+		sCursorPointer = GameObject.FindGameObjectWithTag("cursorPointer").GetComponent<cursorPointer>();
 	}
 
 	public virtual void SetLastTalker(TalkerId _lt)
@@ -101,46 +100,28 @@ public class talkPanel : MonoBehaviour
 	public virtual void SetNodos(talkNodo[] _inNodos, TalkerId _tId)
 	{
 		lastTalker = _tId;
+		foreach (talkNodo nodo in _inNodos)
 		{
-			int i0 = 0;
-			talkNodo[] tempArray0 = _inNodos;
-			int length0 = tempArray0.Length;
-			while (i0 < length0)
-			{
-				tempArray0[i0].SetPadres(nodos);
-				i0++;
-			}
+			nodo.SetPadres(nodos);
 		}
 		// Sized for both lists in full. Skipped special nodes leave null slots at the end, and
 		// CheckNodos ignores those.
 		talkNodo[] nuevaLista = new talkNodo[_inNodos.Length + nodos.Length];
 		int counterLista = 0;
+		foreach (talkNodo nodo in nodos)
 		{
-			int i1 = 0;
-			talkNodo[] tempArray1 = nodos;
-			int length1 = tempArray1.Length;
-			while (i1 < length1)
+			if (nodo && !nodo.SoyEspecial())
 			{
-				if (tempArray1[i1] && !tempArray1[i1].SoyEspecial())
-				{
-					nuevaLista[counterLista] = tempArray1[i1];
-					counterLista++;
-				}
-				i1++;
+				nuevaLista[counterLista] = nodo;
+				counterLista++;
 			}
 		}
+		foreach (talkNodo nodo in _inNodos)
 		{
-			int i2 = 0;
-			talkNodo[] tempArray2 = _inNodos;
-			int length2 = tempArray2.Length;
-			while (i2 < length2)
+			if (nodo && !nodo.SoyEspecial())
 			{
-				if (tempArray2[i2] && !tempArray2[i2].SoyEspecial())
-				{
-					nuevaLista[counterLista] = tempArray2[i2];
-					counterLista++;
-				}
-				i2++;
+				nuevaLista[counterLista] = nodo;
+				counterLista++;
 			}
 		}
 		// Carries over the last active node after the regular ones. This needs nodosActivos to be
@@ -152,15 +133,9 @@ public class talkPanel : MonoBehaviour
 
 	public virtual void ReloadNodos()
 	{
+		foreach (talkNodo nodo in nodos)
 		{
-			int i0 = 0;
-			talkNodo[] tempArray0 = nodos;
-			int length0 = tempArray0.Length;
-			while (i0 < length0)
-			{
-				StartCoroutine_Auto(tempArray0[i0].ResetNodo());
-				i0++;
-			}
+			StartCoroutine_Auto(nodo.ResetNodo());
 		}
 		// With no current nodes the panel closes. Otherwise it steps back to the parent list of
 		// the first node.
@@ -178,15 +153,9 @@ public class talkPanel : MonoBehaviour
 
 	public virtual void ResetNodos()
 	{
+		foreach (talkNodo nodo in nodos)
 		{
-			int i0 = 0;
-			talkNodo[] tempArray0 = nodos;
-			int length0 = tempArray0.Length;
-			while (i0 < length0)
-			{
-				StartCoroutine_Auto(tempArray0[i0].ResetNodo());
-				i0++;
-			}
+			StartCoroutine_Auto(nodo.ResetNodo());
 		}
 		if (nodos.Length == 0)
 		{
@@ -204,23 +173,17 @@ public class talkPanel : MonoBehaviour
 	{
 		talkNodo[] actives = new talkNodo[nodos.Length];
 		counter = 0;
+		foreach (talkNodo nodo in nodos)
 		{
-			int i0 = 0;
-			talkNodo[] tempArray0 = nodos;
-			int length0 = tempArray0.Length;
-			while (i0 < length0)
+			if (nodo != null && nodo.MustBeShown(_tId))
 			{
-				if (tempArray0[i0] != null && tempArray0[i0].MustBeShown(_tId))
-				{
-					actives[counter] = tempArray0[i0];
-					counter++;
-				}
-				i0++;
+				actives[counter] = nodo;
+				counter++;
 			}
 		}
 		nodosActivos = new talkNodo[counter];
-		for (int i1 = 0; i1 < counter; i1++)
-			nodosActivos[i1] = actives[i1];
+		for (int i = 0; i < counter; i++)
+			nodosActivos[i] = actives[i];
 		counter = nodosActivos.Length;
 		// With one visible option or none, the panel closes instead of showing a single button.
 		if (nodosActivos.Length <= 1)
@@ -243,23 +206,17 @@ public class talkPanel : MonoBehaviour
 	{
 		talkNodo[] actives = new talkNodo[nodos.Length];
 		counter = 0;
+		foreach (talkNodo nodo in nodos)
 		{
-			int i0 = 0;
-			talkNodo[] tempArray0 = nodos;
-			int length0 = tempArray0.Length;
-			while (i0 < length0)
+			if (nodo != null && nodo.MustBeShown(_tId))
 			{
-				if (tempArray0[i0] != null && tempArray0[i0].MustBeShown(_tId))
-				{
-					actives[counter] = tempArray0[i0];
-					counter++;
-				}
-				i0++;
+				actives[counter] = nodo;
+				counter++;
 			}
 		}
 		nodosActivos = new talkNodo[counter];
-		for (int i1 = 0; i1 < counter; i1++)
-			nodosActivos[i1] = actives[i1];
+		for (int i = 0; i < counter; i++)
+			nodosActivos[i] = actives[i];
 		counter = nodosActivos.Length;
 		// Unlike CheckNodos, this only fades the panel and never runs Close, so flags and
 		// characters are left alone.
@@ -286,13 +243,9 @@ public class talkPanel : MonoBehaviour
 		fondoD.GetComponent<DTween>().Alpha(1f, 0f, transitionTime, transCurve);
 		// Resets every talkNodo in the scene, not only the ones in this panel.
 		talkNodo[] nodsClose = UnityEngine.Object.FindObjectsOfType(typeof(talkNodo)) as talkNodo[];
-		int i0 = 0;
-		talkNodo[] tempArray0 = nodsClose;
-		int length0 = tempArray0.Length;
-		while (i0 < length0)
+		foreach (talkNodo nodo in nodsClose)
 		{
-			StartCoroutine_Auto(tempArray0[i0].ForceReset());
-			i0++;
+			StartCoroutine_Auto(nodo.ForceReset());
 		}
 		yield return new WaitForSeconds(transitionTime);
 		// Once the fade has finished, the centre piece is collapsed to zero width.
@@ -317,70 +270,64 @@ public class talkPanel : MonoBehaviour
 		// A wide node (nodoAncho) counts as two slots. For example, 3 nodes with one wide one give
 		// counter = 4.
 		counter = nodosActivos.Length;
+		foreach (talkNodo nodo in nodosActivos)
 		{
-			int i0 = 0;
-			talkNodo[] tempArray0 = nodosActivos;
-			int length0 = tempArray0.Length;
-			while (i0 < length0)
+			if (nodo.nodoAncho)
 			{
-				if (tempArray0[i0].nodoAncho)
-				{
-					counter++;
-				}
-				i0++;
+				counter++;
 			}
 		}
-		int restoCounterIndex;
-		int tempCounter2;
+		int nodeIndex;
+		int slotOffset;
 
 		// With an even slot count the buttons sit 60 to either side of the centre, 120 apart. With
 		// 2 plain nodes the offsets are -1 and 0, giving -60 and 60.
 		if (counter % 2 == 0)
 		{
-			restoCounterIndex = 0;
-			while (restoCounterIndex < nodosActivos.Length)
+			nodeIndex = 0;
+			while (nodeIndex < nodosActivos.Length)
 			{
 				// Each wide node at or before this index pushes the offset one slot to the right.
-				tempCounter2 = (restoCounterIndex - (counter / 2));
-				int tempIt_1 = 0;
-				while (tempIt_1 <= restoCounterIndex)
+				slotOffset = (nodeIndex - (counter / 2));
+				int previous = 0;
+				while (previous <= nodeIndex)
 				{
-					if (nodosActivos[tempIt_1].nodoAncho)
+					if (nodosActivos[previous].nodoAncho)
 					{
-						tempCounter2++;
+						slotOffset++;
 					}
-					tempIt_1++;
+					previous++;
 				}
-				if (tempCounter2 < 0)
+				if (slotOffset < 0)
 				{
-					StartCoroutine_Auto(nodosActivos[restoCounterIndex].MoveToPosition((tempCounter2 + 1) * 120 - 60, false));
+					StartCoroutine_Auto(nodosActivos[nodeIndex].MoveToPosition((slotOffset + 1) * 120 - 60, false));
 				}
 				else
 				{
-					StartCoroutine_Auto(nodosActivos[restoCounterIndex].MoveToPosition(tempCounter2 * 120 + 60, false));
+					StartCoroutine_Auto(nodosActivos[nodeIndex].MoveToPosition(slotOffset * 120 + 60, false));
 				}
-				restoCounterIndex++;
+				nodeIndex++;
 			}
 		}
 		else
 		{
-			restoCounterIndex = 0;
-			while (restoCounterIndex < nodosActivos.Length)
+			nodeIndex = 0;
+			while (nodeIndex < nodosActivos.Length)
 			{
-				tempCounter2 = (restoCounterIndex - (counter / 2));
-				int tempIt_2 = 0;
-				while (tempIt_2 <= restoCounterIndex)
+				slotOffset = (nodeIndex - (counter / 2));
+				int previous = 0;
+				while (previous <= nodeIndex)
 				{
-					if (nodosActivos[tempIt_2].nodoAncho)
+					if (nodosActivos[previous].nodoAncho)
 					{
-						tempCounter2++;
+						slotOffset++;
 					}
-					tempIt_2++;
+					previous++;
 				}
 				// With an odd count the middle slot is at 0. With 3 plain nodes the positions are
 				// -120, 0 and 120.
-				StartCoroutine_Auto(nodosActivos[restoCounterIndex].MoveToPosition(120 * tempCounter2, false));
-				restoCounterIndex++;
+				StartCoroutine_Auto(nodosActivos[nodeIndex].MoveToPosition(120 * slotOffset, false));
+				nodeIndex++;
 			}
 		}
 	}
@@ -393,14 +340,10 @@ public class talkPanel : MonoBehaviour
 		Vector3 wantedScaleI = fondoI.localScale;
 		Vector3 wantedScaleD = fondoD.localScale;
 		int startNodCtd = nodosActivos.Length;
-		talkNodo[] tempArray5 = nodosActivos;
-		int length5 = tempArray5.Length;
-		int tempIt_5 = 0;
-		while (tempIt_5 < length5)
+		foreach (talkNodo nodo in nodosActivos)
 		{
-			if (tempArray5[tempIt_5].nodoAncho)
+			if (nodo.nodoAncho)
 				startNodCtd++;
-			tempIt_5++;
 		}
 		// The centre width is the slot count plus one. The end caps shrink as the node count
 		// rises, for example 0.25 for 2 nodes.
@@ -433,19 +376,19 @@ public class talkPanel : MonoBehaviour
 		TalkerId tId = lastTalker;
 		if (tId == TalkerId.Pereza)
 		{
-			tempCodigo = Boo.Lang.Runtime.RuntimeServices.op_Addition(tempCodigo, "0");
+			tempCodigo = tempCodigo + "0";
 			GetComponent<desbloquearConversaciones>().CheckConvPereza();
 		}
 		else if (tId == TalkerId.Arpa)
-			tempCodigo = Boo.Lang.Runtime.RuntimeServices.op_Addition(tempCodigo, "1");
+			tempCodigo = tempCodigo + "1";
 		else if (tId == TalkerId.Atenea)
-			tempCodigo = Boo.Lang.Runtime.RuntimeServices.op_Addition(tempCodigo, "2");
+			tempCodigo = tempCodigo + "2";
 		else if (tId == TalkerId.NinyoPlaya)
-			tempCodigo = Boo.Lang.Runtime.RuntimeServices.op_Addition(tempCodigo, "3");
+			tempCodigo = tempCodigo + "3";
 		else if (tId == TalkerId.NinyoBarranco)
-			tempCodigo = Boo.Lang.Runtime.RuntimeServices.op_Addition(tempCodigo, "4");
+			tempCodigo = tempCodigo + "4";
 		else if (tId == TalkerId.Mentira)
-			tempCodigo = Boo.Lang.Runtime.RuntimeServices.op_Addition(tempCodigo, "5");
+			tempCodigo = tempCodigo + "5";
 		else
 			tempCodigo = "0";
 
@@ -491,9 +434,9 @@ public class talkPanel : MonoBehaviour
 	{
 		if (counter > 0)
 		{
-			for (int i0 = 0; i0 < nodosActivos.Length; i0++)
+			for (int i = 0; i < nodosActivos.Length; i++)
 			{
-				nodosActivos[i0].GetComponent<SpriteRenderer>().color = UnityEngine.Color.grey;
+				nodosActivos[i].GetComponent<SpriteRenderer>().color = UnityEngine.Color.grey;
 			}
 		}
 		// This remembers whether there were nodes to grey, so GrafsDown restores them even if
@@ -505,9 +448,9 @@ public class talkPanel : MonoBehaviour
 	{
 		if (lastCounter > 0)
 		{
-			for (int i0 = 0; i0 < nodosActivos.Length; i0++)
+			for (int i = 0; i < nodosActivos.Length; i++)
 			{
-				nodosActivos[i0].GetComponent<SpriteRenderer>().color = UnityEngine.Color.white;
+				nodosActivos[i].GetComponent<SpriteRenderer>().color = UnityEngine.Color.white;
 			}
 		}
 	}
