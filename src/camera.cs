@@ -54,7 +54,7 @@ loadingScr=GameObject.Find("loadingScreen").GetComponent<loadingScreen>();
 if(loadingScr==null)print("* INIT ALERT * : Loading screen not found");
 if(startFading)FadeIn();
 followObject=GameObject.FindGameObjectWithTag("Alice");
-sAlice=followObject.GetComponent("Alice") as Alice;
+sAlice=followObject.GetComponent<Alice>();
 if(GameObject.Find("box"))box=GameObject.Find("box").transform;
 _fxPlayer = GameObject.Find("_fxPlayer").GetComponent<fxPlayer>();
 }
@@ -71,13 +71,11 @@ if(new_posX<scrollMin.x)new_posX=scrollMin.x;
 if(new_posX>scrollMax.x)new_posX=scrollMax.x;
 if(new_posY<scrollMin.y)new_posY=scrollMin.y;
 if(new_posY>scrollMax.y)new_posY=scrollMax.y;
-var nPosX=new_posX;
 var entryPos=transform.position;
-entryPos.x=nPosX;
+entryPos.x=new_posX;
 transform.position=entryPos;
-var nPosY=new_posY;
 entryPos=transform.position;
-entryPos.y=nPosY;
+entryPos.y=new_posY;
 transform.position=entryPos;
 // Update does nothing until Entry has placed the camera. The start position is clamped to the
 // scroll bounds.

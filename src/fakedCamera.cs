@@ -24,16 +24,13 @@ public class fakedCamera : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("MusicManager");
-		Color val = fadeTex.renderer.material.color;
-		float v = 0f;
-		Color val2 = val;
-		float val3 = v;
-		val2.a = val3;
-		Color val4 = fadeTex.renderer.material.color = val2;
+		GameObject existingMusicManager = GameObject.FindGameObjectWithTag("MusicManager");
+		Color fadeColor = fadeTex.renderer.material.color;
+		fadeColor.a = 0f;
+		fadeTex.renderer.material.color = fadeColor;
 		// Creates a music manager only when none tagged MusicManager exists, so music carries
 		// across scenes without duplicates.
-		if (gameObject == null)
+		if (existingMusicManager == null)
 		{
 			UnityEngine.Object.Instantiate(musicManager);
 		}
@@ -50,24 +47,22 @@ public class fakedCamera : MonoBehaviour
 			{
 				if (sAlice)
 				{
-					float num = sAlice.transform.position.x;
+					float targetX = sAlice.transform.position.x;
 					// Targets a point 200 units above the character, so the character sits below
 					// screen center.
-					float num2 = sAlice.transform.position.y + 200f;
-					float num3 = Mathf.Clamp(num, scrollMin.x, scrollMax.x);
-					float num4 = Mathf.Clamp(num2, scrollMin.y, scrollMax.y);
+					float targetY = sAlice.transform.position.y + 200f;
+					float clampedX = Mathf.Clamp(targetX, scrollMin.x, scrollMax.x);
+					float clampedY = Mathf.Clamp(targetY, scrollMin.y, scrollMax.y);
 					// Each frame moves 1/scrollVel of the remaining distance. With 100, a 500-unit
 					// gap closes by 5 units this frame. A scrollVel of zero would divide by zero.
-					float num5 = base.transform.position.x + ((num3 - base.transform.position.x) / scrollVel);
-					Vector3 el = base.transform.position;
-					float val = num5;
-					el.x = val;
-					Vector3 _ = this.transform.position = el;
-					float num6 = base.transform.position.y + ((num4 - base.transform.position.y) / scrollVel);
-					Vector3 el2 = base.transform.position;
-					float val2 = num6;
-					el2.y = val2;
-					Vector3 _2 = this.transform.position = el2;
+					float newX = transform.position.x + ((clampedX - transform.position.x) / scrollVel);
+					Vector3 position = transform.position;
+					position.x = newX;
+					transform.position = position;
+					float newY = transform.position.y + ((clampedY - transform.position.y) / scrollVel);
+					position = transform.position;
+					position.y = newY;
+					transform.position = position;
 				}
 			}
 		}
