@@ -23,7 +23,7 @@ public class GamePadController : MonoBehaviour
     {
         // The cursor starts at the middle of the screen, at depth 10. SetPointer later uses depth
         // 100.
-        tPos = new Vector2((float) (Screen.width / 2), (float) (Screen.height / 2));
+        tPos = new Vector2(Screen.width / 2, Screen.height / 2);
         puntero.position = Camera.main.ScreenToWorldPoint(new Vector3(tPos.x, tPos.y, 10f));
         entidad = null;
         if (!especialStage)
@@ -31,7 +31,7 @@ public class GamePadController : MonoBehaviour
             GameObject alice = GameObject.FindWithTag("Alice");
             if (alice)
             {
-                sAlice = alice.GetComponent("Alice") as Alice;
+                sAlice = alice.GetComponent<Alice>();
             }
             eye = GameObject.Find("Eye").GetComponent<actionEye>();
             hand = GameObject.Find("Hand").GetComponent<actionHand>();
@@ -66,7 +66,7 @@ public class GamePadController : MonoBehaviour
             return;
         }
         // A zero-direction ray only picks the 2D collider under the cursor point.
-        RaycastHit2D hit = Physics2D.Raycast((Vector2) puntero.position, Vector2.zero);
+        RaycastHit2D hit = Physics2D.Raycast(puntero.position, Vector2.zero);
         if (hit.transform)
         {
             // These messages copy the mouse enter, over and exit events for the object under the

@@ -27,10 +27,10 @@ public class OnTouchDown : MonoBehaviour
 	public virtual void Start()
 	{
 	entidad = null;
-	var Alice = GameObject.FindWithTag("Alice");
-	if (Alice)
+	var aliceObject = GameObject.FindWithTag("Alice");
+	if (aliceObject)
 	{
-	sAlice = Alice.GetComponent("Alice") as global::Alice;
+	sAlice = aliceObject.GetComponent<Alice>();
 	}
 	}
 

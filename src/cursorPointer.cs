@@ -28,7 +28,7 @@ public class cursorPointer : MonoBehaviour
 		{
 			// Releasing over a registered target fires its action; releasing anywhere else drops
 			// the held item back to the empty hand.
-			if ((bool)otherElement)
+			if (otherElement)
 			{
 				otherElement.SendMessage("MyOnMouseUpAction");
 			}
@@ -36,25 +36,22 @@ public class cursorPointer : MonoBehaviour
 			{
 				ResetCursor();
 			}
-			if ((bool)overElement)
+			if (overElement)
 			{
 				overElement.SendMessage("MyOnMouseExit", SendMessageOptions.DontRequireReceiver);
 				overElement = null;
 			}
 		}
-		Vector2 vector = default(Vector2);
 		// Gamepad position is used only when the pad is enabled and a GamePadController sits on
 		// the main camera; otherwise the mouse is used, pushed 10 units in front of the camera.
-		vector = ((!_Flags.PadEnabled() || !padController) ? ((Vector2)Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f))) : ((Vector2)Camera.main.ScreenToWorldPoint(padController.Get2DPos())));
-		float x = vector.x;
+		Vector2 pointerPos = (!_Flags.PadEnabled() || !padController) ? Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f)) : Camera.main.ScreenToWorldPoint(padController.Get2DPos());
 		// Only x and y are copied, so the cursor keeps its own z and draw depth.
-		Vector3 position = base.transform.position;
-		float num3 = (position.x = x);
-		Vector3 vector3 = (base.transform.position = position);
-		float y = vector.y;
-		Vector3 position2 = base.transform.position;
-		float num5 = (position2.y = y);
-		Vector3 vector5 = (base.transform.position = position2);
+		Vector3 position = transform.position;
+		position.x = pointerPos.x;
+		transform.position = position;
+		position = transform.position;
+		position.y = pointerPos.y;
+		transform.position = position;
 	}
 
 	public virtual void SetOver(GameObject _over)
