@@ -17,21 +17,21 @@ public class loaderFinal : MonoBehaviour
 	{
 		_Flags.SetConversationFlag(TalkerId.Pereza, 7, 1);
 		_Flags.SetConversationFlag(TalkerId.Pereza, 39, 1);
-		gameObject.gameObject.GetComponent<DTween>().Alpha(1f, 0f, 0f, CurveType.smooth);
+		GetComponent<DTween>().Alpha(1f, 0f, 0f, CurveType.smooth);
 		// Must survive the load so the final scene's manager can find it by name and fade it out.
 		DontDestroyOnLoad(gameObject);
 	}
 
 	public virtual IEnumerator Show()
 	{
-		gameObject.gameObject.GetComponent<DTween>().Alpha(0f, 1f, 1f, CurveType.smooth);
+		GetComponent<DTween>().Alpha(0f, 1f, 1f, CurveType.smooth);
 		yield return new WaitForSeconds(2f);
 		Application.LoadLevel("final");
 	}
 
 	public virtual void Hide()
 	{
-		gameObject.gameObject.GetComponent<DTween>().Alpha(1f, 0f, 0.1f, CurveType.smooth);
+		GetComponent<DTween>().Alpha(1f, 0f, 0.1f, CurveType.smooth);
 	}
 
 	public virtual void Main()

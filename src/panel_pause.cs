@@ -19,9 +19,9 @@ public class panel_pause : MonoBehaviour
 
     public virtual void Start()
     {
-        // The object must be named "_fxPlayer" and carry an fxPlayer component, or this cast
-        // throws on start.
-        _fxPlayer = ((fxPlayer) GameObject.Find("_fxPlayer").GetComponent("fxPlayer"));
+        // The object must be named "_fxPlayer" and carry an fxPlayer component, or this lookup
+        // fails on start.
+        _fxPlayer = GameObject.Find("_fxPlayer").GetComponent<fxPlayer>();
         init_y = transform.position.y;
         Vector3 localPos = transform.localPosition;
         localPos.x = 0;
@@ -35,7 +35,7 @@ public class panel_pause : MonoBehaviour
         showing = false;
         open = false;
         fxPlayer.Play(sonidosSacarMenu);
-        ((DTween) GetComponent("DTween")).PositionY(transform.position.y, hidePosY, hideTime, CurveType.quad);
+        GetComponent<DTween>().PositionY(transform.position.y, hidePosY, hideTime, CurveType.quad);
     }
     public virtual void Open()
     {
@@ -49,7 +49,7 @@ public class panel_pause : MonoBehaviour
         {
             fxPlayer.Play(sonidosSacarMenu);
             showing = true;
-            ((DTween) GetComponent("DTween")).PositionY(hidePosY, showPosY, 2 * hideTime, CurveType.smooth);
+            GetComponent<DTween>().PositionY(hidePosY, showPosY, 2 * hideTime, CurveType.smooth);
         }
     }
     public virtual bool IsVisible()
