@@ -8,18 +8,18 @@ public class loaderButton : UnityEngine.MonoBehaviour{
 		UnityEngine.Application.LoadLevel(0);
 		// The one second wait gives the scene time to load before Alice is looked up by name.
 		yield return new UnityEngine.WaitForSeconds(1);
-		UnityEngine.GameObject Alice = UnityEngine.GameObject.Find("Alice");
-		UnityEngine.Vector3 to = (Alice.transform.position + new UnityEngine.Vector3(10,0,0));
-		UnityEngine.MonoBehaviour.print("BACK TO LOADER : " + _Flags.GetFlagValue("location") + "/" +
+		UnityEngine.GameObject alice = UnityEngine.GameObject.Find("Alice");
+		UnityEngine.Vector3 to = (alice.transform.position + new UnityEngine.Vector3(10,0,0));
+		print("BACK TO LOADER : " + _Flags.GetFlagValue("location") + "/" +
 		_Flags.GetFlagValue("entry") + "/" +
-		Alice.transform.position.x+ "/" +
-		Alice.transform.position.y + "/" +
+		alice.transform.position.x+ "/" +
+		alice.transform.position.y + "/" +
 		(to.x) + "/" +
 		(to.y) + "/");
-		Alice.SendMessage("MSGTravel",(_Flags.GetFlagValue("location") +
+		alice.SendMessage("MSGTravel",(_Flags.GetFlagValue("location") +
 		"/" + _Flags.GetFlagValue("entry") + "/" +
-		((Alice.transform.position.x))+ "/" +
-		(Alice.transform.position.y) + "/" +
+		((alice.transform.position.x))+ "/" +
+		(alice.transform.position.y) + "/" +
 		(to.x) + "/" +
 		(to.y) + "/")
 		);

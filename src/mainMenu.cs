@@ -114,7 +114,7 @@ public class mainMenu : UnityEngine.MonoBehaviour{
 			if(langId >= langStrings.Length) langId = 0;
 			gameObject.GetComponentInChildren<UnityEngine.TextMesh>().text = langStringsComplete[langId];
 			_Flags.SetConfigStatus("language",langStrings[langId]);
-			UnityEngine.MonoBehaviour.print("Set Config lang : " + langStrings[langId]);
+			print("Set Config lang : " + langStrings[langId]);
 			// Texts are reloaded right away so the menu switches language without a restart.
 			LangManager.LoadTexts(langStrings[langId]);
 			_Flags.SaveConfig();
