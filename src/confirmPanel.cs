@@ -20,19 +20,16 @@ public class confirmPanel : MonoBehaviour
         // Looked up once by name; Start throws if no object named "_fxPlayer" exists when the
         // scene starts.
         this._fxPlayer = GameObject.Find("_fxPlayer").GetComponent<fxPlayer>();
-        return;
     }
 
     public virtual void MyOnMouseDown()
     {
         GetComponent<TextMesh>().color = Color.blue;
-        return;
     }
 
     public virtual void MyOnMouseExit()
     {
         GetComponent<TextMesh>().color = Color.white;
-        return;
     }
 
     /// <summary>
