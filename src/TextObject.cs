@@ -39,8 +39,7 @@ public partial class TextObject : MonoBehaviour
         // nothing.
         if (DebugLang != debugLang.NONE)
         {
-            debugLang lang = DebugLang;
-            if (lang == debugLang.ES)
+            if (DebugLang == debugLang.ES)
             {
                 // The language texts load only when this label has a positive size for that
                 // language. With the default -1, ActualizarTexto still reads whatever language was
@@ -55,7 +54,7 @@ public partial class TextObject : MonoBehaviour
                 // Runs after LoadTexts, so the text is read from the language just loaded.
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.EU)
+            else if (DebugLang == debugLang.EU)
             {
                 if (textSize_EU > 0)
                 {
@@ -64,7 +63,7 @@ public partial class TextObject : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_EU;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.EN)
+            else if (DebugLang == debugLang.EN)
             {
                 if (textSize_EN > 0)
                 {
@@ -73,7 +72,7 @@ public partial class TextObject : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_EN;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.DE)
+            else if (DebugLang == debugLang.DE)
             {
                 if (textSize_DE > 0)
                 {
@@ -82,7 +81,7 @@ public partial class TextObject : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_DE;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.FR)
+            else if (DebugLang == debugLang.FR)
             {
                 if (textSize_FR > 0)
                 {
@@ -91,7 +90,7 @@ public partial class TextObject : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_FR;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.IT)
+            else if (DebugLang == debugLang.IT)
             {
                 if (textSize_IT > 0)
                 {
@@ -100,7 +99,7 @@ public partial class TextObject : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_IT;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.PT)
+            else if (DebugLang == debugLang.PT)
             {
                 if (textSize_PT > 0)
                 {
@@ -199,10 +198,9 @@ public partial class TextObject : MonoBehaviour
     /// </summary>
     public virtual void ActualizaFormato()
     {
-        CodigoTexto codigo = codigoTexto;
         // The label branches mostly use size 4, but a few languages drop to 3 for particular
         // labels. For example, rotuloPereza uses 3 for EU, and rotuloMentira uses 3 for FR.
-        if (codigo == CodigoTexto.rotuloPereza)
+        if (codigoTexto == CodigoTexto.rotuloPereza)
         {
             //Formato 
             textSize_ES = 4;
@@ -217,7 +215,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = false;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.rotuloEmpatia)
+        else if (codigoTexto == CodigoTexto.rotuloEmpatia)
         {
             //Formato 
             textSize_ES = 4;
@@ -230,7 +228,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = false;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.rotuloAracne)
+        else if (codigoTexto == CodigoTexto.rotuloAracne)
         {
             //Formato 
             textSize_ES = 2;
@@ -243,7 +241,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = false;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.rotuloMentira)
+        else if (codigoTexto == CodigoTexto.rotuloMentira)
         {
             //Formato 
             textSize_ES = 4;
@@ -256,7 +254,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = false;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.rotuloPaciencia)
+        else if (codigoTexto == CodigoTexto.rotuloPaciencia)
         {
             //Formato 
             textSize_ES = 4;
@@ -269,7 +267,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = false;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.rotuloEnvidia)
+        else if (codigoTexto == CodigoTexto.rotuloEnvidia)
         {
             //Formato 
             textSize_ES = 4;
@@ -282,7 +280,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = false;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.rotuloMusa)
+        else if (codigoTexto == CodigoTexto.rotuloMusa)
         {
             //Formato 
             textSize_ES = 4;
@@ -295,24 +293,24 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = false;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.si
-            || codigo == CodigoTexto.no
-            || codigo == CodigoTexto.nueva
-            || codigo == CodigoTexto.continuar
-            || codigo == CodigoTexto.guardar
-            || codigo == CodigoTexto.cargar
-            || codigo == CodigoTexto.completado
-            || codigo == CodigoTexto.opciones
-            || codigo == CodigoTexto.salir
-            || codigo == CodigoTexto.iconosPequenos
-            || codigo == CodigoTexto.iconosGrandes
-            || codigo == CodigoTexto.musicaSi
-            || codigo == CodigoTexto.musicaNo
-            || codigo == CodigoTexto.volver
-            || codigo == CodigoTexto.estasSeguro
-            || codigo == CodigoTexto.vacio
-            || codigo == CodigoTexto.seguroGuardar
-            || codigo == CodigoTexto.empezar)
+        else if (codigoTexto == CodigoTexto.si
+            || codigoTexto == CodigoTexto.no
+            || codigoTexto == CodigoTexto.nueva
+            || codigoTexto == CodigoTexto.continuar
+            || codigoTexto == CodigoTexto.guardar
+            || codigoTexto == CodigoTexto.cargar
+            || codigoTexto == CodigoTexto.completado
+            || codigoTexto == CodigoTexto.opciones
+            || codigoTexto == CodigoTexto.salir
+            || codigoTexto == CodigoTexto.iconosPequenos
+            || codigoTexto == CodigoTexto.iconosGrandes
+            || codigoTexto == CodigoTexto.musicaSi
+            || codigoTexto == CodigoTexto.musicaNo
+            || codigoTexto == CodigoTexto.volver
+            || codigoTexto == CodigoTexto.estasSeguro
+            || codigoTexto == CodigoTexto.vacio
+            || codigoTexto == CodigoTexto.seguroGuardar
+            || codigoTexto == CodigoTexto.empezar)
         {
             //Formato Pantalla
             textSize_ES = 4;
@@ -325,7 +323,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialDedo)
+        else if (codigoTexto == CodigoTexto.tutorialDedo)
         {
             //Formato 
             textSize_ES = 4;
@@ -338,7 +336,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialDedo2)
+        else if (codigoTexto == CodigoTexto.tutorialDedo2)
         {
             //Formato 
             textSize_ES = 4;
@@ -351,7 +349,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialMover)
+        else if (codigoTexto == CodigoTexto.tutorialMover)
         {
             //Formato 
             textSize_ES = 5;
@@ -364,7 +362,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialToca)
+        else if (codigoTexto == CodigoTexto.tutorialToca)
         {
             //Formato 
             textSize_ES = 4;
@@ -378,7 +376,7 @@ public partial class TextObject : MonoBehaviour
             // tutorialToca wraps at 20 instead of 40, so its lines stay about half as wide.
             maxLineSize = 20;
         }
-        else if (codigo == CodigoTexto.tutorialInteractuar)
+        else if (codigoTexto == CodigoTexto.tutorialInteractuar)
         {
             //Formato 
             textSize_ES = 4.5f;
@@ -391,7 +389,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialPerezaDormido)
+        else if (codigoTexto == CodigoTexto.tutorialPerezaDormido)
         {
             //Formato 
             textSize_ES = 5;
@@ -404,7 +402,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialInventario)
+        else if (codigoTexto == CodigoTexto.tutorialInventario)
         {
             //Formato 
             textSize_ES = 5;
@@ -417,7 +415,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialDespiertaPereza)
+        else if (codigoTexto == CodigoTexto.tutorialDespiertaPereza)
         {
             //Formato 
             textSize_ES = 5;
@@ -430,7 +428,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialConversacion1)
+        else if (codigoTexto == CodigoTexto.tutorialConversacion1)
         {
             //Formato 
             textSize_ES = 5;
@@ -443,7 +441,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialConversacion2)
+        else if (codigoTexto == CodigoTexto.tutorialConversacion2)
         {
             //Formato 
             textSize_ES = 5;
@@ -456,7 +454,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.atril)
+        else if (codigoTexto == CodigoTexto.atril)
         {
             //Formato 
             textSize_ES = 5;
@@ -469,7 +467,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutoCollar)
+        else if (codigoTexto == CodigoTexto.tutoCollar)
         {
             //Formato 
             textSize_ES = 5;
@@ -482,7 +480,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.playa)
+        else if (codigoTexto == CodigoTexto.playa)
         {
             //Formato 
             textSize_ES = 4.5f;
@@ -495,9 +493,9 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.barrancoEstrellas
-            || codigo == CodigoTexto.laberitnoFin
-            || codigo == CodigoTexto.laberintoMedio)
+        else if (codigoTexto == CodigoTexto.barrancoEstrellas
+            || codigoTexto == CodigoTexto.laberitnoFin
+            || codigoTexto == CodigoTexto.laberintoMedio)
         {
             //Formato 
             textSize_ES = 4.5f;
@@ -510,7 +508,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.volcan)
+        else if (codigoTexto == CodigoTexto.volcan)
         {
             //Formato 
             textSize_ES = 5;
@@ -523,8 +521,8 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.buitres
-            || codigo == CodigoTexto.cuerda)
+        else if (codigoTexto == CodigoTexto.buitres
+            || codigoTexto == CodigoTexto.cuerda)
         {
             //Formato 
             textSize_ES = 4.5f;
@@ -537,7 +535,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.espejos)
+        else if (codigoTexto == CodigoTexto.espejos)
         {
             //Formato 
             textSize_ES = 5;
@@ -550,7 +548,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.arbol)
+        else if (codigoTexto == CodigoTexto.arbol)
         {
             //Formato 
             textSize_ES = 5;
@@ -563,7 +561,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.tutorialGirar)
+        else if (codigoTexto == CodigoTexto.tutorialGirar)
         {
             //Formato 
             textSize_ES = 4;
@@ -578,7 +576,7 @@ public partial class TextObject : MonoBehaviour
             // 3.
             maxLineSize = 18;
         }
-        else if (codigo == CodigoTexto.avisoWiimoteOff)
+        else if (codigoTexto == CodigoTexto.avisoWiimoteOff)
         {
             //Formato Pantalla
             textSize_ES = 2.7f;
@@ -591,7 +589,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.avisoWiimoteOn)
+        else if (codigoTexto == CodigoTexto.avisoWiimoteOn)
         {
             //Formato Pantalla
             textSize_ES = 2.7f;
@@ -604,7 +602,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.avisoCancion)
+        else if (codigoTexto == CodigoTexto.avisoCancion)
         {
             //Formato Pantalla
             textSize_ES = 2.7f;
@@ -617,7 +615,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.avisoMira)
+        else if (codigoTexto == CodigoTexto.avisoMira)
         {
             //Formato Pantalla
             textSize_ES = 2.7f;
@@ -630,7 +628,7 @@ public partial class TextObject : MonoBehaviour
             autoSetLines = true;
             maxLineSize = 40;
         }
-        else if (codigo == CodigoTexto.baldosas)
+        else if (codigoTexto == CodigoTexto.baldosas)
         {
             //Formato Pantalla
             textSize_ES = 5;

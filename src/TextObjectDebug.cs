@@ -30,8 +30,7 @@ public partial class TextObjectDebug : MonoBehaviour
     {
         if (DebugLang != debugLang.NONE)
         {
-            debugLang lang = DebugLang;
-            if (lang == debugLang.ES)
+            if (DebugLang == debugLang.ES)
             {
                 // Same gating as TextObject: the texts switch only if this label has a positive
                 // size for the chosen language.
@@ -42,7 +41,7 @@ public partial class TextObjectDebug : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_ES;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.EU)
+            else if (DebugLang == debugLang.EU)
             {
                 if (textSize_EU > 0)
                 {
@@ -51,7 +50,7 @@ public partial class TextObjectDebug : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_EU;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.EN)
+            else if (DebugLang == debugLang.EN)
             {
                 if (textSize_EN > 0)
                 {
@@ -60,7 +59,7 @@ public partial class TextObjectDebug : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_EN;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.DE)
+            else if (DebugLang == debugLang.DE)
             {
                 if (textSize_DE > 0)
                 {
@@ -69,7 +68,7 @@ public partial class TextObjectDebug : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_DE;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.FR)
+            else if (DebugLang == debugLang.FR)
             {
                 if (textSize_FR > 0)
                 {
@@ -78,7 +77,7 @@ public partial class TextObjectDebug : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_FR;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.IT)
+            else if (DebugLang == debugLang.IT)
             {
                 if (textSize_IT > 0)
                 {
@@ -87,7 +86,7 @@ public partial class TextObjectDebug : MonoBehaviour
                 gameObject.GetComponent<TextMesh>().characterSize = textSize_IT;
                 gameObject.GetComponent<TextMesh>().text = ActualizarTexto();
             }
-            else if (lang == debugLang.PT)
+            else if (DebugLang == debugLang.PT)
             {
                 if (textSize_PT > 0)
                 {

@@ -25,15 +25,14 @@ public class mainMenu : UnityEngine.MonoBehaviour{
 	private float posCenter = -375;
 	private float posDown = -1950;
 	public virtual void Start(){
-		behaviourButton behaviour = comportamiento;
 		
 		//CONTROL
-		if(behaviour == behaviourButton.control){
+		if(comportamiento == behaviourButton.control){
 			if(_Flags.GetConfigStatus("control") == "pad") gameObject.GetComponentInChildren<UnityEngine.TextMesh>().text = "Wiimote " + LangManager.no;
 			else gameObject.GetComponentInChildren<UnityEngine.TextMesh>().text = "Wiimote " + LangManager.si;
 		}
 		//CAMBIAR IDIOMA
-		else if(behaviour == behaviourButton.language){
+		else if(comportamiento == behaviourButton.language){
 			string compareLang = _Flags.GetConfigStatus("language");
 			// An unknown stored language leaves langId at 0, so English is shown.
 			for(int i = 0; i < langStrings.Length; i++){
@@ -45,48 +44,47 @@ public class mainMenu : UnityEngine.MonoBehaviour{
 	}
 	public virtual System.Collections.IEnumerator MyOnMouseUp(){
 		fxPlayer.Play(sonidosFX);
-		behaviourButton behaviour = comportamiento;
 		
 		//ELIMINAR PARTIDA
-		if(behaviour == behaviourButton.deleteGame){
+		if(comportamiento == behaviourButton.deleteGame){
 			// delGameId is zero-based while slot button names start at 1, so id 0 checks
 			// "btn_slot_1". Empty slots open no delete panel.
 			if(!UnityEngine.GameObject.Find("btn_slot_" + (delGameId + 1)).GetComponent<gameSlot>().isNew) UnityEngine.GameObject.Find("SlotController").GetComponent<slotManager>().ShowDeletePannel(delGameId);
 		}
 		//CONTINUAR
-		else if(behaviour == behaviourButton.continueGame){
+		else if(comportamiento == behaviourButton.continueGame){
 			StartCoroutine_Auto(UnityEngine.GameObject.Find("Controller").GetComponent<controladorDormitorio>().Continuar());
 		}
 		//NUEVA PARTIDA
-		else if(behaviour == behaviourButton.startNewGame){
+		else if(comportamiento == behaviourButton.startNewGame){
 			UnityEngine.GameObject.Find("Alice").GetComponent<Alice>().Freeze();
 			UnityEngine.GameObject.Find("StatsManager").GetComponent<statsManager>().StartNewGame();
 			UnityEngine.GameObject.Find("Controller").GetComponent<controladorDormitorio>().StartNewGame();
 			fxPlayer.Play(sonidosSacarMenu);
 		}
 		//GUARDA PARTIDA
-		else if(behaviour == behaviourButton.saveGame){
+		else if(comportamiento == behaviourButton.saveGame){
 			StartCoroutine_Auto(UnityEngine.GameObject.Find("SlotController").GetComponent<slotManager>().ShowSlots(2));
 			fxPlayer.Play(sonidosSacarMenu);
 			
 		}
 		//START NEW GAME FROM NEW GAME ON PAUSE
-		else if(behaviour == behaviourButton.newGame){
+		else if(comportamiento == behaviourButton.newGame){
 			StartCoroutine_Auto(UnityEngine.GameObject.Find("Controller").GetComponent<controladorDormitorio>().QuitarMenu());
 			fxPlayer.Play(sonidosSacarMenu);
 		}
 		//CARGAR PARTIDA
-		else if(behaviour == behaviourButton.loadGame){
+		else if(comportamiento == behaviourButton.loadGame){
 			StartCoroutine_Auto(UnityEngine.GameObject.Find("SlotController").GetComponent<slotManager>().ShowSlots(0));
 			fxPlayer.Play(sonidosSacarMenu);
 		}
 		//ATRÁS DE CARGAR PARTIDA
-		else if(behaviour == behaviourButton.backFromSlots){
+		else if(comportamiento == behaviourButton.backFromSlots){
 			StartCoroutine_Auto(UnityEngine.GameObject.Find("SlotController").GetComponent<slotManager>().BackFromSlots());
 			fxPlayer.Play(sonidosSacarMenu);
 		}
 		//CONTROL
-		else if(behaviour == behaviourButton.control){
+		else if(comportamiento == behaviourButton.control){
 			// Toggles between pad and wiimote. Any value other than "pad" counts as wiimote, so
 			// the first press sets pad.
 			if(_Flags.GetConfigStatus("control") == "pad"){
@@ -108,7 +106,7 @@ public class mainMenu : UnityEngine.MonoBehaviour{
 			}
 		}
 		//CAMBIAR IDIOMA
-		else if(behaviour == behaviourButton.language){
+		else if(comportamiento == behaviourButton.language){
 			// Cycles through the languages and wraps after the last one back to English.
 			langId++;
 			if(langId >= langStrings.Length) langId = 0;
@@ -120,7 +118,7 @@ public class mainMenu : UnityEngine.MonoBehaviour{
 			_Flags.SaveConfig();
 		}
 		//CAMBIAR AL MENU DE OPCIONES
-		else if(behaviour == behaviourButton.inGameOptions){
+		else if(comportamiento == behaviourButton.inGameOptions){
 			// The options panel is given its width before sliding in, and the main panel is
 			// flattened only after the one second slide ends.
 			UnityEngine.Vector3 optScale = iGOptPannel.transform.localScale;
@@ -135,7 +133,7 @@ public class mainMenu : UnityEngine.MonoBehaviour{
 			fxPlayer.Play(sonidosSacarMenu);
 		}
 		//VUELVE DEL MENU DE OPCIONES
-		else if(behaviour == behaviourButton.backFromIngameOptions){
+		else if(comportamiento == behaviourButton.backFromIngameOptions){
 			// The reverse of the options slide: the main panel is restored first, and the options
 			// panel is hidden after the slide.
 			UnityEngine.Vector3 mainScale = iGMainPannel.transform.localScale;
@@ -150,7 +148,7 @@ public class mainMenu : UnityEngine.MonoBehaviour{
 			fxPlayer.Play(sonidosSacarMenu);
 		}
 		//SALIR
-		else if(behaviour == behaviourButton.exit){
+		else if(comportamiento == behaviourButton.exit){
 			UnityEngine.GameObject.Find("Alice").GetComponent<Alice>().Freeze();
 			iGMainPannel.SendMessage("Close");
 			// DormitorioOrigen is set to 0 before leaving the scene.

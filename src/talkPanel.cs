@@ -373,21 +373,20 @@ public class talkPanel : MonoBehaviour
 		saliendo = true;
 		// The code is "conversaciones_" plus the talker index. Any other talker gives "0".
 		string tempCodigo = "conversaciones_";
-		TalkerId tId = lastTalker;
-		if (tId == TalkerId.Pereza)
+		if (lastTalker == TalkerId.Pereza)
 		{
 			tempCodigo = tempCodigo + "0";
 			GetComponent<desbloquearConversaciones>().CheckConvPereza();
 		}
-		else if (tId == TalkerId.Arpa)
+		else if (lastTalker == TalkerId.Arpa)
 			tempCodigo = tempCodigo + "1";
-		else if (tId == TalkerId.Atenea)
+		else if (lastTalker == TalkerId.Atenea)
 			tempCodigo = tempCodigo + "2";
-		else if (tId == TalkerId.NinyoPlaya)
+		else if (lastTalker == TalkerId.NinyoPlaya)
 			tempCodigo = tempCodigo + "3";
-		else if (tId == TalkerId.NinyoBarranco)
+		else if (lastTalker == TalkerId.NinyoBarranco)
 			tempCodigo = tempCodigo + "4";
-		else if (tId == TalkerId.Mentira)
+		else if (lastTalker == TalkerId.Mentira)
 			tempCodigo = tempCodigo + "5";
 		else
 			tempCodigo = "0";
