@@ -64,9 +64,9 @@ public class OnTouchDown : MonoBehaviour
 	{
 	puntero = GameObject.Find("cursorPointer").transform;
 	}
-	var playerPos = puntero.position;
+	var pointerPos = puntero.position;
 	// A zero direction makes the raycast a point test at the cursor position.
-	var hit = Physics2D.Raycast(playerPos, Vector2.zero);
+	var hit = Physics2D.Raycast(pointerPos, Vector2.zero);
 	if (hit.transform)
 	{
 	if (hit.transform == entidad)
