@@ -8,10 +8,6 @@ public class desbloquearConversaciones : MonoBehaviour
 	int estadoVentanas;
 	int estadoEspejos;
 
-	public desbloquearConversaciones() {
-
-	}
-
 	/// <summary>
 	/// Each check runs at most once per component, since it raises its state counter above zero
 	/// first.

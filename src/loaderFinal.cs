@@ -9,10 +9,6 @@ using System.Collections;
 [Serializable]
 public class loaderFinal : MonoBehaviour
 {
-	public loaderFinal()
-	{
-	}
-
 	public virtual void Start()
 	{
 		_Flags.SetConversationFlag(TalkerId.Pereza, 7, 1);

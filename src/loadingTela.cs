@@ -3,11 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class loadingTela : MonoBehaviour
 {
-
-	public loadingTela()
-	{
-	}
-
 	public virtual void Start()
 	{
 		// The overlay starts fully transparent, fading over 0.1 s.
