@@ -21,7 +21,7 @@ public class final_flash : MonoBehaviour
 	public virtual void Start () 
 	{	
 		GameObject managerObject = GameObject.Find("manager");
-		sManager = managerObject.GetComponent("final_manager") as final_manager;
+		sManager = managerObject.GetComponent<final_manager>();
 		
 		Vector3 pos = transform.position;
 		pos.y = 4100;

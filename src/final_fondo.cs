@@ -13,7 +13,7 @@ public class final_fondo : MonoBehaviour
 	public virtual void Start () 
 	{
 		GameObject managerObject = GameObject.Find("manager");
-		sManager = managerObject.GetComponent("final_manager") as final_manager;
+		sManager = managerObject.GetComponent<final_manager>();
 	}
 	 
 	public virtual void Update () 
