@@ -46,50 +46,34 @@ public class final_giganteEleva : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("manager");
-		sManager = gameObject.GetComponent("final_manager") as final_manager;
-		sCabezaBajar = cabezaBajar.GetComponent("animation") as animation;
-		sCabezaSubir = cabezaSubir.GetComponent("animation") as animation;
+		GameObject managerObject = GameObject.Find("manager");
+		sManager = managerObject.GetComponent<final_manager>();
+		sCabezaBajar = cabezaBajar.GetComponent<animation>();
+		sCabezaSubir = cabezaSubir.GetComponent<animation>();
 		posCabeza = cabezaBajar.transform.position;
 	}
 
 	public virtual void Update()
 	{
-		int num = default(int);
-		Vector3 position;
-		float num2;
-		Vector3 vector;
-		float num3;
-		Vector3 vector2;
-		int num4;
-		Vector3 vector3;
 		if (sManager.timer < timeStart || sManager.timer > timeEnd)
 		{
-			num4 = -10000;
-			vector3 = base.transform.position;
-			float x;
-			vector3.x = x = num4;
-			Vector3 position2;
-			base.transform.position = position2 = vector3;
+			Vector3 parkedPosition = transform.position;
+			parkedPosition.x = -10000;
+			transform.position = parkedPosition;
 			return;
 		}
-		num3 = 0;
-		vector2 = base.transform.position;
-		float x2;
-		vector2.x = x2 = num3;
-		Vector3 position3;
-		base.transform.position = position3 = vector2;
+		Vector3 position = transform.position;
+		position.x = 0;
+		transform.position = position;
 		// From timeEleva on, the hands accelerate upward at 40 units/s²; after 2 s elevaVel is 80
 		// and they move 80 units per second.
 		if (sManager.timer >= timeEleva)
 		{
 			elevaVel = elevaVel + 40f * Time.deltaTime;
-			num2 = manos.position.y + elevaVel * Time.deltaTime;
-			vector = manos.position;
-			float y;
-			vector.y = y = num2;
-			Vector3 position4;
-			manos.position = position4 = vector;
+			float manosY = manos.position.y + elevaVel * Time.deltaTime;
+			Vector3 manosPosition = manos.position;
+			manosPosition.y = manosY;
+			manos.position = manosPosition;
 		}
 		timeVirutas -= Time.deltaTime;
 		// Debris spawns only while timeVirutas is still positive, so each head animation sheds
@@ -103,8 +87,7 @@ public class final_giganteEleva : MonoBehaviour
 		// of the two head renderers is shown at a time.
 		if (!(timeCabeza >= 0f))
 		{
-			num = aniCabeza;
-			if (num == 0)
+			if (aniCabeza == 0)
 			{
 				cabezaBajar.renderer.enabled = true;
 				cabezaSubir.renderer.enabled = false;
@@ -113,7 +96,7 @@ public class final_giganteEleva : MonoBehaviour
 				timeCabeza = 2f;
 				timeVirutas = 2f;
 			}
-			else if (num == 1)
+			else if (aniCabeza == 1)
 			{
 				cabezaBajar.renderer.enabled = false;
 				cabezaSubir.renderer.enabled = true;
@@ -122,7 +105,7 @@ public class final_giganteEleva : MonoBehaviour
 				timeCabeza = 2f;
 				timeVirutas = 2f;
 			}
-			else if (num == 2)
+			else if (aniCabeza == 2)
 			{
 				cabezaBajar.renderer.enabled = true;
 				cabezaSubir.renderer.enabled = false;
@@ -131,7 +114,7 @@ public class final_giganteEleva : MonoBehaviour
 				timeCabeza = 3f;
 				timeVirutas = 2f;
 			}
-			else if (num == 3)
+			else if (aniCabeza == 3)
 			{
 				cabezaBajar.renderer.enabled = false;
 				cabezaSubir.renderer.enabled = true;
@@ -140,7 +123,7 @@ public class final_giganteEleva : MonoBehaviour
 				timeCabeza = 3f;
 				timeVirutas = 2f;
 			}
-			else if (num == 4)
+			else if (aniCabeza == 4)
 			{
 				// The last step never advances aniCabeza; the 10000 s wait keeps it from replaying
 				// within the scene.
