@@ -26,14 +26,13 @@ public class final_libelulas : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("manager");
-		sManager = gameObject.GetComponent("final_manager") as final_manager;
+		GameObject managerObject = GameObject.Find("manager");
+		sManager = managerObject.GetComponent<final_manager>();
 		particulas = (ParticleSystem)GetComponentInChildren(typeof(ParticleSystem));
 	}
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (sManager.timer >= timeStart && !activo)
 		{
 			gameObject.SendMessage("FollowSpline");
@@ -42,7 +41,7 @@ public class final_libelulas : MonoBehaviour
 		}
 		// Once destroyed the component never runs again, so the start branch cannot fire a second
 		// time.
-		if (sManager.timer >= timeEnd && activo == flag)
+		if (sManager.timer >= timeEnd && activo)
 		{
 			activo = false;
 			particulas.Stop();
