@@ -28,28 +28,27 @@ public class final_manager : MonoBehaviour
 		_Flags.SetFlagValue("gameEnded", "true");
 		PlayerPrefs.SetInt("DormitorioOrigen", 0);
 		_Flags.SetFlagsFinJuego();
-		int num = default(int);
 		transform.position = new Vector3(0f, 0f, 0f);
-		num = 0;
-		int num2 = componentes.Length;
-		while (num < num2)
+		int i = 0;
+		int componentCount = componentes.Length;
+		while (i < componentCount)
 		{
-			componentes[num].active = true;
-			num++;
+			componentes[i].active = true;
+			i++;
 		}
-		GameObject gameObject = GameObject.Find("_musicPlayer");
-		if ((bool)gameObject)
+		GameObject musicPlayerObject = GameObject.Find("_musicPlayer");
+		if (musicPlayerObject)
 		{
-			sMusicPlayer = gameObject.GetComponent("musicPlayer") as musicPlayer;
-			UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-			num = 0;
-			int num3 = mix.Length;
-			while (num < num3)
+			sMusicPlayer = musicPlayerObject.GetComponent<musicPlayer>();
+			UnityScript.Lang.Array clips = new UnityScript.Lang.Array();
+			i = 0;
+			int clipCount = mix.Length;
+			while (i < clipCount)
 			{
-				array.push(mix[num]);
-				num++;
+				clips.push(mix[i]);
+				i++;
 			}
-			sMusicPlayer.newMix(array);
+			sMusicPlayer.newMix(clips);
 			sMusicPlayer.volumeMax = 1f;
 		}
 		GameObject.Find("loaderFinal").GetComponent<loaderFinal>().Hide();
@@ -65,7 +64,7 @@ public class final_manager : MonoBehaviour
 			_Flags.Save();
 			_Flags.SetFlagValueNoSave("location", "dormitorio");
 			_Flags.SetFlagValueNoSave("entry", "puerta");
-			if ((bool)sMusicPlayer) sMusicPlayer.volumeMax = 0.125f;
+			if (sMusicPlayer) sMusicPlayer.volumeMax = 0.125f;
 			Application.LoadLevel("dormitorio");
 		}
 	}
