@@ -61,9 +61,9 @@ public class final_manos : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("manager");
-		sManager = gameObject.GetComponent("final_manager") as final_manager;
-		sPulse = GetComponent("Pulse") as Pulse;
+		GameObject managerObject = GameObject.Find("manager");
+		sManager = managerObject.GetComponent<final_manager>();
+		sPulse = GetComponent<Pulse>();
 		pos = transform.position;
 		int i;
 		for (i = 0; i < dedos.Length; i++)
@@ -110,12 +110,11 @@ public class final_manos : MonoBehaviour
 		{
 			return;
 		}
-		string text = this.name;
-		if (text == "gigante_palmas4")
+		if (name == "gigante_palmas4")
 		{
 			alice.Play("final");
 		}
-		else if (text == "gigante_palmas7")
+		else if (name == "gigante_palmas7")
 		{
 			alice.Play("final");
 		}
@@ -123,31 +122,17 @@ public class final_manos : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int i = default(int);
-		float x;
-		Vector3 position;
-		float num;
-		Vector3 vector;
-		int num2;
-		Vector3 vector2;
-		float num3;
-		Vector3 vector3;
 		if (autohide)
 		{
 			if (sManager.timer >= timeStart && sManager.timer < timeEnd)
 			{
-				x = pos.x;
+				Vector3 position = transform.position;
+				position.x = pos.x;
+				transform.position = position;
+				float y = transform.position.y + velY * Time.deltaTime;
 				position = transform.position;
-				float x2;
-				position.x = x2 = x;
-				Vector3 position2;
-				transform.position = position2 = position;
-				num = transform.position.y + velY * Time.deltaTime;
-				vector = transform.position;
-				float y;
-				vector.y = y = num;
-				Vector3 position3;
-				transform.position = position3 = vector;
+				position.y = y;
+				transform.position = position;
 				if (!alicePlaying)
 				{
 					AnimateAlice();
@@ -156,16 +141,13 @@ public class final_manos : MonoBehaviour
 			}
 			else
 			{
-				num2 = -10000;
-				vector2 = transform.position;
-				float x3;
-				vector2.x = x3 = num2;
-				Vector3 position4;
-				transform.position = position4 = vector2;
+				Vector3 parkedPosition = transform.position;
+				parkedPosition.x = -10000;
+				transform.position = parkedPosition;
 				sPulse.enabled = false;
 			}
 		}
-		for (i = 0; i < dedos.Length; i++)
+		for (int i = 0; i < dedos.Length; i++)
 		{
 			// An active finger's timer is decremented twice per frame, so active spans last about
 			// half their drawn length.
@@ -184,12 +166,10 @@ public class final_manos : MonoBehaviour
 				ang[i] = ang[i] + vel[i] * Time.deltaTime;
 				// Finger swing is a cosine of ±rad degrees about z; with rad 3 and vel 6 it swings
 				// ±3° about once a second.
-				num3 = Mathf.Cos(ang[i]) * rad[i];
-				vector3 = dedos[i].eulerAngles;
-				float z;
-				vector3.z = z = num3;
-				Vector3 eulerAngles;
-				dedos[i].eulerAngles = eulerAngles = vector3;
+				float swing = Mathf.Cos(ang[i]) * rad[i];
+				Vector3 eulerAngles = dedos[i].eulerAngles;
+				eulerAngles.z = swing;
+				dedos[i].eulerAngles = eulerAngles;
 			}
 		}
 	}
