@@ -29,44 +29,31 @@ public class final_nubes : MonoBehaviour
 
 	public virtual void Reset(int n)
 	{
-		float y = size;
 		Vector3 localScale = nubes[n].localScale;
-		float y2;
-		localScale.y = y2 = y;
-		Vector3 localScale2;
-		nubes[n].localScale = localScale2 = localScale;
+		localScale.y = size;
+		nubes[n].localScale = localScale;
 		// Negative x scale mirrors the cloud for variety.
 		if (UnityEngine.Random.Range(0, 100) < 50)
 		{
-			float x = size;
-			Vector3 localScale3 = nubes[n].localScale;
-			float x2;
-			localScale3.x = x2 = x;
-			Vector3 localScale4;
-			nubes[n].localScale = localScale4 = localScale3;
+			localScale = nubes[n].localScale;
+			localScale.x = size;
+			nubes[n].localScale = localScale;
 		}
 		else
 		{
-			float x3 = 0f - size;
-			Vector3 localScale5 = nubes[n].localScale;
-			float x4;
-			localScale5.x = x4 = x3;
-			Vector3 localScale6;
-			nubes[n].localScale = localScale6 = localScale5;
+			localScale = nubes[n].localScale;
+			localScale.x = 0f - size;
+			nubes[n].localScale = localScale;
 		}
 		// Respawn height is 1000 to 1999 and x is 0 to 1367.
-		int num = UnityEngine.Random.Range(1000, 2000);
+		int y = UnityEngine.Random.Range(1000, 2000);
 		Vector3 position = nubes[n].position;
-		float y3;
-		position.y = y3 = num;
-		Vector3 position2;
-		nubes[n].position = position2 = position;
-		int num2 = UnityEngine.Random.Range(0, 1368);
-		Vector3 position3 = nubes[n].position;
-		float x5;
-		position3.x = x5 = num2;
-		Vector3 position4;
-		nubes[n].position = position4 = position3;
+		position.y = y;
+		nubes[n].position = position;
+		int x = UnityEngine.Random.Range(0, 1368);
+		position = nubes[n].position;
+		position.x = x;
+		nubes[n].position = position;
 	}
 
 	public virtual void Update()
@@ -76,12 +63,10 @@ public class final_nubes : MonoBehaviour
 		{
 			if (!(nubes[i].position.y <= -2000f))
 			{
-				float num = nubes[i].position.y - vel;
+				float y = nubes[i].position.y - vel;
 				Vector3 position = nubes[i].position;
-				float y;
-				position.y = y = num;
-				Vector3 position2;
-				nubes[i].position = position2 = position;
+				position.y = y;
+				nubes[i].position = position;
 			}
 			else
 			{
