@@ -25,19 +25,16 @@ public class final_texto : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("manager");
-		sManager = gameObject.GetComponent("final_manager") as final_manager;
+		GameObject managerObject = GameObject.Find("manager");
+		sManager = managerObject.GetComponent<final_manager>();
 		posy = new float[textos.Length];
 		int i;
 		for (i = 0; i < textos.Length; i++)
 		{
-			TextMesh textMesh = (TextMesh)textos[i].GetComponent(typeof(TextMesh));
-			float a = alfa;
+			TextMesh textMesh = textos[i].GetComponent<TextMesh>();
 			Color color = textMesh.color;
-			float a2;
-			color.a = a2 = a;
-			Color color2;
-			textMesh.color = color2 = color;
+			color.a = alfa;
+			textMesh.color = color;
 			posy[i] = textos[i].localPosition.y;
 		}
 	}
@@ -57,21 +54,15 @@ public class final_texto : MonoBehaviour
 		int i;
 		for (i = 0; i < textos.Length; i++)
 		{
-			TextMesh textMesh = (TextMesh)textos[i].GetComponent(typeof(TextMesh));
-			float a = alfa;
+			TextMesh textMesh = textos[i].GetComponent<TextMesh>();
 			Color color = textMesh.color;
-			float num;
-			Vector3 localPosition;
-			float y;
-			color.a = num = a;
-			Color color2;
-			textMesh.color = color2 = color;
+			color.a = alfa;
+			textMesh.color = color;
 			// At alfa 0 the text sits 20 units above its rest y; at alfa 1 it is at rest.
-			num = posy[i] + 20f - alfa * 20f;
-			localPosition = textos[i].localPosition;
-			localPosition.y = y = num;
-			Vector3 localPosition2;
-			textos[i].localPosition = localPosition2 = localPosition;
+			float y = posy[i] + 20f - alfa * 20f;
+			Vector3 localPosition = textos[i].localPosition;
+			localPosition.y = y;
+			textos[i].localPosition = localPosition;
 		}
 	}
 
