@@ -68,40 +68,39 @@ public class final_ruedas : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("manager");
-		sManager = gameObject.GetComponent("final_manager") as final_manager;
-		sLuz1 = luz1.GetComponent("animation") as animation;
-		sLuz2 = luz2.GetComponent("animation") as animation;
-		sLuz3 = luz3.GetComponent("animation") as animation;
-		sLuz4 = luz4.GetComponent("animation") as animation;
+		GameObject managerObject = GameObject.Find("manager");
+		sManager = managerObject.GetComponent<final_manager>();
+		sLuz1 = luz1.GetComponent<animation>();
+		sLuz2 = luz2.GetComponent<animation>();
+		sLuz3 = luz3.GetComponent<animation>();
+		sLuz4 = luz4.GetComponent<animation>();
 		// Clearing the rings changes the texture assets themselves, which must be readable; each
 		// run starts from transparent.
-		float num = default(float);
-		float num2 = default(float);
-		num2 = 0f;
+		float x;
+		float y = 0f;
 		int height;
 		while (true)
 		{
-			height = (int)aro1.height;
-			if (!(num2 < (float)height))
+			height = aro1.height;
+			if (!(y < height))
 			{
 				break;
 			}
-			num = 0f;
+			x = 0f;
 			while (true)
 			{
-				int width = (int)aro1.width;
-				if (!(num < (float)width))
+				int width = aro1.width;
+				if (!(x < width))
 				{
 					break;
 				}
-				aro1.SetPixel((int)num, (int)num2, new Color(0f, 0f, 0f, 0f));
-				aro2.SetPixel((int)num, (int)num2, new Color(0f, 0f, 0f, 0f));
-				aro3.SetPixel((int)num, (int)num2, new Color(0f, 0f, 0f, 0f));
-				aro4.SetPixel((int)num, (int)num2, new Color(0f, 0f, 0f, 0f));
-				num += 1f;
+				aro1.SetPixel((int)x, (int)y, new Color(0f, 0f, 0f, 0f));
+				aro2.SetPixel((int)x, (int)y, new Color(0f, 0f, 0f, 0f));
+				aro3.SetPixel((int)x, (int)y, new Color(0f, 0f, 0f, 0f));
+				aro4.SetPixel((int)x, (int)y, new Color(0f, 0f, 0f, 0f));
+				x += 1f;
 			}
-			num2 += 1f;
+			y += 1f;
 		}
 		aro1.Apply();
 		aro2.Apply();
@@ -165,9 +164,9 @@ public class final_ruedas : MonoBehaviour
 			// Grows by 0.008 per second until x reaches 1.2; y follows x.
 			if (!(transform.localScale.x >= 1.2f))
 			{
-				float num2 = transform.localScale.x + 0.008f * Time.deltaTime;
+				float scaleX = transform.localScale.x + 0.008f * Time.deltaTime;
 				Vector3 localScale = transform.localScale;
-				localScale.x = num2;
+				localScale.x = scaleX;
 				transform.localScale = localScale;
 			}
 			float x = transform.localScale.x;
@@ -180,33 +179,33 @@ public class final_ruedas : MonoBehaviour
 		if (!(sManager.timer <= 17f) && !(sManager.timer >= 25f))
 		{
 			vibra();
-			float num3 = sManager.timer - 17f;
-			float num6 = -684f + UnityEngine.Random.Range(0f - num3, num3);
+			float shake = sManager.timer - 17f;
+			float fondoX = -684f + UnityEngine.Random.Range(0f - shake, shake);
 			Vector3 fondoPos = fondo.transform.localPosition;
-			fondoPos.x = num6;
+			fondoPos.x = fondoX;
 			fondo.transform.localPosition = fondoPos;
-			float num8 = 384f + UnityEngine.Random.Range(0f - num3, num3);
+			float fondoY = 384f + UnityEngine.Random.Range(0f - shake, shake);
 			Vector3 fondoPos2 = fondo.transform.localPosition;
-			fondoPos2.y = num8;
+			fondoPos2.y = fondoY;
 			fondo.transform.localPosition = fondoPos2;
-			float rocasX = UnityEngine.Random.Range(0f - num3, num3);
+			float rocasX = UnityEngine.Random.Range(0f - shake, shake);
 			Vector3 rocasPos = rocas.transform.localPosition;
 			rocasPos.x = rocasX;
 			rocas.transform.localPosition = rocasPos;
-			float rocasY = UnityEngine.Random.Range(0f - num3, num3);
+			float rocasY = UnityEngine.Random.Range(0f - shake, shake);
 			Vector3 rocasPos2 = rocas.transform.localPosition;
 			rocasPos2.y = rocasY;
 			rocas.transform.localPosition = rocasPos2;
 			// Debris chance per frame climbs from 40% to 48%, spawning on one of four radii at a
 			// random angle, 10 units in front.
-			if (UnityEngine.Random.Range(0, 100) < 40 + num3)
+			if (UnityEngine.Random.Range(0, 100) < 40 + shake)
 			{
 				// radio needs at least four entries, since the index is drawn from 0 to 3.
-				float num4 = UnityEngine.Random.Range(0, 360);
-				int num5 = UnityEngine.Random.Range(0, 4);
-				float num9 = (float)(Math.Cos((double)(num4 * 0.017453292f)) * (double)radio[num5]);
-				float num10 = (float)(Math.Sin((double)(num4 * 0.017453292f)) * (double)radio[num5]);
-				UnityEngine.Object.Instantiate(viruta, new Vector3(transform.position.x + num9, transform.position.y + num10, transform.position.z - 10f), Quaternion.identity);
+				float angle = UnityEngine.Random.Range(0, 360);
+				int radioIndex = UnityEngine.Random.Range(0, 4);
+				float offsetX = (float)(Math.Cos(angle * Mathf.Deg2Rad) * radio[radioIndex]);
+				float offsetY = (float)(Math.Sin(angle * Mathf.Deg2Rad) * radio[radioIndex]);
+				UnityEngine.Object.Instantiate(viruta, new Vector3(transform.position.x + offsetX, transform.position.y + offsetY, transform.position.z - 10f), Quaternion.identity);
 			}
 		}
 		if (sManager.timer > 20f && !luz)
@@ -219,12 +218,9 @@ public class final_ruedas : MonoBehaviour
 		}
 		if (sManager.timer > timeEnd)
 		{
-			int num11 = -10000;
 			Vector3 position = transform.position;
-			float x5;
-			position.x = x5 = num11;
-			Vector3 position2;
-			transform.position = position2 = position;
+			position.x = -10000;
+			transform.position = position;
 		}
 	}
 
