@@ -61,10 +61,9 @@ public class externScene : MonoBehaviour
 			// ShowScene sets its x scale.
 			externObjects[i].parent = loadingScr;
 			externObjects[i].localPosition = cameraRefPosition;
-			float num = 0;
 			Vector3 localScale = externObjects[i].localScale;
-			float num3 = (localScale.x = num);
-			Vector3 vector3 = (externObjects[i].localScale = localScale);
+			localScale.x = 0;
+			externObjects[i].localScale = localScale;
 		}
 	}
 
@@ -113,32 +112,30 @@ public class externScene : MonoBehaviour
 		GameObject.Find("loadingScreen").GetComponent<loadingScreen>().FadeIn();
 		// Each one-second wait lets a fade finish before the scene changes under it.
 		yield return new WaitForSeconds(1f);
-		float x = temXScale;
-		Vector3 vector = externObjects[sceneId].localScale;
-		vector.x = x;
-		externObjects[sceneId].localScale = vector;
-		if ((bool)libelula)
+		Vector3 sceneScale = externObjects[sceneId].localScale;
+		sceneScale.x = temXScale;
+		externObjects[sceneId].localScale = sceneScale;
+		if (libelula)
 		{
 			// The guide is squashed to zero height while the scene appears, then set back once its
 			// path has begun.
-			float y = 0;
 			Vector3 localScale = this.libelula.transform.localScale;
-			localScale.y = y;
+			localScale.y = 0;
 			this.libelula.transform.localScale = localScale;
 		}
 		StartCoroutine(GameObject.Find("loadingScreen").GetComponent<loadingScreen>().FadeOut(false));
 		yield return new WaitForSeconds(1f);
-		if ((bool)libelula)
+		if (libelula)
 		{
 			// Duration is sent before the path so that the route runs for
 			// fireflyPathTimes[sceneId] seconds.
 			this.libelula.SendMessage("SetDuration", fireflyPathTimes[sceneId]);
 		}
-		if ((bool)libelula)
+		if (libelula)
 		{
 			this.libelula.SendMessage("FollowSplineRute", fireflyPaths[sceneId]);
 		}
-		if ((bool)libelula)
+		if (libelula)
 		{
 			this.libelula.GetComponentInChildren<ParticleSystem>().Play();
 		}
@@ -146,32 +143,30 @@ public class externScene : MonoBehaviour
 		Invoke("HideAll", 0f);
 		Invoke("ShowAll", 0f);
 		PlayAllSounds();
-		if ((bool)libelula)
+		if (libelula)
 		{
-			float y2 = 1f;
 			Vector3 localScale2 = this.libelula.transform.localScale;
-			localScale2.y = y2;
+			localScale2.y = 1f;
 			this.libelula.transform.localScale = localScale2;
 		}
-		if ((bool)libelula)
+		if (libelula)
 		{
 			PlayLoop(0);
 		}
 		// Waits for the whole flight plus one second before fading back.
 		yield return new WaitForSeconds(fireflyPathTimes[sceneId] + 1f);
-		if ((bool)libelula)
+		if (libelula)
 		{
 			PlayFX(1);
 		}
 		GameObject.Find("loadingScreen").GetComponent<loadingScreen>().FadeIn();
 		yield return new WaitForSeconds(1f);
-		float x2 = 0;
-		Vector3 vector4 = externObjects[sceneId].localScale;
-		vector4.x = x2;
-		externObjects[sceneId].localScale = vector4;
+		sceneScale = externObjects[sceneId].localScale;
+		sceneScale.x = 0;
+		externObjects[sceneId].localScale = sceneScale;
 		StartCoroutine(GameObject.Find("loadingScreen").GetComponent<loadingScreen>().FadeOut(true));
 		yield return new WaitForSeconds(1f);
-		if ((bool)libelula)
+		if (libelula)
 		{
 			this.libelula.GetComponentInChildren<ParticleSystem>().Play();
 		}
@@ -195,16 +190,14 @@ public class externScene : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator ShowObject(int id)
 	{
-		float y = 0;
 		Vector3 localScale = objectsToShow[id].obj.localScale;
-		localScale.y = y;
+		localScale.y = 0;
 		objectsToShow[id].obj.localScale = localScale;
 		print("OBT TO SHOW HIDDEN ");
 		yield return new WaitForSeconds(objectsToShow[id].time);
 		print("OBT TO SHOW SHOWN ");
-		float y2 = 1f;
 		Vector3 localScale2 = objectsToShow[id].obj.localScale;
-		localScale2.y = y2;
+		localScale2.y = 1f;
 		objectsToShow[id].obj.localScale = localScale2;
 	}
 
@@ -213,14 +206,12 @@ public class externScene : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator HideObject(int id)
 	{
-		float y = 1f;
 		Vector3 localScale = objectsToHide[id].obj.localScale;
-		localScale.y = y;
+		localScale.y = 1f;
 		objectsToHide[id].obj.localScale = localScale;
 		yield return new WaitForSeconds(objectsToHide[id].time);
-		float y2 = 0;
 		Vector3 localScale2 = objectsToHide[id].obj.localScale;
-		localScale2.y = y2;
+		localScale2.y = 0;
 		objectsToHide[id].obj.localScale = localScale2;
 	}
 
