@@ -26,58 +26,53 @@ public class objectActions : MonoBehaviour
 	private string objDir;
 	private cursorPointer sCursorPointer;
 
-	public virtual new void Update ()
+	public virtual void Update ()
 	{
 		// Glow alpha cycles 0..1..0 every two seconds: 180 degrees per second through a cosine,
 		// mapped to 0.5 + cos * 0.5.
 		ang += 180 * Time.deltaTime;
 		
 		if (objectGlow) {
-			var ang2= 0.5f+Mathf.Cos(Mathf.Deg2Rad * ang) * 0.5f;
+			var alpha= 0.5f+Mathf.Cos(Mathf.Deg2Rad * ang) * 0.5f;
 			var c = objectGlow.renderer.material.color;
 			
-			c.a = ang2;
+			c.a = alpha;
 			objectGlow.renderer.material.color = c;
 		}
 	}
 
-	public virtual new void Start ()
+	public virtual void Start ()
 	{
 		actionsWheel = GameObject.FindGameObjectWithTag("ActionsWheel");
 		
 		if (effect) {
 			// Effect is pushed to z -2000 and the glow to local z -5, fixing their depth relative
 			// to the rest of the scene.
-			var z_position= -2000;
-			var v = effect.transform.position;
+			var effectPosition = effect.transform.position;
 			
-			v.z = z_position;
-			effect.transform.position = v;
+			effectPosition.z = -2000;
+			effect.transform.position = effectPosition;
 		}
 		
 		if (objectGlow) {
 			// Glow starts hidden and tinted to r 0, g 0.4, b 1; Update only changes its alpha.
 			objectGlow.renderer.enabled = false;
 			
-			var objectglowZ= -5;
-			var v2 = objectGlow.transform.localPosition;
+			var glowPosition = objectGlow.transform.localPosition;
 			
-			v2.z = objectglowZ;
-			objectGlow.transform.localPosition = v2;
-			var r = 0;
+			glowPosition.z = -5;
+			objectGlow.transform.localPosition = glowPosition;
 			var c = objectGlow.renderer.material.color;
 			
-			c.r = r;
+			c.r = 0;
 			objectGlow.renderer.material.color = c;
-			var g = 0.4f;
 			var c2 = objectGlow.renderer.material.color;
 			
-			c2.g = g;
+			c2.g = 0.4f;
 			objectGlow.renderer.material.color = c2;
-			var b = 1;
 			var c3 = objectGlow.renderer.material.color;
 			
-			c3.b = b;
+			c3.b = 1;
 			objectGlow.renderer.material.color = c3;
 		}
 		
@@ -86,27 +81,27 @@ public class objectActions : MonoBehaviour
 		if (checkLocation && _Flags.GetObjectLocation(name) != Application.loadedLevelName) {
 			Delete();
 		}
-		var obj = GameObject.FindGameObjectWithTag("cursorPointer");
+		var cursorObject = GameObject.FindGameObjectWithTag("cursorPointer");
 		
-		sCursorPointer = obj.GetComponent("cursorPointer") as cursorPointer;
+		sCursorPointer = cursorObject.GetComponent<cursorPointer>();
 	}
 
 	public virtual void Delete ()
 	{
-		UnityEngine.Object.Destroy((this as Component).gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 
-	public virtual new void MyOnMouseEnter ()
+	public virtual void MyOnMouseEnter ()
 	{
-		sCursorPointer.SetOther((this as Component).gameObject);
-		sCursorPointer.SetOver((this as Component).gameObject);
+		sCursorPointer.SetOther(gameObject);
+		sCursorPointer.SetOver(gameObject);
 		
 		if (effect) {
 			effect.SendMessage("ShowEffect");
 		}
 	}
 
-	public virtual new void MyOnMouseExit ()
+	public virtual void MyOnMouseExit ()
 	{
 		sCursorPointer.SetOther(null);
 	}
@@ -114,10 +109,10 @@ public class objectActions : MonoBehaviour
 	/// <summary>
 	/// Ignored while Alice is in a minigame; otherwise she is stopped before any action.
 	/// </summary>
-	public virtual new IEnumerator MyOnMouseUpAction ()
+	public virtual IEnumerator MyOnMouseUpAction ()
 	{
 		var alice = GameObject.FindGameObjectWithTag("Alice");
-		var sAlice = (Alice) alice.GetComponent("Alice");
+		var sAlice = alice.GetComponent<Alice>();
 		
 		if (sAlice.inMiniGame) {
 			yield break;
@@ -128,18 +123,18 @@ public class objectActions : MonoBehaviour
 		// An empty cursor means no item is held, so the action wheel opens, but only when at least
 		// one action is enabled.
 		if (cursorName == string.Empty) {
-			var amo= "false";
-			var ae= "false";
-			var ah= "false";
+			var mouthFlag= "false";
+			var eyeFlag= "false";
+			var handFlag= "false";
 			if (this.actionMouth || this.actionEye || this.actionHand) {
 				if (this.actionMouth) {
-					amo = "true";
+					mouthFlag = "true";
 				}
 				if (this.actionEye) {
-					ae = "true";
+					eyeFlag = "true";
 				}
 				if (this.actionHand) {
-					ah = "true";
+					handFlag = "true";
 				}
 				
 				yield return new WaitForSeconds(0.125f);
@@ -147,21 +142,21 @@ public class objectActions : MonoBehaviour
 				// Slash-separated message: name, x, y, the three action flags, then x, y and scale
 				// x for the hand, mouth and eye positions; all three position objects must be
 				// assigned.
-				var objo= name + "/" + transform.position.x + "/" + transform.position.y + "/" + amo + "/" + ae + "/" + ah + "/" + actionHandPosition.transform.position.x + "/" + actionHandPosition.transform.position.y + "/" + actionHandPosition.transform.localScale.x + "/" + actionMouthPosition.transform.position.x + "/" + actionMouthPosition.transform.position.y + "/" + actionMouthPosition.transform.localScale.x + "/" + actionEyePosition.transform.position.x + "/" + actionEyePosition.transform.position.y + "/" + actionEyePosition.transform.localScale.x + "/";
+				var message= name + "/" + transform.position.x + "/" + transform.position.y + "/" + mouthFlag + "/" + eyeFlag + "/" + handFlag + "/" + actionHandPosition.transform.position.x + "/" + actionHandPosition.transform.position.y + "/" + actionHandPosition.transform.localScale.x + "/" + actionMouthPosition.transform.position.x + "/" + actionMouthPosition.transform.position.y + "/" + actionMouthPosition.transform.localScale.x + "/" + actionEyePosition.transform.position.x + "/" + actionEyePosition.transform.position.y + "/" + actionEyePosition.transform.localScale.x + "/";
 				
-				actionsWheel.SendMessage("Open", objo);
+				actionsWheel.SendMessage("Open", message);
 				
-				var _tAlice = GameObject.FindGameObjectWithTag("Alice").GetComponent<Alice>();
+				var waitingAlice = GameObject.FindGameObjectWithTag("Alice").GetComponent<Alice>();
 				
-				_tAlice.SetToWait();
+				waitingAlice.SetToWait();
 			}
 		} else {
-			var Alice = GameObject.FindGameObjectWithTag("Alice");
-			if (!Alice.GetComponent<global::Alice>().freeze) {
+			var aliceObject = GameObject.FindGameObjectWithTag("Alice");
+			if (!aliceObject.GetComponent<Alice>().freeze) {
 				
 				yield return new WaitForSeconds(0.125f);
 				
-				Alice.SendMessage("MSGUse", name + "/" + actionUsePosition.transform.position.x + "/" + actionUsePosition.transform.position.y + "/" + actionUsePosition.transform.localScale.x + "/" + cursorName + "/");
+				aliceObject.SendMessage("MSGUse", name + "/" + actionUsePosition.transform.position.x + "/" + actionUsePosition.transform.position.y + "/" + actionUsePosition.transform.localScale.x + "/" + cursorName + "/");
 			}
 		}
 		
