@@ -15,7 +15,7 @@ public class SecretController : MonoBehaviour
 	public DTween img_1;
 	public DTween img_2;
 
-	public virtual new void Start ()
+	public virtual void Start ()
 	{
 		// Enabled props show progress: the coat rack and first item after one finished game, the
 		// second after two.
@@ -43,7 +43,7 @@ public class SecretController : MonoBehaviour
 		colg_2.SetActive(ntimes > 1);
 	}
 
-	public virtual new IEnumerator ShowImages ()
+	public virtual IEnumerator ShowImages ()
 	{
 		var times = UnityBuiltins.parseInt( _Flags.GetConfigStatus("timesFinished") );
 		
