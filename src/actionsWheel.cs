@@ -43,26 +43,26 @@ ang=180;
 public void  Update (){
 // Ang is 180 when closed and 0 when open, so the icons spin half a turn as the menu opens. Eye,
 // mouth and hand sit 120 degrees apart on a circle of radius 150.
-var a =(ang+90)*Mathf.Deg2Rad;
-var b =(ang+90+120)*Mathf.Deg2Rad;
-var c =(ang+90+240)*Mathf.Deg2Rad;
+var angEye =(ang+90)*Mathf.Deg2Rad;
+var angMouth =(ang+90+120)*Mathf.Deg2Rad;
+var angHand =(ang+90+240)*Mathf.Deg2Rad;
 var localPos = actionEye.transform.localPosition;
-localPos.x=Mathf.Cos(a)*150;
+localPos.x=Mathf.Cos(angEye)*150;
 actionEye.transform.localPosition = localPos;
 localPos = actionEye.transform.localPosition;
-localPos.y=Mathf.Sin(a)*150;
+localPos.y=Mathf.Sin(angEye)*150;
 actionEye.transform.localPosition = localPos;
 localPos = actionMouth.transform.localPosition;
-localPos.x=Mathf.Cos(b)*150;
+localPos.x=Mathf.Cos(angMouth)*150;
 actionMouth.transform.localPosition = localPos;
 localPos = actionMouth.transform.localPosition;
-localPos.y=Mathf.Sin(b)*150;
+localPos.y=Mathf.Sin(angMouth)*150;
 actionMouth.transform.localPosition = localPos;
 localPos = actionHand.transform.localPosition;
-localPos.x=Mathf.Cos(c)*150;
+localPos.x=Mathf.Cos(angHand)*150;
 actionHand.transform.localPosition = localPos;
 localPos = actionHand.transform.localPosition;
-localPos.y=Mathf.Sin(c)*150;
+localPos.y=Mathf.Sin(angHand)*150;
 actionHand.transform.localPosition = localPos;
 // Eases by 1/speed of the remaining gap each frame. At 60 fps deltaTime is 1/60, so speed is 10
 // and a tenth of the gap closes per frame. At 30 fps speed is 5.
@@ -133,23 +133,23 @@ public void  Open ( string par ){
 // Enables the full-size blocker for as long as the menu is up. Alice stops walking while it is.
 block.transform.localScale=new Vector3(1,1,1);
 GameObject.Find("Alice").GetComponent<Alice>().StopWalking();
-var _par = par.Split(("/")[0]);
-var id=_par[0];
-var xh=_par[6];
-var yh=_par[7];
-var wh=_par[8];
-var xmo=_par[9];
-var ymo=_par[10];
-var wmo=_par[11];
-var xe=_par[12];
-var ye=_par[13];
-var we=_par[14];
+var fields = par.Split(("/")[0]);
+var id=fields[0];
+var xh=fields[6];
+var yh=fields[7];
+var wh=fields[8];
+var xmo=fields[9];
+var ymo=fields[10];
+var wmo=fields[11];
+var xe=fields[12];
+var ye=fields[13];
+var we=fields[14];
 
-var posX = UnityBuiltins.parseFloat(_par[1]);
+var posX = UnityBuiltins.parseFloat(fields[1]);
 var openPos = transform.position;
 openPos.x = posX;
 transform.position = openPos;
-var posY = UnityBuiltins.parseFloat(_par[2]);
+var posY = UnityBuiltins.parseFloat(fields[2]);
 openPos = transform.position;
 openPos.y = posY;
 transform.position = openPos;
@@ -161,7 +161,7 @@ positionClose.y = transform.position.y;
 
 // Anything but the exact string "true" disables the action. A disabled action shows its disabled
 // sprite and loses its collider, so it cannot be clicked.
-if(_par[3]=="true"){
+if(fields[3]=="true"){
 actionMouthEnabled.renderer.enabled=true;
 actionMouthDisabled.renderer.enabled=false;
 actionMouth.collider2D.enabled=true;
@@ -172,7 +172,7 @@ actionMouthEnabled.renderer.enabled=false;
 actionMouthDisabled.renderer.enabled=true;
 actionMouth.collider2D.enabled=false;
 }
-if(_par[4]=="true"){
+if(fields[4]=="true"){
 actionEyeEnabled.renderer.enabled=true;
 actionEyeDisabled.renderer.enabled=false;
 actionEye.collider2D.enabled=true;
@@ -183,7 +183,7 @@ actionEyeEnabled.renderer.enabled=false;
 actionEyeDisabled.renderer.enabled=true;
 actionEye.collider2D.enabled=false;
 }
-if(_par[5]=="true"){
+if(fields[5]=="true"){
 actionHandEnabled.renderer.enabled=true;
 actionHandDisabled.renderer.enabled=false;
 actionHand.collider2D.enabled=true;
@@ -201,18 +201,15 @@ state="open";
 /// These report whatever Open last set on each action's collider.
 /// </summary>
 public bool  CanEye (){
-bool isEnabled = true;
-return actionEye.collider2D.enabled == isEnabled;
+return actionEye.collider2D.enabled;
 }
 
 public bool  CanHand (){
-bool isEnabled = true;
-return actionHand.collider2D.enabled == isEnabled;
+return actionHand.collider2D.enabled;
 }
 
 public bool  CanMouth (){
-bool isEnabled = true;
-return actionMouth.collider2D.enabled == isEnabled;
+return actionMouth.collider2D.enabled;
 }
 
 public void  Close (){

@@ -3,17 +3,17 @@ using UnityEngine;
 public class actionsWheelClose : MonoBehaviour {
 public GameObject actionsWheel;
 
-private actionsWheel saw;
+private actionsWheel sActionsWheel;
 
 public void Start () {
-	saw = this.actionsWheel.GetComponent("actionsWheel") as actionsWheel;
+	sActionsWheel = actionsWheel.GetComponent<actionsWheel>();
 }
 
 /// <summary>
 /// Clicks are ignored while the menu is still opening or closing.
 /// </summary>
 public void  MyOnMouseUp (){
-if((saw.state)=="wait"){
+if((sActionsWheel.state)=="wait"){
 actionsWheel.SendMessage("Close");
 }
 }
