@@ -39,9 +39,9 @@ public class actionEye : MonoBehaviour
 	actionsWheel.SendMessage("Close");
 	var Alice = GameObject.FindGameObjectWithTag("Alice");
 	yield return new WaitForSeconds(0.125f);
-	print(RuntimeServices.op_Addition("veo ", objName));
+	print("veo " + objName);
 	// Rebuilds the same four fields with a trailing slash, as "key/1.5/2/left/".
-	Alice.SendMessage("MSGSee", RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(objName, "/"), objX), "/"), objY), "/"), objDir), "/"));
+	Alice.SendMessage("MSGSee", objName + "/" + objX + "/" + objY + "/" + objDir + "/");
 	}
 
 	public virtual void Main()

@@ -38,7 +38,7 @@ public class actionHand : MonoBehaviour
 	var Alice = GameObject.FindGameObjectWithTag("Alice");
 	yield return new WaitForSeconds(0.125f);
 	// Sends "name/x/y/dir/" as MSGCatch after the wheel closes.
-	Alice.SendMessage("MSGCatch", RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(objName, "/"), objX), "/"), objY), "/"), objDir), "/"));
+	Alice.SendMessage("MSGCatch", objName + "/" + objX + "/" + objY + "/" + objDir + "/");
 	}
 
 	public virtual void Main()

@@ -38,7 +38,7 @@ public class actionMouth : MonoBehaviour
 	var Alice = GameObject.FindGameObjectWithTag("Alice");
 	yield return new WaitForSeconds(0.125f);
 	// Sends "name/x/y/dir/" as MSGTalk after the wheel closes.
-	Alice.SendMessage("MSGTalk", RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(objName, "/"), objX), "/"), objY), "/"), objDir), "/"));
+	Alice.SendMessage("MSGTalk", objName + "/" + objX + "/" + objY + "/" + objDir + "/");
 	}
 
 	public virtual void Main()
