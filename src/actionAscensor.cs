@@ -37,8 +37,8 @@ public class actionAscensor : MonoBehaviour
 
 	public virtual IEnumerator MyOnMouseUp()
 	{
-	var Alice = GameObject.Find("Alice");
-	var sAlice = Alice.GetComponent("Alice") as global::Alice;
+	var alice = GameObject.Find("Alice");
+	var sAlice = alice.GetComponent<Alice>();
 	if (sAlice.inMiniGame)
 	{
 	yield break;
@@ -47,7 +47,7 @@ public class actionAscensor : MonoBehaviour
 	yield return new WaitForSeconds(0.125f);
 	print("VOY AL ASCENSOR");
 	// Payload is "location/entryName/fromX/fromY/toX/toY/", each field ending in a slash.
-	Alice.SendMessage("MSGAscensor", RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(location, "/"), entryName), "/"), from.transform.position.x), "/"), from.transform.position.y), "/"), to.transform.position.x), "/"), to.transform.position.y), "/"));
+	alice.SendMessage("MSGAscensor", RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(location, "/"), entryName), "/"), from.transform.position.x), "/"), from.transform.position.y), "/"), to.transform.position.x), "/"), to.transform.position.y), "/"));
 	}
 
 	public virtual void Main()

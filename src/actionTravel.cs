@@ -31,8 +31,8 @@ public class actionTravel : MonoBehaviour
 
 	public virtual IEnumerator MyOnMouseUp()
 	{
-	var Alice = GameObject.Find("Alice");
-	var sAlice = Alice.GetComponent("Alice") as global::Alice;
+	var alice = GameObject.Find("Alice");
+	var sAlice = alice.GetComponent<Alice>();
 	if (sAlice.inMiniGame)
 	{
 	yield break;
@@ -41,7 +41,7 @@ public class actionTravel : MonoBehaviour
 	// The short delay runs before the move message, after the mini-game check.
 	yield return new WaitForSeconds(0.125f);
 	// Sends "location/entryName/fromX/fromY/toX/toY/" as MSGTravel.
-	Alice.SendMessage("MSGTravel", RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(location, "/"), entryName), "/"), from.transform.position.x), "/"), from.transform.position.y), "/"), to.transform.position.x), "/"), to.transform.position.y), "/"));
+	alice.SendMessage("MSGTravel", RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(location, "/"), entryName), "/"), from.transform.position.x), "/"), from.transform.position.y), "/"), to.transform.position.x), "/"), to.transform.position.y), "/"));
 	}
 
 	public virtual void MyOnMouseEnter()

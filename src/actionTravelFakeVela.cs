@@ -12,15 +12,15 @@ public class actionTravelFakeVela : MonoBehaviour {
 	}
 
 	public IEnumerator MyOnMouseUp() {
-		GameObject Alice = GameObject.Find("Alice");
-		global::Alice sAlice = Alice.GetComponent("Alice") as global::Alice;
+		GameObject alice = GameObject.Find("Alice");
+		Alice sAlice = alice.GetComponent<Alice>();
 		// Clicks during a minigame do nothing.
 		if (sAlice.inMiniGame) yield break;
 		yield return new WaitForSeconds(0.125f);
 
 		// Message text is "entradaLaberinto/x/y/1/", with x and y taken from the hidden from
 		// object.
-		Alice.SendMessage("MSGSee", "entradaLaberinto/" + from.transform.position.x + "/" + from.transform.position.y + "/1/");
+		alice.SendMessage("MSGSee", "entradaLaberinto/" + from.transform.position.x + "/" + from.transform.position.y + "/1/");
 	}
 
 	public void MyOnMouseEnter () {
