@@ -28,10 +28,9 @@ public class actionSalir : MonoBehaviour
 	from.renderer.enabled = false;
 	to.renderer.enabled = false;
 	// The prompt is hidden by scaling its x to 0 and shown by setting it to 1.
-	int val = 0;
-	var vec = opcionesConfirmar.localScale;
-	vec.x = val;
-	opcionesConfirmar.localScale = vec;
+	var scale = opcionesConfirmar.localScale;
+	scale.x = 0;
+	opcionesConfirmar.localScale = scale;
 	sAlice = GameObject.Find("Alice").GetComponent<Alice>();
 	}
 
@@ -41,20 +40,18 @@ public class actionSalir : MonoBehaviour
 	if (Input.GetKeyUp("escape"))
 	{
 	sAlice.FreezeMiniGame();
-	int val = 1;
-	var vec = opcionesConfirmar.localScale;
-	vec.x = val;
-	opcionesConfirmar.localScale = vec;
+	var scale = opcionesConfirmar.localScale;
+	scale.x = 1;
+	opcionesConfirmar.localScale = scale;
 	}
 	}
 
 	public virtual void MyOnMouseUp()
 	{
 	sAlice.FreezeMiniGame();
-	int val = 1;
-	var vec = opcionesConfirmar.localScale;
-	vec.x = val;
-	opcionesConfirmar.localScale = vec;
+	var scale = opcionesConfirmar.localScale;
+	scale.x = 1;
+	opcionesConfirmar.localScale = scale;
 	}
 
 	public virtual void MyOnMouseEnter()
@@ -72,10 +69,9 @@ public class actionSalir : MonoBehaviour
 	public virtual IEnumerator SiSalir()
 	{
 	yield return new WaitForSeconds(0.125f);
-	int val = 0;
-	var vec = opcionesConfirmar.localScale;
-	vec.x = val;
-	opcionesConfirmar.localScale = vec;
+	var scale = opcionesConfirmar.localScale;
+	scale.x = 0;
+	opcionesConfirmar.localScale = scale;
 	_Flags.SaveConfig();
 	sAlice.SendMessage("MSGExit", RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(from.transform.position.x, "/"), from.transform.position.y), "/"), to.transform.position.x), "/"), to.transform.position.y), "/"));
 	}
@@ -85,10 +81,9 @@ public class actionSalir : MonoBehaviour
 	/// </summary>
 	public virtual void NoSalir()
 	{
-	int val = 0;
-	var vec = opcionesConfirmar.localScale;
-	vec.x = val;
-	opcionesConfirmar.localScale = vec;
+	var scale = opcionesConfirmar.localScale;
+	scale.x = 0;
+	opcionesConfirmar.localScale = scale;
 	sAlice.UnFreezeMiniGame();
 	}
 
@@ -97,10 +92,9 @@ public class actionSalir : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Salir()
 	{
-	float val = -1984.391f;
-	var vec = puerta.transform.position;
-	vec.z = val;
-	puerta.transform.position = vec;
+	var position = puerta.transform.position;
+	position.z = -1984.391f;
+	puerta.transform.position = position;
 	puerta.Play("abrir");
 	yield return new WaitForSeconds(2f);
 	Application.Quit();
