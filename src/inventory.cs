@@ -91,7 +91,7 @@ public class inventory : MonoBehaviour {
 	
 	public IEnumerator  Open() {
 		yield return new WaitForSeconds(0.25f);
-		this.transform.collider2D.enabled=true;
+		transform.collider2D.enabled=true;
 	}
 	
 	// Show an object
@@ -120,9 +120,8 @@ public class inventory : MonoBehaviour {
 		
 		for (var i=0; i < objects.Length; i++ ) {
 			if (objects[i].name == "icon_"+_Flags.CleanName(objName) ) {				
-				var aux=x;
 				var newPos = objects[i].transform.localPosition;				
-				newPos.x=aux;
+				newPos.x=x;
 			
 				objects[i].transform.localPosition=newPos;
 				// The new icon starts at zero scale so the tween grows it into its slot instead of

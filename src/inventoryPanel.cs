@@ -17,7 +17,7 @@ public class inventoryPanel : MonoBehaviour {
 	public void Start () {
 		visible=false;
 		
-		GameObject cursorPointer;
+		GameObject cursorObject;
 		Vector3 startPos = transform.position;
 		startPos.y=200;
 		transform.position = startPos;
@@ -26,10 +26,10 @@ public class inventoryPanel : MonoBehaviour {
 		transform.localPosition = startLocalPos;
 		
 		// Inicial es invisible
-		this.transform.collider2D.enabled=false;
+		transform.collider2D.enabled=false;
 		
-		cursorPointer = GameObject.FindGameObjectWithTag("cursorPointer");
-		sCursorPointer = cursorPointer.GetComponent("cursorPointer") as global::cursorPointer;
+		cursorObject = GameObject.FindGameObjectWithTag("cursorPointer");
+		sCursorPointer = cursorObject.GetComponent<cursorPointer>();
 		
 		// Buscamos el panel de inventario ( for add icons and texts )
 		inventario = GameObject.Find("box").GetComponent<inventory>();
@@ -79,7 +79,7 @@ public class inventoryPanel : MonoBehaviour {
 		visible=true;
 		// The collider is enabled only when the panel is visible, so clicks reach it only while it
 		// is open; Close turns it off again.
-		this.transform.collider2D.enabled=true;
+		transform.collider2D.enabled=true;
 	}
 	
 	public bool IsVisible () {
@@ -93,7 +93,7 @@ public class inventoryPanel : MonoBehaviour {
 		// Marks that the icons must be restored by Update once the panel has slid away.
 		hiddenObjs=true;
 		visible=false;
-		this.transform.collider2D.enabled=false;
+		transform.collider2D.enabled=false;
 	}
 	
 	public void Main () {}
