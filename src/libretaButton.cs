@@ -33,19 +33,18 @@ public class libretaButton : UnityEngine.MonoBehaviour
         // blocked for about a second after a click.
         if (this.blocked || this.controller.blocked) yield break;
         this.blocked = true;
-        LibretaBtnBeh a;
-        a = this.behaviour;
-        if (a == LibretaBtnBeh.next)
+        LibretaBtnBeh action = this.behaviour;
+        if (action == LibretaBtnBeh.next)
         {
             this.controller.NextPage();
             StartCoroutine_Auto(this.DoScale());
         }
-        else if (a == LibretaBtnBeh.previous)
+        else if (action == LibretaBtnBeh.previous)
         {
             this.controller.PrevPage();
             StartCoroutine_Auto(this.DoScale());
         }
-        else if (a == LibretaBtnBeh.quit)
+        else if (action == LibretaBtnBeh.quit)
         {
             StartCoroutine_Auto(this.DoScale());
             // The quit press scale animation runs for 0.45 s; waiting 0.4 s lets it mostly finish
@@ -53,7 +52,7 @@ public class libretaButton : UnityEngine.MonoBehaviour
             yield return new UnityEngine.WaitForSeconds(0.4f);
             StartCoroutine_Auto(this.controller.HideMe(true));
         }
-        else if (a == LibretaBtnBeh.goToPage)
+        else if (action == LibretaBtnBeh.goToPage)
         {
             // Clicking an already-selected page button does nothing.
             if (!this.selected)
@@ -62,7 +61,7 @@ public class libretaButton : UnityEngine.MonoBehaviour
                 this.SetColourOn();
             }
         }
-        else if (a == LibretaBtnBeh.goToDrawing) StartCoroutine_Auto(this.controller.ShowDrawing());
+        else if (action == LibretaBtnBeh.goToDrawing) StartCoroutine_Auto(this.controller.ShowDrawing());
         yield return new UnityEngine.WaitForSeconds(1f);
         this.blocked = false;
     }
