@@ -55,9 +55,9 @@ public class EventTriggers : MonoBehaviour
 			// triggerStatus holds one character per trigger id. This swaps the character at
 			// triggerId for '1', so id 2 turns "0000" into "0010". An id past the end of the
 			// string throws.
-			string _text = _Flags.GetFlagValue ("triggerStatus");
-			_text = _text.Remove (this.triggerId, 1);
-			_Flags.SetFlagValue ("triggerStatus", _text.Insert (this.triggerId, "1"));
+			string status = _Flags.GetFlagValue ("triggerStatus");
+			status = status.Remove (this.triggerId, 1);
+			_Flags.SetFlagValue ("triggerStatus", status.Insert (this.triggerId, "1"));
 		}
 
 		switch (this.triggerBehaviour)

@@ -3,30 +3,30 @@ using UnityEngine;
 [System.Serializable]
 public class hoja : MonoBehaviour {
 	public Transform[] spline;
-	private int h;
+	private int picked;
 	private float vel;
 	public void Start () {
-	Vector3 n;
+	Vector3 euler;
 	// Each leaf keeps one spline picked at random and destroys the others.
-	h = Random.Range(0, spline.Length);
+	picked = Random.Range(0, spline.Length);
 	for(int i=0; i<spline.Length; i++)
-		if (h!=i)
+		if (picked!=i)
 			Destroy(spline[i].gameObject);
 		
-		n = spline[h].transform.rotation.eulerAngles;
+		euler = spline[picked].transform.rotation.eulerAngles;
 		// Tilted 45 degrees on x with a random spin; the y scale is then copied from x so the leaf
 		// stays uniform.
-		n.x = 45;n.y = 0;n.z = Random.Range(0, 360);
-		Quaternion q = spline[h].transform.rotation;
-		q.eulerAngles = n;
-		spline[h].transform.rotation = q;
+		euler.x = 45;euler.y = 0;euler.z = Random.Range(0, 360);
+		Quaternion q = spline[picked].transform.rotation;
+		q.eulerAngles = euler;
+		spline[picked].transform.rotation = q;
 		float rand = Random.Range(0.75f, 1f);
-		Vector3 x = spline[h].transform.localScale;
-		x.x = rand;
-		spline[h].transform.localScale = x;
-		x= spline[h].transform.localScale;
-		x.y = spline[h].transform.localScale.x;
-		spline[h].transform.localScale = x;
+		Vector3 scale = spline[picked].transform.localScale;
+		scale.x = rand;
+		spline[picked].transform.localScale = scale;
+		scale= spline[picked].transform.localScale;
+		scale.y = spline[picked].transform.localScale.x;
+		spline[picked].transform.localScale = scale;
 		
 		
 		}

@@ -35,10 +35,10 @@ public class notePad : MonoBehaviour {
 	void  Update () {
 		// 180 degrees per second gives a two-second fade cycle, with alpha between 0 and 1.
 		ang += 180*Time.deltaTime;
-		float sinAng = 0.5f +Mathf.Cos(ang*Mathf.Deg2Rad)*0.5f;
+		float alpha = 0.5f +Mathf.Cos(ang*Mathf.Deg2Rad)*0.5f;
 		
 		Color mCol = glow.renderer.material.color;
-		mCol.a = sinAng;
+		mCol.a = alpha;
 		glow.renderer.material.color = mCol;
 	}
 	
