@@ -92,7 +92,6 @@ namespace UnityEngine
             var c = At(origin).FirstOrDefault();
             return new RaycastHit2D { collider = c, point = origin };
         }
-        public static Collider2D OverlapPoint(Vector2 point) => At(point).FirstOrDefault();
     }
 
     public class Collider : Behaviour
