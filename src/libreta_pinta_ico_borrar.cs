@@ -26,7 +26,7 @@ public class libreta_pinta_ico_borrar : MonoBehaviour
 		controller.BorraTodo();
 		StartCoroutine(DoScale());
 		
-		controller.SetSelected(this.gameObject);
+		controller.SetSelected(gameObject);
 	}
 
 	public IEnumerator DoScale()

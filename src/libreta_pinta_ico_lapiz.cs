@@ -13,7 +13,7 @@ public class libreta_pinta_ico_lapiz : MonoBehaviour
 	{
 		// The pencil starts selected; the eraser starts grey. Either click sets the eraser mode on
 		// the controller from soyGoma.
-		if(!soyGoma) controller.SetSelected(this.gameObject);
+		if(!soyGoma) controller.SetSelected(gameObject);
 		else SetColorOff();
 	}
 	
@@ -29,7 +29,7 @@ public class libreta_pinta_ico_lapiz : MonoBehaviour
 		controller.SetGoma(soyGoma);
 		StartCoroutine(DoScale());
 		
-		controller.SetSelected(this.gameObject);
+		controller.SetSelected(gameObject);
 	}
 
 	public IEnumerator DoScale()
