@@ -110,9 +110,9 @@ public class final_ruedas : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int i = default(int);
-		int fila = default(int);
-		Color pixel = default(Color);
+		int i;
+		int fila;
+		Color pixel;
 		if (sManager.timer > 1f && l1 < 64f)
 		{
 			// At 15 rows per second a ring is fully revealed in about 4.3 s; the reveals start at
