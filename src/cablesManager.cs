@@ -16,7 +16,7 @@ public class cablesManager : MonoBehaviour {
 						 			   17,2,8,25,20};
 	private ArrayList _fichas=new ArrayList();
 	public string state = "wait";
-	private int file;
+	private int row;
 	private int column;
 	private int column2;
 	private Vector2 mouseIni;
@@ -79,23 +79,22 @@ public class cablesManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Despite the parameter name, "row" is a column index; each pass moves the column up one cell
-	/// and wraps the top tile to the bottom.
+	/// Each pass moves column "col" up one cell and wraps the top tile to the bottom.
 	/// </summary>
-	void TurnUp(int row, int num) {
+	void TurnUp(int col, int num) {
 		for(int c=0;c<num;c++) {
-			int aux=tablero[0*5+row];
-			for(int f=1;f<5;f++) tablero[(f-1)*5+row]=tablero[f*5+row];
-			tablero[4*5+row]=aux;
+			int aux=tablero[0*5+col];
+			for(int f=1;f<5;f++) tablero[(f-1)*5+col]=tablero[f*5+col];
+			tablero[4*5+col]=aux;
 		}
 		Redraw();
 	}
 
-	void TurnDown(int row, int num) {
+	void TurnDown(int col, int num) {
 		for(int c=0;c<num;c++) {
-			int aux=tablero[4*5+row];
-			for(int f=3;f>-1;f--) tablero[(f+1)*5+row]=tablero[f*5+row];
-			tablero[0*5+row]=aux;
+			int aux=tablero[4*5+col];
+			for(int f=3;f>-1;f--) tablero[(f+1)*5+col]=tablero[f*5+col];
+			tablero[0*5+col]=aux;
 		}
 		Redraw();
 		
@@ -140,7 +139,7 @@ public class cablesManager : MonoBehaviour {
 						mouseIni.y=-mouseIni.y;
 						mouse-=transform.position;
 						column=(int)(mouse.x/140);
-						file=(int)(-mouse.y/140);
+						row=(int)(-mouse.y/140);
 						state="decide";
 						mouseMove="none";
 					}
@@ -256,10 +255,10 @@ public class cablesManager : MonoBehaviour {
 		case "move":
 			switch(mouseMove) {
 			case "left":
-				TurnLeft(file,steps_x);
+				TurnLeft(row,steps_x);
 				break;
 			case "right":
-				TurnRight(file,steps_x);
+				TurnRight(row,steps_x);
 				break;
 			case "up":
 				TurnUp(column, steps_y);
@@ -312,7 +311,7 @@ public class cablesManager : MonoBehaviour {
 			else
 				newFichaPos=Camera.main.ScreenToWorldPoint(
 					new Vector3(Input.mousePosition.x,Input.mousePosition.y,10));
-			GameObject currentFicha = _fichas[file*5+column] as GameObject;
+			GameObject currentFicha = _fichas[row*5+column] as GameObject;
 			shiftFicha= Instantiate(currentFicha) as GameObject;
 			shiftFicha.transform.parent = transform;
 			shiftFicha.transform.localPosition=new Vector3(currentFicha.transform.localPosition.x,
@@ -326,7 +325,7 @@ public class cablesManager : MonoBehaviour {
 				for(fFile=-1; fFile<2; fFile++) {
 					for(fCol=0;fCol<5;fCol++) {
 						if(fFile!=0 || fCol!=column) {
-							newFicha=Instantiate(_fichas[file*5+fCol] as GameObject) as GameObject;
+							newFicha=Instantiate(_fichas[row*5+fCol] as GameObject) as GameObject;
 							newFicha.transform.parent=shiftFicha.transform;
 							newFicha.transform.localPosition=new Vector3(0-(column-fCol)*140+fFile*700,0,0);
 						}
@@ -335,14 +334,14 @@ public class cablesManager : MonoBehaviour {
 				for(fCol=0;fCol<5;fCol++) {
 					// The originals are destroyed so only the moving strip shows; Redraw recreates
 					// them after the move.
-					Destroy(_fichas[file*5+fCol] as GameObject);
+					Destroy(_fichas[row*5+fCol] as GameObject);
 				}
 			}
 			else {
 		        column2=column;
 				for(fFile=-1; fFile<2; fFile++) {
 					for(fCol=0;fCol<5;fCol++) {
-						if(fFile!=0 || fCol!=file) {
+						if(fFile!=0 || fCol!=row) {
 							// On normal level, tiles 18 and 19 in the column link it to the column
 							// to their right or left respectively.
 							if(_Flags.GetFlagValue("level")=="normal") {
@@ -351,7 +350,7 @@ public class cablesManager : MonoBehaviour {
 							}				
 							newFicha=Instantiate(_fichas[fCol*5+column] as GameObject) as GameObject;
 							newFicha.transform.parent=shiftFicha.transform;
-							newFicha.transform.localPosition=new Vector3(0,0+(file-fCol)*140+fFile*700,0);
+							newFicha.transform.localPosition=new Vector3(0,0+(row-fCol)*140+fFile*700,0);
 						}
 					}
 				}
@@ -367,7 +366,7 @@ public class cablesManager : MonoBehaviour {
 						for(fCol=0;fCol<5;fCol++) {
 							newFicha=Instantiate(_fichas[fCol*5+column2] as GameObject) as GameObject;
 							newFicha.transform.parent=shiftFicha.transform;
-							newFicha.transform.localPosition=new Vector3(offset*140,0+(file-fCol)*140+fFile*700,0);
+							newFicha.transform.localPosition=new Vector3(offset*140,0+(row-fCol)*140+fFile*700,0);
 						}
 					}
 					for(fCol=0;fCol<5;fCol++) {
