@@ -22,7 +22,7 @@ public class solucionCajaCables : MonoBehaviour
 		tam = transform.localScale;
 		
 		// The collider stays off until activation so clicks only register while zoomed in.
-		col = GetComponent("BoxCollider2D") as BoxCollider2D;
+		col = GetComponent<BoxCollider2D>();
 		col.enabled = false;
 	}
 	
