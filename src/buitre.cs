@@ -11,33 +11,30 @@ public class buitre : UnityEngine.MonoBehaviour
     private bool blockAnim;
 
     public virtual void  PlayFX(int n) {
-        fxPlayer.Play(this.fx[n], ((UnityEngine.Component)this).transform);
+        fxPlayer.Play(this.fx[n], transform);
     }
 
     public virtual void  Start() {
         // Pushes the hover effect to z -2000 at start, keeping x and y.
-        int num = -2000;
         UnityEngine.Vector3 effectPos = this.effect.position;
-        float zValue;
-        effectPos.z = zValue = num;
-        UnityEngine.Vector3 newPos;
-        this.effect.position = newPos = effectPos;
+        effectPos.z = -2000;
+        this.effect.position = effectPos;
     }
 
     public virtual void  InitBuitre(int _tipo, int _posx, int _posy, UnityEngine.Vector3 _posTablero) {
         this.tipoBuitre = _tipo;
         this.posicion = new UnityEngine.Vector2(_posx, _posy);
-        ((UnityEngine.Component)this).transform.position = _posTablero - new UnityEngine.Vector3(0, 30, 0);
-        this.anim = ((UnityEngine.Component)((UnityEngine.Component)this).gameObject).GetComponentInChildren<animation>();
+        transform.position = _posTablero - new UnityEngine.Vector3(0, 30, 0);
+        this.anim = gameObject.GetComponentInChildren<animation>();
         this.anim.Play("buitre_standBy");
-        ((UnityEngine.MonoBehaviour)this).StartCoroutine(this.Graznido());
+        StartCoroutine(this.Graznido());
         // Graznido waits at least five seconds before using anim, so clearing the block after
         // starting it is harmless.
         this.blockAnim = false;
     }
 
     public virtual void  MyOnMouseEnter() {
-        ((UnityEngine.Component)this.effect).gameObject.SendMessage("ShowEffect");
+        this.effect.gameObject.SendMessage("ShowEffect");
         this.PlayFX(UnityEngine.Random.Range(5, 9));
     }
 
@@ -45,7 +42,7 @@ public class buitre : UnityEngine.MonoBehaviour
         // Blocking stops Graznido from overriding the jump or refusal animation during the half
         // second.
         this.blockAnim = true;
-        bool canMove = UnityEngine.GameObject.Find("Controller").GetComponent<controladorBuitres>().Move(((UnityEngine.Component)this).gameObject);
+        bool canMove = UnityEngine.GameObject.Find("Controller").GetComponent<controladorBuitres>().Move(gameObject);
         if (canMove) {
             // Indices 0 to 3 are jump sounds, 4 is refusal, 5 to 8 hover sounds; fx needs at least
             // nine clips.
@@ -75,13 +72,13 @@ public class buitre : UnityEngine.MonoBehaviour
     }
 
     public virtual IEnumerator  AbrirCamino(bool forzado) {
-        ((UnityEngine.Behaviour)((UnityEngine.Component)this).GetComponent<UnityEngine.Collider2D>()).enabled = false;
+        GetComponent<UnityEngine.Collider2D>().enabled = false;
         if (forzado) {
             // Row 2 moves up-left and row 1 down-right by 30 units; other rows stay put.
             if (this.posicion.y == 2)
-                ((UnityEngine.Component)this).GetComponent<DTween>().Position(((UnityEngine.Component)this).transform.position, ((UnityEngine.Component)this).transform.position + new UnityEngine.Vector3(-30, 30, 0), 0.1f, CurveType.smooth);
+                GetComponent<DTween>().Position(transform.position, transform.position + new UnityEngine.Vector3(-30, 30, 0), 0.1f, CurveType.smooth);
             if (this.posicion.y == 1)
-                ((UnityEngine.Component)this).GetComponent<DTween>().Position(((UnityEngine.Component)this).transform.position, ((UnityEngine.Component)this).transform.position + new UnityEngine.Vector3(30, -30, 0), 0.1f, CurveType.smooth);
+                GetComponent<DTween>().Position(transform.position, transform.position + new UnityEngine.Vector3(30, -30, 0), 0.1f, CurveType.smooth);
         }
         else {
             if (this.posicion.y == 2 || this.posicion.y == 1) {
@@ -90,13 +87,13 @@ public class buitre : UnityEngine.MonoBehaviour
                 this.anim.Play("buitre_graznido");
                 yield return new UnityEngine.WaitForSeconds(1f);
                 // The animator may be destroyed during the wait, so it is checked before playing.
-                if (!!((UnityEngine.Object)this.anim))
+                if (this.anim)
                     this.anim.Play("buitre_salto");
             }
             if (this.posicion.y == 2)
-                ((UnityEngine.Component)this).GetComponent<DTween>().Position(((UnityEngine.Component)this).transform.position, ((UnityEngine.Component)this).transform.position + new UnityEngine.Vector3(-30, 30, 0), 0.5f, CurveType.smooth);
+                GetComponent<DTween>().Position(transform.position, transform.position + new UnityEngine.Vector3(-30, 30, 0), 0.5f, CurveType.smooth);
             if (this.posicion.y == 1)
-                ((UnityEngine.Component)this).GetComponent<DTween>().Position(((UnityEngine.Component)this).transform.position, ((UnityEngine.Component)this).transform.position + new UnityEngine.Vector3(30, -30, 0), 0.5f, CurveType.smooth);
+                GetComponent<DTween>().Position(transform.position, transform.position + new UnityEngine.Vector3(30, -30, 0), 0.5f, CurveType.smooth);
         }
     }
 

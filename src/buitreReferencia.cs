@@ -5,7 +5,7 @@ public class buitreReferencia : UnityEngine.MonoBehaviour
     /// The marker is hidden but its object stays active for positioning.
     /// </summary>
     public virtual void  Start() {
-        ((UnityEngine.Component)((UnityEngine.Component)this).gameObject).GetComponent<UnityEngine.Renderer>().enabled = false;
+        gameObject.GetComponent<UnityEngine.Renderer>().enabled = false;
     }
 
     public virtual void  Main() {

@@ -79,14 +79,13 @@ public class controladorBuitres : MonoBehaviour {
 		// The flag holds the status as text, so it is parsed back to an int; the branches below
 		// rebuild the scene for each saved state.
 		this.missionStatus = UnityScript.Lang.UnityBuiltins.parseInt(_Flags.GetFlagValue("miniGameBuitres"));
-		int status = this.missionStatus;
-		if (status == this.MS_INICIO) {
+		if (this.missionStatus == this.MS_INICIO) {
 			{
 				this.caminoCuerda.SetActive(false);
 				this.comida.SetActive(false);
 			}
 		}
-		else if (status == this.MS_PUZZLE_COMP) {
+		else if (this.missionStatus == this.MS_PUZZLE_COMP) {
 			{
 				this.sAlice.ChangeMask(this.fullMask);
 				this.aliceCollider.enabled = false;
@@ -95,12 +94,12 @@ public class controladorBuitres : MonoBehaviour {
 				this.AbrirCamino(true);
 			}
 		}
-		else if (status == this.MS_FIN) {
+		else if (this.missionStatus == this.MS_FIN) {
 			{
-				if (((Object)this.sAlice) == null) {
+				if (this.sAlice == null) {
 					// This loop spins in the same frame until an object named "Alice" exists and
 					// has an Alice component; it never yields.
-					while (((Object)this.sAlice) == null) 
+					while (this.sAlice == null) 
 						this.sAlice = GameObject.Find("Alice").GetComponent<Alice>();
 				}
 				this.sAlice.ChangeMask(this.fullMask);
@@ -124,7 +123,7 @@ public class controladorBuitres : MonoBehaviour {
 	}
 
 	public virtual void  PlaySound (){
-		fxPlayer.Play(this.sonidos[1], ((float)(-1)));
+		fxPlayer.Play(this.sonidos[1], -1f);
 	}
 
 	public virtual void  SubirAscensor (){
@@ -134,7 +133,7 @@ public class controladorBuitres : MonoBehaviour {
 	}
 
 	public virtual System.Collections.IEnumerator  BajarAscensor (){
-		fxPlayer.Play(this.sonidos[0], ((float)(-1)));
+		fxPlayer.Play(this.sonidos[0], -1f);
 		GameObject alice = GameObject.Find("Alice");
 		this.ascensor.PositionY(this.posAscensor.x, this.posAscensor.y, this.ascensorTiempo, CurveType.smooth);
 		// Alice moves by the same delta as the lift (y - x) and over the same time, so she rides
@@ -178,9 +177,9 @@ public class controladorBuitres : MonoBehaviour {
 		GameObject alice = null;
 		// Same busy wait as in ReadMissionStatus, but ReadMissionStatus runs before this, so its
 		// MS_FIN branch must find Alice on its own.
-		while (((Object)alice) == null) 
+		while (alice == null) 
 			alice = GameObject.Find("Alice");
-		if (((Object)alice)) this.sAlice = alice.GetComponent("Alice") as Alice;
+		if (alice) this.sAlice = alice.GetComponent<Alice>();
 		yield return new WaitForSeconds(0.75f);
 		if (_Flags.GetPerezaFlag(54) == "1") {
 			_Flags.SetConversationFlag(TalkerId.Pereza, 55, 1);
@@ -240,14 +239,14 @@ public class controladorBuitres : MonoBehaviour {
 		this.grid = new int[4, 4];
 		for (int i = 0; i < 4; i ++) {
 			for (int j = 0; j < 4; j ++) {
-				int _val = this.inicioInput[4 * i + j];
-				this.grid[i, j] = _val;
+				int tipo = this.inicioInput[4 * i + j];
+				this.grid[i, j] = tipo;
 				// -1 marks the empty cell. Only 0 and 1 spawn a vulture; any other value at or
 				// above 0 reuses the last one spawned.
-				if (_val >= 0) {
-					if (_val == 0) this._tempBuitre = ((GameObject)(Object.Instantiate(this.tipoBuitre0[Random.Range(0, ((System.Array)this.tipoBuitre0).Length)])));
-					else if (_val == 1) this._tempBuitre = ((GameObject)(Object.Instantiate(this.tipoBuitre1[Random.Range(0, ((System.Array)this.tipoBuitre1).Length)])));
-					this._tempBuitre.GetComponent<buitre>().InitBuitre(_val, i, j, this.posiciones[4 * i + j].position);
+				if (tipo >= 0) {
+					if (tipo == 0) this._tempBuitre = Object.Instantiate(this.tipoBuitre0[Random.Range(0, this.tipoBuitre0.Length)]);
+					else if (tipo == 1) this._tempBuitre = Object.Instantiate(this.tipoBuitre1[Random.Range(0, this.tipoBuitre1.Length)]);
+					this._tempBuitre.GetComponent<buitre>().InitBuitre(tipo, i, j, this.posiciones[4 * i + j].position);
 				}
 			}
 		}
@@ -297,10 +296,8 @@ public class controladorBuitres : MonoBehaviour {
 
 	public virtual void  AbrirCamino (bool forzado){
 		this.sAlice.ChangeMask(this.fullMask);
-        int i = 0;
-        buitre[] values = this.poolBuitres;
-        for (int count = ((System.Array)values).Length; i < count; ++i) {
-			this.StartCoroutine(values[i].AbrirCamino(forzado));
+        foreach (buitre b in this.poolBuitres) {
+			this.StartCoroutine(b.AbrirCamino(forzado));
 		}
 	}
 
