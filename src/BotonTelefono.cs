@@ -24,11 +24,11 @@ public class BotonTelefono : MonoBehaviour
         fxPlayer.Play(sound);
         Invoke("RestoreScale", 0.5f);
         
-        var tmp = transform.localPosition;
+        var pos = transform.localPosition;
         // The button sinks 8 units and dims to show the press; RestoreScale puts back the y saved
         // in Start and full colour.
-        tmp.y -= 8;
-        transform.localPosition = tmp;
+        pos.y -= 8;
+        transform.localPosition = pos;
         GetComponent<SpriteRenderer>().color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
         
         StartCoroutine(telJuego.BotonPulsado(btnId));
@@ -37,9 +37,9 @@ public class BotonTelefono : MonoBehaviour
     public virtual void RestoreScale()
     {
         canbeClicked = true;
-        var tmp = transform.localPosition;
-        tmp.y = initPosY;
-        transform.localPosition = tmp;
+        var pos = transform.localPosition;
+        pos.y = initPosY;
+        transform.localPosition = pos;
         GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
     }
 }

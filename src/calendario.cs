@@ -174,24 +174,23 @@ public virtual void  Update ()
 		Vector3 sheetPosition = actSheet.position;
 			sheetPosition.z = localZ;
 			actSheet.position = sheetPosition;
-		var v1 = new Vector3();
 		
-		v1 = transform.position;
-		v1.z = localZ;
-		var dist = Vector3.Distance(v1 , actSheet.position);
+		var pivot = transform.position;
+		pivot.z = localZ;
+		var dist = Vector3.Distance(pivot , actSheet.position);
 		// Pulling a sheet more than 150 units from the calendar tears it off.
 		if(dist>150) StartCoroutine (MyOnMouseExit());
 		else
 		{
 			modif = 1;
-			var v1x = 0f;
-		if(_Flags.PadEnabled()) v1x = Camera.main.ScreenToWorldPoint(Camera.main.gameObject.GetComponent<GamePadController>().Get2DPos()).x ; else
-		v1x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+			var pointerX = 0f;
+		if(_Flags.PadEnabled()) pointerX = Camera.main.ScreenToWorldPoint(Camera.main.gameObject.GetComponent<GamePadController>().Get2DPos()).x ; else
+		pointerX = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
 		
 		// modif records which side the pointer is on, because Vector3.Angle is always unsigned;
 		// e.g. 30° on the left becomes -30°.
-		if(v1x < transform.position.x) modif = -1;
-			ang = modif * Vector3.Angle(up , (v1 - actSheet.position));
+		if(pointerX < transform.position.x) modif = -1;
+			ang = modif * Vector3.Angle(up , (pivot - actSheet.position));
 			transform.eulerAngles = new Vector3( 0 , 0 , ang );
 		}
 	        
