@@ -134,12 +134,12 @@ public class a500 : MonoBehaviour {
 				// "start" lasts a single frame; it switches to "loading" before replacing the mix,
 				// so the mix is swapped only once.
 				estado="loading";
-				var mmusic=GameObject.Find("_musicPlayer");
-				if(mmusic){
-					musicPlayer mm= mmusic.GetComponent("musicPlayer") as musicPlayer;
+				var musicObject=GameObject.Find("_musicPlayer");
+				if(musicObject){
+					musicPlayer player= musicObject.GetComponent<musicPlayer>();
 					//cambiar la musica
-					var arr = new UnityScript.Lang.Array();
-					mm.newMix(arr);
+					var mix = new UnityScript.Lang.Array();
+					player.newMix(mix);
 				}
 				
 				
@@ -253,8 +253,8 @@ public class a500 : MonoBehaviour {
 			if(!puntuado){
 				puntuado=true;
 				_puntos++;
-				TextMesh mt2=puntos.GetComponent("TextMesh") as TextMesh;
-				mt2.text=""+_puntos;
+				TextMesh puntosText=puntos.GetComponent<TextMesh>();
+				puntosText.text=""+_puntos;
 			}
 		}
 		SetLocalX(sombra, sombra.localPosition.x-5*vel*Time.deltaTime);
@@ -275,8 +275,8 @@ public class a500 : MonoBehaviour {
 			SetLocalX(sombra, 100);
 			_puntos=0;
 			SetLocalY(afro, -35);
-			TextMesh mt2=puntos.GetComponent("TextMesh") as TextMesh;
-			mt2.text=""+_puntos;
+			TextMesh puntosText=puntos.GetComponent<TextMesh>();
+			puntosText.text=""+_puntos;
 			PlayFX(1,true);
 		}
 	}
@@ -290,9 +290,9 @@ public class a500 : MonoBehaviour {
 
 	}
 	
-	public void PlayFX(int n, bool l){
+	public void PlayFX(int n, bool loop){
 		// play sound
-		if(l==true){
+		if(loop==true){
 			StopMusic();
 			musicaLoop=	fxPlayer.PlayLoop(this.musica[n]);
 		}else{
