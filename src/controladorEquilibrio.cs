@@ -95,8 +95,8 @@ public void ChangeWind(){
 		wind = -wind;
 		break;
 	}
-	foreach(nubes i in Nubes)
-		i.SetWind(wind);
+	foreach(nubes nube in Nubes)
+		nube.SetWind(wind);
 	StartCoroutine(UpdateAliceColeta());
 }
 private IEnumerator UpdateAliceColeta(){

@@ -46,7 +46,6 @@ public class fakeAlice : MonoBehaviour
 	{
 		equilibrio = 0f;
 		inGame = true;
-		return;
 	}
 	
 	/// <summary>
@@ -63,29 +62,26 @@ public class fakeAlice : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		fakeAlice inG = this;
 		// Climbing continues even after inGame is false, as long as balance is still inside the
 		// inner band.
 		if ((equilibrio > margenesEquilibrio.x) && (equilibrio < margenesEquilibrio.y))
 		{
-			float u = base.transform.position.y + (Time.deltaTime * speed);
-			Vector3 el = base.transform.position;
-			float val = u;
-			el.y = val;
-			Vector3 _ = this.transform.position = el;
+			float y = transform.position.y + (Time.deltaTime * speed);
+			Vector3 position = transform.position;
+			position.y = y;
+			transform.position = position;
 			// Ropes scroll down to give a sense of climbing and stop once past -2000 local units.
 			if (cuerdas.localPosition.y > -2000f)
 			{
-				float u2 = cuerdas.localPosition.y - (Time.deltaTime * cuerdaspeed);
-				Vector3 el2 = cuerdas.localPosition;
-				float val2 = u2;
-				el2.y = val2;
-				Vector3 _2 = cuerdas.localPosition = el2;
+				float cuerdasY = cuerdas.localPosition.y - (Time.deltaTime * cuerdaspeed);
+				Vector3 cuerdasPosition = cuerdas.localPosition;
+				cuerdasPosition.y = cuerdasY;
+				cuerdas.localPosition = cuerdasPosition;
 			}
 		}
 		if (inGame)
 		{
-			inG.UpdateAliceAnimations();
+			UpdateAliceAnimations();
 			// Each branch sets inGame false first so the fall or finish fires only once;
 			// ResetLevel runs two seconds later, after the loading screen starts.
 			if (equilibrio < margenesEquilibrioCaida.x)
@@ -93,7 +89,7 @@ public class fakeAlice : MonoBehaviour
 				Debug.Log(" FIN DEL JUEGO ");
 				inGame = false;
 				Invoke("ResetLevel", 2f);
-				inG.Caerse(false);
+				Caerse(false);
 				StartCoroutine_Auto(GameObject.Find("loadingScreen").GetComponent<loadingScreen>().ShowLoadingScreen());
 			}
 			else if (equilibrio > margenesEquilibrioCaida.y)
@@ -102,11 +98,11 @@ public class fakeAlice : MonoBehaviour
 				inGame = false;
 				Invoke("ResetLevel", 2f);
 				StartCoroutine_Auto(GameObject.Find("loadingScreen").GetComponent<loadingScreen>().ShowLoadingScreen());
-				inG.Caerse(true);
+				Caerse(true);
 			}
 			// Reaching endPos wins the game. This is checked after the fall tests, so a fall and a
 			// finish in the same frame run both branches.
-			if (base.transform.localPosition.y >= endPos)
+			if (transform.localPosition.y >= endPos)
 			{
 				Debug.Log("JUEGO SUPERADO");
 				_Flags.SetConversationFlag(TalkerId.Pereza, 10, 3);
@@ -154,42 +150,41 @@ public class fakeAlice : MonoBehaviour
 	/// </summary>
 	private void UpdateAliceAnimations() 
 	{
-		fakeAlice inG = this;
 		if ((equilibrio > margenesEquilibrio.x) && (equilibrio < margenesEquilibrio.y) && (piernasFSM != 0))
 		{
-			inG.Andar();
+			Andar();
 			piernasFSM = 0;
 		}
 		else if ((equilibrio < margenesEquilibrio.x) && (piernasFSM != 1))
 		{
-			inG.CasiCaerse(false);
+			CasiCaerse(false);
 			piernasFSM = 1;
 		}
 		else if ((equilibrio > margenesEquilibrio.y) && (piernasFSM != 2))
 		{
-			inG.CasiCaerse(true);
+			CasiCaerse(true);
 			piernasFSM = 2;
 		}
 		// While wobbling, head tilt follows the wobble animation frame and is flipped for the
 		// right-hand side.
 		if (tambaleando)
 		{
-			int num = 1;
+			int sign = 1;
 			if (piernasFSM == 2)
 			{
-				num = -1;
+				sign = -1;
 			}
 			int index = (int)caida.f;
-			Quaternion val = cabeza.rotation = Quaternion.Euler(Vector3.forward * (float)(num * inclinacionesCabeza[index]));
+			cabeza.rotation = Quaternion.Euler(Vector3.forward * (sign * inclinacionesCabeza[index]));
 			return;
 		}
 		// Balance clamped to plus or minus 24 maps to torso frames 0 to 16: e = (b + 24) / 3, so 0
 		// gives 8 (upright) and -24 gives 0. Head tilt uses e - 8, negated.
-		float num2 = Mathf.Clamp(equilibrio, -24f, 24f);
-		int e = (int)((num2 + 24f) / 3f);
+		float balance = Mathf.Clamp(equilibrio, -24f, 24f);
+		int e = (int)((balance + 24f) / 3f);
 		torso.Play(e);
 		torso.transform.localPosition = new Vector3(-260f, 310f, -500f);
-		Quaternion val2 = cabeza.rotation = Quaternion.Euler((Vector3.forward * (float)(e - 8)) * -1f);
+		cabeza.rotation = Quaternion.Euler((Vector3.forward * (e - 8)) * -1f);
 	}
 	
 	private void Andar()
@@ -198,8 +193,7 @@ public class fakeAlice : MonoBehaviour
 		piernas.gameObject.SetActive(true);
 		torso.gameObject.SetActive(true);
 		caida.gameObject.SetActive(false);
-		string empty = string.Empty;
-		caida.Play(empty);
+		caida.Play(string.Empty);
 		piernas.Play(4);
 	}
 	
@@ -214,21 +208,17 @@ public class fakeAlice : MonoBehaviour
 		{
 			// Falling right drifts the body 50 units right and mirrors the fall sprite; falling
 			// left drifts it left without mirroring.
-			base.GetComponent<DTween>().PositionX(base.transform.position.x, base.transform.position.x + 50f, 0.3f, CurveType.quad);
-			int v = -1;
-			Vector3 el = caidaMirror.localScale;
-			float val = v;
-			el.x = val;
-			Vector3 _ = caidaMirror.localScale = el;
+			GetComponent<DTween>().PositionX(transform.position.x, transform.position.x + 50f, 0.3f, CurveType.quad);
+			Vector3 scale = caidaMirror.localScale;
+			scale.x = -1;
+			caidaMirror.localScale = scale;
 		}
 		else
 		{
-			base.GetComponent<DTween>().PositionX(base.transform.position.x, base.transform.position.x - 50f, 0.3f, CurveType.quad);
-			int v2 = 1;
-			Vector3 el2 = caidaMirror.localScale;
-			float val2 = v2;
-			el2.x = val2;
-			Vector3 _2 = caidaMirror.localScale = el2;
+			GetComponent<DTween>().PositionX(transform.position.x, transform.position.x - 50f, 0.3f, CurveType.quad);
+			Vector3 scale = caidaMirror.localScale;
+			scale.x = 1;
+			caidaMirror.localScale = scale;
 		}
 		caida.Play("caida");
 		// Shrinks the fall sprite to 30% over one second, which reads as dropping away.
@@ -243,19 +233,15 @@ public class fakeAlice : MonoBehaviour
 		caida.gameObject.SetActive(true);
 		if (_mirrored)
 		{
-			int v = -1;
-			Vector3 el = caidaMirror.localScale;
-			float val = v;
-			el.x = val;
-			Vector3 _ = caidaMirror.localScale = el;
+			Vector3 scale = caidaMirror.localScale;
+			scale.x = -1;
+			caidaMirror.localScale = scale;
 		}
 		else
 		{
-			int v2 = 1;
-			Vector3 el2 = caidaMirror.localScale;
-			float val2 = v2;
-			el2.x = val2;
-			Vector3 _2 = caidaMirror.localScale = el2;
+			Vector3 scale = caidaMirror.localScale;
+			scale.x = 1;
+			caidaMirror.localScale = scale;
 		}
 		caida.Play("tambaleo");
 	}
