@@ -99,14 +99,14 @@ public class controladorEspejos : MonoBehaviour
 	/// </summary>
 	public virtual void SetRandomEspejo()
 	{
-		int num = Random.Range(0, 5);
+		int elegido = Random.Range(0, 5);
 		for (int i = 0; i < ojos.Length; i++)
 		{
-			ojos[i].ojoCorrecto = num;
+			ojos[i].ojoCorrecto = elegido;
 			ojos[i].soyElElegido = false;
 		}
-		ojos[num].soyElElegido = true;
-		_Flags.espejoElegido = num;
+		ojos[elegido].soyElElegido = true;
+		_Flags.espejoElegido = elegido;
 	}
 	
 	public virtual void Main()
