@@ -21,21 +21,18 @@ public class Moono : MonoBehaviour
 	public virtual void Start()
 	{
 		controlador = GameObject.Find("Controller").GetComponent<controladorMonos>();
-		gameObject.gameObject.GetComponent<BoxCollider2D>().enabled = false;
+		gameObject.GetComponent<BoxCollider2D>().enabled = false;
 		// The effect starts pushed to z = -2000 and is shown by its own ShowEffect handler on
 		// hover.
-		int z = -2000;
 		Vector3 position = effect.position;
-		float z2;
-		position.z = z2 = z;
-		Vector3 position2;
-		effect.position = position2 = position;
+		position.z = -2000;
+		effect.position = position;
 	}
 
 	public virtual void Activar()
 	{
-		gameObject.gameObject.GetComponent<BoxCollider2D>().enabled = true;
-		print(RuntimeServices.op_Addition("MONO ACTIVA COLLIDER : ", gameObject.gameObject.GetComponent<BoxCollider2D>().enabled));
+		gameObject.GetComponent<BoxCollider2D>().enabled = true;
+		print(RuntimeServices.op_Addition("MONO ACTIVA COLLIDER : ", gameObject.GetComponent<BoxCollider2D>().enabled));
 	}
 
 	public virtual void MyOnMouseUp()

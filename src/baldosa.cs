@@ -142,9 +142,9 @@ public class baldosa : MonoBehaviour
 
     }
 
-    virtual public void GoDown(bool sound)
+    virtual public void GoDown(bool playSound)
     {
-        if (sound)
+        if (playSound)
             fxPlayer.Play(fx[1], transform);
         meactive = false;
 

@@ -222,9 +222,8 @@ public class controladorMonos : MonoBehaviour
 		{
 			for (int k=0; k<preGamecolliders.Length; k++)
 			{
-				int x = 0;
 				Vector3 scale = preGamecolliders[k].localScale;
-				scale.x = x;
+				scale.x = 0;
 				preGamecolliders[k].localScale = scale;
 			}
 			DesactivarBaldosas(-1);
@@ -236,11 +235,10 @@ public class controladorMonos : MonoBehaviour
 			if (_Flags.GetFlagValue("entry")=="espejos")
 			{
 				ascensor.Play("abajo");
-				float _x = posAscensor.x;
 				Vector3 pos = ascensor.transform.position;
 				// The low Y value is kept in posAscensor.x, so this places the elevator at the
 				// bottom.
-				pos.y = _x;
+				pos.y = posAscensor.x;
 				ascensor.transform.position = pos;
 				travelAscensor.SetActive(true);
 			}			
@@ -249,9 +247,8 @@ public class controladorMonos : MonoBehaviour
 		{
 			for (int k=0; k<preGamecolliders.Length; k++)
 			{
-				int x = 0;
 				Vector3 scale = preGamecolliders[k].localScale;
-				scale.x = x;
+				scale.x = 0;
 				preGamecolliders[k].localScale = scale;
 			}
 			DesactivarBaldosas(-1);
@@ -260,10 +257,9 @@ public class controladorMonos : MonoBehaviour
 			if (_Flags.GetFlagValue("entry")=="espejos")
 			{
 				ascensor.Play("abajo");
-				float _x2 = posAscensor.x;
-				Vector3 pos2 = ascensor.transform.position;
-				pos2.y = _x2;
-				ascensor.transform.position = pos2;
+				Vector3 pos = ascensor.transform.position;
+				pos.y = posAscensor.x;
+				ascensor.transform.position = pos;
 				travelAscensor.SetActive(true);
 			}
 		}
@@ -303,7 +299,7 @@ public class controladorMonos : MonoBehaviour
 	public virtual void InitBaldosas()
 	{
 		GameObject newCasilla = null;
-		int _i = 0;
+		int index = 0;
 		baldosasLista = new baldosa[81];
 		for (int i=0; i<baldosasPositions.Length;)
 		{
@@ -311,9 +307,9 @@ public class controladorMonos : MonoBehaviour
 			// The id is stored as a float in the table and round-trips through its string form.
 			// This only parses because the ids are whole numbers with no fraction.
 			int newCasillaId = int.Parse(baldosasPositions[i++].ToString());
-			newCasilla.GetComponent<baldosa>().Inicializar(newCasillaId, baldosasPositions[i++], baldosasPositions[i++], baldosasSonidos[_i], this);
-			baldosasLista[_i] = newCasilla.GetComponent<baldosa>();
-			_i++;
+			newCasilla.GetComponent<baldosa>().Inicializar(newCasillaId, baldosasPositions[i++], baldosasPositions[i++], baldosasSonidos[index], this);
+			baldosasLista[index] = newCasilla.GetComponent<baldosa>();
+			index++;
 		}
 		// The last tile created is tile 0, because it comes last in the table. The loop below
 		// therefore hides every collider except the start tile's.
@@ -442,9 +438,8 @@ public class controladorMonos : MonoBehaviour
 				boxColGame.enabled = true;
 				for (int i=0; i<preGamecolliders.Length;i++)
 				{
-					int x = 0;
 					Vector3 scale = preGamecolliders[i].localScale;
-					scale.x = x;
+					scale.x = 0;
 					preGamecolliders[i].localScale = scale;
 				}
 				lastBaldosaPulsada = 0;
@@ -693,7 +688,7 @@ public class controladorMonos : MonoBehaviour
 		// The z value of 3 sets this object's depth in the scene.
 		transform.position = new Vector3(0, 0 ,3);
 
-		this._audioTV = this.gameObject.AddComponent("AudioSource") as AudioSource;
+		this._audioTV = gameObject.AddComponent<AudioSource>();
 		this._audioTV.volume = 1f;
 		this._audioTV.loop = false;
 		this._audioTV.playOnAwake = false;	

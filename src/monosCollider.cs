@@ -9,21 +9,21 @@ public class monosCollider : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void  Start() {
         controlador = UnityEngine.GameObject.Find("Controller").GetComponent<controladorMonos>();
-        ((UnityEngine.Behaviour)((UnityEngine.Component)this).gameObject.GetComponent<UnityEngine.BoxCollider2D>()).enabled = false;
+        gameObject.GetComponent<UnityEngine.BoxCollider2D>().enabled = false;
     }
 
     /// <summary>
     /// The reset and the lectern run as coroutines on this object, so deactivating it stops both.
     /// </summary>
     public virtual void  StopMiniGame() {
-        UnityEngine.MonoBehaviour.print("SALIR DEL JUEGO DE LOS MONOS");
+        print("SALIR DEL JUEGO DE LOS MONOS");
         // Leaving is ignored while Alice is frozen, so the reset, collider change and lectern
         // never happen then.
         if (UnityEngine.GameObject.Find("Alice").GetComponent<Alice>().freeze)
             return;
-        ((UnityEngine.MonoBehaviour)this).StartCoroutine(controlador.ResetGame());
-        ((UnityEngine.Behaviour)((UnityEngine.Component)this).gameObject.GetComponent<UnityEngine.BoxCollider2D>()).enabled = false;
-        ((UnityEngine.MonoBehaviour)this).StartCoroutine(_atril.Show());
+        StartCoroutine(controlador.ResetGame());
+        gameObject.GetComponent<UnityEngine.BoxCollider2D>().enabled = false;
+        StartCoroutine(_atril.Show());
     }
 
     public virtual void  Main() {

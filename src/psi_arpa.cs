@@ -9,18 +9,18 @@ public class psi_arpa : MonoBehaviour
 	public GameObject brazo;
 	public GameObject arpa;
 
-	public virtual new void Start ()
+	public virtual void Start ()
 	{
 	}
 
-	public virtual new void Update ()
+	public virtual void Update ()
 	{
 	}
 
 	/// <summary>
 	/// Animates arm and harp with the tune, then stops both after a fixed 2.5 seconds.
 	/// </summary>
-	public virtual new IEnumerator playSong ()
+	public virtual IEnumerator playSong ()
 	{
 		brazo.SendMessage("Play","toca");
 		arpa.SendMessage("Play","toca");
