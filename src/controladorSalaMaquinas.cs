@@ -123,14 +123,9 @@ public class controladorSalaMaquinas : MonoBehaviour
                         {
                             this.StartCoroutine_Auto(this.ActivarVaporPuerta(false, true, true));
 
+                            foreach (manivela m in this.manivelas)
                             {
-                                int i = 0;
-                                manivela[] lista = this.manivelas;
-
-                                for (int n = lista.Length; (i < n); i++)
-                                {
-                                    lista[i].gameObject.GetComponent<Collider2D>().enabled = false;
-                                }
+                                m.gameObject.GetComponent<Collider2D>().enabled = false;
                             }
                         }
                     }
@@ -149,14 +144,9 @@ public class controladorSalaMaquinas : MonoBehaviour
                                 // doors open.
                                 this.StartCoroutine_Auto(this.ActivarVaporPuerta(false, (_Flags.GetFlagValue("miniGameVaporTerminado") == "true"), true));
 
+                                foreach (manivela m in this.manivelas)
                                 {
-                                    int i = 0;
-                                    manivela[] lista = this.manivelas;
-
-                                    for (int n = lista.Length; (i < n); i++)
-                                    {
-                                        lista[i].gameObject.GetComponent<Collider2D>().enabled = false;
-                                    }
+                                    m.gameObject.GetComponent<Collider2D>().enabled = false;
                                 }
                             }
                         }
@@ -230,7 +220,7 @@ public class controladorSalaMaquinas : MonoBehaviour
         }
         if (_Flags.GetFlagValue("ventiladorActivo") == "true")
             this.ActivarVentilador();
-        print(RuntimeServices.op_Addition("ENTRY NAME : ", _Flags.GetFlagValue("entry")));
+        print("ENTRY NAME : " + _Flags.GetFlagValue("entry"));
         // Arriving from the "cables" entry starts the sewer steam, which still depends on the
         // vapour status gate.
         if (_Flags.GetFlagValue("entry") == "cables")
@@ -386,14 +376,9 @@ public class controladorSalaMaquinas : MonoBehaviour
         if (st)
             this.Invoke("RepetirVapor", 2.0f);
 
+        foreach (manivela m in this.manivelas)
         {
-            int i = 0;
-            manivela[] lista = this.manivelas;
-
-            for (int n = lista.Length; (i < n); i++)
-            {
-                lista[i].gameObject.GetComponent<Collider2D>().enabled = st;
-            }
+            m.gameObject.GetComponent<Collider2D>().enabled = st;
         }
     }
     /// <summary>
@@ -410,14 +395,9 @@ public class controladorSalaMaquinas : MonoBehaviour
         this.actManivela = -1;
         _Flags.SetFlagValue("miniGameEnvidia", "5");
         this.PlayFX(6);
+        foreach (manivela m in this.manivelas)
         {
-            int i = 0;
-            manivela[] lista = this.manivelas;
-
-            for (int n = lista.Length; (i < n); i++)
-            {
-                lista[i].gameObject.GetComponent<Collider2D>().enabled = false;
-            }
+            m.gameObject.GetComponent<Collider2D>().enabled = false;
         }
         // With the doors open, steam comes through the door after a 4 second delay; otherwise only
         // the background steam rises to -410.
@@ -453,14 +433,9 @@ public class controladorSalaMaquinas : MonoBehaviour
         // colliders are enabled.
         this.manivelas[0].SetSelected();
         this.RepetirVapor();
+        foreach (manivela m in this.manivelas)
         {
-            int i = 0;
-            manivela[] lista = this.manivelas;
-
-            for (int n = lista.Length; (i < n); i++)
-            {
-                lista[i].gameObject.GetComponent<Collider2D>().enabled = true;
-            }
+            m.gameObject.GetComponent<Collider2D>().enabled = true;
         }
     }
     /// <summary>
@@ -518,21 +493,17 @@ public class controladorSalaMaquinas : MonoBehaviour
     /// </summary>
     public virtual bool CheckManivelas()
     {
+        for (int i = 0; i < this.manivelas.Length; i++)
         {
-            int i = 0;
-
-            for (; (i < this.manivelas.Length); i++)
+            if (!this.manivelas[i].InMyPlace())
             {
-                if (!this.manivelas[i].InMyPlace())
+                // Reassigning only on change avoids re-selecting the same crank every frame.
+                if (this.actManivela != i)
                 {
-                    // Reassigning only on change avoids re-selecting the same crank every frame.
-                    if (this.actManivela != i)
-                    {
-                        this.manivelas[i].selected = true;
-                        this.actManivela = i;
-                    }
-                    return false;
+                    this.manivelas[i].selected = true;
+                    this.actManivela = i;
                 }
+                return false;
             }
         }
         return true;
@@ -639,9 +610,7 @@ public class controladorSalaMaquinas : MonoBehaviour
     /// </summary>
     public virtual void PararVaporTubo()
     {
-        bool encendido = true;
-
-        if (this.humoAlCantarillaATubo.gameObject.renderer.enabled == encendido)
+        if (this.humoAlCantarillaATubo.gameObject.renderer.enabled)
             this.humoAlCantarillaArriba.gameObject.renderer.enabled = true;
         this.humoAlCantarillaATubo.gameObject.renderer.enabled = false;
         this.CancelInvoke("RepetirVapor");

@@ -26,10 +26,10 @@ public class engranajes : MonoBehaviour{
 	{
 		agujaAng += agujaVel * Time.deltaTime;
 		// The needle swings within plus or minus agujaRad degrees.
-		var ang1 = Mathf.Cos(agujaAng * Mathf.Deg2Rad) * agujaRad;
-		var eulerAngles1 = aguja.transform.eulerAngles;
-		eulerAngles1.z = ang1;
-		aguja.transform.eulerAngles = eulerAngles1;
+		var agujaZ = Mathf.Cos(agujaAng * Mathf.Deg2Rad) * agujaRad;
+		var agujaAngles = aguja.transform.eulerAngles;
+		agujaAngles.z = agujaZ;
+		aguja.transform.eulerAngles = agujaAngles;
 		
 		// Restarting the countdown makes the rope turn in bursts that shrink from cuerdaStep to
 		// zero each cuerdaStep seconds.
