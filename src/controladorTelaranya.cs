@@ -66,7 +66,7 @@ public class controladorTelaranya : MonoBehaviour
 		CambiarColliderEsconderse(false);
 		// While hidden, the clock use/take points move to Alice's position. The outside position
 		// is kept so that SalirEsconderse can put them back. Scale x is 1 here and -1 outside.
-		if ((bool)usarRelojPos)
+		if (usarRelojPos)
 		{
 			usarRelojFuera = usarRelojPos.position;
 			usarRelojEscondido = GameObject.Find("Alice").transform.position;
@@ -97,7 +97,7 @@ public class controladorTelaranya : MonoBehaviour
 	public virtual IEnumerator SalirEsconderse(bool conAnim)
 	{
 		Alice _alice = GameObject.Find("Alice").GetComponent<Alice>();
-		if ((bool)usarRelojPos)
+		if (usarRelojPos)
 		{
 			usarRelojPos.position = usarRelojFuera;
 			cogerRelojPos.position = usarRelojPos.position;
@@ -140,28 +140,27 @@ public class controladorTelaranya : MonoBehaviour
 
 	public virtual bool EcharArena()
 	{
-		controladorTelaranya controladorTelaranya = this;
 		escondidoDummy.SetActive(false);
 		GameObject.Find("Alice").GetComponent<Alice>().BlockAnims(false);
-		int result;
+		bool result;
 		// Sand only counts while Alice is hidden and a wasp is stuck in the web. Otherwise Atenea
 		// switches to cubrirReloj and false is returned.
 		if (missionStatus == MS_ESCONDIDA && avispasStatus == AV_PEGADA)
 		{
 			print("Arena echada");
 			missionStatus = MS_ARENA;
-			controladorTelaranya.SaveMissionStatus();
+			SaveMissionStatus();
 			_Flags.SetConversationFlag(TalkerId.Pereza, 21, 3);
 			_Flags.SetConversationFlag(TalkerId.Pereza, 19, 3);
 			CambiarColliderEsconderse(true);
-			result = 1;
+			result = true;
 		}
 		else
 		{
 			atenea.CambiarEstado(ateneaFSB.cubrirReloj);
-			result = 0;
+			result = false;
 		}
-		return result != 0;
+		return result;
 	}
 
 	public virtual void Update()
@@ -200,18 +199,18 @@ public class controladorTelaranya : MonoBehaviour
 		{
 			fxPlayer.Play(musicas[5]);
 			avispasStatus = AV_MOVIENDOSE;
-			int num = 0;
+			int indice = 0;
 			// Alternates between the two avispa_a_tela entries. actAvispa starts true, so the
 			// first wasp sent is index 1.
 			if (actAvispa)
 			{
-				num = 1;
+				indice = 1;
 			}
 			actAvispa = !actAvispa;
-			avispa_a_tela[num].SendMessage("FollowSpline");
-			Vector3 localScale = avispa_a_tela[num].transform.localScale;
+			avispa_a_tela[indice].SendMessage("FollowSpline");
+			Vector3 localScale = avispa_a_tela[indice].transform.localScale;
 			localScale.x = 1f;
-			avispa_a_tela[num].transform.localScale = localScale;
+			avispa_a_tela[indice].transform.localScale = localScale;
 			Invoke("PegarAvispa", tiemposAvispas[1]);
 			print("Avispa moviendose");
 		}
@@ -227,17 +226,17 @@ public class controladorTelaranya : MonoBehaviour
 			aracne.ComerAvispas(4f, 3f, 3f);
 			atenea.CambiarEstado(ateneaFSB.aracne);
 			Invoke("ComerAvispa", tiemposAvispas[2]);
-			Vector3 localScale = avispa_a_tela[0].transform.localScale;
+			Vector3 escala0 = avispa_a_tela[0].transform.localScale;
 			// Scale x of 0 hides the flying sprites. Scale x of 1 on avispa_en_tela shows the
 			// stuck wasp instead.
-			localScale.x = 0f;
-			avispa_a_tela[0].transform.localScale = localScale;
-			Vector3 localScale2 = avispa_a_tela[1].transform.localScale;
-			localScale2.x = 0f;
-			avispa_a_tela[1].transform.localScale = localScale2;
-			Vector3 localScale3 = avispa_en_tela.localScale;
-			localScale3.x = 1f;
-			avispa_en_tela.localScale = localScale3;
+			escala0.x = 0f;
+			avispa_a_tela[0].transform.localScale = escala0;
+			Vector3 escala1 = avispa_a_tela[1].transform.localScale;
+			escala1.x = 0f;
+			avispa_a_tela[1].transform.localScale = escala1;
+			Vector3 escalaEnTela = avispa_en_tela.localScale;
+			escalaEnTela.x = 1f;
+			avispa_en_tela.localScale = escalaEnTela;
 		}
 	}
 
@@ -278,27 +277,26 @@ public class controladorTelaranya : MonoBehaviour
 		// Restores the wasp loop for saved states. INICIO keeps the wasps still, and FIN also
 		// disables the web collider.
 		missionStatus = UnityScript.Lang.UnityBuiltins.parseInt(_Flags.GetFlagValue("miniGameTela"));
-		int num = missionStatus;
-		if (num == MS_INICIO)
+		if (missionStatus == MS_INICIO)
 		{
 			avispasStatus = AV_QUIETA;
 			return;
 		}
-		if (num == MS_AVISPERO)
+		if (missionStatus == MS_AVISPERO)
 		{
 			avispasStatus = AV_ESPERANDO;
 			StartCoroutine_Auto(ActivarAvispas());
 			Invoke("SacarAvispa", tiemposAvispas[0]);
 			return;
 		}
-		if (num == MS_ARENA)
+		if (missionStatus == MS_ARENA)
 		{
 			avispasStatus = AV_ESPERANDO;
 			StartCoroutine_Auto(ActivarAvispas());
 			Invoke("SacarAvispa", tiemposAvispas[0]);
 			return;
 		}
-		if (num == MS_FIN)
+		if (missionStatus == MS_FIN)
 		{
 			colliderTelaranya.enabled = false;
 			avispasStatus = AV_ESPERANDO;
@@ -309,7 +307,6 @@ public class controladorTelaranya : MonoBehaviour
 
 	public virtual void Start()
 	{
-		controladorTelaranya controladorTelaranya = this;
 		if (_Flags.GetFlagValue("libelulaAracne") == "0")
 		{
 			StartCoroutine_Auto(rotuloFondo.ShowRotulo(11f));
@@ -327,7 +324,7 @@ public class controladorTelaranya : MonoBehaviour
 		atenea.CambiarEstado(ateneaFSB.quieto);
 		// ReadMissionStatus runs after the colliders and NPC states are reset, so restored state
 		// overrides these defaults.
-		controladorTelaranya.ReadMissionStatus();
+		ReadMissionStatus();
 		_Flags.SetConversationFlag(TalkerId.Pereza, 2, 1);
 		_Flags.SetConversationFlag(TalkerId.Pereza, 19, 1);
 		_Flags.SetConversationFlag(TalkerId.Pereza, 20, 1);
@@ -335,7 +332,6 @@ public class controladorTelaranya : MonoBehaviour
 
 	public virtual void UpdateTelaranya()
 	{
-		controladorTelaranya controladorTelaranya = this;
 		// numeroDeAciertos counts down from 8, one per solved strand, so 0 means the web is
 		// finished. Setting it to -1 makes this block run only once per puzzle session.
 		if (numeroDeAciertos == 0 && missionStatus == MS_EN_PUZZLE)
@@ -358,7 +354,7 @@ public class controladorTelaranya : MonoBehaviour
 				reloj.GameSolved();
 				colliderTelaranya.enabled = false;
 				missionStatus = MS_FIN;
-				controladorTelaranya.SaveMissionStatus();
+				SaveMissionStatus();
 				GameObject.Find("libelula").GetComponent<libelula>().CheckStartingBehaviour();
 			}
 			else
@@ -393,12 +389,12 @@ public class controladorTelaranya : MonoBehaviour
 	public virtual IEnumerator DestruirJuego()
 	{
 		GameObject o_musicPlayer = GameObject.Find("_musicPlayer");
-		if ((bool)o_musicPlayer)
+		if (o_musicPlayer)
 		{
-			musicPlayer sMusicPlayer = o_musicPlayer.GetComponent("musicPlayer") as musicPlayer;
-			UnityScript.Lang.Array ar = new UnityScript.Lang.Array();
-			ar.push(musicas[1]);
-			sMusicPlayer.newMix(ar);
+			musicPlayer sMusicPlayer = o_musicPlayer.GetComponent<musicPlayer>();
+			UnityScript.Lang.Array mezcla = new UnityScript.Lang.Array();
+			mezcla.push(musicas[1]);
+			sMusicPlayer.newMix(mezcla);
 		}
 		telaLoading.ShowLoading();
 		yield return new WaitForSeconds(1f);
@@ -414,15 +410,11 @@ public class controladorTelaranya : MonoBehaviour
 		Vector3 localScale = minijuegoInstancia.transform.localScale;
 		localScale.y = 0f;
 		minijuegoInstancia.transform.localScale = localScale;
-		int num = 0;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Tela");
-		int length = array.Length;
-		while (num < length)
+		foreach (GameObject pieza in GameObject.FindGameObjectsWithTag("Tela"))
 		{
 			// DontRequireReceiver lets tagged objects without a SetStop handler be skipped without
 			// an error.
-			array[num].SendMessage("SetStop", null, SendMessageOptions.DontRequireReceiver);
-			num++;
+			pieza.SendMessage("SetStop", null, SendMessageOptions.DontRequireReceiver);
 		}
 		telaLoading.HideLoading();
 		// The "no" reaction plays only when the flag holds exactly "false". If the flag is unset
@@ -432,7 +424,7 @@ public class controladorTelaranya : MonoBehaviour
 			StartCoroutine_Auto(GameObject.Find("Alice").GetComponent<Alice>().SayNODelayed(0.5f));
 		}
 		yield return new WaitForSeconds(1f);
-		if ((bool)_atril)
+		if (_atril)
 		{
 			StartCoroutine_Auto(_atril.Show());
 		}
@@ -440,20 +432,16 @@ public class controladorTelaranya : MonoBehaviour
 
 	private IEnumerator VaciarMemoria()
 	{
-		int num = 0;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Tela");
-		int length = array.Length;
-		while (num < length)
+		foreach (GameObject pieza in GameObject.FindGameObjectsWithTag("Tela"))
 		{
-			UnityEngine.Object.Destroy(array[num]);
-			num++;
+			UnityEngine.Object.Destroy(pieza);
 		}
 		if (minijuegoInstancia != null)
 		{
 			minijuegoInstancia = null;
 		}
 		yield return new WaitForSeconds(3f);
-		if ((bool)_atril)
+		if (_atril)
 		{
 			StartCoroutine_Auto(_atril.Show());
 		}
@@ -478,12 +466,12 @@ public class controladorTelaranya : MonoBehaviour
 	public virtual IEnumerator EmpezarMiniJuego()
 	{
 		GameObject o_musicPlayer = GameObject.Find("_musicPlayer");
-		if ((bool)o_musicPlayer)
+		if (o_musicPlayer)
 		{
-			musicPlayer sMusicPlayer = o_musicPlayer.GetComponent("musicPlayer") as musicPlayer;
-			UnityScript.Lang.Array ar = new UnityScript.Lang.Array();
-			ar.push(musicas[0]);
-			sMusicPlayer.newMix(ar);
+			musicPlayer sMusicPlayer = o_musicPlayer.GetComponent<musicPlayer>();
+			UnityScript.Lang.Array mezcla = new UnityScript.Lang.Array();
+			mezcla.push(musicas[0]);
+			sMusicPlayer.newMix(mezcla);
 		}
 		numeroDeAciertos = 8;
 		aciertosTela = new int[8];
@@ -496,7 +484,7 @@ public class controladorTelaranya : MonoBehaviour
 		if (minijuegoInstancia == null)
 		{
 			minijuegoInstancia = (GameObject)UnityEngine.Object.Instantiate(minijuego);
-			GameObject.Find("atras").GetComponent<minigameBackButton>().minigameManager = base.transform;
+			GameObject.Find("atras").GetComponent<minigameBackButton>().minigameManager = transform;
 			reloj = GameObject.Find("Reloj").GetComponent<reloj>();
 		}
 		else
@@ -506,13 +494,9 @@ public class controladorTelaranya : MonoBehaviour
 			minijuegoInstancia.transform.localScale = localScale;
 			// This short wait comes before Restart is sent to the re-shown pieces.
 			yield return new WaitForSeconds(0.1f);
-			int num = 0;
-			GameObject[] array = GameObject.FindGameObjectsWithTag("Tela");
-			int length = array.Length;
-			while (num < length)
+			foreach (GameObject pieza in GameObject.FindGameObjectsWithTag("Tela"))
 			{
-				array[num].SendMessage("Restart", null, SendMessageOptions.DontRequireReceiver);
-				num++;
+				pieza.SendMessage("Restart", null, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		// The timed puzzle only starts from the ARENA state. In any other state the clock runs in
