@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 using System;
 [System.Serializable]
