@@ -55,11 +55,11 @@ public class cablesManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Rotates row "line" left num times, the first tile wrapping to the end; num of 0 leaves the
+	/// Rotates row "line" left steps times, the first tile wrapping to the end; steps of 0 leaves the
 	/// row unchanged but still redraws.
 	/// </summary>
-	void TurnLeft(int line, int num) {
-		for(int c=0;c<num;c++) {
+	void TurnLeft(int line, int steps) {
+		for(int c=0;c<steps;c++) {
 			int aux=tablero[line*5+0];
 			for(int f=1;f<5;f++) tablero[line*5+f-1]=tablero[line*5+f];
 			tablero[line*5+4]=aux;
@@ -67,8 +67,8 @@ public class cablesManager : MonoBehaviour {
 		Redraw();
 	}
 	
-	void TurnRight(int line, int num) {
-		for(int c=0;c<num;c++) {
+	void TurnRight(int line, int steps) {
+		for(int c=0;c<steps;c++) {
 			int aux=tablero[line*5+4];
 			for(int f=3;f>-1;f--) tablero[line*5+f+1]=tablero[line*5+f];
 			tablero[line*5+0]=aux;
@@ -79,8 +79,8 @@ public class cablesManager : MonoBehaviour {
 	/// <summary>
 	/// Each pass moves column "col" up one cell and wraps the top tile to the bottom.
 	/// </summary>
-	void TurnUp(int col, int num) {
-		for(int c=0;c<num;c++) {
+	void TurnUp(int col, int steps) {
+		for(int c=0;c<steps;c++) {
 			int aux=tablero[0*5+col];
 			for(int f=1;f<5;f++) tablero[(f-1)*5+col]=tablero[f*5+col];
 			tablero[4*5+col]=aux;
@@ -88,8 +88,8 @@ public class cablesManager : MonoBehaviour {
 		Redraw();
 	}
 
-	void TurnDown(int col, int num) {
-		for(int c=0;c<num;c++) {
+	void TurnDown(int col, int steps) {
+		for(int c=0;c<steps;c++) {
 			int aux=tablero[4*5+col];
 			for(int f=3;f>-1;f--) tablero[(f+1)*5+col]=tablero[f*5+col];
 			tablero[0*5+col]=aux;

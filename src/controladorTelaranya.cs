@@ -47,17 +47,17 @@ public class controladorTelaranya : MonoBehaviour
 		}
 	}
 
-	public virtual void CambiarColliderEsconderse(bool _val)
+	public virtual void CambiarColliderEsconderse(bool _activo)
 	{
 		for (int i = 0; i < collidersEsconderse.Length; i++)
 		{
-			collidersEsconderse[i].enabled = _val;
+			collidersEsconderse[i].enabled = _activo;
 		}
 		// The web collider is only toggled while "telaActiva" is "true", so hiding never enables a
 		// web that is not active.
 		if (_Flags.GetFlagValue("telaActiva") == "true")
 		{
-			colliderTelaranya.enabled = _val;
+			colliderTelaranya.enabled = _activo;
 		}
 	}
 

@@ -52,11 +52,11 @@ public class fakeAlice : MonoBehaviour
 	/// Adds balance input scaled by frame time, so a push of 60 held for half a second moves
 	/// equilibrio by 30. Ignored once the run has ended.
 	/// </summary>
-	public virtual void Empujar(float _val)
+	public virtual void Empujar(float _empuje)
 	{
 		if (inGame)
 		{
-			equilibrio += _val * Time.deltaTime;
+			equilibrio += _empuje * Time.deltaTime;
 		}
 	}
 	
