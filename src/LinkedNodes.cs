@@ -56,59 +56,51 @@ public class LinkedNodes : MonoBehaviour {
 		for (int i = 0; i < linkedNodes.Length; i++) {
 			// Each sprite index matches its linkedNodes index; DrawSprite and DrawFixed rely on
 			// that.
-			tramoSprite [i] = (GameObject)UnityEngine.Object.Instantiate (tipoTramo);
-			var qq2 = 3f;
-			var qq3 = tramoSprite [i].transform.localScale;
-			qq3.y = qq2;
-			tramoSprite [i].transform.localScale = qq3;
-			SetEbraElastica (this.transform.position, linkedNodes [i].position, i);
+			tramoSprite [i] = Instantiate (tipoTramo);
+			var scale = tramoSprite [i].transform.localScale;
+			scale.y = 3f;
+			tramoSprite [i].transform.localScale = scale;
+			SetEbraElastica (transform.position, linkedNodes [i].position, i);
 		}
 	}
 
 	public virtual void SetEbraElastica (Vector3 _initialPosition, Vector3 _finalPosition, int i)
 	{
 		GameObject go = null;
-		var qq4 = tipoUnion;
-		switch (qq4) {
+		switch (tipoUnion) {
 		case rigidez.rigido:
-			go = (GameObject)UnityEngine.Object.Instantiate (tipoEbraRigida);
-			DistanceJoint2D[] djList = null;
-			djList = go.GetComponents<DistanceJoint2D> ();
+			go = Instantiate (tipoEbraRigida);
+			DistanceJoint2D[] djList = go.GetComponents<DistanceJoint2D> ();
 			// Prefabs must carry two joints of the type: index 1 binds this node, index 0 binds
 			// the linked node.
-			djList [1].connectedBody = this.GetComponent<Rigidbody2D> ();
+			djList [1].connectedBody = GetComponent<Rigidbody2D> ();
 			djList [0].connectedBody = linkedNodes [i].gameObject.GetComponent<Rigidbody2D> ();
 			break;
 		case rigidez.elastico:
-			go = (GameObject)UnityEngine.Object.Instantiate (tipoEbraElastica);
-			SpringJoint2D[] spList = null;
-			spList = go.GetComponents<SpringJoint2D> ();
-			spList [1].connectedBody = this.GetComponent<Rigidbody2D> ();
+			go = Instantiate (tipoEbraElastica);
+			SpringJoint2D[] spList = go.GetComponents<SpringJoint2D> ();
+			spList [1].connectedBody = GetComponent<Rigidbody2D> ();
 			spList [0].connectedBody = linkedNodes [i].gameObject.GetComponent<Rigidbody2D> ();
 			break;
 		case rigidez.bisagra:
-			go = (GameObject)UnityEngine.Object.Instantiate (tipoEbraBisagra);
-			HingeJoint2D[] hgList = null;
-			hgList = go.GetComponents<HingeJoint2D> ();
-			hgList [1].connectedBody = this.GetComponent<Rigidbody2D> ();
+			go = Instantiate (tipoEbraBisagra);
+			HingeJoint2D[] hgList = go.GetComponents<HingeJoint2D> ();
+			hgList [1].connectedBody = GetComponent<Rigidbody2D> ();
 			hgList [0].connectedBody = linkedNodes [i].gameObject.GetComponent<Rigidbody2D> ();
 			// Only hinges register with the linked node's tramoNormal, so that node needs the
 			// component.
-			linkedNodes [i].gameObject.GetComponent<tramoNormal> ().AddJointList (go, this.transform.position, linkedNodes [i].gameObject.transform.position);
+			linkedNodes [i].gameObject.GetComponent<tramoNormal> ().AddJointList (go, transform.position, linkedNodes [i].gameObject.transform.position);
 			break;
 		}
 		var middlePosition = (_initialPosition + _finalPosition) / 2;
 		go.transform.position = middlePosition;
-		var distance = _finalPosition - _initialPosition;
-		distance = Vector3.Normalize (distance);
-		go.transform.right = distance;
-		var qq5 = 0.1f;
-		var qq6 = 1f;
-		var qq7 = 0.1f;
-		var qq8 = new Vector3 (qq5, qq6, qq7);
+		var direction = _finalPosition - _initialPosition;
+		direction = Vector3.Normalize (direction);
+		go.transform.right = direction;
+		var scale = new Vector3 (0.1f, 1f, 0.1f);
 		// Joint object length is the distance over 2.2, e.g. 44 units gives a y scale of 20.
-		qq8.y = Vector3.Distance (_initialPosition, _finalPosition) / 2.2f;
-		go.transform.localScale = qq8;
+		scale.y = Vector3.Distance (_initialPosition, _finalPosition) / 2.2f;
+		go.transform.localScale = scale;
 	}
 
 	
@@ -117,10 +109,10 @@ public class LinkedNodes : MonoBehaviour {
 		if (stopped)
 			return;
 		// Speed is clamped per axis to 2, so a diagonal can reach about 2.83.
-		var qq9 = (Vector3)rigidbody2D.velocity;
-		qq9.x = Mathf.Clamp (qq9.x, -2f, 2f);
-		qq9.y = Mathf.Clamp (qq9.y, -2f, 2f);
-		rigidbody2D.velocity = (Vector2)qq9;
+		var velocity = (Vector3)rigidbody2D.velocity;
+		velocity.x = Mathf.Clamp (velocity.x, -2f, 2f);
+		velocity.y = Mathf.Clamp (velocity.y, -2f, 2f);
+		rigidbody2D.velocity = velocity;
 	}
 	
 	
@@ -134,14 +126,14 @@ public class LinkedNodes : MonoBehaviour {
 		// push past the limit again.
 		if (segment.magnitude > maxDistOffset) {
 			transform.position = startingPosition + maxDistOffset * segment.normalized;
-			rigidbody2D.velocity = (Vector2)new Vector3 (0, 0, 0);
+			rigidbody2D.velocity = new Vector3 (0, 0, 0);
 		}
 		int j = 0;
 		// j counts only non-null nodes, so a null entry shifts later nodes onto earlier sprite
 		// indexes.
 		foreach (Transform linkedNode in linkedNodes) {
 			if (linkedNode != null) {
-				DrawSprite (this.transform.position, linkedNode.position, j);
+				DrawSprite (transform.position, linkedNode.position, j);
 				j++;
 			}
 		}
@@ -156,17 +148,16 @@ public class LinkedNodes : MonoBehaviour {
 		if (tramo != null) {
 			var middlePosition = (_initialPosition + _finalPosition) / 2;
 			tramo.transform.position = middlePosition;
-			var distance = _finalPosition - _initialPosition;
-			distance = Vector3.Normalize (distance);
-			tramo.transform.right = distance;
-			var eulerangles = 0;
-			var qq10 = tramo.transform.rotation;
+			var direction = _finalPosition - _initialPosition;
+			direction = Vector3.Normalize (direction);
+			tramo.transform.right = direction;
+			var rotation = tramo.transform.rotation;
 			// Zeroes the quaternion y part after aiming, keeping the sprite flat in the 2D plane.
-			qq10.y = eulerangles;
-			tramo.transform.rotation = qq10;
-			var qq11 = new Vector3 (1, yScale, 1);
-			qq11.x = Vector3.Distance (_initialPosition, _finalPosition);
-			tramo.transform.localScale = qq11;
+			rotation.y = 0;
+			tramo.transform.rotation = rotation;
+			var scale = new Vector3 (1, yScale, 1);
+			scale.x = Vector3.Distance (_initialPosition, _finalPosition);
+			tramo.transform.localScale = scale;
 		}
 	}
 
@@ -187,21 +178,19 @@ public class LinkedNodes : MonoBehaviour {
 	/// </summary>
 	public virtual void DrawFixed (Vector3 _finalPosition)
 	{
-		var initialPosition = this.transform.position;
+		var initialPosition = transform.position;
 		var tramo = tramoSprite [tramoAPoseer];
 		var middlePosition = (initialPosition + _finalPosition) / 2;
 		tramo.transform.position = middlePosition;
-		var distance = _finalPosition - initialPosition;
-		distance = Vector3.Normalize (distance);
-		var dotProduct = Vector3.Angle (distance, tramo.transform.right);
-		tramo.transform.right = distance;
-		var qq12 = 0;
-		var qq13 = tramo.transform.rotation;
-		qq13.y = qq12;
-		tramo.transform.rotation = qq13;
-		var qq16 = new Vector3 (1, yScale, 1);
-		qq16.x = Vector3.Distance (initialPosition, _finalPosition);
-		tramo.transform.localScale = qq16;
+		var direction = _finalPosition - initialPosition;
+		direction = Vector3.Normalize (direction);
+		tramo.transform.right = direction;
+		var rotation = tramo.transform.rotation;
+		rotation.y = 0;
+		tramo.transform.rotation = rotation;
+		var scale = new Vector3 (1, yScale, 1);
+		scale.x = Vector3.Distance (initialPosition, _finalPosition);
+		tramo.transform.localScale = scale;
 	}
 
 	public virtual void DoShake (Vector3 _to)
@@ -230,7 +219,7 @@ public class LinkedNodes : MonoBehaviour {
 	public virtual void StopShaking ()
 	{
 		print ("stop Shaking " + gameObject.name);
-		rigidbody2D.velocity = (Vector2)new Vector3 (0, 0, 0);
+		rigidbody2D.velocity = new Vector3 (0, 0, 0);
 	}
 
 	public virtual void SetStop ()
@@ -242,22 +231,21 @@ public class LinkedNodes : MonoBehaviour {
 		Liberar ();
 		// Flattening the y scale hides the possessed segment while stopped.
 		if (esJuego) {
-			var qq17 = 0;
-			var qq18 = tramoSprite [tramoAPoseer].transform.localScale;
-			qq18.y = qq17;
-			tramoSprite [tramoAPoseer].transform.localScale = qq18;
+			var scale = tramoSprite [tramoAPoseer].transform.localScale;
+			scale.y = 0;
+			tramoSprite [tramoAPoseer].transform.localScale = scale;
 		}
-		this.GetComponent<Rigidbody2D> ().Sleep ();
+		GetComponent<Rigidbody2D> ().Sleep ();
 	}
 
 	public virtual IEnumerator Restart ()
 	{
 		// Moves back first and waits 0.1 s before waking physics, so updates start from
 		// startingPosition.
-		this.transform.position = startingPosition;
+		transform.position = startingPosition;
 		yield return new WaitForSeconds (0.1f);
 		stopped = false;
-		this.GetComponent<Rigidbody2D> ().WakeUp ();
+		GetComponent<Rigidbody2D> ().WakeUp ();
 	}
 	
 }
