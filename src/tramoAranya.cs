@@ -39,7 +39,7 @@ public class tramoAranya : MonoBehaviour
 		// The drag sprite is created on the first press only and reused after that. Scale y = 0
 		// hides it.
 		if (_sprite == null)
-			_sprite = (GameObject)Instantiate(tipoTramo);
+			_sprite = Instantiate(tipoTramo);
 		Vector3 scale = _sprite.transform.localScale;
 		scale.y = 0;
 		_sprite.transform.localScale = scale;
@@ -210,12 +210,11 @@ public class tramoAranya : MonoBehaviour
 
 		_sprite.transform.localScale = scale;
 		
-		float z = 0;
-		Quaternion temprot = _sprite.transform.rotation;
+		Quaternion rotation = _sprite.transform.rotation;
 		// This overwrites a quaternion component directly. It is not an Euler angle.
-		temprot.y = z;
+		rotation.y = 0;
 		
-		_sprite.transform.rotation = temprot;
+		_sprite.transform.rotation = rotation;
 	}
 
 	public virtual void SetStop()
