@@ -330,9 +330,8 @@ public class controladorTrastero : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		print("Aparece la máscara");
 		// A z of -500 brings the mask in front of the scene so it becomes visible.
-		float newMascaraPos = -500;
 		Vector3 localPos = mascara.transform.localPosition;
-		localPos.z = newMascaraPos;
+		localPos.z = -500;
 		mascara.transform.localPosition = localPos;
 		yield return new WaitForSeconds(0.5f);
 		mascaraAnim.Play("cae");

@@ -15,9 +15,9 @@ public class pendulo_trastero : MonoBehaviour
 		ang+= 180*Time.deltaTime;
 		// The angle swings between 2 and 18 degrees around 10. At 180°/s, one full swing takes 2
 		// s.
-		float an1 = 10 + Mathf.Cos(ang*Mathf.Deg2Rad)*8;
+		float zAngle = 10 + Mathf.Cos(ang*Mathf.Deg2Rad)*8;
 		Vector3 euler = transform.eulerAngles;
-		euler.z = an1;
+		euler.z = zAngle;
 		transform.eulerAngles = euler;
 	}
 	public virtual void Main () {}
