@@ -52,14 +52,14 @@ public class manivela : MonoBehaviour
 		PlayRotation();
 		controlador = GameObject.Find("Controller").GetComponent<controladorSalaMaquinas>();
 		int i = 0;
-		manivela[] array = (manivela[])UnityEngine.Object.FindObjectsOfType(typeof(manivela));
+		manivela[] manivelas = (manivela[])UnityEngine.Object.FindObjectsOfType(typeof(manivela));
 		// Links to the crank whose id is one higher; if several share that id the last one found
 		// wins, and if none does nextManiv stays null and the chain ends here.
-		for (int length = array.Length; i < length; i++)
+		for (int length = manivelas.Length; i < length; i++)
 		{
-			if (array[i].id == id + 1)
+			if (manivelas[i].id == id + 1)
 			{
-				nextManiv = array[i];
+				nextManiv = manivelas[i];
 			}
 		}
 		Vector3 position = effect.position;
@@ -82,12 +82,12 @@ public class manivela : MonoBehaviour
 	{
 		// Maps the angle to a clip index one quarter behind: 90 gives 0, 180 gives 1, 270 gives 2,
 		// and 0 gives -1, which wraps to 3.
-		int num = (int)((double)actrotation / 90.0 - 1.0);
-		if (num < 0)
+		int clip = (int)(actrotation / 90.0 - 1.0);
+		if (clip < 0)
 		{
-			num = 3;
+			clip = 3;
 		}
-		manivelaAnimation.Play(num);
+		manivelaAnimation.Play(clip);
 	}
 
 	public virtual void Rotar()
@@ -97,7 +97,7 @@ public class manivela : MonoBehaviour
 			// Each click adds a quarter turn and wraps at 360, so an angle starting on a quarter
 			// step stays in 0, 90, 180 or 270.
 			actrotation += rotacionXPulsar;
-			if ((double)actrotation >= 360.0)
+			if (actrotation >= 360f)
 			{
 				actrotation -= 360f;
 			}
@@ -109,20 +109,20 @@ public class manivela : MonoBehaviour
 	public virtual void LockAll()
 	{
 		int i = 0;
-		manivela[] array = (manivela[])UnityEngine.Object.FindObjectsOfType(typeof(manivela));
-		for (int length = array.Length; i < length; i++)
+		manivela[] manivelas = (manivela[])UnityEngine.Object.FindObjectsOfType(typeof(manivela));
+		for (int length = manivelas.Length; i < length; i++)
 		{
-			array[i].Lock();
+			manivelas[i].Lock();
 		}
 	}
 
 	public virtual void UnlockAll()
 	{
 		int i = 0;
-		manivela[] array = (manivela[])UnityEngine.Object.FindObjectsOfType(typeof(manivela));
-		for (int length = array.Length; i < length; i++)
+		manivela[] manivelas = (manivela[])UnityEngine.Object.FindObjectsOfType(typeof(manivela));
+		for (int length = manivelas.Length; i < length; i++)
 		{
-			array[i].Unlock();
+			manivelas[i].Unlock();
 		}
 	}
 
@@ -140,16 +140,16 @@ public class manivela : MonoBehaviour
 	{
 		// Matches either target angle; rotNecesariaB counts only when above zero, so the default
 		// -1 disables it and an alternate of 0 can never match.
-		bool flag = actrotation == rotNecesaria;
-		if (!flag)
+		bool inPlace = actrotation == rotNecesaria;
+		if (!inPlace)
 		{
-			flag = rotNecesariaB > 0f;
-			if (flag)
+			inPlace = rotNecesariaB > 0f;
+			if (inPlace)
 			{
-				flag = rotNecesariaB == actrotation;
+				inPlace = rotNecesariaB == actrotation;
 			}
 		}
-		return flag;
+		return inPlace;
 	}
 
 	public virtual void ResetSelected()
@@ -218,7 +218,7 @@ public class manivela : MonoBehaviour
 		}
 		else
 		{
-			MonoBehaviour.print("ACTIVO VAPOR " + gameObject.name);
+			print("ACTIVO VAPOR " + gameObject.name);
 			controlador.ResetVapor();
 		}
 		// Unlocks every crank once the sequence ends, whichever branch was taken.
@@ -250,7 +250,7 @@ public class viento : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Blow()
 	{
-		MonoBehaviour.print("******************** BLOW " + idSoplido + " *********************************");
+		print("******************** BLOW " + idSoplido + " *********************************");
 		GameObject.Find("Alice").GetComponent<Alice>().Freeze();
 		for (int i = 0; i < nieblas.Length; i++)
 		{
@@ -265,7 +265,7 @@ public class viento : MonoBehaviour
 	{
 		for (int i = 0; i < nieblas.Length; i++)
 		{
-			((Component)nieblas[i]).gameObject.SetActive(false);
+			nieblas[i].gameObject.SetActive(false);
 		}
 		gameObject.SetActive(false);
 	}
@@ -294,8 +294,8 @@ public class antena : MonoBehaviour
 
 	public virtual void Start()
 	{
-		relaxSprite = ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite;
-		controlador = (controladorVentanas)GameObject.Find("Controller").GetComponent(typeof(controladorVentanas));
+		relaxSprite = GetComponent<SpriteRenderer>().sprite;
+		controlador = GameObject.Find("Controller").GetComponent<controladorVentanas>();
 		Vector3 position = effect.position;
 		position.z = -2000f;
 		effect.position = position;
@@ -312,7 +312,7 @@ public class antena : MonoBehaviour
 				GameObject.Find("Barranco_Antena_01").GetComponent<antena>().DeActivateLight();
 			}
 			effect.gameObject.SendMessage("ShowEffect");
-			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = mouseOverSprite;
+			GetComponent<SpriteRenderer>().sprite = mouseOverSprite;
 			controlador.SetAntenaSelected(accion);
 		}
 	}
@@ -329,25 +329,25 @@ public class antena : MonoBehaviour
 				GameObject.Find("Barranco_Antena_01").GetComponent<antena>().DeActivateLight();
 			}
 			effect.gameObject.SendMessage("ShowEffect");
-			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = mouseOverSprite;
+			GetComponent<SpriteRenderer>().sprite = mouseOverSprite;
 		}
 	}
 
 	public virtual void ActivateLight()
 	{
-		((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = mouseOverSprite;
+		GetComponent<SpriteRenderer>().sprite = mouseOverSprite;
 	}
 
 	public virtual void DeActivateLight()
 	{
-		((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = relaxSprite;
+		GetComponent<SpriteRenderer>().sprite = relaxSprite;
 	}
 
 	public virtual void MyOnMouseExit()
 	{
 		if (controlador.GameRunning())
 		{
-			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = relaxSprite;
+			GetComponent<SpriteRenderer>().sprite = relaxSprite;
 		}
 	}
 
@@ -358,18 +358,17 @@ public class antena : MonoBehaviour
 		{
 			onceClickController = true;
 			Invoke("RestoreOneClickController", 0.2f);
-			if (accion == global::compAntena.sgteVentana)
+			if (accion == compAntena.sgteVentana)
 			{
 				controlador.NextWindow();
 				// Next-window returns early; the other actions are checked only after it.
 				return;
 			}
-			compAntena compAntena = accion;
-			if (compAntena == compAntena.sgtePiso)
+			if (accion == compAntena.sgtePiso)
 			{
 				controlador.NextFloor();
 			}
-			else if (compAntena == compAntena.Encender_Apagar)
+			else if (accion == compAntena.Encender_Apagar)
 			{
 				StartCoroutine_Auto(controlador.SwitchWindow());
 			}
