@@ -170,8 +170,7 @@ public class controladorVentanas : MonoBehaviour {
 	}
 
 	public virtual bool GameRunning() {
-		bool val = true;
-		return windowSelector.GetComponent<SpriteRenderer>().enabled == val;
+		return windowSelector.GetComponent<SpriteRenderer>().enabled;
 	}
 
 	public virtual void Start() {
@@ -409,9 +408,8 @@ public class controladorVentanas : MonoBehaviour {
 	public virtual void SetwindowSelector() {
 		windowSelector.position = edificios[(int)ventanaActual.x].piso[(int)ventanaActual.y].ventanas[(int)ventanaActual.z].obj.transform.position;
 		// Pushes the selector to z 1000 and keeps the window's x and y.
-		float z = 1000;
 		Vector3 position = windowSelector.position;
-		position.z = z;
+		position.z = 1000;
 		windowSelector.position = position;
 	}
 
@@ -525,7 +523,6 @@ public class controladorVentanas : MonoBehaviour {
 	}
 
 	public virtual void SetVentanasEncendidas() {
-		bool target = true;
 		ventanasEncendidas = "";
 		// Once every building is solved there is no current building to save, and the flag keeps
 		// its previous value.
@@ -537,8 +534,8 @@ public class controladorVentanas : MonoBehaviour {
 		// their solutions instead.
 		for (int j = 0; j < edificios[edificioAResolver].piso.Length; ++j) {
 			for (int i = 0; i < edificios[edificioAResolver].piso[j].ventanas.Length; ++i) {
-				if (edificios[edificioAResolver].piso[j].ventanas[i].status == target) {
-					ventanasEncendidas += "" + "" + j + "-" + i + "T";
+				if (edificios[edificioAResolver].piso[j].ventanas[i].status) {
+					ventanasEncendidas += "" + j + "-" + i + "T";
 				}
 			}
 		}
@@ -555,27 +552,27 @@ public class controladorVentanas : MonoBehaviour {
 		print ("READING PISO : " + edificioAResolver + " VENTANAS : " + ventanasEncendidas);
 		if (ventanasEncendidas == "")
 			yield break;
-		string[] tString = ventanasEncendidas.Split('T');
+		string[] entries = ventanasEncendidas.Split('T');
 		// Stops one short because the string always ends with 'T', so Split leaves an empty last
 		// element.
-		for (int ii = 0; ii < tString.Length-1; ++ii) {
-			if (tString[ii] == "") {
+		for (int i = 0; i < entries.Length-1; ++i) {
+			if (entries[i] == "") {
 				break;
 			}
 			// Each saved entry is "floor-windowT", read back as two single characters at offsets 0
 			// and 2 minus '0', so floor and window indices above 9 cannot be stored. Example:
 			// "1-3T" gives floor 1, window 3.
-			int jj = tString[ii][0] - 48;
-			int kk = tString[ii][2] - 48;
+			int floor = entries[i][0] - 48;
+			int window = entries[i][2] - 48;
 			// On the second building, floor 1 window 0 is not restored from the saved list, so its
 			// status and renderer keep whatever InitWindows gave them.
-			if (edificioAResolver == 1 && jj == 1 && kk == 0) {
+			if (edificioAResolver == 1 && floor == 1 && window == 0) {
 				continue;
 			}
-			print ( " SETTING VENTANA " + tString[ii] + " " + jj + "_" + kk);
-			edificios[edificioAResolver].piso[jj].ventanas[kk].status = true;
-			edificios[edificioAResolver].piso[jj].ventanas[kk].obj.renderer.enabled = true;
-			edificios[edificioAResolver].piso[jj].ventanas[kk].obj.gameObject.GetComponent<DTween>().Alpha(0,1,0.1f,CurveType.quad);
+			print ( " SETTING VENTANA " + entries[i] + " " + floor + "_" + window);
+			edificios[edificioAResolver].piso[floor].ventanas[window].status = true;
+			edificios[edificioAResolver].piso[floor].ventanas[window].obj.renderer.enabled = true;
+			edificios[edificioAResolver].piso[floor].ventanas[window].obj.gameObject.GetComponent<DTween>().Alpha(0,1,0.1f,CurveType.quad);
 		}
 
 		// Waits before checking so a restored building that already matches its pattern is
