@@ -14,7 +14,7 @@ public class nube : MonoBehaviour
 	/// </summary>
 	public virtual void MyOnMouseDown ()
 	{
-		print((("NUBE PULSADA " + (this as Component).gameObject.name) as String));
+		print("NUBE PULSADA " + gameObject.name);
 		_set.Pulsado();
 	}
 
@@ -23,7 +23,7 @@ public class nube : MonoBehaviour
 	/// </summary>
 	public virtual void MyOnMouseUp ()
 	{
-		print((("NUBE LIBERADA " + (this as Component).gameObject.name) as String));
+		print("NUBE LIBERADA " + gameObject.name);
 		_set.NoPulsado();
 	}
 

@@ -26,7 +26,7 @@ public class setNubes : MonoBehaviour
 		lastInput = 0;
 	}
 
-	public virtual new void Update ()
+	public virtual void Update ()
 	{
 		for (int i = 0; i < nubes.Length; i++) {
 
@@ -47,7 +47,7 @@ public class setNubes : MonoBehaviour
 			if (!_Flags.PadEnabled()) {
 				lastPos = Input.mousePosition.x;
 			} else {
-				lastPos = (Camera.main as Component).gameObject.GetComponent<GamePadController>().Get2DPos().x;
+				lastPos = Camera.main.gameObject.GetComponent<GamePadController>().Get2DPos().x;
 			}
 
 			// Only leftward pointer motion moves the clouds; dragging right is ignored, but
@@ -75,7 +75,7 @@ public class setNubes : MonoBehaviour
 		NoPulsado();
 	}
 
-	public virtual new void Pulsado ()
+	public virtual void Pulsado ()
 	{
 		// Guard keeps the camera move coroutine from restarting while a drag is already active.
 		if (!selected) {
@@ -84,12 +84,12 @@ public class setNubes : MonoBehaviour
 			if (!_Flags.PadEnabled()) {
 				lastInput = Input.mousePosition.x;
 			} else {
-				lastInput = (Camera.main as Component).gameObject.GetComponent<GamePadController>().Get2DPos().x;
+				lastInput = Camera.main.gameObject.GetComponent<GamePadController>().Get2DPos().x;
 			}
 		}
 	}
 
-	public virtual new void NoPulsado ()
+	public virtual void NoPulsado ()
 	{
 		selected = false;
 	}
