@@ -25,11 +25,11 @@ public class candadoManager : MonoBehaviour {
 				pos=Random.Range(0,4);	
 				if(pos!=clave[i]) break;
 			}
-			sSimbolo[i]=simbolos[i].GetComponent("simbolo") as simbolo;
+			sSimbolo[i]=simbolos[i].GetComponent<simbolo>();
 			sSimbolo[i].SetInitPosition(pos);
 		}
-		GameObject aux=GameObject.FindWithTag("Alice");
-		if(aux) sAlice=aux.GetComponent("Alice") as Alice;
+		GameObject aliceObject=GameObject.FindWithTag("Alice");
+		if(aliceObject) sAlice=aliceObject.GetComponent<Alice>();
 	}
 	
 	// Update is called once per frame
