@@ -27,13 +27,13 @@ void Update () {
 		}
 		// Height follows sin(ang)*2000, so the water rises to its peak at 90° and falls back to
 		// its start at 180°; x swings by cos(ang)*200, from 200 left of the start to 200 right.
-		float s = Mathf.Sin(ang * Mathf.Deg2Rad) * 2000;
-		float cos = Mathf.Cos(ang * Mathf.Deg2Rad) * 200;
+		float alturaOla = Mathf.Sin(ang * Mathf.Deg2Rad) * 2000;
+		float desplazamientoX = Mathf.Cos(ang * Mathf.Deg2Rad) * 200;
 		Vector3 p = transform.position;
-		p.y = pos.y + s;
+		p.y = pos.y + alturaOla;
 		transform.position = p;
 		p = transform.position;
-		p.x = pos.x - cos;
+		p.x = pos.x - desplazamientoX;
 		transform.position = p;
 		if(ang>90){
 			Color c = espuma.renderer.material.color;

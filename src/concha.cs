@@ -26,9 +26,9 @@ void Update () {
 		// The step shrinks by 2 per second until it reaches 0.10, so the swing slows down but
 		// never stops.
 		if(impulso > 0.10f) impulso -= Time.deltaTime * 2;
-		Vector3 e = transform.eulerAngles;
-		e.z = Mathf.Cos(rotacion * Mathf.Deg2Rad) * 4;
-		transform.eulerAngles = e;
+		Vector3 euler = transform.eulerAngles;
+		euler.z = Mathf.Cos(rotacion * Mathf.Deg2Rad) * 4;
+		transform.eulerAngles = euler;
 	}
 }
 public void SetTipo(int t){
@@ -42,7 +42,7 @@ public void SetTipo(int t){
 			
 			// Only shells with a circle collider, the ones on the sand, get the blue glow copy.
 			if(transform.GetComponent("CircleCollider2D")){
-				glow = (GameObject)Instantiate(tipoImg[i]);
+				glow = Instantiate(tipoImg[i]);
 				glow.transform.parent = tipoImg[i].transform;
 				glow.transform.localPosition = new Vector3(0,0,-5);
 				Color c = glow.renderer.material.color;
@@ -73,7 +73,7 @@ public void MyOnMouseDown(){
 /// </summary>
 public void MyOnMouseUp(){
 	fxPlayer.Play(sounds[1]);
-	conchasManager c = manager.GetComponent("conchasManager") as conchasManager;
+	conchasManager c = manager.GetComponent<conchasManager>();
 	c.PonConchaEnCuerda(tipo);
 	Destroy(gameObject);
 }

@@ -23,14 +23,14 @@ private bool goingOut;
 IEnumerator Start () {
 	arenaMojada.renderer.enabled = false;
 	arena.renderer.enabled = false;
-	Color a = arenaMojada.GetComponent<SpriteRenderer>().color;
-	a.a = arenaMojadaAlpha;
-	arenaMojada.GetComponent<SpriteRenderer>().color = a;
+	Color color = arenaMojada.GetComponent<SpriteRenderer>().color;
+	color.a = arenaMojadaAlpha;
+	arenaMojada.GetComponent<SpriteRenderer>().color = color;
 	// The game runs only while the necklace item is held by Alice; otherwise waves just pass every
 	// 8 seconds.
 	if(_Flags.GetObjectLocation("collar_conchas") != "Alice")_active = false;
 	GameObject alice = GameObject.FindWithTag("Alice");
-	if(alice)sAlice = alice.GetComponent("Alice") as Alice;
+	if(alice)sAlice = alice.GetComponent<Alice>();
 	yield return new WaitForSeconds(2);
 	agua.SendMessage("Ola",false);
 	GameObject.Find("camera").GetComponent<camera>().ShowAvisoMando();
@@ -47,9 +47,9 @@ void Update(){
 	
 	if (arenaMojadaAlpha > 0){
 		arenaMojadaAlpha -= 0.125f * Time.deltaTime;
-		Color aa = arenaMojada.GetComponent<SpriteRenderer>().color;
-		aa.a = arenaMojadaAlpha;
-		arenaMojada.GetComponent<SpriteRenderer>().color = aa;
+		Color color = arenaMojada.GetComponent<SpriteRenderer>().color;
+		color.a = arenaMojadaAlpha;
+		arenaMojada.GetComponent<SpriteRenderer>().color = color;
 	}
 }
 public void QuitaConchas(){
@@ -81,11 +81,11 @@ public void PonConchas(){
 			if(zonasLibres[r] == 0) break;
 		}
 		zonasLibres[r] = 1;
-		go = (GameObject)Instantiate(conchaArena);
+		go = Instantiate(conchaArena);
 		go.transform.position = zona[r].transform.position;
 		go.transform.parent = zona[r].transform;
 		
-		c = go.GetComponent("concha") as concha;
+		c = go.GetComponent<concha>();
 		
 		c.SetTipo(i);
 		conchas.Add(go);
@@ -97,10 +97,10 @@ public void PonConchas(){
 			if(zonasLibres[r] == 0) break;
 		}
 		zonasLibres[r] = 1;
-		go = (GameObject)Instantiate(conchaArena);
+		go = Instantiate(conchaArena);
 		go.transform.position = zona[r].transform.position;
 		go.transform.parent = zona[r].transform;
-		c = go.GetComponent("concha") as concha;
+		c = go.GetComponent<concha>();
 		// With vuelta = 1 the types go 5 to 9; type 9 may turn into 10 in SetTipo.
 		c.SetTipo(i + vuelta * 5);
 		conchas.Add(go);
@@ -111,10 +111,10 @@ public void PonConchaEnCuerda(int t){
 		GameObject go;
 		concha c;
 	
-		go = (GameObject)Instantiate(conchaCuerda);
+		go = Instantiate(conchaCuerda);
 		go.transform.position = gancho[secuenciaPos].transform.position;
 		go.transform.parent = gancho[secuenciaPos].transform;
-		c = go.GetComponent("concha") as concha;
+		c = go.GetComponent<concha>();
 		conchas.Add(go);
 		c.SetTipo(t);
 		secuencia[secuenciaPos] = t;
@@ -122,11 +122,11 @@ public void PonConchaEnCuerda(int t){
 		secuenciaPos ++;
 		
 		if(secuenciaPos == 5){
-			bool b = false;
+			bool fallo = false;
 			// The necklace is correct only if the string holds types 0,1,2,3,4 in that order; any
 			// decoy from the second pass fails it.
-			for(int i =0; i <5;i++) if(secuencia[i]!= i) b = true;
-			if(b){
+			for(int i =0; i <5;i++) if(secuencia[i]!= i) fallo = true;
+			if(fallo){
 				print("MAL!");
 				fxPlayer.Play(fx[1]);
 				// A wrong necklace sends a new wave, which clears the string and lays out fresh

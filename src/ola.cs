@@ -20,9 +20,9 @@ public class ola : MonoBehaviour {
 		ang = ang + velocidad * Time.deltaTime; // Incrementar el ángulo con respecto al tiempo y a la velocidad
 		// Swings between posIni minus longitud and posIni plus longitud.
 		float newPosX = posIni + Mathf.Cos(ang*Mathf.Deg2Rad) * longitud; // Posición en X
-		Vector3 q = gameObject.transform.position;
-		q.x = newPosX;
-		gameObject.transform.position = q; // Ejecutar la transformación
+		Vector3 posicion = gameObject.transform.position;
+		posicion.x = newPosX;
+		gameObject.transform.position = posicion; // Ejecutar la transformación
 		
 		// Alpha stays between 0 and 1 and runs 45 degrees ahead of the position. At ang 0 it is
 		// about 0.85.
