@@ -17,11 +17,10 @@ public class flor : MonoBehaviour
     {
         // Pushes the effect far toward the camera on z so it draws over the flower and the rest of
         // the scene.
-        int defaultZ = -2000;
-        Vector3 tmp = effect.position;
-        tmp.z = defaultZ;
-        effect.position = tmp;
-        sAni = ani.GetComponent("animation") as animation;
+        Vector3 position = effect.position;
+        position.z = -2000;
+        effect.position = position;
+        sAni = ani.GetComponent<animation>();
     }
 
     public virtual IEnumerator PlaySound()

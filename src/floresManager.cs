@@ -13,8 +13,8 @@ public class floresManager : MonoBehaviour
 	public virtual void Start ()
 	{
         if (_Flags.GetFlagValue("libelulaArpa") == "0") StartCoroutine(rotuloFondo.ShowRotulo(13));
-        var tmp = GameObject.FindWithTag("Alice");
-		if (tmp) sAlice = tmp.GetComponent("Alice") as Alice;
+        var aliceObject = GameObject.FindWithTag("Alice");
+		if (aliceObject) sAlice = aliceObject.GetComponent<Alice>();
 		CheckFlorDespierta();
 	}
 	
