@@ -43,14 +43,13 @@ public class laberintoManager : MonoBehaviour {
         }
         print("Bien " + laberintoPantallasBien);
         print("Mal " + laberintoPantallasMal);
-        int _switch0 = laberintoPantallasBien;
         // Music doubles with each correct screen in a row; five or more leaves the volume set by
         // the scene.
-        if (_switch0 == 0) audio.volume = 0.06f;
-        else if (_switch0 == 1) audio.volume = 0.12f;
-        else if (_switch0 == 2) audio.volume = 0.24f;
-        else if (_switch0 == 3) audio.volume = 0.48f;
-        else if (_switch0 == 4) audio.volume = 1.00f;
+        if (laberintoPantallasBien == 0) audio.volume = 0.06f;
+        else if (laberintoPantallasBien == 1) audio.volume = 0.12f;
+        else if (laberintoPantallasBien == 2) audio.volume = 0.24f;
+        else if (laberintoPantallasBien == 3) audio.volume = 0.48f;
+        else if (laberintoPantallasBien == 4) audio.volume = 1.00f;
         audio.Play();
     }
 
