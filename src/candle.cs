@@ -37,7 +37,7 @@ public class candle : MonoBehaviour {
 	public virtual void Start () {
 		print("* >>>>>>>> "+Application.loadedLevelName);
 		alice = GameObject.Find("Alice");
-		sAlice = alice.GetComponent("Alice") as Alice;
+		sAlice = alice.GetComponent<Alice>();
 		Vector3 pos = transform.position;
 		pos.z = -2000;
 		transform.position = pos;
@@ -60,14 +60,14 @@ public class candle : MonoBehaviour {
 		// Flicker odds rise with elapsed time: with 90 s total, a roll in [0,90) passes about
 		// 10/90 of frames at the start and about 55/90 at the end.
 		if(UnityEngine.Random.Range(0,laberintoManager.laberintoCandleTotalTime) < 10+laberintoManager.laberintoCandleTime/2) {
-			var sDTiltX = laberintoManager.laberintoCandleTime/20;
-			dtiltScale.x = UnityEngine.Random.Range(-sDTiltX, 0); 
+			var scaleTiltRange = laberintoManager.laberintoCandleTime/20;
+			dtiltScale.x = UnityEngine.Random.Range(-scaleTiltRange, 0); 
 		} 
 		if(UnityEngine.Random.Range(0,laberintoManager.laberintoCandleTotalTime) < 10+laberintoManager.laberintoCandleTime/4) {
-			var sDTiltXX = 1 + laberintoManager.laberintoCandleTime/4;
-			var sDTiltYY = 2 + laberintoManager.laberintoCandleTime/2;
-			dtiltPosition.x = UnityEngine.Random.Range(-sDTiltXX, sDTiltXX); 
-			dtiltPosition.y = UnityEngine.Random.Range(-sDTiltYY, sDTiltYY);
+			var positionTiltRangeX = 1 + laberintoManager.laberintoCandleTime/4;
+			var positionTiltRangeY = 2 + laberintoManager.laberintoCandleTime/2;
+			dtiltPosition.x = UnityEngine.Random.Range(-positionTiltRangeX, positionTiltRangeX); 
+			dtiltPosition.y = UnityEngine.Random.Range(-positionTiltRangeY, positionTiltRangeY);
 		} 
 		// Past the total time the candle is out; aliceParada makes Alice's blackout coroutine
 		// start only once.
@@ -81,9 +81,9 @@ public class candle : MonoBehaviour {
 				// alpha swings up to ±fadeRad, reaching full black after about 4 s.
 				fadeAng += UnityEngine.Random.Range(25,50) * fadeRad;
 				fadeRad += 0.25f * Time.deltaTime;
-				var upa = Mathf.Cos(fadeAng*Mathf.Deg2Rad) * fadeRad;
+				var alpha = Mathf.Cos(fadeAng*Mathf.Deg2Rad) * fadeRad;
 				Color fadeColor = fade.GetComponent<SpriteRenderer>().color;
-				fadeColor.a = upa;
+				fadeColor.a = alpha;
 				fade.GetComponent<SpriteRenderer>().color = fadeColor;
 			} 
 			else {
@@ -105,30 +105,26 @@ public class candle : MonoBehaviour {
 				
 		// Base size drops linearly to two thirds of initScale at total time, e.g. 3 → 2; it keeps
 		// shrinking after that.
-		var sScale = initScale - ((laberintoManager.laberintoCandleTime/laberintoManager.laberintoCandleTotalTime)*(initScale/3));
+		var baseScale = initScale - ((laberintoManager.laberintoCandleTime/laberintoManager.laberintoCandleTotalTime)*(initScale/3));
 		Vector3 scale = transform.localScale;
 		// z holds the base scale so x and y can be rebuilt from it each frame without the tilt
 		// accumulating.
-		scale.z = sScale;
+		scale.z = baseScale;
 		transform.localScale = scale;
 		
 		
-		var sScaleX = transform.localScale.z + tiltScale.x;
 		scale = transform.localScale;
-		scale.x = sScaleX;
+		scale.x = transform.localScale.z + tiltScale.x;
 		transform.localScale = scale;
-		var sScaleY = transform.localScale.x;
 		scale = transform.localScale;
-		scale.y = sScaleY;
+		scale.y = transform.localScale.x;
 		transform.localScale = scale;
 		
-		var sX = alice.transform.position.x + tiltPosition.x;
 		Vector3 pos = transform.position;
-		pos.x = sX;
+		pos.x = alice.transform.position.x + tiltPosition.x;
 		transform.position = pos;
-		var sY = alice.transform.position.y + yOffset + tiltPosition.y;
 		pos = transform.position;
-		pos.y = sY;
+		pos.y = alice.transform.position.y + yOffset + tiltPosition.y;
 		transform.position = pos;
 	}
 	
