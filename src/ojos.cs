@@ -17,30 +17,22 @@ public class ojos : MonoBehaviour {
     public virtual void Start() {
         CloseEyes();
         timer = UnityEngine.Random.Range(1.0f, 3.0f);
-        float rand = UnityEngine.Random.Range(0.5f, 1.5f);
+        float randomScale = UnityEngine.Random.Range(0.5f, 1.5f);
 
-        float rX;
-        rX = rand;
         Vector3 scale = transform.localScale;
-        scale.x = rX;
+        scale.x = randomScale;
         transform.localScale = scale;
 
-        float rY;
-        rY = rand;
         scale = transform.localScale;
-        scale.y = rY;
+        scale.y = randomScale;
         transform.localScale = scale;
 
-        float rX2;
-        rX2 = transform.position.x + UnityEngine.Random.Range(-100, +100);
         Vector3 pos = transform.position;
-        pos.x = rX2;
+        pos.x = transform.position.x + UnityEngine.Random.Range(-100, +100);
         transform.position = pos;
 
-        float rY2;
-        rY2 = transform.position.y + UnityEngine.Random.Range(-100, +100);
         pos = transform.position;
-        pos.y = rY2;
+        pos.y = transform.position.y + UnityEngine.Random.Range(-100, +100);
         transform.position = pos;
     }
 
@@ -58,13 +50,12 @@ public class ojos : MonoBehaviour {
         if (disToPos < 85* (_light.transform.localScale.z / 2)) alfa = 0;
         else alfa = 1;
         for (int i = 0; i < frames.Length; i++) {
-            float aph;
             // Moves a quarter of the remaining way each frame, so alpha eases rather than snaps.
-            aph = Mathf.Lerp(frames[i].transform.renderer.material.color.a, alfa, 0.25f);
+            float newAlpha = Mathf.Lerp(frames[i].transform.renderer.material.color.a, alfa, 0.25f);
 
-            Color temp = frames[i].transform.renderer.material.color;
-            temp.a = aph;
-            frames[i].transform.renderer.material.color = temp;
+            Color color = frames[i].transform.renderer.material.color;
+            color.a = newAlpha;
+            frames[i].transform.renderer.material.color = color;
         }
     }
 
