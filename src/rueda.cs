@@ -46,8 +46,8 @@ public class rueda : MonoBehaviour {
 
 
     public virtual void Start() {
-        otraAs = otraA.GetComponent("rueda") as rueda;
-        otraBs = otraB.GetComponent("rueda") as rueda;
+        otraAs = otraA.GetComponent<rueda>();
+        otraBs = otraB.GetComponent<rueda>();
 
         // Positions are in 45° steps, e.g. initPosition 3 → 135°.
         ang = initPosition * 45;
@@ -78,9 +78,8 @@ public class rueda : MonoBehaviour {
         else currentMousePosition = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10));
 
         // Angle is applied before this frame's step, so the visible rotation lags one frame.
-        var sAng = ang;
         Vector3 euler = transform.eulerAngles;
-        euler.z = sAng;
+        euler.z = ang;
         transform.eulerAngles = euler;
 
         if (rotating) {
@@ -105,23 +104,22 @@ public class rueda : MonoBehaviour {
         // About one frame in five during a turn shakes the camera vertically by up to 2 units and
         // spawns a chip on the wheel rim.
         if (UnityEngine.Random.Range(0, 100) < 20) {
-            var gY = yCamPos + UnityEngine.Random.Range(-2, 2);
             Vector3 camPos = Camera.main.transform.position;
-            camPos.y = gY;
+            camPos.y = yCamPos + UnityEngine.Random.Range(-2, 2);
             Camera.main.transform.position = camPos;
-            var r1 = UnityEngine.Random.Range(0, 360);
-            var rX = Math.Cos(r1 * (System.Math.PI / 180)) * radio;
-            var rY = Math.Sin(r1 * (System.Math.PI / 180)) * radio;
-            var hit = (GameObject)Instantiate(viruta, new Vector3(transform.position.x + (float)rX, transform.position.y + (float)rY, transform.position.z - 10), Quaternion.identity);
+            var angle = UnityEngine.Random.Range(0, 360);
+            var offsetX = Math.Cos(angle * (System.Math.PI / 180)) * radio;
+            var offsetY = Math.Sin(angle * (System.Math.PI / 180)) * radio;
+            Instantiate(viruta, new Vector3(transform.position.x + (float)offsetX, transform.position.y + (float)offsetY, transform.position.z - 10), Quaternion.identity);
         }
     }
 
-    public virtual void RotaH(Vector3 mm, Vector3 sm) {
+    public virtual void RotaH(Vector3 drag, Vector3 pointer) {
         print("Giro H : " + name);
         // Horizontal drags above the centre turn one way and below it the other, so the rim
         // follows the pointer.
-        if (sm.y > transform.position.y) if (mm.x > 0) angVel = -1; else angVel = 1;
-        else if (mm.x > 0) angVel = 1;
+        if (pointer.y > transform.position.y) if (drag.x > 0) angVel = -1; else angVel = 1;
+        else if (drag.x > 0) angVel = 1;
         else angVel = -1;
         fxPlayer.Play(audio.clip);
         StartCoroutine(RotaSMS(angVel));
@@ -130,10 +128,10 @@ public class rueda : MonoBehaviour {
         catched = false;
     }
 
-    public virtual void RotaV(Vector3 mm, Vector3 sm) {
+    public virtual void RotaV(Vector3 drag, Vector3 pointer) {
         print("Giro V : " + name);
-		if (sm.x < transform.position.x) if (mm.y > 0) angVel = -1; else angVel = 1;   
-        else if (mm.y > 0) angVel = 1; 
+		if (pointer.x < transform.position.x) if (drag.y > 0) angVel = -1; else angVel = 1;   
+        else if (drag.y > 0) angVel = 1; 
         else angVel = -1;    
         fxPlayer.Play(audio.clip);
         StartCoroutine(RotaSMS(angVel));
@@ -142,13 +140,13 @@ public class rueda : MonoBehaviour {
         catched = false;
     }
 
-    public IEnumerator RotaSMS(float v) {
+    public IEnumerator RotaSMS(float step) {
         blocked = true;
-        position = (int)(position + v);
-        // Wraps position into 0..7; v is at most ±1 per call here.
+        position = (int)(position + step);
+        // Wraps position into 0..7; step is at most ±1 per call here.
         if (position < 0) position = 8 + position;
         if (position > 7) position -= 8;
-        angVel = (int)v;
+        angVel = (int)step;
         angStep = 45;
         rotating = true;
         // Blocks new drags for a second, covering the 45-frame turn at typical frame rates.
