@@ -32,9 +32,9 @@ public class colganteRueda : MonoBehaviour {
         // ignores input.
         if (_Flags.GetFlagValue("colganteColocadoRueda") == "false") Destroy(gameObject);
         else if (_Flags.GetFlagValue("libelulaArpa") != "4") _active = false;
-        ruedaGs = ruedaG.GetComponent("rueda") as rueda;
-        ruedaMs = ruedaM.GetComponent("rueda") as rueda;
-        ruedaPs = ruedaP.GetComponent("rueda") as rueda;
+        ruedaGs = ruedaG.GetComponent<rueda>();
+        ruedaMs = ruedaM.GetComponent<rueda>();
+        ruedaPs = ruedaP.GetComponent<rueda>();
     }
 
     public virtual void Update() {

@@ -21,13 +21,13 @@ public class ruedaManager : MonoBehaviour
 	
 	public virtual void Show ()
 	{
-		var qq14 = this.transform.localScale;
-		qq14.y = 1;
-		this.transform.localScale = qq14;
+		var scale = transform.localScale;
+		scale.y = 1;
+		transform.localScale = scale;
 		if (colgante) {
-			var qq15 = colgante.localPosition;
-			qq15.y = -385;
-			colgante.localPosition = qq15;
+			var position = colgante.localPosition;
+			position.y = -385;
+			colgante.localPosition = position;
 		}
 	}
 	
