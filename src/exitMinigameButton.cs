@@ -18,18 +18,15 @@ public class exitMinigameButton : MonoBehaviour
 
 	public void Start()
 	{
-		iniPos = base.transform.localPosition.y;
-		int num;
-		Vector3 vector;
+		iniPos = transform.localPosition.y;
 		// When a box is set, its height is kept for HideMe and ForceHide, and the button starts
 		// hidden.
 		if (box != null)
 		{
 			iniPosBox = box.transform.localPosition.y;
-			num = 1000;
-			vector = base.transform.localPosition;
-			float num3 = (vector.y = num);
-			Vector3 vector3 = (base.transform.localPosition = vector);
+			Vector3 localPosition = transform.localPosition;
+			localPosition.y = 1000;
+			transform.localPosition = localPosition;
 		}
 	}
 
@@ -43,36 +40,32 @@ public class exitMinigameButton : MonoBehaviour
 
 	public virtual void ShowMe()
 	{
-		float y = iniPos;
-		Vector3 localPosition = base.transform.localPosition;
-		float num3 = (localPosition.y = y);
-		Vector3 vector3 = (base.transform.localPosition = localPosition);
-		if ((bool)box)
+		Vector3 localPosition = transform.localPosition;
+		localPosition.y = iniPos;
+		transform.localPosition = localPosition;
+		if (box)
 		{
-			int num = 1000;
-			Vector3 localPosition2 = box.transform.localPosition;
-			float num5 = (localPosition2.y = num);
-			Vector3 vector5 = (box.transform.localPosition = localPosition2);
+			Vector3 boxPosition = box.transform.localPosition;
+			boxPosition.y = 1000;
+			box.transform.localPosition = boxPosition;
 		}
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Alice");
+		GameObject aliceObject = GameObject.FindGameObjectWithTag("Alice");
 		// An object tagged "Alice" must exist, or this call fails on null.
-		gameObject.SendMessage("FreezeMiniGame");
+		aliceObject.SendMessage("FreezeMiniGame");
 	}
 
 	public virtual void HideMe()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Alice");
-		gameObject.SendMessage("UnFreezeMiniGame");
-		int y = 1000;
-		Vector3 localPosition = base.transform.localPosition;
-		float num3 = (localPosition.y = y);
-		Vector3 vector3 = (base.transform.localPosition = localPosition);
-		if ((bool)box)
+		GameObject aliceObject = GameObject.FindGameObjectWithTag("Alice");
+		aliceObject.SendMessage("UnFreezeMiniGame");
+		Vector3 localPosition = transform.localPosition;
+		localPosition.y = 1000;
+		transform.localPosition = localPosition;
+		if (box)
 		{
-			float y2 = iniPosBox;
-			Vector3 localPosition2 = box.transform.localPosition;
-			float num5 = (localPosition2.y = y2);
-			Vector3 vector5 = (box.transform.localPosition = localPosition2);
+			Vector3 boxPosition = box.transform.localPosition;
+			boxPosition.y = iniPosBox;
+			box.transform.localPosition = boxPosition;
 		}
 	}
 
@@ -85,7 +78,7 @@ public class exitMinigameButton : MonoBehaviour
 		}
 		print("STOP MINI GAME");
 		miniGame.SendMessage("StopMiniGame");
-		if ((bool)box)
+		if (box)
 		{
 			HideMe();
 		}
@@ -93,16 +86,14 @@ public class exitMinigameButton : MonoBehaviour
 
 	public virtual void ForceHide()
 	{
-		int y = 1000;
-		Vector3 localPosition = base.transform.localPosition;
-		float num3 = (localPosition.y = y);
-		Vector3 vector3 = (base.transform.localPosition = localPosition);
-		if ((bool)box)
+		Vector3 localPosition = transform.localPosition;
+		localPosition.y = 1000;
+		transform.localPosition = localPosition;
+		if (box)
 		{
-			float y2 = iniPosBox;
-			Vector3 localPosition2 = box.transform.localPosition;
-			float num5 = (localPosition2.y = y2);
-			Vector3 vector5 = (box.transform.localPosition = localPosition2);
+			Vector3 boxPosition = box.transform.localPosition;
+			boxPosition.y = iniPosBox;
+			box.transform.localPosition = boxPosition;
 		}
 	}
 
