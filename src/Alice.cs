@@ -84,7 +84,7 @@ public partial class Alice : characterInGame
 			print ("CONTROLADOR DE ANIMACIONES NO ENCONTRADO");
 		}
 		GameObject cp = GameObject.FindGameObjectWithTag("cursorPointer");
-		sCursorPointer = cp.GetComponent("cursorPointer") as cursorPointer;
+		sCursorPointer = cp.GetComponent<cursorPointer>();
 		if(sCursorPointer == null)
 		{
 			print ("Cursor pointer no encontrado");
@@ -796,7 +796,7 @@ public partial class Alice : characterInGame
 			// before the action starts.
 			float newScale = UnityScript.Lang.UnityBuiltins.parseFloat(actionDir);
 			Vector3 scaleTemp = pivotLR.transform.localScale;
-			scaleTemp.x = (float) newScale;
+			scaleTemp.x = newScale;
 			pivotLR.transform.localScale = scaleTemp;
 
 			action = string.Empty;
@@ -809,7 +809,7 @@ public partial class Alice : characterInGame
 		}
 		else if(action == "ascensor")
 		{
-			print(("ACTION DIR : " + actionDir));
+			print("ACTION DIR : " + actionDir);
 			action = string.Empty;
 			StartCoroutine(ParseAscensor());		    
 		}
@@ -817,7 +817,7 @@ public partial class Alice : characterInGame
 		{
 			float newScale = UnityScript.Lang.UnityBuiltins.parseFloat(actionDir);
 			Vector3 scaleTemp = pivotLR.transform.localScale;
-			scaleTemp.x = (float) newScale;
+			scaleTemp.x = newScale;
 			pivotLR.transform.localScale = scaleTemp;
 
 			action = string.Empty;
@@ -827,7 +827,7 @@ public partial class Alice : characterInGame
 		{
 			float newScale = UnityScript.Lang.UnityBuiltins.parseFloat(actionDir);
 			Vector3 scaleTemp = pivotLR.transform.localScale;
-			scaleTemp.x = (float) newScale;
+			scaleTemp.x = newScale;
 			pivotLR.transform.localScale = scaleTemp;
 
 			action = string.Empty;
@@ -837,7 +837,7 @@ public partial class Alice : characterInGame
 		{
 			float newScale = UnityScript.Lang.UnityBuiltins.parseFloat(actionDir);
 			Vector3 scaleTemp = pivotLR.transform.localScale;
-			scaleTemp.x = (float) newScale;
+			scaleTemp.x = newScale;
 			pivotLR.transform.localScale = scaleTemp;
 
 			action = string.Empty;
