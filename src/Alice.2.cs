@@ -454,7 +454,7 @@ public partial class Alice : characterInGame
 				StartCoroutine(GameObject.Find("Controller").GetComponent<controladorSalaMaquinas>().UsarTuboVentilador());
 				animationManager.CambiarEstado(aliceFSB.levanta);
 				yield return new WaitForSeconds(animationManager.GetSecuenceTime());
-				((GameObject.Find("object_tuberia").GetComponent<Collider2D>()) as Collider2D).enabled = false;
+				GameObject.Find("object_tuberia").GetComponent<Collider2D>().enabled = false;
 				CatchIt(false);
 			break;
 			case "object_manilla_roja":
