@@ -14,7 +14,7 @@ public partial class Alice : characterInGame
 	{
 		SetStopTimer(0);
 		Freeze();
-		print(("PILLO EL ASCENSOR EN " + Application.loadedLevelName));
+		print("PILLO EL ASCENSOR EN " + Application.loadedLevelName);
 		animationManager.CambiarEstado(aliceFSB.relaxE_O);
 		yield return new WaitForSeconds(1f);
 		if (Application.loadedLevelName == "atalayaInterior")
@@ -49,7 +49,7 @@ public partial class Alice : characterInGame
 
 	public virtual void MSGAscensor(string par)
 	{
-		print(("ASCENSOR PARAMS --> " + par));
+		print("ASCENSOR PARAMS --> " + par);
 		string[] s = par.Split("/"[0]);
 		action = "ascensor";
 		travelLocation = s[0];
@@ -117,7 +117,7 @@ public partial class Alice : characterInGame
 		// being used.
 		actionDir = s[3];
 		WalkTo(new Vector3(parseFloat(s[1]), parseFloat(s[2]), 0), true);
-		print(("Coger " + actionObject));
+		print("Coger " + actionObject);
 	}
 
 	public virtual void MSGSee(string par)
@@ -127,7 +127,7 @@ public partial class Alice : characterInGame
 		actionObject = s[0];
 		actionDir = s[3];
 		WalkTo(new Vector3(parseFloat(s[1]), parseFloat(s[2]), 0), true);
-		print(("Mirar " + actionObject));
+		print("Mirar " + actionObject);
 	}
 
 	public virtual void MSGTalk(string par)
@@ -137,7 +137,7 @@ public partial class Alice : characterInGame
 		actionObject = s[0];
 		actionDir = s[3];
 		WalkTo(new Vector3(parseFloat(s[1]), parseFloat(s[2]), 0), true);
-		print(("Hablar con " + actionObject));
+		print("Hablar con " + actionObject);
 	}
 
 	public virtual void MSGUse(string par)
@@ -155,7 +155,7 @@ public partial class Alice : characterInGame
 		actionDir = s[3];
 		actionObject2 = s[4];
 		WalkTo(new Vector3(parseFloat(s[1]), parseFloat(s[2]), 0), true);
-		print(("Usar " + actionObject2 + " en " + actionObject));
+		print("Usar " + actionObject2 + " en " + actionObject);
 	}
 
 	public virtual IEnumerator MSGWalk()
@@ -172,12 +172,11 @@ public partial class Alice : characterInGame
 			{
 				yield break;
 			}
-			if ((bool)especificAnimationManager)
+			if (especificAnimationManager)
 			{
 				especificAnimationManager.StopLoop();
 			}
 			Vector3 _mouseVector;
-			_mouseVector = default(Vector3);
 			if (!_Flags.PadEnabled())
 			{
 				_mouseVector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10);
@@ -263,7 +262,7 @@ public partial class Alice : characterInGame
 
 	public virtual void BackToRelax()
 	{
-		if ((bool)especificAnimationManager)
+		if (especificAnimationManager)
 		{
 			especificAnimationManager.StopAll();
 		}
@@ -272,7 +271,7 @@ public partial class Alice : characterInGame
 
 	public virtual void ForceAnim(aliceFSB newAn)
 	{
-		if ((bool)especificAnimationManager)
+		if (especificAnimationManager)
 		{
 			especificAnimationManager.StopAll();
 		}
@@ -413,7 +412,7 @@ public partial class Alice : characterInGame
 		_to.z = 0;
 		animationManager.CambiarEstado(aliceFSB.relax);
 		transform.position = _from;
-		print(("APPEARING FROM : " + _from + " TO : " + _to + " IN : " + _tiempo));
+		print("APPEARING FROM : " + _from + " TO : " + _to + " IN : " + _tiempo);
 		GetComponent<DTween>().Position(_from, _to, _tiempo, CurveType.smooth);
 		yield return new WaitForSeconds(_tiempo);
 		UnFreeze();
