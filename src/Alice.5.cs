@@ -594,7 +594,7 @@ public partial class Alice : characterInGame {
 			// Any unlisted object is simply picked up with the default sound and two pickup
 			// animations.
 			default:
-				MonoBehaviour.print ("default");
+				print ("default");
 				fxPlayer.Play(fxCoger);
 				animationManager.CambiarEstado(aliceFSB.recoger_1);
 				yield return new WaitForSeconds(animationManager.GetSecuenceTime());
