@@ -472,25 +472,25 @@ public partial class Alice : characterInGame
     }
 
     [Serializable]
-    internal sealed partial class PickGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed partial class UseGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal Alice self;
 
-        public PickGenerator(Alice self_)
+        public UseGenerator(Alice self_)
         {
             self = self_;
         }
 
         public override IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new PickEnumerator(self);
+            return new UseEnumerator(self);
         }
 
         [Serializable]
-        internal sealed partial class PickEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, IEnumerator
+        internal sealed partial class UseEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, IEnumerator
         {
             /// <summary>
-            /// Fields of the pick sequence enumerator, kept as members so their values last across
+            /// Fields of the use sequence enumerator, kept as members so their values last across
             /// the waits between steps.
             /// </summary>
             internal float time;
@@ -499,19 +499,14 @@ public partial class Alice : characterInGame
             internal controladorTelaranya webController;
             internal GameObject targetObject;
             internal pickableObject pickable;
-            internal int coordinate1;
-            internal UnityEngine.Vector3 position1;
-            internal int coordinate2;
-            internal UnityEngine.Vector3 position2;
-            internal int coordinate3;
-            internal UnityEngine.Vector3 position3;
-            internal int coordinate4;
-            internal UnityEngine.Vector3 position4;
-            internal float coordinate5;
-            internal UnityEngine.Vector3 position5;
+            internal UnityEngine.Vector3 hiddenClockScale;
+            internal UnityEngine.Vector3 mirroredClockScale;
+            internal UnityEngine.Vector3 positionX;
+            internal UnityEngine.Vector3 positionY;
+            internal UnityEngine.Vector3 glassesScale;
             internal Alice self;
 
-            public PickEnumerator(Alice self_) : base()
+            public UseEnumerator(Alice self_) : base()
             {
                 self = self_;
             }

@@ -5,9 +5,9 @@ using UnityEngine;
 
 public partial class Alice : characterInGame
 {
-	internal sealed partial class PickGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
+	internal sealed partial class UseGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
 	{
-		internal sealed partial class PickEnumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed partial class UseEnumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			/// <summary>
 			/// Resumable state machine behind the "use item on target" coroutine. Each case resumes
@@ -18,7 +18,7 @@ public partial class Alice : characterInGame
 			{
 				// State 1 is the finished state that RefuseUse parks in, so a later MoveNext ends
 				// at once instead of running the dispatch again.
-				switch (this._state)
+				switch (_state)
 				{
 					case 1:
 						return false;
@@ -200,17 +200,15 @@ public partial class Alice : characterInGame
 						webController.BloquearAtenea();
 						// The clock's X scale is set to 0 to hide it while the sand is poured. In
 						// the next state it is set to -1, which shows it again mirrored.
-						coordinate1 = 0;
-						position1 = targetTransform.localScale;
-						position1.x = coordinate1;
-						targetTransform.localScale = position1;
+						hiddenClockScale = targetTransform.localScale;
+						hiddenClockScale.x = 0;
+						targetTransform.localScale = hiddenClockScale;
 						self.StartCoroutine_Auto(self.especificAnimationManager.PlayEspecificAnimation(2, 0, time, false));
 						return Yield(27, new WaitForSeconds(time));
 					case 27:
-						coordinate2 = -1;
-						position2 = targetTransform.localScale;
-						position2.x = coordinate2;
-						targetTransform.localScale = position2;
+						mirroredClockScale = targetTransform.localScale;
+						mirroredClockScale.x = -1;
+						targetTransform.localScale = mirroredClockScale;
 						time = self.especificAnimationManager.GetAnimationTime(3, 0);
 						self.StartCoroutine_Auto(self.especificAnimationManager.PlayEspecificAnimation(3, 0, time, false));
 						return Yield(28, new WaitForSeconds(time));
@@ -221,14 +219,12 @@ public partial class Alice : characterInGame
 						// Alice is snapped to the fixed point (355, -615) after she leaves the
 						// hiding place, and dummyCollider is disabled so it no longer blocks her
 						// there.
-						coordinate3 = 355;
-						position3 = self.transform.position;
-						position3.x = coordinate3;
-						self.transform.position = position3;
-						coordinate4 = -615;
-						position4 = self.transform.position;
-						position4.y = coordinate4;
-						self.transform.position = position4;
+						positionX = self.transform.position;
+						positionX.x = 355;
+						self.transform.position = positionX;
+						positionY = self.transform.position;
+						positionY.y = -615;
+						self.transform.position = positionY;
 						GameObject.Find("dummyCollider").GetComponent<Collider2D>().enabled = false;
 						self.animationManager.CambiarEstado(aliceFSB.mirarAtril);
 						self.PlayFX(1);
@@ -482,12 +478,11 @@ public partial class Alice : characterInGame
 						self.StartCoroutine_Auto(GameObject.Find("Controller").GetComponent<controladorVentanas>().DarGafas());
 						_Flags.SetObjectLocation("gafas", string.Empty);
 						targetObject = GameObject.Find("QuadGafas");
-						coordinate5 = 1f;
 						// The glasses quad is made visible with an X scale of 1 before its
 						// handover animation plays.
-						position5 = targetObject.transform.localScale;
-						position5.x = coordinate5;
-						targetObject.transform.localScale = position5;
+						glassesScale = targetObject.transform.localScale;
+						glassesScale.x = 1f;
+						targetObject.transform.localScale = glassesScale;
 						self.StartCoroutine_Auto(targetObject.GetComponent<AnimationSecuence>().PlayAnimSecuence(0, false));
 						self.animationManager.CambiarEstado(aliceFSB.entregar);
 						return Yield(32, new WaitForSeconds(self.animationManager.GetSecuenceTime()));
@@ -624,20 +619,20 @@ public partial class Alice : characterInGame
 	/// state returns false without doing anything.
 	/// </summary>
 	[Serializable]
-	internal sealed class ab : Boo.Lang.GenericGenerator<WaitForSeconds>
+	internal sealed class UnfreezeGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
 	{
 		internal Alice alice;
-		public ab(Alice self_) => alice = self_;
-		public override IEnumerator<WaitForSeconds> GetEnumerator() => new ac(alice);
+		public UnfreezeGenerator(Alice self_) => alice = self_;
+		public override IEnumerator<WaitForSeconds> GetEnumerator() => new UnfreezeEnumerator(alice);
 
 		[Serializable]
-		internal sealed class ac : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed class UnfreezeEnumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			internal Alice alice;
-			public ac(Alice self_) => alice = self_;
+			public UnfreezeEnumerator(Alice self_) => alice = self_;
 			public override bool MoveNext()
 			{
-				switch (this._state)
+				switch (_state)
 				{
 					case 2:
 					case 3:
