@@ -201,9 +201,7 @@ public partial class Alice : characterInGame
 		internal sealed class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal string[] parts;
-			internal float posX;
 			internal Vector3 positionX;
-			internal float posY;
 			internal Vector3 positionY;
 			internal string par;
 			internal Alice self;
@@ -221,13 +219,11 @@ public partial class Alice : characterInGame
 					self.Freeze();
 					// x and y are written in two steps, each starting from a fresh copy of the
 					// position, so the z coordinate is always kept.
-					posX = UnityBuiltins.parseFloat(parts[0]);
 					positionX = self.transform.position;
-					positionX.x = posX;
+					positionX.x = UnityBuiltins.parseFloat(parts[0]);
 					self.transform.position = positionX;
-					posY = UnityBuiltins.parseFloat(parts[1]);
 					positionY = self.transform.position;
-					positionY.y = posY;
+					positionY.y = UnityBuiltins.parseFloat(parts[1]);
 					self.transform.position = positionY;
 					// The stop point is walked to at z 0, whatever the current z is.
 					self.WalkTo(new Vector3(UnityBuiltins.parseFloat(parts[2]), UnityBuiltins.parseFloat(parts[3]), 0), false);
@@ -500,10 +496,10 @@ public partial class Alice : characterInGame
 	/// Plays the pendant sequence without freezing and leaves the state as it is afterwards.
 	/// </summary>
 	[Serializable]
-	internal sealed class PendantAnimationGenerator : GenericGenerator<WaitForSeconds>
+	internal sealed class TakeOutPendantGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal Alice self;
-		public PendantAnimationGenerator(Alice self_) { self = self_; }
+		public TakeOutPendantGenerator(Alice self_) { self = self_; }
 		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator() { return new Enumerator(self); }
 		[Serializable]
 		internal sealed class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
@@ -528,13 +524,13 @@ public partial class Alice : characterInGame
 	}
 
 	/// <summary>
-	/// Like PendantAnimationGenerator, but returns to relax when the sequence ends.
+	/// Like TakeOutPendantGenerator, but returns to relax when the sequence ends.
 	/// </summary>
 	[Serializable]
-	internal sealed class PendantAnimation3Generator : GenericGenerator<WaitForSeconds>
+	internal sealed class PutAwayPendantGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal Alice self;
-		public PendantAnimation3Generator(Alice self_) { self = self_; }
+		public PutAwayPendantGenerator(Alice self_) { self = self_; }
 		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator() { return new Enumerator(self); }
 		[Serializable]
 		internal sealed class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
@@ -612,7 +608,6 @@ public partial class Alice : characterInGame
 		[Serializable]
 		internal sealed class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
 		{
-			internal int watchY;
 			internal Vector3 watchPosition;
 			internal Alice self;
 			public Enumerator(Alice self_) { self = self_; }
@@ -634,10 +629,9 @@ public partial class Alice : characterInGame
 					// Two UnFreeze calls here, matching the two Freeze calls in the bed intro.
 					self.UnFreeze();
 					self.UnFreeze();
-					watchY = 0;
 					watchPosition = GameObject.Find("watch").transform.localPosition;
 					// Only y becomes 0. The watch keeps its local x and z.
-					watchPosition.y = watchY;
+					watchPosition.y = 0;
 					GameObject.Find("watch").transform.localPosition = watchPosition;
 					YieldDefault(1);
 					return false;
@@ -688,14 +682,14 @@ public partial class Alice : characterInGame
 	}
 
 	/// <summary>
-	/// Pick-up: the recoger_1 sequence runs, then specific animation (0, 0). Alice stays frozen
+	/// Food drop: the recoger_1 sequence runs, then specific animation (0, 0). Alice stays frozen
 	/// through both and is unfrozen when she is back in relax.
 	/// </summary>
 	[Serializable]
-	internal sealed class PickUpGenerator : GenericGenerator<WaitForSeconds>
+	internal sealed class DropFoodGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal Alice self;
-		public PickUpGenerator(Alice self_) { self = self_; }
+		public DropFoodGenerator(Alice self_) { self = self_; }
 		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator() { return new Enumerator(self); }
 		[Serializable]
 		internal sealed class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
