@@ -459,14 +459,14 @@ public partial class Alice : characterInGame
 			// colour of each cell it lands on, until it reaches a walkable one. Here the row is
 			// clamped to at least 1, while for the destination below it is clamped to at least 2.
 			// A mask region whose arrows form a loop would keep this loop running forever.
-			Vector3 destinoTemp = transform.position;
+			Vector3 origenTemp = transform.position;
 			Vector2 origenCor = new Vector2(0, 0);
 			realDestiny = _dest;
 			bool endCheck = false;
 			while(!endCheck)
 			{
-				origenCor.x = Mathf.Floor(destinoTemp.x / maskPixelScale);
-				origenCor.y = mask.height - Mathf.Floor(-destinoTemp.y / maskPixelScale);
+				origenCor.x = Mathf.Floor(origenTemp.x / maskPixelScale);
+				origenCor.y = mask.height - Mathf.Floor(-origenTemp.y / maskPixelScale);
 				if(origenCor.x < 1)
 					origenCor.x = 1;
 				if(origenCor.x > mask.width-2)
@@ -480,18 +480,18 @@ public partial class Alice : characterInGame
 				if(hmask == 0)
 				{
 					endCheck = true;
-					origin = destinoTemp;
+					origin = origenTemp;
 				}
 				else
 				{
 					if(hmask == -1)
-						destinoTemp.y -= 10;
+						origenTemp.y -= 10;
 					if(hmask == -2)
-						destinoTemp.x += 10;
+						origenTemp.x += 10;
 					if(hmask == -3)
-						destinoTemp.y += 10;
+						origenTemp.y += 10;
 					if(hmask == -4)
-						destinoTemp.x -= 10;
+						origenTemp.x -= 10;
 				}
 			}
 			
@@ -609,15 +609,15 @@ public partial class Alice : characterInGame
 		// into the grid. Without the copy, the numbers from one search would block the next one.
 		map = mapMask.slice(0, map.length);
 		map[(int)(destino.y * mask.width + destino.x)] = 1;
-		bool aux = false;
-		int abort = 0;
+		bool originReached = false;
+		int wave = 0;
 		while(true)
 		{
-			abort++;
+			wave++;
 			// Caps the search at 300 waves. This also ends the loop when the origin is cut off
 			// from the destination, which would otherwise spin forever. On abort, pasos stays 0,
 			// and WalkTo then only calls FinalPaso.
-			if(abort >= 300)
+			if(wave >= 300)
 			{
 				print("Demasiados pasos en la busqueda.");
 				return;
@@ -630,30 +630,30 @@ public partial class Alice : characterInGame
 				for(x = 1; x < mask.width-1; x++)
 				{
 					pivot = y * mask.width + x;
-					if((int)map[pivot] == abort)
+					if((int)map[pivot] == wave)
 					{
 						if(origen.x == x && origen.y == y)
-							aux = true;
+							originReached = true;
 						
 						if((int)map[pivot + 1] == 0)
-							map[pivot + 1] = (abort+1);
+							map[pivot + 1] = (wave+1);
 						if((int)map[pivot - 1] == 0)
-							map[pivot - 1] = (abort+1);
+							map[pivot - 1] = (wave+1);
 						if((int)map[pivot + mask.width] == 0)
-							map[pivot + mask.width] = (abort+1);
+							map[pivot + mask.width] = (wave+1);
 						if((int)map[pivot - mask.width] == 0)
-							map[pivot - mask.width] = (abort+1);
+							map[pivot - mask.width] = (wave+1);
 					}
 				}
 			}
-			if(aux == true)
+			if(originReached == true)
 				break;
 		}
 		
 		int f = -1;
 		x = (int)origen.x;
 		y = (int)origen.y;
-		while(abort > 1)
+		while(wave > 1)
 		{
 			f++;
 			if(path.Length <= f)
@@ -661,61 +661,61 @@ public partial class Alice : characterInGame
 				print("--------------LONG DE PATH : " + path.Length + "----------------------DE CONT" + f);
 				return;
 			}
-			// Diagonal neighbours are tested first and accepted at abort-2, since a diagonal cell
+			// Diagonal neighbours are tested first and accepted at wave-2, since a diagonal cell
 			// is two orthogonal waves away. Taking diagonals first cuts corners, and one diagonal
 			// move counts as two waves.
-			if((int)map[(y+1) * mask.width + (x+1)] == (abort-2))
+			if((int)map[(y+1) * mask.width + (x+1)] == (wave-2))
 			{
 				path[f] = new Vector2(x+1, y+1);
 				x++;
 				y++;
-				abort -= 2;
+				wave -= 2;
 			}
-			else if((int)map[(y-1) * mask.width + (x+1)] == (abort-2))
+			else if((int)map[(y-1) * mask.width + (x+1)] == (wave-2))
 			{
 				path[f] = new Vector2(x+1, y-1);
 				x++;
 				y--;
-				abort -= 2;
+				wave -= 2;
 			}
-			else if((int)map[(y+1) * mask.width + (x-1)] == (abort-2))
+			else if((int)map[(y+1) * mask.width + (x-1)] == (wave-2))
 			{
 				path[f] = new Vector2(x-1, y+1 );
 				x--;
 				y++;
-				abort -= 2;
+				wave -= 2;
 			}
-			else if((int)map[(y-1) * mask.width + (x-1)]== (abort-2))
+			else if((int)map[(y-1) * mask.width + (x-1)]== (wave-2))
 			{
 				path[f] = new Vector2(x-1, y-1);
 				x--;
 				y--;
-				abort -= 2;
+				wave -= 2;
 			}
 			
-			else if((int)map[(y+1) * mask.width + x]== (abort-1))
+			else if((int)map[(y+1) * mask.width + x]== (wave-1))
 			{
 				path[f] = new Vector2(x, y+1);
 				y++;
-				abort--;
+				wave--;
 			}
-			else if((int)map[(y-1) * mask.width + x]== (abort-1))
+			else if((int)map[(y-1) * mask.width + x]== (wave-1))
 			{
 				path[f] = new Vector2(x, y-1);
 				y--;
-				abort--;
+				wave--;
 			}
-			else if((int)map[y * mask.width + (x+1)]== (abort-1))
+			else if((int)map[y * mask.width + (x+1)]== (wave-1))
 			{
 				path[f] = new Vector2(x+1, y);
 				x++;
-				abort--;
+				wave--;
 			}
-			else if((int)map[y * mask.width + (x-1)]== (abort-1))
+			else if((int)map[y * mask.width + (x-1)]== (wave-1))
 			{
 				path[f] = new Vector2(x-1, y);
 				x--;
-				abort--;
+				wave--;
 			}
 		}
 		// Adds the destination cell as the last waypoint. If the path array is full, the cell is
