@@ -20,12 +20,12 @@ public class aliceReflejo : MonoBehaviour {
 	private int angI = -1000;
 
 	public void Start () {
-		sAlice = alice.GetComponent("Alice") as Alice;
-		s_N		 = anim_N.GetComponent("animation") as animation;
-		s_NE_NO  = anim_NE_NO.GetComponent("animation") as animation;
-		s_E_O	 = anim_E_O.GetComponent("animation") as animation;
-		s_SE_SO	 = anim_SE_SO.GetComponent("animation") as animation;
-		s_S		 = anim_S.GetComponent("animation") as animation;
+		sAlice = alice.GetComponent<Alice>();
+		s_N		 = anim_N.GetComponent<animation>();
+		s_NE_NO  = anim_NE_NO.GetComponent<animation>();
+		s_E_O	 = anim_E_O.GetComponent<animation>();
+		s_SE_SO	 = anim_SE_SO.GetComponent<animation>();
+		s_S		 = anim_S.GetComponent<animation>();
 	}
 
 	private animation aniActual;

@@ -18,7 +18,7 @@ public class aliceWalkRectangle : MonoBehaviour
 	{
 		// Globales *************************************************************************
 		
-		sAlice = (Alice.GetComponent("Alice")) as Alice;
+		sAlice = Alice.GetComponent<Alice>();
 		// **********************************************************************************
 	}
 	
@@ -30,7 +30,7 @@ public class aliceWalkRectangle : MonoBehaviour
 		if (sAlice.inMiniGame)
 			return;
 		GameObject cuPointer = GameObject.FindGameObjectWithTag("cursorPointer");
-		cursorPointer cuDisplay = (cuPointer.GetComponent("cursorPointer")) as cursorPointer;
+		cursorPointer cuDisplay = cuPointer.GetComponent<cursorPointer>();
 		string currentAction = cuDisplay.GetCursor();
 		// An empty cursor means no action is chosen, so the click walks; otherwise the click only
 		// clears the chosen action.

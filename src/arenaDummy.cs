@@ -8,7 +8,7 @@ public class arenaDummy : MonoBehaviour {
 	
 	public void Start ()
 	{
-		sActions = gameObject.GetComponent("objectActions") as objectActions;
+		sActions = gameObject.GetComponent<objectActions>();
 	}
 	
 	public void Update ()

@@ -7,7 +7,7 @@ private float pausa;
 private animation sParpado;
 	public void Start () 
 	{
-		sParpado = parpado.GetComponent("animation") as animation;
+		sParpado = parpado.GetComponent<animation>();
 	}
 	
 	public void Update () 
