@@ -225,7 +225,7 @@ public class controladorDormitorio : MonoBehaviour {
         // Music is only changed if a "_musicPlayer" object exists in the scene.
         if(go)
         {
-        	musicPlayer mp = go.GetComponent("musicPlayer") as musicPlayer;
+        	musicPlayer mp = go.GetComponent<musicPlayer>();
         	UnityScript.Lang.Array MiArray = new UnityScript.Lang.Array();
 	        for(int i=0;i<mix.Length;i++)
 	        	MiArray.push(mix[i]);
@@ -322,8 +322,8 @@ public class controladorDormitorio : MonoBehaviour {
 		collar_2.transform.parent.localScale = new Vector3(1,1,1);
 		// The dragonflies are reparented to the second necklace before its animations play, so
 		// they move with it.
-		for(int i2=0;i2<libsFake.Length;i2++)
-			libsFake[i2].transform.parent = collar_2.transform.parent;
+		for(int i=0;i<libsFake.Length;i++)
+			libsFake[i].transform.parent = collar_2.transform.parent;
 
 		collar_2.Play(0);
 
@@ -334,8 +334,8 @@ public class controladorDormitorio : MonoBehaviour {
 
 		// Their renderers go off only after collar_2.Play(1) has started, so they vanish during
 		// that animation.
-		for(int i3=0;i3<libsFake.Length;i3++)
-			libsFake[i3].renderer.enabled = false;
+		for(int i=0;i<libsFake.Length;i++)
+			libsFake[i].renderer.enabled = false;
 
 		yield return new WaitForSeconds(collar_2.GetAnimationDuration());
 
