@@ -13,7 +13,7 @@ public class estrellas : MonoBehaviour
 	public virtual void Hide ()
 	{
 		for (int i = 0; i < stars.Length; i++) {
-			(stars[i] as Component).renderer.enabled = false;
+			stars[i].renderer.enabled = false;
 		}
 	}
 
@@ -21,7 +21,7 @@ public class estrellas : MonoBehaviour
 	{
 		for (int i = 0; i < stars.Length; i++) {
 
-			(stars[i] as Component).renderer.enabled = true;
+			stars[i].renderer.enabled = true;
 		}
 	}
 

@@ -7,7 +7,7 @@ public class fondoLibro : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		MonoBehaviour.print(name);
+		print(name);
 		// The living old man page switches to the dead one once the page is torn; the object is
 		// renamed so the sprite path follows the flag.
 		if(name == "fondoAncianoVivo"){
@@ -16,7 +16,7 @@ public class fondoLibro : MonoBehaviour {
 			else
 				name = "fondoAncianoVivo";
 		}
-		SpriteRenderer tmpRenderer = this.GetComponent<SpriteRenderer>();
-		tmpRenderer.sprite = Resources.Load<Sprite>("Sprites/" + name) as Sprite;
+		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
+		spriteRenderer.sprite = Resources.Load<Sprite>("Sprites/" + name);
 	}
 }

@@ -11,7 +11,7 @@ public class nodoFinalLibelula : MonoBehaviour
 	public virtual new void Start ()
 	{
 		GameObject.Find("libelula").GetComponent<libelula>().ultimoNodo =
-			(this as Component).gameObject.transform;
+			transform;
 	}
 
 	public virtual void Main ()
