@@ -16,17 +16,16 @@ public class Mentira : UnityEngine.MonoBehaviour
 	{
 		// Only logs; every later Play or GetAnimationDuration call still uses the missing
 		// controller.
-		if (animationController == null) UnityEngine.MonoBehaviour.print((object)"ERROR, CONTROLADOR DE ANIMACIÓN NO ENCONTRADO");
+		if (animationController == null) print("ERROR, CONTROLADOR DE ANIMACIÓN NO ENCONTRADO");
 	}
 	public virtual System.Collections.IEnumerator CambiarEstado(mentiraFSB _nuevoEstado)
 	{
-		UnityEngine.MonoBehaviour.print((object)Boo.Lang.Runtime.RuntimeServices.op_Addition("MENTIRA CAMBIA A ESTADO : ", _nuevoEstado));
+		print(Boo.Lang.Runtime.RuntimeServices.op_Addition("MENTIRA CAMBIA A ESTADO : ", _nuevoEstado));
 		estado = _nuevoEstado;
 		// Cancels a pending mirror cue so a newly started state is not interrupted by a leftover
 		// timer.
 		CancelInvoke("senyalarEspejos");
-		mentiraFSB mentiraFSB2 = _nuevoEstado;
-		if (mentiraFSB2 == mentiraFSB.dormir)
+		if (_nuevoEstado == mentiraFSB.dormir)
 		{
 			animationController.Play("dormida");
 			// Each wait is the duration reported by the controller right after Play, so clips run
@@ -35,7 +34,7 @@ public class Mentira : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			if (mentiraFSB2 == mentiraFSB.despertar)
+			if (_nuevoEstado == mentiraFSB.despertar)
 			{
 				animationController.Play("dormida_colocan_mascara");
 				yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
@@ -66,7 +65,7 @@ public class Mentira : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				if (mentiraFSB2 == mentiraFSB.mostrarEspejos)
+				if (_nuevoEstado == mentiraFSB.mostrarEspejos)
 				{
 					animationController.Play("se_pone_haciendo_punetas");
 					yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
