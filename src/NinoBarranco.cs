@@ -16,7 +16,7 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 	}
 	public virtual void Awake()
 	{
-		if (animationController == null) UnityEngine.MonoBehaviour.print((object)"ERROR, CONTROLADOR DE ANIMACIÓN NO ENCONTRADO");
+		if (animationController == null) print("ERROR, CONTROLADOR DE ANIMACIÓN NO ENCONTRADO");
 	}
 	public virtual System.Collections.IEnumerator CambiarEstado(ninoBarrancoFSB _nuevoEstado)
 	{
@@ -24,10 +24,9 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 		// over the new state.
 		CancelInvoke("MirarEstrellas");
 		CancelInvoke("MirarTelescopio");
-		UnityEngine.MonoBehaviour.print((object)Boo.Lang.Runtime.RuntimeServices.op_Addition("NIÑO CAMBIA A ESTADO : ", _nuevoEstado));
+		print(Boo.Lang.Runtime.RuntimeServices.op_Addition("NIÑO CAMBIA A ESTADO : ", _nuevoEstado));
 		estado = _nuevoEstado;
-		ninoBarrancoFSB ninoBarrancoFSB2 = _nuevoEstado;
-		if (ninoBarrancoFSB2 == ninoBarrancoFSB.quietoTriste)
+		if (_nuevoEstado == ninoBarrancoFSB.quietoTriste)
 		{
 			animationController.Play("quieto_triste");
 			// Idle state re-arms the telescope look 5 to 8 seconds later, giving a loop of idle
@@ -36,7 +35,7 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			if (ninoBarrancoFSB2 == ninoBarrancoFSB.mirarTelescopioRoto)
+			if (_nuevoEstado == ninoBarrancoFSB.mirarTelescopioRoto)
 			{
 				animationController.Play("mirar_al_telescopio_roto");
 				yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
@@ -63,7 +62,7 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				if (ninoBarrancoFSB2 == ninoBarrancoFSB.mirarAlice)
+				if (_nuevoEstado == ninoBarrancoFSB.mirarAlice)
 				{
 					animationController.Play("mirar_a_alice");
 					yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
@@ -72,7 +71,7 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 				}
 				else
 				{
-					if (ninoBarrancoFSB2 == ninoBarrancoFSB.volverMirarAlice)
+					if (_nuevoEstado == ninoBarrancoFSB.volverMirarAlice)
 					{
 						animationController.Play("volver_de_mirar_a_alice_a_triste");
 						yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
@@ -82,7 +81,7 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 					}
 					else
 					{
-						if (ninoBarrancoFSB2 == ninoBarrancoFSB.cogerGafas)
+						if (_nuevoEstado == ninoBarrancoFSB.cogerGafas)
 						{
 							// Set before the clip so any telescope sequence still waiting stops at
 							// its next check.
@@ -95,7 +94,7 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 						}
 						else
 						{
-							if (ninoBarrancoFSB2 == ninoBarrancoFSB.volverCogerGafas)
+							if (_nuevoEstado == ninoBarrancoFSB.volverCogerGafas)
 							{
 								animationController.Play("coge_gafas_de_alice-2");
 								yield return new UnityEngine.WaitForSeconds(animationController.GetAnimationDuration());
@@ -116,7 +115,7 @@ public class NinoBarranco : UnityEngine.MonoBehaviour
 							}
 							else
 							{
-								if (ninoBarrancoFSB2 == ninoBarrancoFSB.mirarCasasYEstrellas)
+								if (_nuevoEstado == ninoBarrancoFSB.mirarCasasYEstrellas)
 								{
 									// Stays set for this whole loop, which keeps any telescope
 									// sequence from resuming.
