@@ -33,17 +33,16 @@ public class Envidia : MonoBehaviour
 		{
 			return;
 		}
-		float num;
 		// sightDistY.x is the near limit and sightDistY.y the far one. With (5, 8), a distance of
 		// 4 picks a view from height, while 6 or 9 both give relax.
-		num = Vector3.Distance(alice.position, transform.position);
-		if ((num >= sightDistY.y))
+		float distance = Vector3.Distance(alice.position, transform.position);
+		if ((distance >= sightDistY.y))
 		{
 			CambiarEstado(envidiaFSB.relax);
 		}
 		else
 		{
-			if ((num <= sightDistY.x))
+			if ((distance <= sightDistY.x))
 			{
 				// Compares the player's world y against sightMarginsX, even though the field name
 				// says X. At or below .x gives arriba, at or above .y gives abajo, and anything
@@ -83,21 +82,15 @@ public class Envidia : MonoBehaviour
 	{
 		if ((mainAnimation == null) || (upAnimation == null) || (downAnimation == null))
 			print("ERROR, CONTROLADOR DE ANIMACIÓN NO ENCONTRADO");
-		Vector3 scale;
-		scale = default(Vector3);
+		Vector3 scale = dummy.localScale;
 		scale.x = 0;
-		scale.Set(0, dummy.localScale.y, dummy.localScale.z);
 		dummy.localScale = scale;
-		Vector3 scale0;
-		scale0 = default(Vector3);
-		scale0.x = 0;
-		scale0.Set(0, downAnimation.gameObject.transform.localScale.y, downAnimation.gameObject.transform.localScale.z);
-		downAnimation.gameObject.transform.localScale = scale0;
-		Vector3 scale1;
-		scale1 = default(Vector3);
-		scale1.x = 0;
-		scale1.Set(0, upAnimation.gameObject.transform.localScale.y, upAnimation.gameObject.transform.localScale.z);
-		upAnimation.gameObject.transform.localScale = scale1;
+		Vector3 downScale = downAnimation.gameObject.transform.localScale;
+		downScale.x = 0;
+		downAnimation.gameObject.transform.localScale = downScale;
+		Vector3 upScale = upAnimation.gameObject.transform.localScale;
+		upScale.x = 0;
+		upAnimation.gameObject.transform.localScale = upScale;
 		// parseInt runs on the stored flag text. Any other value leaves the state ciego, so Update
 		// keeps returning early.
 		if (UnityBuiltins.parseInt(_Flags.GetFlagValue("miniGameEnvidia")) == 0)
@@ -172,16 +165,13 @@ public class Envidia : MonoBehaviour
 	public virtual IEnumerator Intimidar()
 	{
 		blockAnims = true;
-		Vector3 mainScale;
-		mainScale = mainAnimation.gameObject.transform.localScale;
+		Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 		mainScale.x = 1;
 		mainAnimation.gameObject.transform.localScale = mainScale;
-		Vector3 upScale;
-		upScale = upAnimation.gameObject.transform.localScale;
+		Vector3 upScale = upAnimation.gameObject.transform.localScale;
 		upScale.x = 0;
 		upAnimation.gameObject.transform.localScale = upScale;
-		Vector3 downScale;
-		downScale = downAnimation.gameObject.transform.localScale;
+		Vector3 downScale = downAnimation.gameObject.transform.localScale;
 		downScale.x = 0;
 		downAnimation.gameObject.transform.localScale = downScale;
 		mainAnimation.Play(2);
@@ -195,20 +185,16 @@ public class Envidia : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator VolverARelax()
 	{
-		envidiaFSB estadoActual;
-		estadoActual = estado;
+		envidiaFSB estadoActual = estado;
 		if ((estadoActual == envidiaFSB.frente))
 		{
-			Vector3 mainScale;
-			mainScale = mainAnimation.gameObject.transform.localScale;
+			Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 			mainScale.x = 1;
 			mainAnimation.gameObject.transform.localScale = mainScale;
-			Vector3 upScale;
-			upScale = upAnimation.gameObject.transform.localScale;
+			Vector3 upScale = upAnimation.gameObject.transform.localScale;
 			upScale.x = 0;
 			upAnimation.gameObject.transform.localScale = upScale;
-			Vector3 downScale;
-			downScale = downAnimation.gameObject.transform.localScale;
+			Vector3 downScale = downAnimation.gameObject.transform.localScale;
 			downScale.x = 0;
 			downAnimation.gameObject.transform.localScale = downScale;
 			mainAnimation.Play(1);
@@ -220,16 +206,13 @@ public class Envidia : MonoBehaviour
 			{
 				upAnimation.Play(1);
 				yield return new WaitForSeconds(upAnimation.GetAnimationDuration());
-				Vector3 mainScale;
-				mainScale = mainAnimation.gameObject.transform.localScale;
+				Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 				mainScale.x = 1;
 				mainAnimation.gameObject.transform.localScale = mainScale;
-				Vector3 upScale;
-				upScale = upAnimation.gameObject.transform.localScale;
+				Vector3 upScale = upAnimation.gameObject.transform.localScale;
 				upScale.x = 0;
 				upAnimation.gameObject.transform.localScale = upScale;
-				Vector3 downScale;
-				downScale = downAnimation.gameObject.transform.localScale;
+				Vector3 downScale = downAnimation.gameObject.transform.localScale;
 				downScale.x = 0;
 				downAnimation.gameObject.transform.localScale = downScale;
 			}
@@ -239,16 +222,13 @@ public class Envidia : MonoBehaviour
 				{
 					downAnimation.Play(1);
 					yield return new WaitForSeconds(downAnimation.GetAnimationDuration());
-					Vector3 mainScale;
-					mainScale = mainAnimation.gameObject.transform.localScale;
+					Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 					mainScale.x = 1;
 					mainAnimation.gameObject.transform.localScale = mainScale;
-					Vector3 downScale;
-					downScale = downAnimation.gameObject.transform.localScale;
+					Vector3 downScale = downAnimation.gameObject.transform.localScale;
 					downScale.x = 0;
 					downAnimation.gameObject.transform.localScale = downScale;
-					Vector3 upScale;
-					upScale = upAnimation.gameObject.transform.localScale;
+					Vector3 upScale = upAnimation.gameObject.transform.localScale;
 					upScale.x = 0;
 					upAnimation.gameObject.transform.localScale = upScale;
 				}
@@ -266,20 +246,16 @@ public class Envidia : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator IrAlFrente()
 	{
-		envidiaFSB estadoActual;
-		estadoActual = estado;
+		envidiaFSB estadoActual = estado;
 		if ((estadoActual == envidiaFSB.relax))
 		{
-			Vector3 upScale;
-			upScale = upAnimation.gameObject.transform.localScale;
+			Vector3 upScale = upAnimation.gameObject.transform.localScale;
 			upScale.x = 0;
 			upAnimation.gameObject.transform.localScale = upScale;
-			Vector3 downScale;
-			downScale = downAnimation.gameObject.transform.localScale;
+			Vector3 downScale = downAnimation.gameObject.transform.localScale;
 			downScale.x = 0;
 			downAnimation.gameObject.transform.localScale = downScale;
-			Vector3 mainScale;
-			mainScale = mainAnimation.gameObject.transform.localScale;
+			Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 			mainScale.x = 1;
 			mainAnimation.gameObject.transform.localScale = mainScale;
 			mainAnimation.Play(0);
@@ -291,16 +267,13 @@ public class Envidia : MonoBehaviour
 			{
 				upAnimation.Play(1);
 				yield return new WaitForSeconds(upAnimation.GetAnimationDuration());
-				Vector3 mainScale;
-				mainScale = mainAnimation.gameObject.transform.localScale;
+				Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 				mainScale.x = 1;
 				mainAnimation.gameObject.transform.localScale = mainScale;
-				Vector3 upScale;
-				upScale = upAnimation.gameObject.transform.localScale;
+				Vector3 upScale = upAnimation.gameObject.transform.localScale;
 				upScale.x = 0;
 				upAnimation.gameObject.transform.localScale = upScale;
-				Vector3 downScale;
-				downScale = downAnimation.gameObject.transform.localScale;
+				Vector3 downScale = downAnimation.gameObject.transform.localScale;
 				downScale.x = 0;
 				downAnimation.gameObject.transform.localScale = downScale;
 				mainAnimation.Play(0);
@@ -312,16 +285,13 @@ public class Envidia : MonoBehaviour
 				{
 					downAnimation.Play(1);
 					yield return new WaitForSeconds(downAnimation.GetAnimationDuration());
-					Vector3 mainScale;
-					mainScale = mainAnimation.gameObject.transform.localScale;
+					Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 					mainScale.x = 1;
 					mainAnimation.gameObject.transform.localScale = mainScale;
-					Vector3 downScale;
-					downScale = downAnimation.gameObject.transform.localScale;
+					Vector3 downScale = downAnimation.gameObject.transform.localScale;
 					downScale.x = 0;
 					downAnimation.gameObject.transform.localScale = downScale;
-					Vector3 upScale;
-					upScale = upAnimation.gameObject.transform.localScale;
+					Vector3 upScale = upAnimation.gameObject.transform.localScale;
 					upScale.x = 0;
 					upAnimation.gameObject.transform.localScale = upScale;
 					mainAnimation.Play(0);
@@ -353,20 +323,16 @@ public class Envidia : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator IrArriba()
 	{
-		envidiaFSB estadoActual;
-		estadoActual = estado;
+		envidiaFSB estadoActual = estado;
 		if ((estadoActual == envidiaFSB.relax))
 		{
-			Vector3 mainScale;
-			mainScale = mainAnimation.gameObject.transform.localScale;
+			Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 			mainScale.x = 0;
 			mainAnimation.gameObject.transform.localScale = mainScale;
-			Vector3 downScale;
-			downScale = downAnimation.gameObject.transform.localScale;
+			Vector3 downScale = downAnimation.gameObject.transform.localScale;
 			downScale.x = 0;
 			downAnimation.gameObject.transform.localScale = downScale;
-			Vector3 upScale;
-			upScale = upAnimation.gameObject.transform.localScale;
+			Vector3 upScale = upAnimation.gameObject.transform.localScale;
 			upScale.x = 1;
 			upAnimation.gameObject.transform.localScale = upScale;
 			upAnimation.Play(0);
@@ -378,16 +344,13 @@ public class Envidia : MonoBehaviour
 			{
 				mainAnimation.Play(1);
 				yield return new WaitForSeconds(mainAnimation.GetAnimationDuration());
-				Vector3 mainScale;
-				mainScale = mainAnimation.gameObject.transform.localScale;
+				Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 				mainScale.x = 0;
 				mainAnimation.gameObject.transform.localScale = mainScale;
-				Vector3 downScale;
-				downScale = downAnimation.gameObject.transform.localScale;
+				Vector3 downScale = downAnimation.gameObject.transform.localScale;
 				downScale.x = 0;
 				downAnimation.gameObject.transform.localScale = downScale;
-				Vector3 upScale;
-				upScale = upAnimation.gameObject.transform.localScale;
+				Vector3 upScale = upAnimation.gameObject.transform.localScale;
 				upScale.x = 1;
 				upAnimation.gameObject.transform.localScale = upScale;
 				upAnimation.Play(0);
@@ -399,16 +362,13 @@ public class Envidia : MonoBehaviour
 				{
 					downAnimation.Play(1);
 					yield return new WaitForSeconds(downAnimation.GetAnimationDuration());
-					Vector3 downScale;
-					downScale = downAnimation.gameObject.transform.localScale;
+					Vector3 downScale = downAnimation.gameObject.transform.localScale;
 					downScale.x = 0;
 					downAnimation.gameObject.transform.localScale = downScale;
-					Vector3 mainScale;
-					mainScale = mainAnimation.gameObject.transform.localScale;
+					Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 					mainScale.x = 0;
 					mainAnimation.gameObject.transform.localScale = mainScale;
-					Vector3 upScale;
-					upScale = upAnimation.gameObject.transform.localScale;
+					Vector3 upScale = upAnimation.gameObject.transform.localScale;
 					upScale.x = 1;
 					upAnimation.gameObject.transform.localScale = upScale;
 					upAnimation.Play(0);
@@ -427,20 +387,16 @@ public class Envidia : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator IrAbajo()
 	{
-		envidiaFSB estadoActual;
-		estadoActual = estado;
+		envidiaFSB estadoActual = estado;
 		if ((estadoActual == envidiaFSB.relax))
 		{
-			Vector3 mainScale;
-			mainScale = mainAnimation.gameObject.transform.localScale;
+			Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 			mainScale.x = 0;
 			mainAnimation.gameObject.transform.localScale = mainScale;
-			Vector3 upScale;
-			upScale = upAnimation.gameObject.transform.localScale;
+			Vector3 upScale = upAnimation.gameObject.transform.localScale;
 			upScale.x = 0;
 			upAnimation.gameObject.transform.localScale = upScale;
-			Vector3 downScale;
-			downScale = downAnimation.gameObject.transform.localScale;
+			Vector3 downScale = downAnimation.gameObject.transform.localScale;
 			downScale.x = 1;
 			downAnimation.gameObject.transform.localScale = downScale;
 			downAnimation.Play(0);
@@ -452,16 +408,13 @@ public class Envidia : MonoBehaviour
 			{
 				mainAnimation.Play(1);
 				yield return new WaitForSeconds(mainAnimation.GetAnimationDuration());
-				Vector3 mainScale;
-				mainScale = mainAnimation.gameObject.transform.localScale;
+				Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 				mainScale.x = 0;
 				mainAnimation.gameObject.transform.localScale = mainScale;
-				Vector3 upScale;
-				upScale = upAnimation.gameObject.transform.localScale;
+				Vector3 upScale = upAnimation.gameObject.transform.localScale;
 				upScale.x = 0;
 				upAnimation.gameObject.transform.localScale = upScale;
-				Vector3 downScale;
-				downScale = downAnimation.gameObject.transform.localScale;
+				Vector3 downScale = downAnimation.gameObject.transform.localScale;
 				downScale.x = 1;
 				downAnimation.gameObject.transform.localScale = downScale;
 				downAnimation.Play(0);
@@ -473,16 +426,13 @@ public class Envidia : MonoBehaviour
 				{
 					upAnimation.Play(1);
 					yield return new WaitForSeconds(upAnimation.GetAnimationDuration());
-					Vector3 upScale;
-					upScale = upAnimation.gameObject.transform.localScale;
+					Vector3 upScale = upAnimation.gameObject.transform.localScale;
 					upScale.x = 0;
 					upAnimation.gameObject.transform.localScale = upScale;
-					Vector3 mainScale;
-					mainScale = mainAnimation.gameObject.transform.localScale;
+					Vector3 mainScale = mainAnimation.gameObject.transform.localScale;
 					mainScale.x = 0;
 					mainAnimation.gameObject.transform.localScale = mainScale;
-					Vector3 downScale;
-					downScale = downAnimation.gameObject.transform.localScale;
+					Vector3 downScale = downAnimation.gameObject.transform.localScale;
 					downScale.x = 1;
 					downAnimation.gameObject.transform.localScale = downScale;
 					downAnimation.Play(0);
