@@ -74,23 +74,18 @@ public class ojoEspejo : MonoBehaviour
 					{
 						// Chosen eye looks straight ahead and slightly down. Other eyes look
 						// toward the side of the correct mirror by comparing ids.
-						float num = margenOjosX.x + ((margenOjosX.y - margenOjosX.x) / 2f);
-						Vector3 el = pupila.localPosition;
-						float val = num;
-						el.x = val;
-						Vector3 _ = pupila.localPosition = el;
-						float num2 = pupilaInitY - 5f;
-						Vector3 el2 = pupila.transform.localPosition;
-						float val2 = num2;
-						el2.y = val2;
-						Vector3 _2 = pupila.transform.localPosition = el2;
+						float centreX = margenOjosX.x + ((margenOjosX.y - margenOjosX.x) / 2f);
+						Vector3 lookPos = pupila.localPosition;
+						lookPos.x = centreX;
+						pupila.localPosition = lookPos;
+						lookPos = pupila.transform.localPosition;
+						lookPos.y = pupilaInitY - 5f;
+						pupila.transform.localPosition = lookPos;
 						break;
 					}
-					float num3 = pupilaInitY;
-					Vector3 el3 = pupila.transform.localPosition;
-					float val3 = num3;
-					el3.y = val3;
-					Vector3 _3 = pupila.transform.localPosition = el3;
+					Vector3 restPos = pupila.transform.localPosition;
+					restPos.y = pupilaInitY;
+					pupila.transform.localPosition = restPos;
 					float dest = margenOjosX.x;
 					if (ojoCorrecto > id)
 					{
@@ -159,11 +154,10 @@ public class ojoEspejo : MonoBehaviour
 		}
 		stopTime = stopMargin;
 		aliceLastPos = _Alice.position;
-		float num = margenOjosX.x + ((margenOjosX.y - margenOjosX.x) * ((_Alice.position.x - margenAlice.x) / (margenAlice.y - margenAlice.x)));
-		Vector3 el = pupila.localPosition;
-		float val = num;
-		el.x = val;
-		Vector3 _ = pupila.localPosition = el;
+		float pupilX = margenOjosX.x + ((margenOjosX.y - margenOjosX.x) * ((_Alice.position.x - margenAlice.x) / (margenAlice.y - margenAlice.x)));
+		Vector3 pupilPos = pupila.localPosition;
+		pupilPos.x = pupilX;
+		pupila.localPosition = pupilPos;
 	}
 	
 	public virtual void Main()
