@@ -62,9 +62,7 @@ public class Atenea : MonoBehaviour{
 		StartCoroutine(Pestanyeo());
 		StartCoroutine(CambiarLadoMirada());
 
-		int tmp = 0;
 		while(!breakSecuence){
-			tmp ++;
 			yield return new WaitForSeconds(Random.Range(3f, 6f));
 			if(miReposo != reposo)yield break;
 			// Each tap sequence runs as its own coroutine, so if a tap lasts longer than the 3 to
