@@ -20,14 +20,14 @@ public class reflejos : MonoBehaviour {
 		// Together with the Y scale, this traces a circle of radius 0.1 around the initial scale.
 		// At velocidad 10, one cycle takes 36 seconds.
 		float newScaleX = iniScale.x + Mathf.Cos(ang*Mathf.Deg2Rad) * 0.1f; // Escala en X
-		Vector3 q = gameObject.transform.localScale;
-		q.x = newScaleX;
-		gameObject.transform.localScale = q; // Ejecutar la transformación
+		Vector3 scale = gameObject.transform.localScale;
+		scale.x = newScaleX;
+		gameObject.transform.localScale = scale; // Ejecutar la transformación
 		
 		float newScaleY = iniScale.y + Mathf.Sin((ang*1)*Mathf.Deg2Rad) * 0.1f; // Escala en Y
-		q = gameObject.transform.localScale;
-		q.y = newScaleY;
-		gameObject.transform.localScale = q; // Ejecutar la transformación
+		scale = gameObject.transform.localScale;
+		scale.y = newScaleY;
+		gameObject.transform.localScale = scale; // Ejecutar la transformación
 		
 	}
 }

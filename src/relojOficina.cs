@@ -59,14 +59,14 @@ public class relojOficina : MonoBehaviour {
 		if (forzar)
 		{
 			Quaternion r = horario.rotation;
-			Vector3 q = r.eulerAngles;
-			q.z = initialRotHorario;
-			r.eulerAngles = q;
+			Vector3 angles = r.eulerAngles;
+			angles.z = initialRotHorario;
+			r.eulerAngles = angles;
 			horario.rotation = r;
 			r = minutero.rotation;
-			q = r.eulerAngles;
-			q.z = initialRotMinutero;
-			r.eulerAngles = q;
+			angles = r.eulerAngles;
+			angles.z = initialRotMinutero;
+			r.eulerAngles = angles;
 			minutero.rotation = r;
 		}
 	}
@@ -79,9 +79,9 @@ public class relojOficina : MonoBehaviour {
 			if(Mathf.DeltaAngle(wantedRot.y, horario.rotation.eulerAngles.z) > 0) {
 				float z = horario.rotation.eulerAngles.z - speedManijas.y * Time.deltaTime;
 				Quaternion r = horario.rotation;
-				Vector3 q = r.eulerAngles;
-				q.z = z;
-				r.eulerAngles = q;
+				Vector3 angles = r.eulerAngles;
+				angles.z = z;
+				r.eulerAngles = angles;
 				horario.rotation = r;
 				if(Mathf.DeltaAngle(wantedRot.y, horario.rotation.eulerAngles.z) < 0)
 					wantedRot.y = initialRotHorario + 10;
@@ -89,9 +89,9 @@ public class relojOficina : MonoBehaviour {
 			else {
 				float z = horario.rotation.eulerAngles.z + speedManijas.y * Time.deltaTime;
 				Quaternion r = horario.rotation;
-				Vector3 q = r.eulerAngles;
-				q.z = z;
-				r.eulerAngles = q;
+				Vector3 angles = r.eulerAngles;
+				angles.z = z;
+				r.eulerAngles = angles;
 				horario.rotation = r;
 				if(Mathf.DeltaAngle(wantedRot.y, horario.rotation.eulerAngles.z) > 0)
 					wantedRot.y = initialRotHorario - 10;
@@ -102,9 +102,9 @@ public class relojOficina : MonoBehaviour {
 			if(Mathf.DeltaAngle(wantedRot.x, minutero.rotation.eulerAngles.z) > 0) {
 				float z = minutero.rotation.eulerAngles.z - speedManijas.x * Time.deltaTime;
 				Quaternion r = minutero.rotation;
-				Vector3 q = r.eulerAngles;
-				q.z = z;
-				r.eulerAngles = q;
+				Vector3 angles = r.eulerAngles;
+				angles.z = z;
+				r.eulerAngles = angles;
 				minutero.rotation = r;
 				if(Mathf.DeltaAngle(wantedRot.x, minutero.rotation.eulerAngles.z) < 0)
 					wantedRot.x = initialRotMinutero + 3;
@@ -112,9 +112,9 @@ public class relojOficina : MonoBehaviour {
 			else {
 				float z = minutero.rotation.eulerAngles.z + speedManijas.x * Time.deltaTime;
 				Quaternion r = minutero.rotation;
-				Vector3 q = r.eulerAngles;
-				q.z = z;
-				r.eulerAngles = q;
+				Vector3 angles = r.eulerAngles;
+				angles.z = z;
+				r.eulerAngles = angles;
 				minutero.rotation = r;
 				if(Mathf.DeltaAngle(wantedRot.x, minutero.rotation.eulerAngles.z) > 0)
 					wantedRot.x = initialRotMinutero - 3;
@@ -129,17 +129,17 @@ public class relojOficina : MonoBehaviour {
 			// 90 = 0 degrees.
 			float h = 360 - 360 * horaActual.Hour / 12 + 90;
 			Quaternion r = horario.rotation;
-			Vector3 q = r.eulerAngles;
-			q.z = h;
-			r.eulerAngles = q;
+			Vector3 angles = r.eulerAngles;
+			angles.z = h;
+			r.eulerAngles = angles;
 			horario.rotation = r;
 			
 			// At minute 15, this gives 360 - 90 = 270 degrees.
 			float m = 360 - 360 * horaActual.Minute / 60;
 			r = minutero.rotation;
-			q = r.eulerAngles;
-			q.z = m;
-			r.eulerAngles = q;
+			angles = r.eulerAngles;
+			angles.z = m;
+			r.eulerAngles = angles;
 			minutero.rotation = r;
 		}
 			

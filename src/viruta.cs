@@ -36,14 +36,14 @@ public class viruta : MonoBehaviour
 		// Fall speed grows by gravedad each second, e.g. 2000 then 4000 units/s, so the fall
 		// accelerates.
 		gra += gravedad * Time.deltaTime;
-		var qq18 = transform.eulerAngles.z + rot * Time.deltaTime;
-		var qq19 = transform.eulerAngles;
-		qq19.z = qq18;
-		transform.eulerAngles = qq19;
-		var qq20 = transform.position.y - gra * Time.deltaTime;
-		var qq21 = transform.position;
-		qq21.y = qq20;
-		transform.position = qq21;
+		var z = transform.eulerAngles.z + rot * Time.deltaTime;
+		var angles = transform.eulerAngles;
+		angles.z = z;
+		transform.eulerAngles = angles;
+		var y = transform.position.y - gra * Time.deltaTime;
+		var position = transform.position;
+		position.y = y;
+		transform.position = position;
 		// Removed once below y -880, so shavings never pile up offscreen.
 		if (!(transform.position.y >= -880))
 			Destroy (gameObject);
