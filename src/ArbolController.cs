@@ -40,10 +40,8 @@ public class ArbolController : MonoBehaviour {
 	public void DelayedStart(){
 		
 		// Puts the inventory box far off-screen at the start of a new game.
-		float pos = 100000;
-		
 		Vector3 newPosition = invBox.localPosition;
-		newPosition.y = pos;
+		newPosition.y = 100000;
 		invBox.localPosition = newPosition;
 		
 		StartCoroutine(GameObject.Find("Alice").GetComponent<Alice>().StartNewGame());

@@ -49,8 +49,7 @@ public class mariposa : MonoBehaviour {
 	}
 
 	public void Update () {
-		int p = 1005;
-		reflejo.position = new Vector3(reflejo.position.x, reflejo.position.y, p);
+		reflejo.position = new Vector3(reflejo.position.x, reflejo.position.y, 1005);
 		float x;
 		// Reflection x spreads from the 620 line by a tenth, e.g. x 820 gives 840.
 		x = transform.position.x + (transform.position.x - 620)/10 ;

@@ -16,8 +16,7 @@ public class nubesFondoGigante : MonoBehaviour {
 		if (transform.localPosition.x < -300)
 		{
 			vel = Random.Range(10, 50);
-			int xi = 3000;
-			transform.localPosition = new Vector3(xi, transform.localPosition.y, transform.localPosition.z);
+			transform.localPosition = new Vector3(3000, transform.localPosition.y, transform.localPosition.z);
 		}
 	}
 

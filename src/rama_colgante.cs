@@ -25,13 +25,11 @@ public class rama_colgante : MonoBehaviour {
 	}
 	public void Update()
 	{
-		float time;
 		if(reposY)
 		{
 			// Pins the branch's local y every frame while reposY is set.
-			time=-83.51799f;
 			Vector3 auxpos= transform.localPosition;
-			auxpos.y = time;
+			auxpos.y = -83.51799f;
 			transform.localPosition = auxpos;
 		}
 		

@@ -55,8 +55,7 @@ public class saltamontes : MonoBehaviour {
 				transform.localScale = new Vector3(dir, transform.localScale.y, transform.localScale.z);
 			}
 		}
-		int p = 1005;
-		reflejo.position = new Vector3(reflejo.position.x, reflejo.position.y, p);
+		reflejo.position = new Vector3(reflejo.position.x, reflejo.position.y, 1005);
 		float x;
 		// Same reflection mapping as the butterfly: spread a tenth from x 620, 10 lower.
 		x = transform.position.x + (transform.position.x - 620)/10 ;
