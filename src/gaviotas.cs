@@ -26,9 +26,9 @@ public float xMax = 2300;
 	{
 		// The vertical bob follows a cosine of amplitude rad, at twice the horizontal speed in
 		// degrees.
-		var y2 = Mathf.Cos(ang* 0.017453292f) * rad;
+		var bob = Mathf.Cos(ang* Mathf.Deg2Rad) * rad;
 		ang = ang + vel*2 * Time.deltaTime;
-		transform.Translate(vel*transform.localScale.x * dir* Time.deltaTime ,y2* Time.deltaTime,0);
+		transform.Translate(vel*transform.localScale.x * dir* Time.deltaTime ,bob* Time.deltaTime,0);
 		// Leaving either side puts the bird on the far edge with new speed, phase and bob.
 		if(transform.position.x < -50)
 		{
