@@ -8,7 +8,7 @@ public class nodoFinalLibelula : MonoBehaviour
 	/// Registers this object as the last node of the object named libelula; that object must exist
 	/// when this starts.
 	/// </summary>
-	public virtual new void Start ()
+	public virtual void Start ()
 	{
 		GameObject.Find("libelula").GetComponent<libelula>().ultimoNodo =
 			transform;
