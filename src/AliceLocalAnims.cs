@@ -20,7 +20,7 @@ public class AliceLocalAnims : MonoBehaviour
 	}
 
 	public virtual void   Initialize () {
-		for (int i = 0, b = animations.Length; i < b; i++) {
+		for (int i = 0, count = animations.Length; i < count; i++) {
 			animations[i].StopAndHide(true);
 		}
 	}
