@@ -23,7 +23,7 @@ public class nubes : MonoBehaviour
 	{
 		// sharedMaterial is shared by every renderer using it, and changes to it persist. The
 		// start offset is saved here and restored in OnDisable.
-		this.savedOffset = this.renderer.sharedMaterial.GetTextureOffset ("_MainTex");
+		this.savedOffset = renderer.sharedMaterial.GetTextureOffset ("_MainTex");
 		this.offset = this.savedOffset;
 	}
 
@@ -36,7 +36,7 @@ public class nubes : MonoBehaviour
 		}
 
 		this.offset = new Vector2 (this.offset.x + this.scrollSpeedX * Time.deltaTime, this.offset.y - this.scrollSpeedY * Time.deltaTime);
-		this.renderer.sharedMaterial.SetTextureOffset ("_MainTex", this.offset);
+		renderer.sharedMaterial.SetTextureOffset ("_MainTex", this.offset);
 	}
 
 	public virtual void SetWind (float _wind)
@@ -53,6 +53,6 @@ public class nubes : MonoBehaviour
 
 	public void OnDisable ()
 	{
-		this.renderer.sharedMaterial.SetTextureOffset ("_MainTex", this.savedOffset);
+		renderer.sharedMaterial.SetTextureOffset ("_MainTex", this.savedOffset);
 	}
 }
