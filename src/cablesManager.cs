@@ -40,15 +40,15 @@ public class cablesManager : MonoBehaviour {
 		for(int f=0;f<_fichas.Count;f++)
 			Destroy(_fichas[f] as GameObject);
 		_fichas.Clear();
-		for(int row=0;row<5;row++) {
+		for(int f=0;f<5;f++) {
 			for(int col=0;col<5;col++) {
 				// tablero values are 1-based, hence the -1; ficha must hold at least 25 prefabs or
 				// this throws.
-				GameObject ficha = Instantiate(this.ficha[tablero[row*5+col]-1]) as GameObject;
+				GameObject ficha = Instantiate(this.ficha[tablero[f*5+col]-1]) as GameObject;
 				ficha.transform.parent = transform;
 				// Tiles are 140 units apart, so the 5x5 board spans 700x700 from the manager's
 				// origin, growing right and down.
-				ficha.transform.localPosition=new Vector3(col*140,-row*140,0);
+				ficha.transform.localPosition=new Vector3(col*140,-f*140,0);
 				_fichas.Add(ficha);
 			}
 		}		

@@ -95,8 +95,8 @@ public void ChangeWind(){
 		wind = -wind;
 		break;
 	}
-	foreach(nubes nube in Nubes)
-		nube.SetWind(wind);
+	foreach(nubes capa in Nubes)
+		capa.SetWind(wind);
 	StartCoroutine(UpdateAliceColeta());
 }
 private IEnumerator UpdateAliceColeta(){

@@ -19,8 +19,8 @@ public class panel_pause : MonoBehaviour
 
     public virtual void Start()
     {
-        // The object must be named "_fxPlayer" and carry an fxPlayer component, or this lookup
-        // fails on start.
+        // The object must be named "_fxPlayer", or this lookup throws on start; without an fxPlayer
+        // component _fxPlayer stays null.
         _fxPlayer = GameObject.Find("_fxPlayer").GetComponent<fxPlayer>();
         init_y = transform.position.y;
         Vector3 localPos = transform.localPosition;

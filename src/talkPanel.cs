@@ -289,14 +289,14 @@ public class talkPanel : MonoBehaviour
 			{
 				// Each wide node at or before this index pushes the offset one slot to the right.
 				slotOffset = (nodeIndex - (counter / 2));
-				int previous = 0;
-				while (previous <= nodeIndex)
+				int atOrBefore = 0;
+				while (atOrBefore <= nodeIndex)
 				{
-					if (nodosActivos[previous].nodoAncho)
+					if (nodosActivos[atOrBefore].nodoAncho)
 					{
 						slotOffset++;
 					}
-					previous++;
+					atOrBefore++;
 				}
 				if (slotOffset < 0)
 				{
@@ -315,14 +315,14 @@ public class talkPanel : MonoBehaviour
 			while (nodeIndex < nodosActivos.Length)
 			{
 				slotOffset = (nodeIndex - (counter / 2));
-				int previous = 0;
-				while (previous <= nodeIndex)
+				int atOrBefore = 0;
+				while (atOrBefore <= nodeIndex)
 				{
-					if (nodosActivos[previous].nodoAncho)
+					if (nodosActivos[atOrBefore].nodoAncho)
 					{
 						slotOffset++;
 					}
-					previous++;
+					atOrBefore++;
 				}
 				// With an odd count the middle slot is at 0. With 3 plain nodes the positions are
 				// -120, 0 and 120.
